@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Runtime.Serialization.Formatters.Binary;
-using Hand.Fendevio.FendevioCommon;
 using Hand.Fendevio.FendevioCommon2;
-using Hand.Fendevio.FendevioCommon2.WinApi;
 using Hand.Fendevio.FendevioCipher;
 
 namespace Hand.Fendevio.FendevioLog

@@ -275,8 +275,7 @@ namespace Hand.Fendevio.FendevioLog
 
         /// <summary>
         /// Collects files across all tax folders whose time span fully contains Sd_..Ed_. Returns
-        /// null when none qualify. camelTotalDataSu is not reset here, so it keeps counting from
-        /// its current value.
+        /// null when none qualify. VIEWIDX starts again from 1.
         /// </summary>
         public DataSet ReadTargetUserMeisai(string UserName_, string PCName_, DateTime Sd_, DateTime Ed_)
         {
@@ -330,6 +329,7 @@ namespace Hand.Fendevio.FendevioLog
 
             if (StringList.Count != 0)
             {
+                this.camelTotalDataSu = 0;
                 return this.ReadLogFiles(StringList);
             }
 
@@ -433,15 +433,8 @@ namespace Hand.Fendevio.FendevioLog
                                             {
                                                 if (strXmlReaderlocalname == "Log")
                                                 {
-                                                    // Incremented before writing, so VIEWIDX is 1-based.
-                                                    this.camelTotalDataSu++;
-
-                                                    Write_Xw_To_Disk.WriteStartElement(strXmlReaderlocalname);
-                                                    // データ書出し
-                                                    this.WriteMeisai_To_Memory(Write_Xw_To_Disk, Read_Xr_From_Disk.Value, Keys, this.camelTotalDataSu);
-                                                    Write_Xw_To_Disk.WriteEndElement();
-                                                    // 改行書込み
-                                                    Write_Xw_To_Disk.WriteWhitespace(Environment.NewLine);
+                                                    // データ書出し。VIEWIDX is 1-based and counts only the entries written.
+                                                    this.WriteMeisai_To_Memory(Write_Xw_To_Disk, Read_Xr_From_Disk.Value, Keys, this.camelTotalDataSu + 1);
                                                 }
                                             }
                                             break;
@@ -764,9 +757,9 @@ namespace Hand.Fendevio.FendevioLog
         }
 
         /// <summary>
-        /// Decrypts one comma-separated entry and writes its fields. EXEDATE and EXETIME are
-        /// omitted when the date does not parse. An exception part way through leaves the fields
-        /// already written in place.
+        /// Decrypts one comma-separated entry and writes it as a Log element numbered ViewIdx_,
+        /// which then becomes the total. An entry that does not decrypt or has fewer than 4 fields
+        /// is skipped. EXEDATE and EXETIME are omitted when the date does not parse.
         /// </summary>
         private void WriteMeisai_To_Memory(XmlWriter _xw, string Value_, string Keys_, int ViewIdx_)
         {
@@ -779,6 +772,9 @@ namespace Hand.Fendevio.FendevioLog
 
                 if (Split_Data.Length >= 4)
                 {
+                    this.camelTotalDataSu = ViewIdx_;
+                    _xw.WriteStartElement("Log");
+
                     // VIEWIDX
                     _xw.WriteElementString("VIEWIDX", ViewIdx_.ToString());
 
@@ -809,6 +805,10 @@ namespace Hand.Fendevio.FendevioLog
                     {
                         _xw.WriteElementString("DETAIL" + (i - 3).ToString(), Split_Data[i]);
                     }
+
+                    _xw.WriteEndElement();
+                    // 改行書込み
+                    _xw.WriteWhitespace(Environment.NewLine);
                 }
             }
             catch
