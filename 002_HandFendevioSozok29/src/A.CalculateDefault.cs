@@ -1735,6 +1735,7 @@ namespace Hand.Fendevio.Sozok29
 
 
             _invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
 
 
             try
@@ -2968,7 +2969,6 @@ namespace Hand.Fendevio.Sozok29
 
                 //'「日付」「取引先の名称」「相続開始時の取引残高」をブランクにする
                 D["S082A0_T_1_1_2"].A = FieldAttribute.fixRead;
-                // Field 1_1_10 is not switched back here, so it stays at fixCannotInput.
                 D["S082A0_T_1_1_3"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_4"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_5"].A = FieldAttribute.fixRead;
@@ -2976,6 +2976,7 @@ namespace Hand.Fendevio.Sozok29
                 D["S082A0_T_1_1_7"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_8"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_9"].A = FieldAttribute.fixRead;
+                D["S082A0_T_1_1_10"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_11"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_12"].A = FieldAttribute.fixRead;
                 D["S082A0_T_1_1_13"].A = FieldAttribute.fixRead;

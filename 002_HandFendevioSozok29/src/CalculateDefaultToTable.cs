@@ -844,10 +844,9 @@ namespace Hand.Fendevio.Sozok29
 				// イベント発生抑制
 				D.InvokeEvent = InvokeEventBef;
 
-				// Unlike the other methods, the Modified flag is left unchanged here.
 				if(D.Modified == false)
 				{
-					D.Modified = false;
+					D.Modified = true;
 				}
 			}
 		}
@@ -939,7 +938,7 @@ namespace Hand.Fendevio.Sozok29
 						SZAKYO1Row_.C3 = WKYOIK1Row_.C2;
 						SZAKYO1Row_.C4 = WKYOIK1Row_.C3;
 						SZAKYO1Row_.C5 = k;
-						SZAKYO1Row_.C6 = Convert.ToInt32(WKYOIK1Row_.C101);
+						SZAKYO1Row_.C6 = WKYOIK1Row_.C101;
 						SZAKYO1Row_.C101 = WZAKYO1Row_.C101;
 						SZAKYO1Row_.C102 = WZAKYO1Row_.C102;
 						SZAKYO1Row_.C111 = WZAKYO1Row_.C111;

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using DB = Hand.Fendevio.Sozok29.DBHHZ000;
+using DB = Hand.Fendevio.Sozok29.DB;
 using Utl = Hand.Fendevio.Lambda.Utility;
 
 namespace Hand.Fendevio.Sozok29

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Sozok29.DB;
+using static Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29
 {

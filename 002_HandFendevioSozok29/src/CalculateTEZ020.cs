@@ -14,7 +14,7 @@ using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
-using Hand.Fendevio.DB;
+using static Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29 {
   public class CalculateTEZ020 : ICalculate {
@@ -1673,13 +1673,10 @@ namespace Hand.Fendevio.Sozok29 {
             TEZ0901Row_.C1 = TEZ02K1Row_.C1;
             TEZ0901Row_.C2 = TEZ02K1Row_.C2;
             TEZ0901Row_.C3 = TEZ02K1Row_.C3;
-            // TEZ0901 keeps its own C4 counter. Its TEZ0902 detail rows below are still keyed with
-            // TEZ0281's C4, while RowCalculate_TEZ090 looks them up by TEZ0901's C4. Once the two
-            // counters differ, this leaves rows that are never reused.
+            // TEZ0901 keeps its own C4 counter; its TEZ0902 detail rows below are keyed with it.
             CountToObj = D.T.Tables["TEZ0901"].Compute("MAX(C4)", null);
             TEZ0901Row_.C4 = ((CountToObj is DBNull) ? 1 : (int)CountToObj + 1);
-            // C5 of TEZ02K1 receives TEZ0281's C4 here, not TEZ0901's.
-            TEZ02K1Row_.C5 = TEZ0281Row_.C4;
+            TEZ02K1Row_.C5 = TEZ0901Row_.C4;
             TEZ0901Row_.C11 = TEZ02K1Row_.C11;
             D.T.Tables["TEZ0901"].Rows.Add(TEZ0901Row_);
 
@@ -1688,7 +1685,7 @@ namespace Hand.Fendevio.Sozok29 {
               Row = D.T.Tables["TEZ0902"].NewRow();
               CountToObj = D.T.Tables["TEZ0902"].Compute("MAX(VIEWIDX)", null);
               Row["VIEWIDX"] = ((CountToObj is DBNull) ? 1 : (int)CountToObj + 1);
-              Row["C4"] = TEZ0281Row_.C4;
+              Row["C4"] = TEZ0901Row_.C4;
               Row["C5"] = i + 1;
               D.T.Tables["TEZ0902"].Rows.Add(Row);
             }
@@ -1702,10 +1699,7 @@ namespace Hand.Fendevio.Sozok29 {
             TEZ0911Row_.C3 = TEZ02K1Row_.C3;
             CountToObj = D.T.Tables["TEZ0911"].Compute("MAX(C4)", null);
             TEZ0911Row_.C4 = ((CountToObj is DBNull) ? 1 : (int)CountToObj + 1);
-            // C4 of TEZ02K1 was set from TEZ0281 above and is overwritten here with TEZ0911's C4.
-            // The value that remains is TEZ0911's.
             TEZ02K1Row_.C6 = TEZ0911Row_.C4;
-            TEZ02K1Row_.C4 = TEZ0911Row_.C4;
             TEZ0911Row_.C11 = TEZ02K1Row_.C11;
             D.T.Tables["TEZ0911"].Rows.Add(TEZ0911Row_);
 

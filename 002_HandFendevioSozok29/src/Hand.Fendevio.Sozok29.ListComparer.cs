@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Hand.Fendevio.SozokCommonCls;
+using static Hand.Fendevio.SozokCommonCls;
 
 namespace Hand.Fendevio.Sozok29
 {

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Hand.Fendevio.Lambda;
+
+namespace Hand.Fendevio.Sozok29
+{
+    /// <summary>
+    /// 計算の管理。帳票ごとの計算クラスを FormName で持ち、データの流れの順に実行します。
+    /// </summary>
+    public class CalculateMain
+    {
+        #region イベント・フラグ
+
+        public delegate void Event_CloseTEZ(int GroUpCode_);
+
+        /// <summary>
+        /// 各人の更正の請求書等 (TEZ) を作るかどうかが変わったときに、関係する画面を閉じるよう知らせます。
+        /// </summary>
+        public static event Event_CloseTEZ CloseTEZ;
+
+        /// <summary>
+        /// 更正の請求書等の画面を閉じる必要があるか
+        /// </summary>
+        public static bool IsCloseKoseiForm;
+
+        /// <summary>
+        /// 再計算を待っている計算グループ (0 はなし)
+        /// </summary>
+        public static int IsCalculateGroup;
+
+        /// <summary>
+        /// 再計算を待っている画面のID
+        /// </summary>
+        public static string IsCalculateDBName = string.Empty;
+
+        /// <summary>
+        /// 債務控除 (第13表) 等の画面も再計算の対象にするか
+        /// </summary>
+        public static bool IsTargetTable;
+
+        /// <summary>
+        /// ワークテーブルから書き戻している間は true。その間は計算しません。
+        /// </summary>
+        public static bool IsOnlyFlg;
+
+        #endregion
+
+        #region 計算クラス
+
+        private static readonly CalculateKSOZK1 camelKSOZK1 = new CalculateKSOZK1();
+        private static readonly CalculateKZKIHO camelKZKIHO = new CalculateKZKIHO();
+
+        /// <summary>
+        /// 計算クラス (FormName 別)
+        /// </summary>
+        private static readonly Dictionary<string, ICalculate> camelCalculateList = MakeCalculateList(
+            camelKSOZK1, new CalculateKZDIRS(), new CalculateKZDIRZ(), camelKZKIHO,
+            new CalculateWKYOFU(), new CalculateWZAKYO(), new CalculateWSELTB(),
+            new CalculateS09000(), new CalculateS10000(), new CalculateS09001(), new CalculateS11F21(), new CalculateS11F10(),
+            new CalculateSZASUM(), new CalculateS11000(), new CalculateS11200(),
+            new CalculateS01000(), new CalculateS03000(), new CalculateS02000(), new CalculateS03001(),
+            new CalculateS07000(), new CalculateS08000(), new CalculateS08001(),
+            new CalculateS08200(), new CalculateS08500(), new CalculateS085F1(),
+            new CalculateS01001(), new CalculateS010F1(), new CalculateS010F2(), new CalculateTEZ020(), new CalculateCRZ310());
+
+        /// <summary>
+        /// 全体の計算の順。第1表 (S01001) は納税猶予 (S08200・S08500) の前後で計算します
+        /// (猶予税額は第1表の算出税額から、第1表は猶予税額を読むため)。
+        /// </summary>
+        private static readonly string[] camelAllOrder =
+        {
+            "KSOZK1", "KZDIRS1", "KZDIRZ1", "KZKIHO",
+            "WKYOFU", "WZAKYO", "WSELTB",
+            "S09000", "S10000", "S09001", "S11F21", "S11F10",
+            "SZASUM", "S11000", "S11200",
+            "S01000", "S03000", "S02000", "S03001",
+            "S07000", "S08000", "S08001",
+            "S01001", "S08200", "S08500", "S085F1", "S01001",
+            "S010F1", "S010F2", "TEZ020", "CRZ310",
+        };
+
+        private static Dictionary<string, ICalculate> MakeCalculateList(params ICalculate[] calculates_)
+        {
+            Dictionary<string, ICalculate> list = new Dictionary<string, ICalculate>();
+            foreach (ICalculate calculate in calculates_)
+            {
+                list.Add(calculate.FormName, calculate);
+            }
+            return list;
+        }
+
+        #endregion
+
+        private DataManager camelDataManager;
+
+        public CalculateMain(DataManager D_)
+        {
+            this.camelDataManager = D_;
+        }
+
+        #region 実行
+
+        /// <summary>
+        /// 全ての帳票を計算します。
+        /// </summary>
+        public static void AllExecute(DataManager D, EventArgs eventArgs_)
+        {
+            if (IsOnlyFlg)
+            {
+                return;
+            }
+
+            Execute(D, eventArgs_, camelAllOrder);
+
+            if (camelKSOZK1.IsCloseKoseiForm)
+            {
+                camelKSOZK1.IsCloseKoseiForm = false;
+                IsCloseKoseiForm = true;
+                if (CloseTEZ != null)
+                {
+                    CloseTEZ(0);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 基本情報 (表 X) の項目が変わったときの計算。
+        /// 税理士の住所 (1行) を直したときは2行に分け、それ以外は全体を計算します。
+        /// </summary>
+        public static void ZeirishiCalcExecute(DataManager D, EventArgs eventArgs_)
+        {
+            DataColumnChangeEventArgs e = eventArgs_ as DataColumnChangeEventArgs;
+            if (e != null && e.Column.ColumnName == "X_ZEIRISHIADR")
+            {
+                camelKZKIHO.PartExecute_Calculate(D, eventArgs_);
+                return;
+            }
+            AllExecute(D, eventArgs_);
+        }
+
+        /// <summary>
+        /// 再計算を待つグループを空にして、画面の初期表示に備えます。
+        /// </summary>
+        public static void Make_CalculateGroup(DataManager D)
+        {
+            IsCalculateGroup = 0;
+            IsCalculateDBName = string.Empty;
+        }
+
+        /// <summary>
+        /// 財産 (SZAIRI1.C1) の取得者の明細を直したあとの計算 (小規模宅地等の付表)
+        /// </summary>
+        public static void ExecuteSZAIRI(DataManager D, int C1_)
+        {
+            Execute(D, EventArgs.Empty, "S11F21", "S11F10");
+        }
+
+        /// <summary>
+        /// 第15表 (相続財産の種類別価額表) の計算
+        /// </summary>
+        public static void ExecuteSZASUM(DataManager D)
+        {
+            Execute(D, EventArgs.Empty, "SZASUM");
+        }
+
+        /// <summary>
+        /// 第12表 (農地等の明細) を読む第3表の計算
+        /// </summary>
+        public static void ExecuteS12000(DataManager D)
+        {
+            Execute(D, EventArgs.Empty, "S03000", "S03001");
+        }
+
+        private static void Execute(DataManager D, EventArgs eventArgs_, params string[] formNames_)
+        {
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                foreach (string formName in formNames_)
+                {
+                    camelCalculateList[formName].Calculate(D, eventArgs_);
+                }
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
+        }
+
+        #endregion
+    }
+}
