@@ -67,11 +67,11 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 全体の計算の順。第1表 (S01001) は納税猶予 (S08200・S08500) の前後で計算します
         /// (猶予税額は第1表の算出税額から、第1表は猶予税額を読むため)。
+        /// 作業用の表のダイアログ (camelWorkForms) は入りません。
         /// </summary>
         private static readonly string[] camelAllOrder =
         {
             "KSOZK1", "KZDIRS1", "KZDIRZ1", "KZKIHO",
-            "WKYOFU", "WZAKYO", "WSELTB",
             "S09000", "S10000", "S09001", "S11F21", "S11F10",
             "SZASUM", "S11000", "S11200",
             "S01000", "S03000", "S02000", "S03001",
@@ -79,6 +79,12 @@ namespace Hand.Fendevio.Sozok29
             "S01001", "S08200", "S08500", "S085F1", "S01001",
             "S010F1", "S010F2", "TEZ020", "CRZ310",
         };
+
+        /// <summary>
+        /// 作業用の表 (&lt;FormName&gt;1) を使うダイアログの計算。その表が変わったときだけ、その計算だけを実行します
+        /// (表が空のときは計算できず、結果は画面を閉じるときに書き戻されてから全体を計算するため)。
+        /// </summary>
+        private static readonly string[] camelWorkForms = { "WKYOFU", "WZAKYO", "WSELTB" };
 
         private static Dictionary<string, ICalculate> MakeCalculateList(params ICalculate[] calculates_)
         {
@@ -108,6 +114,13 @@ namespace Hand.Fendevio.Sozok29
         {
             if (IsOnlyFlg)
             {
+                return;
+            }
+
+            string workForm = WorkFormName(eventArgs_);
+            if (workForm != null)
+            {
+                Execute(D, eventArgs_, workForm);
                 return;
             }
 
@@ -170,6 +183,35 @@ namespace Hand.Fendevio.Sozok29
         public static void ExecuteS12000(DataManager D)
         {
             Execute(D, EventArgs.Empty, "S03000", "S03001");
+        }
+
+        /// <summary>
+        /// 変わった表が作業用の表なら、そのダイアログの FormName を返します。それ以外は null。
+        /// </summary>
+        private static string WorkFormName(EventArgs eventArgs_)
+        {
+            DataTable table = null;
+
+            if (eventArgs_ is DataColumnChangeEventArgs)
+            {
+                table = ((DataColumnChangeEventArgs)eventArgs_).Column.Table;
+            }
+            else if (eventArgs_ is DataRowChangeEventArgs)
+            {
+                table = ((DataRowChangeEventArgs)eventArgs_).Row.Table;
+            }
+            if (table == null)
+            {
+                return null;
+            }
+            foreach (string formName in camelWorkForms)
+            {
+                if (table.TableName == formName + "1")
+                {
+                    return formName;
+                }
+            }
+            return null;
         }
 
         private static void Execute(DataManager D, EventArgs eventArgs_, params string[] formNames_)

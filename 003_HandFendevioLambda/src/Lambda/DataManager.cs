@@ -129,6 +129,11 @@ namespace Hand.Fendevio.Lambda
 
         public void OnDataColumnChange(object sender, DataColumnChangeEventArgs e)
         {
+            // 表に加える前の行 (NewRow のあと) の変更は、行が加わったときに計算します。
+            if (e.Row.RowState == DataRowState.Detached)
+            {
+                return;
+            }
             this.Modified = true;
             if (this.InvokeEvent)
             {
@@ -286,12 +291,16 @@ namespace Hand.Fendevio.Lambda
                 column = table.Columns.Add(column_, newColumnType_);
                 column.DefaultValue = newColumnType_ == typeof(string) ? (object)string.Empty : System.Convert.ChangeType(0, newColumnType_);
             }
+            object value = Convert(value_, column.DataType);
             if (table.Rows.Count == 0)
             {
-                table.Rows.Add(table.NewRow());
+                // 行は値を入れてから加えます (計算が値の入っていない行を見ないように)。
+                DataRow row = table.NewRow();
+                row[column_] = value;
+                table.Rows.Add(row);
+                return;
             }
 
-            object value = Convert(value_, column.DataType);
             if (!object.Equals(table.Rows[0][column_], value))
             {
                 table.Rows[0][column_] = value;
