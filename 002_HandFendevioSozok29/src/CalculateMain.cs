@@ -7,8 +7,9 @@ namespace Hand.Fendevio.Sozok29
 {
     /// <summary>
     /// 計算の管理。帳票ごとの計算クラスを FormName で持ち、データの流れの順に実行します。
+    /// メイン画面の計算の管理 (ICalcManager) として、再計算ボタンで待っている計算を実行します。
     /// </summary>
-    public class CalculateMain
+    public class CalculateMain : ICalcManager
     {
         #region イベント・フラグ
 
@@ -229,6 +230,96 @@ namespace Hand.Fendevio.Sozok29
             {
                 D.InvokeEvent = invokeEvent;
             }
+        }
+
+        #endregion
+
+        #region 再計算 (ICalcManager)
+
+        /// <summary>
+        /// 再計算を待っているグループ (IsCalculateGroup) があれば全体を計算し、待ちを空にします。
+        /// </summary>
+        /// <returns>計算したとき true</returns>
+        public bool RecalculationExecute()
+        {
+            if (IsCalculateGroup == 0)
+            {
+                return false;
+            }
+            AllExecute(this.camelDataManager, EventArgs.Empty);
+            IsCalculateGroup = 0;
+            IsCalculateDBName = string.Empty;
+            return true;
+        }
+
+        #endregion
+
+        #region 一覧・電子申告 (DataManager に渡す処理)
+
+        /// <summary>
+        /// 選択肢の一覧のキーから、一覧の名前を返します (知らないキーはそのまま)。
+        /// </summary>
+        public static string GetListName(string listKey_)
+        {
+            switch (listKey_)
+            {
+                case "HHZ_GYOSYU":
+                    return "業種目";
+            }
+            return listKey_;
+        }
+
+        /// <summary>
+        /// 電子申告で送る帳票: メニューに出している相続税申告書 (区分 SHINK) の ID
+        /// </summary>
+        public static List<string> GetDenshiList(DataManager D)
+        {
+            List<string> list = new List<string>();
+            foreach (DataRow row in DenshiRows(D))
+            {
+                list.Add(row["ID"].ToString());
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 電子申告で送る帳票の表示用の表 (列 ID・TEXT)
+        /// </summary>
+        public static DataTable GetDenshiListView(DataManager D)
+        {
+            DataTable view = new DataTable("DenshiList");
+            view.Columns.Add("ID", typeof(string));
+            view.Columns.Add("TEXT", typeof(string));
+            foreach (DataRow row in DenshiRows(D))
+            {
+                view.Rows.Add(row["ID"].ToString(), row.Table.Columns.Contains("TEXT") ? row["TEXT"].ToString() : row["ID"].ToString());
+            }
+            return view;
+        }
+
+        private static DataRow[] DenshiRows(DataManager D)
+        {
+            DataTable menu = D.T.Tables["MainMenu"];
+            if (menu == null || !menu.Columns.Contains("KUBUN"))
+            {
+                return new DataRow[0];
+            }
+            return menu.Select(menu.Columns.Contains("VISIBLE") ? "KUBUN = 'SHINK' AND VISIBLE = true" : "KUBUN = 'SHINK'");
+        }
+
+        /// <summary>
+        /// 一覧の項目のうち削除できないもの (この製品にはありません)
+        /// </summary>
+        public static string[] NotDeleteListItems(DataManager D, string listKey_)
+        {
+            return new string[0];
+        }
+
+        /// <summary>
+        /// 一覧の項目を削除した後の処理 (この製品ではデータを直しません)
+        /// </summary>
+        public static void ListDeleteClickAfter(DataManager D, string listKey_, string item_)
+        {
         }
 
         #endregion

@@ -2,3 +2,4 @@
 namespace Hand.Fendevio.Lambda.DBInterface { internal static class NamespaceMarker { } }
 namespace Hand.Fendevio.Common { internal static class NamespaceMarker { } }
 namespace MyNumberAPI { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Lambda.DB { internal static class NamespaceMarker { } }

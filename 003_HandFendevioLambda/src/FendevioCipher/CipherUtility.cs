@@ -14,6 +14,14 @@ namespace Hand.Fendevio.FendevioCipher
         private const int camelMacSize = 32;
 
         /// <summary>
+        /// 新しい ID (UUID、"xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx" の小文字) を作ります。
+        /// </summary>
+        public static string UuidCreate()
+        {
+            return Guid.NewGuid().ToString("D");
+        }
+
+        /// <summary>
         /// 文字列を暗号化します。
         /// </summary>
         public static string EncryptDataString(string value_, string keys_, string sharedKey_)

@@ -9,7 +9,7 @@ namespace Hand.Fendevio.Lambda
     /// 項目キー "&lt;帳票ID&gt;_T_a_b_c" は表 "&lt;帳票ID&gt;" の列 "T_a_b_c"、"X_名前" は表 "X" の列 "X_名前" で、
     /// どちらの表も1行です。項目の属性はその表の列 "A_" + 列名 (byte) に持ちます。
     /// </summary>
-    public class DataManager
+    public partial class DataManager
     {
         #region 計算
 
@@ -108,6 +108,10 @@ namespace Hand.Fendevio.Lambda
         {
             foreach (DataTable table in this.T.Tables)
             {
+                // 二度呼ばれても1回だけ受け取るよう、外してから付けます
+                table.ColumnChanged -= this.OnDataColumnChange;
+                table.RowChanged -= this.OnDataRowChange;
+                table.RowDeleted -= this.OnDataRowChange;
                 table.ColumnChanged += this.OnDataColumnChange;
                 table.RowChanged += this.OnDataRowChange;
                 table.RowDeleted += this.OnDataRowChange;
@@ -115,9 +119,24 @@ namespace Hand.Fendevio.Lambda
         }
 
         /// <summary>
-        /// 変更イベントの受取りをやめます。
+        /// 変更イベントの受取りをやめ、ExecDBChangeEventDelete を起こします。
+        /// DBChangeEventDeleteChange の直後の1回は、受取りをやめずにイベントだけを起こします。
         /// </summary>
         public void DBChangeEventDelete()
+        {
+            if (this.ConsumeDeleteSkip())
+            {
+                this.OnExecDBChangeEventDelete();
+                return;
+            }
+            this.DetachChangeEvents();
+            this.OnExecDBChangeEventDelete();
+        }
+
+        /// <summary>
+        /// 変更イベントの受取りをやめます (イベントは起こしません)。
+        /// </summary>
+        private void DetachChangeEvents()
         {
             foreach (DataTable table in this.T.Tables)
             {

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Hand.Fendevio.Lambda
@@ -10,22 +13,136 @@ namespace Hand.Fendevio.Lambda
         INFORMATION,
         WARNING,
         ERROR,
+        QUESTION,
     }
 
     /// <summary>
-    /// メッセージ表示
+    /// メッセージ表示。メッセージは ID で引きます (このマネージャの MessageSetting、なければ既定のメッセージ)。
+    /// MessageShow は押されたボタンの文字 ("OK"・"はい"・"キャンセル" など) を返します。
     /// </summary>
-    public class MessageManager
+    public class MessageManager : Component
     {
+        #region テスト用
+
+        /// <summary>
+        /// テスト用: null でないとき、メッセージの画面を出さずにこれがメッセージ ID から答え (ボタンの文字) を返します。
+        /// null を返すと既定のボタン (最初のボタン) を押したことになります。
+        /// </summary>
+        public static Func<string, string> AutoAnswer;
+
+        #endregion
+
+        #region フィールド
+
+        private readonly List<MessageSetting> camelSettings = new List<MessageSetting>();
+
+        #endregion
+
+        #region コンストラクタ
+
+        public MessageManager()
+        {
+        }
+
+        public MessageManager(IContainer container_)
+            : this()
+        {
+            if (container_ != null)
+            {
+                container_.Add(this);
+            }
+        }
+
+        #endregion
+
+        #region プロパティ
+
+        /// <summary>
+        /// 詳細 (例外の内容など) も表示するか
+        /// </summary>
+        public bool IsDetailMessageDisp { get; set; }
+
+        /// <summary>
+        /// このマネージャのメッセージ
+        /// </summary>
+        public List<MessageSetting> MessageSettings
+        {
+            get { return this.camelSettings; }
+        }
+
+        /// <summary>
+        /// メッセージの画面の親
+        /// </summary>
+        public IWin32Window Owner { get; set; }
+
+        #endregion
+
+        #region 表示
+
+        /// <summary>
+        /// メッセージ id_ を表示し、押されたボタンの文字を返します。
+        /// </summary>
+        public string MessageShow(string id_)
+        {
+            return this.MessageShow(id_, string.Empty);
+        }
+
+        /// <summary>
+        /// メッセージ id_ を表示し、押されたボタンの文字を返します。
+        /// メッセージに {0} があれば arg_ で置き換え、なければ arg_ を詳細として (IsDetailMessageDisp のとき) 添えます。
+        /// </summary>
+        public string MessageShow(string id_, string arg_)
+        {
+            MessageSetting setting = this.FindSetting(id_);
+            string[] buttons = setting.GetButtonTexts();
+            string message = setting.Message ?? string.Empty;
+            string detail = string.Empty;
+            if (!string.IsNullOrEmpty(arg_))
+            {
+                if (message.Contains("{0}"))
+                {
+                    message = message.Replace("{0}", arg_);
+                }
+                else if (this.IsDetailMessageDisp)
+                {
+                    detail = arg_;
+                }
+            }
+            if (AutoAnswer != null)
+            {
+                return AutoAnswer(id_) ?? buttons[0];
+            }
+            return MessageDialog.Show(this.Owner, id_, message, detail, setting.Title, setting.Icon, buttons);
+        }
+
+        /// <summary>
+        /// ID の MessageSetting を探します (このマネージャ、既定のメッセージ、どちらもなければ ID を示す OK だけのメッセージ)。
+        /// </summary>
+        public MessageSetting FindSetting(string id_)
+        {
+            foreach (MessageSetting setting in this.camelSettings)
+            {
+                if (setting.ID == id_)
+                {
+                    return setting;
+                }
+            }
+            return MessageCatalog.Find(id_) ?? new MessageSetting(id_, "メッセージ " + id_, "お知らせ", MessageIconType.INFORMATION, MessageButton.OK);
+        }
+
         /// <summary>
         /// メッセージ ID によらない簡単なメッセージを表示します。
         /// </summary>
         public static void SimpleMessageShow(string id_, string message_, string detail_, string title_, MessageIconType icon_)
         {
-            string text = string.IsNullOrEmpty(detail_) ? message_ : message_ + "\n\n" + detail_;
-            string caption = string.IsNullOrEmpty(id_) ? title_ : title_ + " (" + id_ + ")";
-            MessageBoxIcon icon = icon_ == MessageIconType.ERROR ? MessageBoxIcon.Error : (icon_ == MessageIconType.WARNING ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
-            MessageBox.Show(text, caption, MessageBoxButtons.OK, icon);
+            if (AutoAnswer != null)
+            {
+                AutoAnswer(id_ ?? string.Empty);
+                return;
+            }
+            MessageDialog.Show(null, id_, message_, detail_, title_, icon_, MessageButton.OK.GetButtonTexts());
         }
+
+        #endregion
     }
 }

@@ -6,7 +6,7 @@ namespace Hand.Fendevio.Lambda
     /// 計算の共通関数。
     /// 端数処理の桁 n は 10 の n 乗の位で、3 は千円未満、0 は円未満、負の数は小数点以下 |n| 桁を表します。
     /// </summary>
-    public static class Utility
+    public static partial class Utility
     {
         #region 端数処理
 

@@ -1,0 +1,226 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Hand.Fendevio.Lambda.Controls
+{
+    /// <summary>
+    /// 選択肢から選ぶコンボボックス。明細のセルでは Cell.Items ("値=表示") を選択肢にし、
+    /// 値を列に書きます。単独の項目では選んだ文字が値です。
+    /// </summary>
+    public class laComboBox : ComboBox, ILaControl
+    {
+        #region フィールド
+
+        private string camelDataItem;
+        private Cell camelCell;
+        private int camelCurrentRecordNum;
+        private bool camelIsInput;
+        private bool camelIsNoChangeBeforeCalc;
+        private bool camelLoading;
+        private bool camelEditable = true;
+
+        #endregion
+
+        #region イベント
+
+        /// <summary>
+        /// 項目を移るキーが押された
+        /// </summary>
+        public event KeyEventHandler MoveKey;
+
+        /// <summary>
+        /// 選択を変えた (IsNoChangeBeforeCalc が false のときすぐ確定します)
+        /// </summary>
+        public event EventHandler CommitRequest;
+
+        #endregion
+
+        public laComboBox()
+        {
+            this.DropDownStyle = ComboBoxStyle.DropDownList;
+        }
+
+        #region プロパティ
+
+        /// <summary>
+        /// 結び付いた項目のキー
+        /// </summary>
+        [DefaultValue(null)]
+        public string DataItem
+        {
+            get { return this.camelDataItem; }
+            set { this.camelDataItem = value; }
+        }
+
+        /// <summary>
+        /// 編集中の明細のセル。設定すると選択肢をセルの Items にします。
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public Cell Cell
+        {
+            get { return this.camelCell; }
+            set
+            {
+                if (object.ReferenceEquals(this.camelCell, value))
+                {
+                    return;
+                }
+                this.camelCell = value;
+                if (value != null)
+                {
+                    this.camelLoading = true;
+                    try
+                    {
+                        this.Items.Clear();
+                        for (int i = 0; i < value.Items.Length; i++)
+                        {
+                            this.Items.Add(value.ItemText(i));
+                        }
+                    }
+                    finally
+                    {
+                        this.camelLoading = false;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 編集中の明細の行番号
+        /// </summary>
+        [DefaultValue(0)]
+        public int CurrentRecordNum
+        {
+            get { return this.camelCurrentRecordNum; }
+            set { this.camelCurrentRecordNum = value; }
+        }
+
+        /// <summary>
+        /// 読み込んだ後に利用者が選んだか
+        /// </summary>
+        [DefaultValue(false)]
+        public bool IsInput
+        {
+            get { return this.camelIsInput; }
+            set { this.camelIsInput = value; }
+        }
+
+        /// <summary>
+        /// true なら選んだだけでは確定 (計算) せず、項目を離れるときに確定します。
+        /// </summary>
+        [DefaultValue(false)]
+        public bool IsNoChangeBeforeCalc
+        {
+            get { return this.camelIsNoChangeBeforeCalc; }
+            set { this.camelIsNoChangeBeforeCalc = value; }
+        }
+
+        /// <summary>
+        /// 値。セルでは選択肢の値、単独の項目では表示の文字です。設定しても IsInput は変わりません。
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string EditValue
+        {
+            get
+            {
+                int index = this.SelectedIndex;
+                if (index < 0)
+                {
+                    return this.DropDownStyle == ComboBoxStyle.DropDownList ? string.Empty : this.Text;
+                }
+                if (this.camelCell != null && index < this.camelCell.Items.Length)
+                {
+                    return this.camelCell.ItemValue(index);
+                }
+                return Convert.ToString(this.Items[index]);
+            }
+            set
+            {
+                string text = value ?? string.Empty;
+                this.camelLoading = true;
+                try
+                {
+                    int index = this.camelCell != null ? this.camelCell.IndexOfValue(text) : this.Items.IndexOf(text);
+                    if (index < 0 && this.camelCell != null)
+                    {
+                        // 値が見つからなければ表示の文字でも探す
+                        index = this.Items.IndexOf(text);
+                    }
+                    this.SelectedIndex = index;
+                    if (index < 0 && this.DropDownStyle != ComboBoxStyle.DropDownList)
+                    {
+                        this.Text = text;
+                    }
+                }
+                finally
+                {
+                    this.camelLoading = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 入力できるか
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool Editable
+        {
+            get { return this.camelEditable; }
+            set
+            {
+                this.camelEditable = value;
+                this.Enabled = value;
+            }
+        }
+
+        #endregion
+
+        #region 入力
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (!this.camelLoading && this.camelEditable)
+            {
+                this.camelIsInput = true;
+            }
+        }
+
+        protected override void OnSelectionChangeCommitted(EventArgs e)
+        {
+            base.OnSelectionChangeCommitted(e);
+            if (!this.camelLoading && this.camelEditable)
+            {
+                this.camelIsInput = true;
+                if (!this.camelIsNoChangeBeforeCalc && this.CommitRequest != null)
+                {
+                    this.CommitRequest(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (!this.camelLoading && this.camelEditable && this.DropDownStyle != ComboBoxStyle.DropDownList)
+            {
+                this.camelIsInput = true;
+            }
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (LaKeys.Raise(this, this.MoveKey, keyData))
+            {
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        #endregion
+    }
+}
