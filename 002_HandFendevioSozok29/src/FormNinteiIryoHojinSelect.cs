@@ -1,0 +1,218 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Hand.Fendevio.Lambda;
+using Hand.Fendevio.Sozok29;
+
+namespace CommonSozoku
+{
+    /// <summary>
+    /// 医療法人の持分の納税猶予 (第8の4表・付表) の認定医療法人の一覧 (表 S085A01: C20 順位、C21 キー、C22 名称、C11 相続人コード、
+    /// C23 放棄区分・C24 その表示) の編集ダイアログ (FormMain.Form_S085SubForm)。全ての行を順位の順に並べます。
+    /// 行の編集は作業項目 S085A0_T_… を通して CalculateDefault.MakeWorkTable_S085A01 (読込み) と
+    /// CalculateDefaultToTable.S085A0_POST (書込み: 0 新規・1 変更・2 削除 (順位の振り直し込み)・3 上へ・4 下へ) で行い、
+    /// 編集のあとに各ボタンのイベントで帳票ID・行のキー (C21)・順位 (C20) を FormMain に渡します。
+    /// 行の編集は計算を止めて行うので、再計算は FormMain (イベントの受け手・閉じたあとの RecalculationProc) にまかせます。
+    /// </summary>
+    public class FormNinteiIryoHojinSelect : FormSelectBase
+    {
+        #region 定数
+
+        private const string TABLE = "S085A01";
+
+        #endregion
+
+        #region イベント
+
+        /// <summary>新規で行を加えたあと</summary>
+        public event Event_RowButton ButtonNewClick;
+
+        /// <summary>変更で行を書き換えたあと</summary>
+        public event Event_RowButton ButtonChangeClick;
+
+        /// <summary>削除で行を消したあと (C21・C20 は消した行の値)</summary>
+        public event Event_RowButton ButtonDeleteClick;
+
+        /// <summary>上へで順位を入れ替えたあと</summary>
+        public event Event_RowButton ButtonUpClick;
+
+        /// <summary>下へで順位を入れ替えたあと</summary>
+        public event Event_RowButton ButtonDownClick;
+
+        #endregion
+
+        #region フィールド
+
+        private TextBox camelNameBox;
+        private ComboBox camelHeirBox;
+        private ComboBox camelHoukiBox;
+
+        #endregion
+
+        #region コンストラクタ
+
+        public FormNinteiIryoHojinSelect()
+        {
+        }
+
+        /// <summary>
+        /// 認定医療法人の編集ダイアログを作ります。
+        /// </summary>
+        /// <param name="D_">申告書データ</param>
+        /// <param name="id_">帳票ID (S085F1・S085S0・TEZ000 など)</param>
+        /// <param name="enable_">対象の行があるか</param>
+        /// <param name="check_">帳票を作成する設定か</param>
+        public FormNinteiIryoHojinSelect(DataManager D_, string id_, bool enable_, bool check_)
+            : base(D_, id_, 0)
+        {
+            this.Text = "認定医療法人の一覧";
+            this.AddColumn("順位", 50, true);
+            this.AddColumn("医療法人名", 200, false);
+            this.AddColumn("相続人等", 140, false);
+            this.AddColumn("区分", 90, false);
+            this.SetButtons(true, true, true, true, false);
+
+            this.camelNameBox = this.AddInputText("textName", "医療法人名");
+            this.camelHeirBox = this.AddInputCombo("comboHeir", "相続人等");
+            this.camelHoukiBox = this.AddInputCombo("comboHouki", "放棄の区分");
+            // 医療法人の持分の納税猶予の対象の相続人等 (KSOZK11.C49=0)
+            this.FillHeirs(this.camelHeirBox, "C49=0");
+            // S085A0_POST が C24 に書く表示と同じ
+            this.camelHoukiBox.Items.Add(new ListItem(0, "納税猶予"));
+            this.camelHoukiBox.Items.Add(new ListItem(1, "全て放棄"));
+            this.camelHoukiBox.Items.Add(new ListItem(2, "一部放棄"));
+            this.camelHoukiBox.SelectedIndex = 0;
+
+            if (!enable_)
+            {
+                this.SetMessage("認定医療法人がありません。新規で入力してください。");
+            }
+            else if (!check_)
+            {
+                this.SetMessage("この帳票は「作成しない」に設定されています。");
+            }
+        }
+
+        #endregion
+
+        #region 一覧
+
+        protected override DataRow[] GetRows()
+        {
+            return this.D.T.Tables[TABLE].Select(null, "C20");
+        }
+
+        protected override string[] GetTexts(DataRow row_)
+        {
+            return new string[] { ToText(row_["C20"]), ToText(row_["C22"]), this.HeirName(ToInt(row_["C11"])), ToText(row_["C24"]) };
+        }
+
+        protected override void RowSelected(DataRow row_)
+        {
+            this.camelNameBox.Text = row_ == null ? string.Empty : ToText(row_["C22"]);
+            SelectValue(this.camelHeirBox, row_ == null ? 0 : ToInt(row_["C11"]));
+            SelectValue(this.camelHoukiBox, row_ == null ? 0 : ToInt(row_["C23"]));
+        }
+
+        #endregion
+
+        #region 編集
+
+        /// <summary>
+        /// 作業項目を新規の既定値にし (MakeWorkTable_S085A01 の 0)、入力欄の値を入れて行を加えます (S085A0_POST の 0)。
+        /// </summary>
+        protected override DataRow ExecNew()
+        {
+            this.WriteWorkItems(0, 0);
+            CalculateDefaultToTable.S085A0_POST(this.D, 0, 0, 0);
+            this.D.Modified = true;
+            DataRow row = this.FindRow(MaxOf(this.D.T.Tables[TABLE], "C21", null));
+            if (row != null)
+            {
+                Raise(this.ButtonNewClick, this.IsID, row);
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// 作業項目に選んだ行を読み (MakeWorkTable_S085A01 の 1)、入力欄の値を入れて書き戻します (S085A0_POST の 1)。
+        /// </summary>
+        protected override bool ExecChange(DataRow row_)
+        {
+            int c21 = ToInt(row_["C21"]);
+            this.WriteWorkItems(1, c21);
+            CalculateDefaultToTable.S085A0_POST(this.D, 1, c21, 0);
+            this.D.Modified = true;
+            Raise(this.ButtonChangeClick, this.IsID, row_);
+            return true;
+        }
+
+        /// <summary>
+        /// 選んだ行を消します (S085A0_POST の 2。順位も振り直します)。
+        /// </summary>
+        protected override bool ExecDelete(DataRow row_)
+        {
+            int c21 = ToInt(row_["C21"]);
+            int c20 = ToInt(row_["C20"]);
+            CalculateDefaultToTable.S085A0_POST(this.D, 2, c21, 0);
+            if (this.FindRow(c21) != null)
+            {
+                return false;
+            }
+            this.D.Modified = true;
+            if (this.ButtonDeleteClick != null)
+            {
+                this.ButtonDeleteClick(this.IsID, c21, c20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 順位を一つ上 (S085A0_POST の 3) / 下 (4) の行と入れ替えます。
+        /// </summary>
+        protected override bool ExecMove(DataRow row_, DataRow other_, bool up_)
+        {
+            int c20 = ToInt(row_["C20"]);
+            CalculateDefaultToTable.S085A0_POST(this.D, up_ ? 3 : 4, 0, c20);
+            if (ToInt(row_["C20"]) == c20)
+            {
+                return false;
+            }
+            this.D.Modified = true;
+            Raise(up_ ? this.ButtonUpClick : this.ButtonDownClick, this.IsID, row_);
+            return true;
+        }
+
+        /// <summary>
+        /// 作業項目を作り (MakeWorkTable_S085A01)、入力欄の値を作業項目 (S085A0_T_1_1_22 医療法人名、_11 相続人コード、_23 放棄区分) に入れます。
+        /// </summary>
+        /// <param name="boolType_">0 新規 (既定値)、1 変更 (行 C21 の値)</param>
+        /// <param name="C21_">変更する行のキー</param>
+        private void WriteWorkItems(int boolType_, int C21_)
+        {
+            this.EditWithoutCalculate(delegate
+            {
+                CalculateDefault.MakeWorkTable_S085A01(this.D, boolType_, C21_);
+                this.D["S085A0_T_1_1_22"].S = this.camelNameBox.Text.Trim();
+                this.D["S085A0_T_1_1_11"].I = SelectedValue(this.camelHeirBox);
+                this.D["S085A0_T_1_1_23"].I = SelectedValue(this.camelHoukiBox);
+            });
+        }
+
+        private DataRow FindRow(int c21_)
+        {
+            DataRow[] rows = this.D.T.Tables[TABLE].Select("C21=" + c21_.ToString());
+            return rows.Length == 0 ? null : rows[0];
+        }
+
+        private static void Raise(Event_RowButton event_, string id_, DataRow row_)
+        {
+            if (event_ != null)
+            {
+                event_(id_, ToInt(row_["C21"]), ToInt(row_["C20"]));
+            }
+        }
+
+        #endregion
+    }
+}

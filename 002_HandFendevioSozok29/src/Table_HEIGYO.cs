@@ -1,0 +1,17 @@
+using Hand.Fendevio.Lambda;
+
+namespace Hand.Fendevio.Sozok29
+{
+    /// <summary>
+    /// 不動産貸付業の評価明細書の入力画面: 評価の一覧で選んだ1件 (HEIGYO1 の C1 が評価の番号。印刷と同じ) の記録。
+    /// まだ行がなければ、その番号で作ります。
+    /// </summary>
+    public class Table_HEIGYO : FormMDIBaseSozokBase
+    {
+        public Table_HEIGYO(DataManager D, int C1_)
+            : base(D, "HEIGYO", "HEIGYO1", "C1", C1_)
+        {
+            this.EnsurePlainRecord(this.AddPlainRecord("HEIGYO1", "C1={0}"));
+        }
+    }
+}
