@@ -67,8 +67,8 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
-        /// 財産の画面: 種類 kind の空き行に細目と価額を入れ、取得者ごとの行 (SZAKYO1、WZAKYO1 の書き戻しと同じ列) を作り、
-        /// 分割されていない残りを C213 (未分割) に入れます。
+        /// 財産の画面: 種類 kind の空き行に細目と価額を入れ、取得者ごとの行 (SZAKYO1、WZAKYO1 の書き戻しと同じ列) を作ります。
+        /// 取得者の価額 C219 と未分割の残り C213 は計算が求めます。
         /// </summary>
         private static void AddAsset(DataManager D, int kind, string item, decimal value, params (int heir, decimal amount)[] acquirers)
         {
@@ -76,7 +76,6 @@ namespace Sozok29.Tests
             DB.SZAIRI1Row asset = (DB.SZAIRI1Row)db.SZAIRI1.Select("C2=" + kind + " AND " + SozokCommonCls.SZAIRI1_Where1, "C3")[0];
             asset.C101 = item;
             asset.C124 = value;
-            decimal divided = 0;
             for (int i = 0; i < acquirers.Length; i++)
             {
                 DB.KSOZK11Row heir = CalculateCommon.IsKSOZK11Row(D, acquirers[i].heir);
@@ -90,11 +89,9 @@ namespace Sozok29.Tests
                 row.C101 = heir.C1;
                 row.C102 = heir.C2;
                 row.C111 = heir.C11;
-                row.C215 = row.C219 = acquirers[i].amount;
+                row.C215 = acquirers[i].amount;
                 db.SZAKYO1.AddSZAKYO1Row(row);
-                divided += acquirers[i].amount;
             }
-            asset.C213 = value - divided;
         }
 
         /// <summary>

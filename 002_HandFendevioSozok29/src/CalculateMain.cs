@@ -125,6 +125,7 @@ namespace Hand.Fendevio.Sozok29
                 return;
             }
 
+            ExecuteAllZaisan(D);
             Execute(D, eventArgs_, camelAllOrder);
 
             if (camelKSOZK1.IsCloseKoseiForm)
@@ -167,7 +168,52 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public static void ExecuteSZAIRI(DataManager D, int C1_)
         {
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                DB.SZAIRI1Row row = CalculateCommon.IsSZAIRI1Row(D, C1_);
+                if (row != null)
+                {
+                    ZaisanCalculate(D, row);
+                }
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
             Execute(D, EventArgs.Empty, "S11F21", "S11F10");
+        }
+
+        /// <summary>
+        /// 財産 1 件の価額: 第11表の価額 C216・C220 は価額 C124 (利用者が確定した値 (属性 3) はそのまま)、
+        /// 取得者ごとの価額 SZAKYO1.C219 は取得額 C215、未分割の価額 C213 は C220 から取得者の価額の合計を引いた残り。
+        /// 生命保険金等から作った財産 (F2) は第9表・第10表の計算 (S09001) が求めます。
+        /// </summary>
+        private static void ZaisanCalculate(DataManager D, DB.SZAIRI1Row row_)
+        {
+            if (row_.F2)
+            {
+                return;
+            }
+            if (row_.A_C216 != 3)
+            {
+                row_.C216 = row_.C124;
+            }
+            if (row_.A_C220 != 3)
+            {
+                row_.C220 = row_.C124;
+            }
+            decimal divided = 0;
+            foreach (DB.SZAKYO1Row kyoRow in ((DB)D.T).SZAKYO1.Select("C2=" + row_.C1 + " AND C101<>0"))
+            {
+                if (kyoRow.A_C219 != 3)
+                {
+                    kyoRow.C219 = kyoRow.C215;
+                }
+                divided += kyoRow.C219;
+            }
+            row_.C213 = row_.C220 - divided;
         }
 
         /// <summary>
@@ -213,6 +259,26 @@ namespace Hand.Fendevio.Sozok29
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// 全ての財産の価額 (ZaisanCalculate)。第15表・第11表の計算の前に求めます。
+        /// </summary>
+        private static void ExecuteAllZaisan(DataManager D)
+        {
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                foreach (DB.SZAIRI1Row row in ((DB)D.T).SZAIRI1.Select(SozokCommonCls.SZAIRI1_Where))
+                {
+                    ZaisanCalculate(D, row);
+                }
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
         }
 
         private static void Execute(DataManager D, EventArgs eventArgs_, params string[] formNames_)
