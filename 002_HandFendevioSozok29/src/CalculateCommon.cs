@@ -557,6 +557,42 @@ namespace Hand.Fendevio.Sozok29
         }
 
         /// <summary>
+        /// 第11・11の2表の付表2の3 (S11F231) の行を表の番号 (C1) で返します。
+        /// </summary>
+        public static DB.S11F231Row IsS11F231Row(DataManager D, int C1_)
+        {
+            return IsRow(D, "S11F231", "C1=" + C1_.ToString()) as DB.S11F231Row;
+        }
+
+        /// <summary>
+        /// 第11・11の2表の付表2の3 (S11F231) の行を表の番号 (C1) で返します。
+        /// IsMake_ が true で行がないときは、その番号の行を作って返します (番号が 0 以下なら作りません)。
+        /// </summary>
+        public static DB.S11F231Row IsS11F231Row(DataManager D, int C1_, bool IsMake_)
+        {
+            DB.S11F231Row row_ = IsS11F231Row(D, C1_);
+            if (row_ != null || !IsMake_ || C1_ <= 0) return row_;
+
+            DB.S11F231DataTable table_ = ((DB)D.T).S11F231;
+            bool invokeEvent_ = D.InvokeEvent;
+            try
+            {
+                // 空の表を作るだけなので計算はしません
+                D.InvokeEvent = false;
+                row_ = table_.NewS11F231Row();
+                object max_ = table_.Compute("MAX(VIEWIDX)", string.Empty);
+                row_.VIEWIDX = (max_ is DBNull ? 0 : (int)max_) + 1;
+                row_.C1 = C1_;
+                table_.AddS11F231Row(row_);
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent_;
+            }
+            return row_;
+        }
+
+        /// <summary>
         /// 第11の2表 (S112002) の行を相続人コード (C2) で返します。
         /// </summary>
         public static DB.S112002Row IsS112002Row(DataManager D, int C2_)
@@ -763,6 +799,36 @@ namespace Hand.Fendevio.Sozok29
         }
 
         #endregion
+
+        #endregion
+
+        #region 入力画面の設定
+
+        /// <summary>
+        /// データごとの、入力画面を一覧を通さずに開けるか (帳票ID → 開けるか)。データと一緒に消えます。
+        /// </summary>
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<DataSet, System.Collections.Generic.Dictionary<string, bool>> camelWindowFormConfig =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<DataSet, System.Collections.Generic.Dictionary<string, bool>>();
+
+        /// <summary>
+        /// 入力画面 id_ を一覧 (選択のダイアログ) を通さずに開けるか。
+        /// 対象の行がなくて開けないとした画面 (IsWindowFormConfig(D, id_, false)) は、一覧の「新規」で開けるに戻るまで false です。
+        /// </summary>
+        public static bool IsWindowFormConfig(DataManager D, string id_)
+        {
+            bool enable_;
+            if (D == null || D.T == null) return true;
+            return !camelWindowFormConfig.GetOrCreateValue(D.T).TryGetValue(id_, out enable_) || enable_;
+        }
+
+        /// <summary>
+        /// 入力画面 id_ を一覧を通さずに開けるかを、今のデータについて覚えます。
+        /// </summary>
+        public static void IsWindowFormConfig(DataManager D, string id_, bool enable_)
+        {
+            if (D == null || D.T == null) return;
+            camelWindowFormConfig.GetOrCreateValue(D.T)[id_] = enable_;
+        }
 
         #endregion
     }

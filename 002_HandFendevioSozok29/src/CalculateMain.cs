@@ -156,11 +156,13 @@ namespace Hand.Fendevio.Sozok29
 
         /// <summary>
         /// 再計算を待つグループを空にして、画面の初期表示に備えます。
+        /// 新しいデータには相続人等の合計の行 (KSOZK11 の C1=0) がないので作ります (行があれば何もしません)。
         /// </summary>
         public static void Make_CalculateGroup(DataManager D)
         {
             IsCalculateGroup = 0;
             IsCalculateDBName = string.Empty;
+            if (D != null && D.T is DB && !D.IsReadOnly) CalculateDefault.DefaultKSOZK1_SUM(D);
         }
 
         /// <summary>

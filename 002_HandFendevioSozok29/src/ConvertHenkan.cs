@@ -5,7 +5,7 @@ using Hand.Fendevio.Lambda;
 using Hand.Fendevio.FendevioCommon2;
 using Hand.Fendevio.FendevioShared29;
 
-using Hand.Fendevio.DB;
+using static Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29
 {

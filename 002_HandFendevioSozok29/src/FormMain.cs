@@ -175,7 +175,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 個人番号クラウド登録用XMLデータ作成
         /// </summary>
-        /// <param name="mode_">create　(初回登録・更新)、destroy  (廃棄通知)</param>
+        /// <param name="mode_">Upload (クラウドへ登録)、Download (クラウドから取得)</param>
         /// <param name="id_">印刷ID</param>
         /// <param name="tyohyoN_">帳票Ｎｏ</param>
         /// <param name="rangeItems_">使用しないNULL</param>
@@ -415,15 +415,15 @@ namespace Hand.Fendevio.Sozok29
             TopMenuInit();
 
             System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
-            Stream resourceStream = assembly.GetManifestResourceStream("Hand.Fendevio.Sozok29.MenuData.xml");
-            StreamReader reader = new StreamReader(resourceStream, Encoding.GetEncoding("UTF-8"));
-            // The menu XML must be read before the schema load so its MainMenu table can be copied
-            // into the data set after the change events are entered.
-            mainMenuDataSet.ReadXml(reader);
+            using (Stream resourceStream = assembly.GetManifestResourceStream("Hand.Fendevio.Sozok29.MenuData.xml"))
+            using (StreamReader reader = new StreamReader(resourceStream, Encoding.GetEncoding("UTF-8")))
+                // The menu XML must be read before the schema load so its MainMenu table can be copied
+                // into the data set after the change events are entered.
+                mainMenuDataSet.ReadXml(reader);
 
-            resourceStream = assembly.GetManifestResourceStream("Hand.Fendevio.Sozok29.Sozok2017.xsd");
-            reader = new StreamReader(resourceStream, Encoding.GetEncoding("UTF-8"));
-            _dataManager.T.ReadXmlSchema(reader);
+            using (Stream resourceStream = assembly.GetManifestResourceStream("Hand.Fendevio.Sozok29.Sozok2017.xsd"))
+            using (StreamReader reader = new StreamReader(resourceStream, Encoding.GetEncoding("UTF-8")))
+                _dataManager.T.ReadXmlSchema(reader);
 
             _dataManager.DBChangeEventEntry();
             // A copy is added because a DataTable can belong to only one DataSet, and

@@ -17,10 +17,9 @@ namespace Hand.Fendevio.Sozok29
         {
             try
             {
-                // The lookup returns 0 for a combination it does not know, not -1, so an unknown
-                // screen is still passed on to ShowPDFHelp with page 0.
+                // The lookup returns 0 for a combination it does not know, and then no page opens.
                 int index = GetHelpPage(ID_, KUBUN_, SELECTTAB_);
-                if (index != -1)
+                if (index > 0)
                 {
                     ShowHelp.ShowPDFHelp(index);
                 }
@@ -39,7 +38,7 @@ namespace Hand.Fendevio.Sozok29
             try
             {
                 int index = GetHelpPage(FormName_);
-                if (index != -1)
+                if (index > 0)
                 {
                     ShowHelp.ShowPDFHelp(index);
                 }

@@ -39,8 +39,8 @@ namespace Hand.Fendevio.Sozok29
             if (!Hand.Fendevio.Lambda.Utility.IsDuplexExecution("魔法陣 相続税 平成29年改訂版"))
             {
                 // Splash.exe runs as a separate process and is not waited on, so the main form
-                // loads while the splash shows; 5 is SW_SHOW.
-                ShellExecute(IntPtr.Zero, "open", "Splash.exe", null, null, 5);
+                // loads while the splash shows; 5 is SW_SHOW. Without shell32.dll (Mono) it starts without the splash.
+                try { ShellExecute(IntPtr.Zero, "open", "Splash.exe", null, null, 5); } catch (Exception) { }
                 Application.EnableVisualStyles();
                 // Must run before any form is created.
                 Application.SetCompatibleTextRenderingDefault(false);

@@ -22,7 +22,7 @@ namespace Hand.Fendevio.Sozok29
                 : base(id_, ds_)
             {
                 base.drawClasses.Add(new DrawDATLST(id_, "SozokPrn29.dll", ds_));
-                base.drawClasses[0].TargetFlags = 1;
+                ((DrawClass)base.drawClasses[0]).TargetFlags = 1;
             }
 
             private class DrawDATLST : DrawClass
@@ -109,7 +109,7 @@ namespace Hand.Fendevio.Sozok29
                 : base(id_, ds_)
             {
                 base.drawClasses.Add(new DrawLOGLST(id_, "SozokPrn29.dll", ds_));
-                base.drawClasses[0].TargetFlags = 1;
+                ((DrawClass)base.drawClasses[0]).TargetFlags = 1;
             }
 
             private class DrawLOGLST : DrawClass

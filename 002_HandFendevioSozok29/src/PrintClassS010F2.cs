@@ -97,11 +97,10 @@ namespace Hand.Fendevio.Sozok29
             this.SetSelectedItems();
 
             //印刷対象のレコードリスト
-            List<DB.HSANRI1Row> _recList = new List<DB.HSANRI1Row>();
-            // Rows are cast to DB.HSANRI1Row, and any row of a different type becomes null here.
+            List<DB.S010F21Row> _recList = new List<DB.S010F21Row>();
             foreach (DataRow dr in ((DrawClass)this.DrawClasses[0]).DataRows[0])
             {
-                _recList.Add(dr as DB.HSANRI1Row);
+                _recList.Add(dr as DB.S010F21Row);
             }
 
             //印刷対象のページリスト（印刷を行なうページ）

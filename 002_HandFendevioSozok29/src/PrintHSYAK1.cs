@@ -53,7 +53,7 @@ namespace Hand.Fendevio.Sozok29
                 // single row.
                 drawcls1.DataRows = new DataRow[1][];
                 drawcls1.DataRows[0] = new DataRow[] { dr11 };
-                if (PrintBy != PrintBy.表示対象のみ || (PrintBy == PrintBy.表示対象のみ && HSYAK2DataExists(dr11)))
+                if (PrintBy != PrintByFormType.白紙印刷 || (PrintBy == PrintByFormType.白紙印刷 && HSYAK2DataExists(dr11)))
                 {
                     drawclsAll.Add(drawcls2 = new PrintHSYAK1.DrawHSYAK2("HSYAK2", "SozokPrn29.dll", base.DataManager));
                     drawcls2.DataRows = new DataRow[1][];

@@ -30,7 +30,7 @@ namespace Hand.Fendevio.Sozok29 {
             base.SetSelectedItems();
             // 空の行を除く
             int CountTrimRow = PrintSozokuCommonCls.TrimEmptyRow(ref ((SozokuDrawClass)DrawClasses[0]).DataRows[0]
-                , ((Sozok29DataManager)DataManager).T.Tables[DBID], new string[] { "C1" });
+                , DataManager.T.Tables[DBID], new string[] { "C1" });
             ((SozokuDrawClass)DrawClasses[0]).MaxPageNo = 
                 CountTrimRow > 0 ? ((CountTrimRow + (ROWNUM_PERPAGE - 1)) / ROWNUM_PERPAGE) : 1;
         }

@@ -65,10 +65,10 @@ namespace Hand.Fendevio.Sozok29
                 DrawHTOTI3 dtchtoti3 = null;
                 list_.Add(dtchtoti1 = new DrawHTOTI1("HTOTI1", "SozokPrn29.dll", this.DataManager)); dtchtoti1.DataRows = new DataRow[1][];
                 dtchtoti1.DataRows[0] = new DataRow[] { dr_ };
-                // When not printing by coordinates, HTOTI2 is always added, even if it would be
+                // Outside blank-paper printing, HTOTI2 is always added, even if it would be
                 // blank.
-                if (this.PrintBy != SozokuUtility.SozokPrintBy.座標印刷 ||
-                    (this.PrintBy == SozokuUtility.SozokPrintBy.座標印刷 && HTOTI2DataExists(dr_)))
+                if (this.PrintBy != PrintByFormType.白紙印刷 ||
+                    (this.PrintBy == PrintByFormType.白紙印刷 && HTOTI2DataExists(dr_)))
                 {
                     list_.Add(dtchtoti2 = new DrawHTOTI2("HTOTI2", "SozokPrn29.dll", this.DataManager)); dtchtoti2.DataRows = new DataRow[1][];
                     dtchtoti2.DataRows[0] = new DataRow[] { dr_ };

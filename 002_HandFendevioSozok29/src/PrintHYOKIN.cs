@@ -59,7 +59,7 @@ namespace Hand.Fendevio.Sozok29
                     // (for example record 13 is page 2) is marked to be kept.
                     if ((int)reclist_[recnum_][colname_] == value_)
                     {
-                        if (pageverlist_.IndexOf(recnum_) >= 0) break;
+                        if (pageverlist_.IndexOf((recnum_ / ROWNUM_PERPAGE) + 1) >= 0) break;
                         pageverlist_.Add((recnum_ / ROWNUM_PERPAGE) + 1);
                         break;
                     }

@@ -64,7 +64,7 @@ namespace Hand.Fendevio.Sozok29
                     if ((int)reclist_[recnum_][colname_] == value_)
                     {
                         // Each selection keeps only the page that holds its first matching record.
-                        if (pageverlist_.IndexOf(recnum_) >= 0) break;
+                        if (pageverlist_.IndexOf((recnum_ / ROWNUM_PERPAGE) + 1) >= 0) break;
                         pageverlist_.Add((recnum_ / ROWNUM_PERPAGE) + 1);
                         break;
                     }

@@ -3,7 +3,7 @@ using Hand.Fendevio.Sozok29.Print;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
 using System.Data;
-using DB;
+using static Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29
 {

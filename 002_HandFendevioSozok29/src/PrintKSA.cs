@@ -146,7 +146,7 @@ namespace Hand.Fendevio.Sozok29
                 {
                     case "PRINT_SYUSEI":
                         // 相続人は1レコードとなる
-                        if (this.DataRows.Length > 0)
+                        if (this.DataRows[0].Length > recno_)
                         {
                             //修正前の(修正)判定用
                             string oldflg = ((DB.KZYUZO1Row[])this.DataManager.T.Tables["KZYUZO1"].Select("C2=" + ((DB.KSA0201Row)this.DataRows[0][recno_]).C2.ToString()))[0].C31;
@@ -396,9 +396,9 @@ namespace Hand.Fendevio.Sozok29
                         ((DrawKSA030)drawClasses[rno]).MaxPageNo = (rows3.Count > 0) ? (rows3.Count + (ROWNUM_PERPAGE - 1)) / (ROWNUM_PERPAGE) : 1;
 
                         //付表1の印刷
-                        if (PrintBy != Enumerators.PrintBy.PrintBy99) //被相続人ごとに連動して印刷
+                        if (PrintBy != PrintByFormType.白紙印刷) //被相続人ごとに連動して印刷
                         {
-                            // Outside PrintBy99, the attachment always prints with each decedent's
+                            // Outside blank-paper printing, the attachment always prints with each decedent's
                             // form.
                             rno = drawClasses.Add(new DrawKSA031("KSA031", "SozokPrn29.dll", DataManager));
                             ((DrawKSA031)drawClasses[rno]).DataRows = new DataRow[1][];
@@ -407,7 +407,7 @@ namespace Hand.Fendevio.Sozok29
                         }
                         else //付表１に値がある場合のみ出力
                         {
-                            // Under PrintBy99, the attachment is added only when at least one of
+                            // In blank-paper printing, the attachment is added only when at least one of
                             // these attachment fields is non-empty or non-zero.
                             if (row1.C1104 != string.Empty ||
                                 row1.C1190 != 0 || row1.C1204 != string.Empty || row1.C1290 != 0 || row1.C1302 != 0 ||

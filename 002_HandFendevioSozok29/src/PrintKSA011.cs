@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using DB;
+using static Hand.Fendevio.Sozok29.DB;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Sozok29.Print;
@@ -63,7 +63,7 @@ namespace Hand.Fendevio.Sozok29
             drawClasses.Add(new DrawKSA011("KSA011", "SozokPrn29.dll", DataManager));
             // Returns the first draw class, which is the one just added only if drawClasses was
             // empty before.
-            return drawClasses[0];
+            return (DrawClass)drawClasses[0];
         }
 
         private class DrawKSA011 : SozokuDrawClass
@@ -86,7 +86,7 @@ namespace Hand.Fendevio.Sozok29
                 switch (outrec_.FieldName.ToString())
                 {
                     case "PRINT_SYUSEI":
-                        if (DataRows.Length > 0)
+                        if (DataRows[0].Length > recno_)
                         {
                             //合計の場合など修正なしの場合はない
                             String syusei = ((KZYUZO1Row[])DataManager.T.Tables["KZYUZO1"].Select("C2=" + ((KSA0111Row)DataRows[0][recno_]).C2.ToString()))[0].C31;

@@ -1,6 +1,6 @@
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
-using Hand.Fendevio.Lambda.Print.DrawClass;
+using static Hand.Fendevio.Lambda.Print.DrawClass;
 using Hand.Fendevio.Common;
 
 namespace Hand.Fendevio.Sozok29

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
-using Hand.Fendevio.Lambda.Print.DrawClass;
+using static Hand.Fendevio.Lambda.Print.DrawClass;
 using System.Data;
 using Hand.Fendevio.Common;
 

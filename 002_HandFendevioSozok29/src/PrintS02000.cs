@@ -1,7 +1,7 @@
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Sozok29.Print;
-using Hand.Fendevio.Sozok29.DB;
+using static Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29
 {
@@ -30,7 +30,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 // Empty rows are trimmed first so the page count depends on filled rows alone.
                 int DataCount = PrintSozokuCommonCls.TrimEmptyRow(
-                    ref this.DataRows[0], this.DataManager.T["S020001"]);
+                    ref this.DataRows[0], this.DataManager.T.Tables["S020001"]);
 
                 // Round up to whole pages: 10 filled rows give (10 + 8) / 9 = 2 pages, 9 rows give
                 // 1. With no filled rows a single page is still printed.

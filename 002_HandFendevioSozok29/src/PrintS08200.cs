@@ -7,8 +7,8 @@ using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Schema;
 using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Schema.Sozoku;
-using DB = Hand.Fendevio.Schema.Sozoku.C2929.C82;
-using DBFIELD = Hand.Fendevio.Schema.Sozoku.C2929.C82.DB;
+using DB = Hand.Fendevio.Sozok29.DB;
+using DBFIELD = Hand.Fendevio.Sozok29.DB;
 
 namespace Hand.Fendevio.Sozok29 {
     #region プリントクラス

@@ -56,7 +56,8 @@ namespace Hand.Fendevio.Sozok29
                 #endregion
 
                 // Heir rows and their count come from KSOZK11 only when this item is 0. Otherwise
-                // rowCountSozok stays 0 and heirs add no continuation pages.
+                // rowCountSozok stays 0, the heir blocks stay empty and heirs add no continuation pages.
+                S11FSZAIRI1Rows = new DataRow[0];
                 if (DataManager["S11F10_T_3_1_1"].I == 0)
                 {
                     S11FSZAIRI1Rows = DataManager.T.Tables["KSOZK11"].Select("C37=0 AND C1<>0", "C1");

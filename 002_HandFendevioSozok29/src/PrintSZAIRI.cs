@@ -1,6 +1,6 @@
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
-using Hand.Fendevio.Lambda.Print.DrawClass;
+using static Hand.Fendevio.Lambda.Print.DrawClass;
 using Hand.Fendevio.Sozok29.Print;
 using System.Collections.Generic;
 using System.Data;
@@ -387,14 +387,13 @@ namespace Hand.Fendevio.Sozok29
                         }
                         break;
                     case "SZAIRI_D_1_C122":            
-                        if (SozokuUtility.StringToDecimal(DataRows[0][recno_]["C122"].ToString()) == 0)
+                        if (DataRows[0].Length <= recno_ || SozokuUtility.StringToDecimal(DataRows[0][recno_]["C122"].ToString()) == 0)
                         {
                             outrec_.IsPrint = false;
                         }
                         else if (outrec_.Jyoken.個別判定要素 == "×")
                         {
-                            // Indexes equal to Length are not caught by this check.
-                            if (DataRows[0].Length < recno_)
+                            if (DataRows[0].Length <= recno_)
                                 outrec_.IsPrint = false;
                             else if (SozokuUtility.StringToDecimal(DataRows[0][recno_]["C122"].ToString()) == 0 || SozokuUtility.StringToDecimal(DataRows[0][recno_]["C123"].ToString()) == 0)
                                 outrec_.IsPrint = false;

@@ -45,6 +45,67 @@ namespace Hand.Fendevio
 
         #endregion
 
+        #region 起動時の設定
+
+        /// <summary>
+        /// 一覧 (選択のダイアログ) ごとの、最後に選んだ行の位置 (帳票ID → 位置)
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, int> camelSelectFormIndex = new System.Collections.Generic.Dictionary<string, int>();
+
+        /// <summary>
+        /// 類似の項目の表 (リソースの CSV の各行を "," で分けたもの)
+        /// </summary>
+        private static readonly System.Collections.Generic.List<string[]> camelRuijiFields = new System.Collections.Generic.List<string[]>();
+
+        /// <summary>
+        /// 起動時の設定。一覧で覚えている行の位置を消します。
+        /// </summary>
+        public static void FirstSetting()
+        {
+            camelSelectFormIndex.Clear();
+        }
+
+        /// <summary>
+        /// 類似の項目の表を、このプログラムに埋め込んだ CSV (UTF-8) から読みます。リソースがなければ表は空のままです。
+        /// </summary>
+        /// <param name="resourceName_">リソースの名前 ("Hand.Fendevio.Sozok29.RuijiH29.csv")</param>
+        public static void ReadRuijiFields(string resourceName_)
+        {
+            camelRuijiFields.Clear();
+            using (System.IO.Stream stream_ = typeof(SozokCommonCls).Assembly.GetManifestResourceStream(resourceName_))
+            {
+                if (stream_ == null) return;
+                using (System.IO.StreamReader reader_ = new System.IO.StreamReader(stream_, System.Text.Encoding.UTF8))
+                {
+                    string line_;
+                    while ((line_ = reader_.ReadLine()) != null)
+                    {
+                        if (line_.Trim().Length > 0) camelRuijiFields.Add(line_.Split(','));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 一覧 id_ で最後に選んだ行の位置 (まだなければ 0)
+        /// </summary>
+        public static int Get_SelectForm_Index(string id_)
+        {
+            int index_;
+            return id_ != null && camelSelectFormIndex.TryGetValue(id_, out index_) ? index_ : 0;
+        }
+
+        /// <summary>
+        /// 一覧 id_ で選んだ行の位置を覚えます (一覧のボタンで開き直すときの最初の行)。
+        /// </summary>
+        public static void Set_SelectForm_Index(string id_, int index_)
+        {
+            if (id_ == null) return;
+            camelSelectFormIndex[id_] = index_ < 0 ? 0 : index_;
+        }
+
+        #endregion
+
         #region 財産 (SZAIRI1) の条件
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace Hand.Fendevio.Sozok29
                                 // Lets the cancel button of the printing dialog be processed
                                 // between pages.
                                 Application.DoEvents();
-                                if (PrintingDlg.IsCancel)
+                                if (PrintingDlg != null && PrintingDlg.IsCancel)
                                     IsAbort = true;
                             }
                             targetflags &= ~v;

@@ -383,7 +383,7 @@ namespace Hand.Fendevio.Sozok29
                         Row["data_id"] = dataID;
                         Row["name"] = pair.Value[2];
                         Row["mynumber"] = pair.Value[0];
-                        Row["delete_date"] = pair.Value[1];
+                        Row["deletedate"] = pair.Value[1];
                         Row.EndEdit();
 
                         DT_.Rows.Add(Row);
@@ -701,15 +701,10 @@ namespace Hand.Fendevio.Sozok29
                         {
                             KSOZK11row = dataRows[i] as DB.KSOZK11Row;
 
-                            if(!string.Equals(KSOZK11row.C200, string.Empty))
+                            if(!string.Equals(KSOZK11row.C200, string.Empty) && !mynumberIdlist.Contains(KSOZK11row.C200))
                             {
                                 // A cloud ID is requested once even when several people share it.
                                 // mynumberIdlist covers both name columns of the deceased table.
-                                if(mynumberIdlist.Contains(KSOZK11row.C200))
-                                {
-                                    continue;
-                                }
-
                                 mynumberIdlist.Add(KSOZK11row.C200);
                                 //一時用テーブル作成
                                 newRow = mynumberTable.NewRow();

@@ -258,5 +258,73 @@ namespace Hand.Fendevio.Sozok29
         }
 
         #endregion
+
+        #region 印刷の文字
+
+        /// <summary>
+        /// 割合の文字: 数値にして桁区切りを付け、小数点以下の後ろの 0 を除きます ("0.5000" → "0.5")。空なら空。
+        /// </summary>
+        public static string StringWariai(string value_)
+        {
+            if (value_ == null || value_.Trim() == string.Empty) return string.Empty;
+            return StringToDecimal(value_).ToString("#,0.##########", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 割合の文字 (StringWariai)。isZeroPrint_ が false なら 0 は空にします。
+        /// 10 文字を超えるときは項目の横の倍率 (Stretch) を縮めて範囲に収めます。
+        /// </summary>
+        public static string StringWariai(string value_, bool isZeroPrint_, ref Lambda.Print.OutRecClass outrec_)
+        {
+            string text_ = StringWariai(value_);
+            if (!isZeroPrint_ && StringToDecimal(value_) == 0) return string.Empty;
+            if (text_.Length > 10) outrec_.Stretch = 10f / text_.Length;
+            return text_;
+        }
+
+        /// <summary>
+        /// 割合の文字を小数点以下 keta_ 桁にします。isFixed_ が true なら桁数をそろえ ("0.50")、false なら後ろの 0 を除きます。
+        /// </summary>
+        public static string StringWariai(string value_, int keta_, bool isFixed_)
+        {
+            if (value_ == null || value_.Trim() == string.Empty) return string.Empty;
+            decimal d_ = Math.Round(StringToDecimal(value_), Math.Max(0, Math.Min(keta_, 28)), MidpointRounding.AwayFromZero);
+            string format_ = keta_ <= 0 ? "#,0" : "#,0." + new string(isFixed_ ? '0' : '#', keta_);
+            return d_.ToString(format_, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 数値の文字に桁区切りを付けます (小数点以下は書かれた桁まで: "1234.50" → "1,234.50")。数値でなければそのまま。
+        /// </summary>
+        public static string StringToDecimalFormat(string value_)
+        {
+            decimal d_;
+            string text_ = (value_ ?? string.Empty).Replace(",", string.Empty).Trim();
+            if (!decimal.TryParse(text_, NumberStyles.Number, CultureInfo.InvariantCulture, out d_)) return value_;
+            int scale_ = (decimal.GetBits(d_)[3] >> 16) & 0xFF;
+            return d_.ToString("N" + scale_, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 文字を Shift_JIS で length_ バイトに収めます。isStretch_ が true なら切らずに項目の横の倍率を縮め、
+        /// false なら収まる所で切ります。
+        /// </summary>
+        public static string StringCut(string value_, int length_, bool isStretch_, ref Lambda.Print.OutRecClass outrec_)
+        {
+            string text_ = value_ ?? string.Empty;
+            Encoding sjis_ = Encoding.GetEncoding("Shift_JIS");
+            int bytes_ = sjis_.GetByteCount(text_);
+            if (bytes_ <= length_ || length_ <= 0) return text_;
+            if (isStretch_)
+            {
+                outrec_.Stretch = (float)length_ / bytes_;
+                return text_;
+            }
+            int count_ = text_.Length;
+            while (count_ > 0 && sjis_.GetByteCount(text_.Substring(0, count_)) > length_) count_--;
+            return text_.Substring(0, count_);
+        }
+
+        #endregion
     }
 }

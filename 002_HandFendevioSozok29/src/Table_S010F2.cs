@@ -343,7 +343,7 @@ namespace Hand.Fendevio.Sozok29
 
                         break;
 
-                    case "S010F2_D_1_301":
+                    case "S010F2_D_1_C301":
 
                         if (e_.KeyEventArgs.Shift == false)
                         {

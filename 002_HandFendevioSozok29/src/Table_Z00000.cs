@@ -458,17 +458,17 @@ namespace Hand.Fendevio.Sozok29
         
         /// <summary>
         /// Selecting index 0 fires the combo handler, which loads the rows of the first category.
-        /// An empty combo throws here, and the throw is caught.
+        /// An empty combo is left unselected.
         /// </summary>
         private void IndexSelect()
         {
             try
             {
-                if (this.ultraTabControl1.Tabs[2].Visible && this.comboBox1.Items != null)
+                if (this.ultraTabControl1.Tabs[2].Visible && this.comboBox1.Items.Count > 0)
                 {
                     this.comboBox1.SelectedIndex = 0;
                 }
-                if (this.ultraTabControl1.Tabs[3].Visible && this.comboBox2.Items != null)
+                if (this.ultraTabControl1.Tabs[3].Visible && this.comboBox2.Items.Count > 0)
                 {
                     this.comboBox2.SelectedIndex = 0;
                 }

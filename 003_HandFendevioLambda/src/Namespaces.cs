@@ -1,5 +1,20 @@
 // 最初のコミットのファイルが using で名前を挙げるだけの名前空間 (ここにはまだ型がありません)
 namespace Hand.Fendevio.Lambda.DBInterface { internal static class NamespaceMarker { } }
 namespace Hand.Fendevio.Common { internal static class NamespaceMarker { } }
-namespace MyNumberAPI { internal static class NamespaceMarker { } }
 namespace Hand.Fendevio.Lambda.DB { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Utility { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.MPS { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.FendevioShared29 { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.FendevioCommon2.Encryption { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.FendevioCipher.Crypt { internal static class NamespaceMarker { } }
+namespace Hand.Lambda2 { internal static class NamespaceMarker { } }
+namespace Hand.Lambda2.Win { internal static class NamespaceMarker { } }
+namespace Hand.Lambda2.Win.NumberAll { internal static class NamespaceMarker { } }
+namespace Hand.Lambda2.Data { internal static class NamespaceMarker { } }
+namespace Hand.Lambda2.Printing { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Common2 { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Common2.ExHyoji { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Common2.Data { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Common2.KensaKekka { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.DenshiMaster2 { internal static class NamespaceMarker { } }
+namespace Hand.Fendevio.Shared29 { internal static class NamespaceMarker { } }

@@ -11,6 +11,7 @@ namespace Hand.Fendevio.FendevioCommon2
         {
             this.PreviewComboBoxSelectedValue = string.Empty;
             this.IsPrintIsanbuTitleLeft = true;
+            this.IsTP1_1_2 = true;
         }
 
         #region 個人番号の印字 (帳票ごと)
@@ -37,7 +38,7 @@ namespace Hand.Fendevio.FendevioCommon2
         /// <summary>第1表: 取得財産のない人も印字する</summary>
         public bool IsTP1_1_1 { get; set; }
 
-        /// <summary>第1表: 続きの用紙にも印字する</summary>
+        /// <summary>第1表: 各人の氏名・フリガナを印字する (承継の人以外。既定は印字する)</summary>
         public bool IsTP1_1_2 { get; set; }
 
         /// <summary>第1表の付表1の印字の設定</summary>

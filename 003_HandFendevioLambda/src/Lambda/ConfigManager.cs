@@ -20,6 +20,7 @@ namespace Hand.Fendevio.Lambda
             this.SelectDirectory = string.Empty;
             this.PdfViewer = string.Empty;
             this.PdfViewerArguments = "/A \"page={1}\" \"{0}\"";
+            this.MyNumberCloudAddress = string.Empty;
             this.SozokSetting = new ConfigSettingSozok();
         }
 
@@ -46,6 +47,9 @@ namespace Hand.Fendevio.Lambda
 
         /// <summary>PdfViewer に渡す引数 ({0} はマニュアルのファイル、{1} はページ)</summary>
         public string PdfViewerArguments { get; set; }
+
+        /// <summary>個人番号のクラウドの窓口のアドレス (例 "https://…/api/")。空ならクラウドを使いません。</summary>
+        public string MyNumberCloudAddress { get; set; }
 
         /// <summary>相続税の設定</summary>
         public ConfigSettingSozok SozokSetting { get; set; }
