@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using CommonSozoku;
 using Hand.Fendevio.Lambda;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
@@ -696,7 +695,6 @@ namespace Hand.Fendevio.Sozok29
         private void _FormZaisanSelect_ButtonNewClick(string IsID_)
         {
             CalculateCommon.IsWindowFormConfig(_dataManager, IsID_, true);
-            isShowingSZAIRIfromMessage = true;
         }
 
         /// <summary>

@@ -104,7 +104,7 @@ namespace Hand.Fendevio.Sozok29
         }
 
         /// <summary>
-        /// この受贈者の入力画面 (Table_KZYUZO: 受贈者の1行と特定贈与者) をダイアログで開き、閉じたら
+        /// この受贈者の入力画面 (Table_KZYUZO: 受贈者の1行と特定贈与者) をダイアログで開き (Esc で閉じる)、閉じたら
         /// 記録を作り直して、タブの表示・特定贈与者の一覧・明細を読み直します。開いている間は isShowForm_ が true です。
         /// </summary>
         private void ShowKZYUZOForm(ref bool isShowForm_)
@@ -119,6 +119,9 @@ namespace Hand.Fendevio.Sozok29
                     form.IsDialog = true;
                     form.DialogFormMainBase = base.Parent != null ? base.Parent.Parent as FormMainBase : null;
                     form.StartPosition = FormStartPosition.CenterParent;
+                    // Esc でも閉じます
+                    form.KeyPreview = true;
+                    form.KeyDown += delegate (object sender_, KeyEventArgs e_) { if (e_.KeyCode == Keys.Escape) ((Form)sender_).Close(); };
                     form.ShowDialog(this);
                 }
                 this.KeyListSetting();

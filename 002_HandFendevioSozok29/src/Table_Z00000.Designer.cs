@@ -301,7 +301,6 @@ namespace Hand.Fendevio.Sozok29
             this.laButton1.Size = new System.Drawing.Size(140, 24);
             this.laButton1.TabIndex = 10;
             this.laButton1.Text = "受贈者の入力";
-            this.laButton1.UseVisualStyleBackColor = true;
             this.ultraTabPageControl1.Controls.Add(this.laButton1);
             // 
             // laButton3
@@ -311,7 +310,6 @@ namespace Hand.Fendevio.Sozok29
             this.laButton3.Size = new System.Drawing.Size(140, 24);
             this.laButton3.TabIndex = 11;
             this.laButton3.Text = "特定贈与者の入力";
-            this.laButton3.UseVisualStyleBackColor = true;
             this.ultraTabPageControl3.Controls.Add(this.laButton3);
             // 
             // laButton2
@@ -321,7 +319,6 @@ namespace Hand.Fendevio.Sozok29
             this.laButton2.Size = new System.Drawing.Size(140, 24);
             this.laButton2.TabIndex = 12;
             this.laButton2.Text = "特定贈与者の入力";
-            this.laButton2.UseVisualStyleBackColor = true;
             this.ultraTabPageControl6.Controls.Add(this.laButton2);
             // 
             // label1, comboBox1 (KSA020 の特定贈与者)

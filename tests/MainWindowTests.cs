@@ -1,0 +1,380 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Hand.Fendevio;
+using Hand.Fendevio.Lambda;
+using Hand.Fendevio.Lambda.Controls;
+using Hand.Fendevio.Sozok29;
+using Infragistics.Win.UltraWinTabControl;
+using Xunit;
+
+// 画面の部品は1つのスレッドで順に動かします (計算クラスも共有なので、計算のテストとも並べて走らせません)
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Sozok29.Tests
+{
+    /// <summary>
+    /// メイン画面 (FormMain、Program が作るのと同じ) から、メニューで画面を開き、入力し、計算・保存・読込みをします (Xvfb の上)。
+    /// 設定とファイルは一時フォルダに置き、メッセージは画面を出さずに答えます (出た ID を覚えます)。
+    /// </summary>
+    public class MainWindowTests : IDisposable
+    {
+        private const string 宅地 = "宅　　　　地";
+        private const int 妻 = 2, 長男 = 3, 孫養子 = 4;
+
+        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29MainWindow_" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> camelMessages = new List<string>();
+        private readonly FormMain camelMain;
+
+        public MainWindowTests()
+        {
+            Directory.CreateDirectory(this.camelFolder);
+            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
+            ConfigManager.GetInstance().Setting.IsStartPageShow = false;
+            MessageManager.AutoAnswer = delegate (string id_) { this.camelMessages.Add(id_); return "OK"; };
+            this.camelMain = new FormMain();
+            this.camelMain.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            this.camelMain.MainDataManager.Modified = false;
+            this.camelMain.Close();
+            this.camelMain.Dispose();
+            MessageManager.AutoAnswer = null;
+            CalculateMain.IsCalculateGroup = 0;
+            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
+        }
+
+        #region 操作
+
+        private DataManager D
+        {
+            get { return this.camelMain.MainDataManager; }
+        }
+
+        private DB Db
+        {
+            get { return (DB)this.D.T; }
+        }
+
+        private Form Child(string name_)
+        {
+            return this.camelMain.MdiChildren.FirstOrDefault(c => c.Name == name_ && !c.IsDisposed);
+        }
+
+        /// <summary>
+        /// 次に開くダイアログ (型の名前 typeName_) が出たら、handle_ で操作します (ダイアログの中のメッセージの処理で呼ばれます)。
+        /// </summary>
+        private static void WhenDialogShown(string typeName_, Action<Form> handle_)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName_ && f.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                timer.Dispose();
+                handle_(dialog);
+            };
+            timer.Start();
+        }
+
+        private static void Click(Form dialog_, string button_)
+        {
+            ((Button)dialog_.Controls.Find(button_, true)[0]).PerformClick();
+        }
+
+        /// <summary>
+        /// 相続人等の画面をメニューから開き、一覧のダイアログで相続人を新規で加え、最後の人を選んで OK します。
+        /// </summary>
+        private void AddHeirsFromMenu(params string[] names_)
+        {
+            WhenDialogShown("FormKSozokSelect", delegate (Form dialog)
+            {
+                foreach (string name in names_)
+                {
+                    dialog.Controls.Find("textName", true)[0].Text = name;
+                    Click(dialog, "buttonNew");
+                }
+                Click(dialog, "buttonOK");
+            });
+            this.camelMain.PerformToolClick("KSOZK1_KIHON");
+        }
+
+        /// <summary>
+        /// 相続人等の画面の欄 (続柄 C26、配偶者 C27、法定相続分 C30/C31) を入れます (画面の入力と同じくデータの行に書きます)。
+        /// </summary>
+        private void EnterHeir(int c2_, string zokugara_, bool spouse_, int bunshi_, int bunbo_)
+        {
+            DB.KSOZK11Row row = CalculateCommon.IsKSOZK11Row(this.D, c2_);
+            row.C26 = zokugara_;
+            row.C27 = spouse_ ? 0 : 1;
+            row.C30 = bunshi_;
+            row.C31 = bunbo_;
+            row.C39 = row.C40 = row.C47 = row.C49 = 1;
+        }
+
+        /// <summary>
+        /// 相続財産の一覧の画面で、種類 kind_ の空き行に財産を入れ、取得者の行を作ります。
+        /// </summary>
+        private void EnterAsset(int kind_, string item_, decimal value_, params (int heir, decimal amount)[] acquirers_)
+        {
+            DB.SZAIRI1Row asset = (DB.SZAIRI1Row)this.Db.SZAIRI1.Select("C2=" + kind_ + " AND " + SozokCommonCls.SZAIRI1_Where1, "C3")[0];
+            asset.C101 = item_;
+            asset.C124 = value_;
+            for (int i = 0; i < acquirers_.Length; i++)
+            {
+                DB.KSOZK11Row heir = CalculateCommon.IsKSOZK11Row(this.D, acquirers_[i].heir);
+                DB.SZAKYO1Row row = this.Db.SZAKYO1.NewSZAKYO1Row();
+                row.VIEWIDX = row.C1 = this.Db.SZAKYO1.Rows.Count + 1;
+                row.C2 = asset.C1;
+                row.C3 = asset.C2;
+                row.C4 = asset.C3;
+                row.C5 = i + 1;
+                row.C6 = asset.C101;
+                row.C101 = heir.C1;
+                row.C102 = heir.C2;
+                row.C111 = heir.C11;
+                row.C215 = acquirers_[i].amount;
+                this.Db.SZAKYO1.AddSZAKYO1Row(row);
+            }
+        }
+
+        /// <summary>
+        /// 画面の項目の編集部品 (DataItem が item_) の表示
+        /// </summary>
+        private static decimal ShownAmount(Form screen_, string item_)
+        {
+            Control box = AllControls(screen_).OfType<laTextBox>().First(c => c.DataItem == item_);
+            return decimal.Parse(box.Text, NumberStyles.Number, CultureInfo.InvariantCulture);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent_)
+        {
+            foreach (Control control in parent_.Controls)
+            {
+                yield return control;
+                foreach (Control child in AllControls(control))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// 新規作成、メニューから相続人等・相続財産の一覧・第1表を開いて、被相続人・相続人 3 人・財産 2 件を入れると、
+        /// 課税価格の合計 100,010,000 と相続税の総額 6,301,300 (CalculationTests の手計算) が第1表に出ます。
+        /// 保存して閉じ、開き直すと同じデータです。
+        /// </summary>
+        [Fact]
+        public void 新規作成から入力して計算し保存して開き直す()
+        {
+            Assert.True(this.camelMain.NewFile());
+            Assert.NotNull(this.Child("KKIHON_KIHON"));
+            this.D["X_SHINKOKUKUBUN"].S = "確定";
+            this.D["X_HISOZOKUNINNM"].S = "相続　一男";
+            this.D["X_SOZOKUDAYera"].S = "平成";
+            this.D["X_SOZOKUDAYyy"].I = 29;
+            this.D["X_SOZOKUDAYmm"].I = 5;
+            this.D["X_SOZOKUDAYdd"].I = 10;
+            this.D["KKIHON_T_1_1_2"].I = 2;
+
+            this.AddHeirsFromMenu("相続　花子", "相続　一郎", "相続　太郎");
+            Assert.NotNull(this.Child("KSOZK1_KIHON"));
+            this.EnterHeir(妻, "妻", true, 1, 2);
+            this.EnterHeir(長男, "長男", false, 1, 4);
+            this.EnterHeir(孫養子, "養子（孫）", false, 1, 4);
+
+            this.camelMain.PerformToolClick("SZAIRI_SHINK");
+            Assert.NotNull(this.Child("SZAIRI_SHINK"));
+            this.EnterAsset(1, 宅地, 50005400m, (妻, 50005400m));
+            this.EnterAsset(5, "現金預貯金", 50006600m, (長男, 30003700m), (孫養子, 20002900m));
+
+            this.camelMain.PerformToolClick("S01000_SHINK");
+            Form s01000 = this.Child("S01000_SHINK");
+            Assert.NotNull(s01000);
+            Assert.Equal(100010000m, this.D["S01000_T_1_1_6"].C);
+            Assert.Equal(6301300m, this.D["S02000_T_2_1_1"].C);
+            Assert.Equal(100010000m, ShownAmount(s01000, "S01000_T_1_1_6"));
+            Assert.Equal(6301300m, ShownAmount(s01000, "S01000_T_1_2_5"));
+
+            string path = Path.Combine(this.camelFolder, "case.xml");
+            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(this.camelMain.CloseFile());
+            Assert.False(this.D.IsDataAlive);
+            Assert.Empty(this.camelMain.MdiChildren);
+
+            Assert.True(this.camelMain.OpenFile(path, false));
+            Assert.Equal(path, this.camelMain.CurrentFilePath);
+            Assert.Equal("相続　一男", this.D["X_HISOZOKUNINNM"].S);
+            Assert.Equal(new[] { "相続　花子", "相続　一郎", "相続　太郎" }, this.Db.KSOZK11.Select("C1<>0", "C1").Cast<DB.KSOZK11Row>().Select(r => r.C11));
+            Assert.Equal(100010000m, this.D["S01000_T_1_1_6"].C);
+            Assert.Equal(6301300m, this.D["S02000_T_2_1_1"].C);
+            Assert.Empty(this.camelMessages);
+        }
+
+        /// <summary>
+        /// 前に出ている画面にまだ確かめの要る入力があるあいだ (IsNeedCheck が true) は保存せず、画面を描き直します。
+        /// </summary>
+        [Fact]
+        public void 確かめの要る入力がある画面の間は保存しない()
+        {
+            Assert.True(this.camelMain.NewFile());
+            NeedCheckScreen screen = new NeedCheckScreen(this.D);
+            screen.MdiParent = this.camelMain;
+            screen.Show();
+            screen.Activate();
+            Application.DoEvents();
+
+            string path = Path.Combine(this.camelFolder, "refused.xml");
+            Assert.False(this.camelMain.SaveFile(path));
+            Assert.False(File.Exists(path));
+            Assert.Contains("M06", this.camelMessages);
+            Assert.True(screen.ReDrawCount > 0);
+
+            screen.IsPending = false;
+            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(File.Exists(path));
+        }
+
+        /// <summary>
+        /// 贈与税の画面は受贈者がいなければ SOZOKI044 で、非課税資産等の贈与は「作成する」特定贈与者がいなければ SOZOKI059 で止まります。
+        /// </summary>
+        [Fact]
+        public void 受贈者のない贈与税の画面はメッセージで止まる()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("Z00000_ZOUYO");
+            this.camelMain.PerformToolClick("KSB010_ZOUYO");
+
+            Assert.Equal(new[] { "SOZOKI044", "SOZOKI059" }, this.camelMessages);
+            Assert.Null(this.Child("Z00000_ZOUYO"));
+            Assert.Null(this.Child("KSB010_ZOUYO"));
+        }
+
+        /// <summary>
+        /// 一覧で行を変えて再計算を待っている間は再計算ツールバーが出ていて、再計算を押すと計算してツールバーが隠れます。
+        /// </summary>
+        [Fact]
+        public void 再計算ツールバーで待っている計算をする()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.D["X_SHINKOKUKUBUN"].S = "確定";
+            this.D["X_SOZOKUDAYyy"].I = 29;
+            this.AddHeirsFromMenu("相続　花子");
+            this.EnterHeir(妻, "妻", true, 1, 1);
+            this.camelMain.PerformToolClick("SZAIRI_SHINK");
+
+            // 一覧のダイアログの中の編集は計算を止めて行い、再計算を待たせます
+            this.camelMain.DBRowEdit_Recalculation("SZAIRI");
+            this.D.InvokeEvent = false;
+            this.EnterAsset(5, "現金預貯金", 40000000m, (妻, 40000000m));
+            this.D.InvokeEvent = true;
+            Assert.True(this.camelMain.Is再計算ボタンVisible);
+            Assert.Equal(0m, this.D["S01000_T_1_1_6"].C);
+
+            this.camelMain.PerformToolClick(FormMainBase.TOOL_RECALC);
+            Assert.False(this.camelMain.Is再計算ボタンVisible);
+            Assert.Equal(40000000m, this.D["S01000_T_1_1_6"].C);
+            Assert.Equal(0, CalculateMain.IsCalculateGroup);
+        }
+
+        /// <summary>
+        /// 受贈者ごとの贈与税の画面のタブは受贈者の区分で決まり (C93 で 1、修正で特定贈与者がなければ 4)、明細は 10 行までです。
+        /// </summary>
+        [Fact]
+        public void 贈与税の画面のタブと明細の行数の上限()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DB.KZYUZO1Row donee = this.Db.KZYUZO1.NewKZYUZO1Row();
+            donee.VIEWIDX = donee.C1 = 1;
+            donee.C2 = 7;
+            donee.C93 = 1;
+            donee.C31 = "修正";
+            this.Db.KZYUZO1.AddKZYUZO1Row(donee);
+
+            Table_Z00000 screen = new Table_Z00000(this.D, 7);
+            screen.MdiParent = this.camelMain;
+            screen.Show();
+            Application.DoEvents();
+
+            UltraTabControl tabs = AllControls(screen).OfType<UltraTabControl>().Single();
+            Assert.Equal(new[] { true, true, false, false, true, false }, tabs.Tabs.Cast<UltraTab>().Select(t => t.Visible));
+            Assert.Single(this.Db.KSA0101.Select("C2=7"));
+
+            for (int i = 0; i < 12; i++)
+            {
+                screen.RowAdd(0, "KSA0102", "KSA010_D_2_C101");
+            }
+            Assert.Equal(10, this.Db.KSA0102.Select("C2=7").Length);
+        }
+
+        /// <summary>
+        /// 還付金の受取場所: 銀行・ゆうちょ・郵便局は一つだけ選べ (他は 5 で入力不可になり外れる)、
+        /// 最後の入力のある行を消すと空の行が1行残ります。
+        /// </summary>
+        [Fact]
+        public void 還付金の受取場所は一つだけ選べ消しても空の行が残る()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("S010F2_SHINK");
+            Table_S010F2 screen = (Table_S010F2)this.Child("S010F2_SHINK");
+            Assert.NotNull(screen);
+
+            screen.RowAdd(0, "S010F21", "S010F2_D_1_C10");
+            DB.S010F21Row row = this.Db.S010F21.Cast<DB.S010F21Row>().Single();
+            row.C10 = "相続　花子";
+            row.C201 = 1;
+            row.C211 = "第一銀行";
+            Assert.Equal(new byte[] { 2, 5, 5, 2 }, new[] { row.A_C201, row.A_C301, row.A_C401, row.A_C211 });
+
+            row.C401 = 1;
+            Assert.Equal(0m, row.C201);
+            Assert.Equal(string.Empty, row.C211);
+            Assert.Equal(new byte[] { 5, 5, 2, 1 }, new[] { row.A_C201, row.A_C301, row.A_C401, row.A_C211 });
+
+            screen.DBReDraw();
+            screen.MoveFieldNo("S010F2_D_1_C10", 0);
+            screen.EditDelete(this.D, screen);
+            Assert.Contains("SOZOKI001", this.camelMessages);
+            DB.S010F21Row blank = this.Db.S010F21.Cast<DB.S010F21Row>().Single();
+            Assert.Equal(string.Empty, blank.C10);
+            Assert.Equal(0m, blank.C401);
+        }
+
+        /// <summary>
+        /// 保存の前に確かめる入力が残っている画面 (IsPending のあいだ IsNeedCheck が true)
+        /// </summary>
+        private class NeedCheckScreen : FormMDIBaseSozokNeedCheck
+        {
+            public NeedCheckScreen(DataManager D_)
+                : base(D_, "SZAIRI", "SZAIRI1", string.Empty, 0)
+            {
+            }
+
+            public bool IsPending = true;
+
+            public int ReDrawCount;
+
+            public override bool IsNeedCheck()
+            {
+                return this.IsPending;
+            }
+
+            public override void ReDraw()
+            {
+                this.ReDrawCount++;
+                base.ReDraw();
+            }
+        }
+    }
+}
