@@ -482,6 +482,10 @@ namespace Hand.Fendevio.Sozok29
                     case "S010F2":
                         fsm = new Table_S010F2(_dataManager);
                         break;
+                    case "KKIHON":
+                        // 基本情報: 申告区分・相続開始日・被相続人などの申告書の項目 (表 X) も入力します
+                        fsm = new FormPlainInput(_dataManager, id_, FieldItem.X_TABLE);
+                        break;
                     default:
                         fsm = base.MakeMdiBase(ref id_);
                         break;

@@ -46,7 +46,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         /// <param name="D_">申告書データ</param>
         /// <param name="id_">帳票ID ("S010F2" など)</param>
-        public FormPlainInput(DataManager D_, string id_)
+        /// <param name="itemTables_">先に並べる、ほかの1行の表 (基本情報の画面の表 "X" など)。その列名が項目キーです。</param>
+        public FormPlainInput(DataManager D_, string id_, params string[] itemTables_)
         {
             this.D = D_;
             this.IsId = id_;
@@ -58,6 +59,10 @@ namespace Hand.Fendevio.Lambda
             DataSet data = D_ != null ? D_.T : null;
             if (data != null)
             {
+                foreach (string itemTable in itemTables_)
+                {
+                    y = this.MakeItems(data.Tables[itemTable], null, y, ref right);
+                }
                 y = this.MakeItems(data.Tables[id_], id_, y, ref right);
                 for (int n = 1; n <= MAX_TABLES; n++)
                 {
@@ -79,6 +84,7 @@ namespace Hand.Fendevio.Lambda
 
         /// <summary>
         /// 単独の項目 (列 T_…) の見出しとテキストボックスを並べます。
+        /// id_ が null のときは、属性列 A_… を除く全ての列を、列名を項目キーとして並べます。
         /// </summary>
         private int MakeItems(DataTable table_, string id_, int y_, ref int right_)
         {
@@ -89,20 +95,21 @@ namespace Hand.Fendevio.Lambda
             int count = 0;
             foreach (DataColumn column in table_.Columns)
             {
-                if (!column.ColumnName.StartsWith("T_", StringComparison.Ordinal))
+                if (id_ == null ? column.ColumnName.StartsWith("A_", StringComparison.Ordinal) || column.ColumnName == "VIEWIDX" : !column.ColumnName.StartsWith("T_", StringComparison.Ordinal))
                 {
                     continue;
                 }
+                string key = id_ == null ? column.ColumnName : id_ + "_" + column.ColumnName;
                 int x = MARGIN + (count % ITEMS_PER_LINE) * (LABEL_WIDTH + BOX_WIDTH + MARGIN * 2);
                 int y = y_ + (count / ITEMS_PER_LINE) * LINE_HEIGHT;
                 Label label = new Label();
-                label.Text = id_ + "_" + column.ColumnName;
+                label.Text = key;
                 label.Location = new Point(x, y + 3);
                 label.Size = new Size(LABEL_WIDTH, CELL_HEIGHT);
                 label.TabIndex = this.Controls.Count;
                 laTextBox box = new laTextBox();
                 box.Name = "item_" + column.ColumnName;
-                box.DataItem = id_ + "_" + column.ColumnName;
+                box.DataItem = key;
                 box.Location = new Point(x + LABEL_WIDTH, y);
                 box.Size = new Size(BOX_WIDTH, CELL_HEIGHT);
                 box.TabIndex = this.Controls.Count + 1;
