@@ -449,6 +449,7 @@ namespace Hand.Fendevio.Sozok29
                     case "S11F21":
                     case "S11F23":
                     case "S11F40":
+                        SetSELECT1();
                         fsm = Form_S11SubForm(_dataManager, ref id_);
                         break;
                     case "HTOTI1":
@@ -482,8 +483,10 @@ namespace Hand.Fendevio.Sozok29
                     case "S010F2":
                         fsm = new Table_S010F2(_dataManager);
                         break;
+                    case "KZKIHO":
                     case "KKIHON":
                         // 基本情報: 申告区分・相続開始日・被相続人などの申告書の項目 (表 X) も入力します
+                        // (税理士情報は自分の表を持たず、税理士の項目は表 X にあります)
                         fsm = new FormPlainInput(_dataManager, id_, FieldItem.X_TABLE);
                         break;
                     default:
@@ -501,6 +504,50 @@ namespace Hand.Fendevio.Sozok29
                 }
             }
             return fsm;
+        }
+
+        /// <summary>
+        /// 特例の選択 (SELECT1) を、相続財産の一覧で特例を選んだ財産 (SZAIRI1 の C201 小規模宅地等・C231 特定計画山林・C401 付表4 が 1) に合わせます。
+        /// 行は画面の種類 (C1 = 1・2・3) と財産 (C2 = SZAIRI1.C1) ごとに一つで、作るときに所在場所 (C116・C117) を写し
+        /// (後は CalculateS11F21 が合わせます)、付表2の3 の番号 (C233) は財産の C233 (0 なら 1) にします。選ばなくなった財産の行は消します。
+        /// </summary>
+        private void SetSELECT1()
+        {
+            string[] flags = { "C201", "C231", "C401" };
+            DataTable select = _dataManager.T.Tables["SELECT1"];
+            DataTable zaisan = _dataManager.T.Tables["SZAIRI1"];
+            bool invokeEvent = _dataManager.InvokeEvent;
+            try
+            {
+                _dataManager.InvokeEvent = false;
+                for (int type = 1; type <= flags.Length; type++)
+                {
+                    foreach (DataRow row in select.Select("C1=" + type))
+                    {
+                        if (zaisan.Select(flags[type - 1] + "=1 AND C1=" + row["C2"]).Length == 0) select.Rows.Remove(row);
+                    }
+                    foreach (DataRow asset in zaisan.Select(flags[type - 1] + "=1", "C1"))
+                    {
+                        if (select.Select("C1=" + type + " AND C2=" + asset["C1"]).Length != 0) continue;
+                        DataRow row = select.NewRow();
+                        row["VIEWIDX"] = select.Rows.Count + 1;
+                        row["C1"] = type;
+                        row["C2"] = asset["C1"];
+                        row["C116"] = asset["C116"];
+                        row["C117"] = asset["C117"];
+                        decimal no = asset["C233"] is DBNull ? 0m : (decimal)asset["C233"];
+                        row["C233"] = type == 2 ? Math.Max(1m, no) : 0m;
+                        select.Rows.Add(row);
+                    }
+                }
+            }
+            catch
+            {
+            }
+            finally
+            {
+                _dataManager.InvokeEvent = invokeEvent;
+            }
         }
 
         /// <summary>

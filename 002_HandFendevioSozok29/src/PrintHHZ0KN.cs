@@ -1,6 +1,6 @@
 namespace Hand.Fendevio.Sozok29
 {
-    using DB;
+    using static Hand.Fendevio.Sozok29.DB;
     using Hand.Fendevio.Lambda;
     using Hand.Fendevio.Sozok29.Print;
     using System;

@@ -298,7 +298,7 @@ namespace Hand.Fendevio.Sozok29
             // 
             this.laButton1.Location = new System.Drawing.Point(8, 8);
             this.laButton1.Name = "laButton1";
-            this.laButton1.Size = new System.Drawing.Size(140, 24);
+            this.laButton1.Size = new System.Drawing.Size(140, 28);
             this.laButton1.TabIndex = 10;
             this.laButton1.Text = "受贈者の入力";
             this.ultraTabPageControl1.Controls.Add(this.laButton1);
@@ -307,7 +307,7 @@ namespace Hand.Fendevio.Sozok29
             // 
             this.laButton3.Location = new System.Drawing.Point(8, 8);
             this.laButton3.Name = "laButton3";
-            this.laButton3.Size = new System.Drawing.Size(140, 24);
+            this.laButton3.Size = new System.Drawing.Size(140, 28);
             this.laButton3.TabIndex = 11;
             this.laButton3.Text = "特定贈与者の入力";
             this.ultraTabPageControl3.Controls.Add(this.laButton3);
@@ -316,7 +316,7 @@ namespace Hand.Fendevio.Sozok29
             // 
             this.laButton2.Location = new System.Drawing.Point(8, 80);
             this.laButton2.Name = "laButton2";
-            this.laButton2.Size = new System.Drawing.Size(140, 24);
+            this.laButton2.Size = new System.Drawing.Size(140, 28);
             this.laButton2.TabIndex = 12;
             this.laButton2.Text = "特定贈与者の入力";
             this.ultraTabPageControl6.Controls.Add(this.laButton2);

@@ -172,6 +172,27 @@ namespace Hand.Fendevio.Sozok29.Print
         }
 
         /// <summary>
+        /// rows_ の行ごとに、表 tableId_ のうち keyColumn_ が行の rowKeyColumn_ と同じ最初の行を、rows_ と同じ並びで返します
+        /// (見つからない行と、rows_ の null の行の位置は null)。相続人コードから相続人 (KSOZK11 の C2) を引くときなどに使います。
+        /// </summary>
+        protected DataRow[] MatchRows(DataRow[] rows_, string rowKeyColumn_, string tableId_, string keyColumn_)
+        {
+            DataTable table = this.DataManager.T.Tables[tableId_];
+            DataRow[] matched = new DataRow[rows_.Length];
+            for (int i = 0; i < rows_.Length; i++)
+            {
+                if (rows_[i] == null)
+                {
+                    continue;
+                }
+                string key = System.Convert.ToString(rows_[i][rowKeyColumn_], System.Globalization.CultureInfo.InvariantCulture);
+                DataRow[] found = table.Select(keyColumn_ + "=" + key);
+                matched[i] = found.Length > 0 ? found[0] : null;
+            }
+            return matched;
+        }
+
+        /// <summary>
         /// 表 DBID の条件に合う行を、すべての描画クラスのデータ行にします。
         /// </summary>
         private void SetRows(string filter_, string sort_)
