@@ -15,7 +15,7 @@ namespace Sozok29.Tests
     {
         private const string 宅地 = "宅　　　　地";
         private const string 全て = "全　　　　て";
-        private const int 妻 = 2, 長男 = 3, 孫養子 = 4;
+        internal const int 妻 = 2, 長男 = 3, 孫養子 = 4;
 
         #region 入力 (画面の代わり)
 
@@ -97,7 +97,7 @@ namespace Sozok29.Tests
         /// <summary>
         /// 一つの申告: 宅地 50,005,400 円を妻、預貯金 50,006,600 円を長男 30,003,700 円・孫養子 20,002,900 円。
         /// </summary>
-        private static DataManager JobCase()
+        internal static DataManager JobCase()
         {
             DataManager D = NewCase();
             AddAsset(D, 1, 宅地, 50005400m, (妻, 50005400m));

@@ -21,7 +21,8 @@ namespace Hand.Fendevio.Lambda.Print
     /// 描画クラス: 1つの帳票レイアウト (ID) を、DataRows のデータでページごとに描きます。
     /// レイアウトの項目ごとに OutRecClass を作り、次の順で印字する文字と有無を決めて、項目の範囲に描きます。
     /// <list type="number">
-    /// <item>レコード番号: onDataRowNo があればその値、なければ (CurPageNo - 1) × 1ページの明細行数 + 行。</item>
+    /// <item>レコード番号: onDataRowNo があればその値、なければ (CurPageNo - 1) × その項目の1ページの行数 (rep) + 行
+    /// (ページに1つの項目はページごとに1レコード、明細行は組ごとの行数で進む)。</item>
     /// <item>OnDataManager: データ行の項目は DataRows[要素１ - 1][レコード番号] の列、項目 (_T_・X_) は DataManager の値を文字にします
     /// (数値は桁区切り・右揃え)。行がなければ印字しません。</item>
     /// <item>0 を印字しない項目 (z) で値が 0 なら、onJyokenZero が true を返したときだけ印字します。</item>
@@ -359,7 +360,7 @@ namespace Hand.Fendevio.Lambda.Print
             {
                 int recno = this.onDataRowNo != null
                     ? this.onDataRowNo(outrec_)
-                    : (this.camelCurPageNo - 1) * this.camelLayout.RowsPerPage + outrec_.LineNo;
+                    : (this.camelCurPageNo - 1) * outrec_.LineCount + outrec_.LineNo;
 
                 this.OnDataManager(ref outrec_, recno);
                 if (outrec_.IsNoData)

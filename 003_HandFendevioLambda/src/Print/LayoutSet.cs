@@ -232,7 +232,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>既定の文字の大きさ (pt)</summary>
         public float FontSize { get; set; }
 
-        /// <summary>1ページの明細行数 (既定のレコード番号は (ページ - 1) × これ + 行)</summary>
+        /// <summary>1ページの明細行数 (項目の rep の最大。レコード番号は項目ごとの rep で決まります)</summary>
         public int RowsPerPage { get; set; }
 
         /// <summary>印刷できる対象 (Targets のビット)</summary>
