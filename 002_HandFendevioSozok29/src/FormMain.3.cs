@@ -483,6 +483,14 @@ namespace Hand.Fendevio.Sozok29
                     case "S010F2":
                         fsm = new Table_S010F2(_dataManager);
                         break;
+                    case "S04020":
+                        // 第4表の2 (暦年課税分の贈与税額控除) の明細は第4表の表 S040002 にあります
+                        fsm = new FormPlainInput(_dataManager, "S04000");
+                        break;
+                    case "S050F0":
+                        // 第5表の付表は第5表 (配偶者の税額軽減) の項目から作ります
+                        fsm = new FormPlainInput(_dataManager, "S05000");
+                        break;
                     case "KZKIHO":
                     case "KKIHON":
                         // 基本情報: 申告区分・相続開始日・被相続人などの申告書の項目 (表 X) も入力します
