@@ -197,6 +197,7 @@ namespace Hand.Fendevio.Sozok29.Print
         /// </summary>
         private void SetRows(string filter_, string sort_)
         {
+            if (string.IsNullOrEmpty(this.DBID)) return; // 表を選ばない印刷クラス (KSA020 など) は自分の重ね定義で選びます
             DataRow[] rows = this.DataManager.T.Tables[this.DBID].Select(filter_ ?? string.Empty, sort_ ?? string.Empty);
             foreach (DrawClass dc in this.drawClasses)
             {
