@@ -491,6 +491,35 @@ namespace Hand.Fendevio.Sozok29
                         // 第5表の付表は第5表 (配偶者の税額軽減) の項目から作ります
                         fsm = new FormPlainInput(_dataManager, "S05000");
                         break;
+                    case "S050F0S":
+                        fsm = new FormPlainInput(_dataManager, "S05000");
+                        break;
+                    case "S084F1S":
+                    case "S12000S":
+                        // (続) の頁は元の帳票 (S084F1・S12000) と同じ表です
+                        fsm = new FormPlainInput(_dataManager, id_.Substring(0, 6));
+                        break;
+                    case "S11F20S":
+                    case "S11F23S":
+                    case "S11F23R":
+                    case "S11F40S":
+                        // 付表の (続)・(別表) は付表 (付表1 は S11F21) と同じ財産の画面です
+                        string s11 = id_ == "S11F20S" ? "S11F21" : id_.Substring(0, 6);
+                        SetSELECT1();
+                        fsm = Form_S11SubForm(_dataManager, ref s11);
+                        break;
+                    case "SKYOFU":
+                        // 遺贈寄付の特例: 該当する相続人 (KSOZK11 の C36=0、FormMain.2 の閉じる判定と同じ) の C50
+                        fsm = new Table_PlainLists(_dataManager, id_, "C36=0 AND C1>=1", "KSOZK11");
+                        break;
+                    case "TEZ000":
+                        // 更正の請求書等: CalculateTEZ020 の表 (行は相続人ごと)
+                        fsm = new Table_PlainLists(_dataManager, id_, string.Empty, "TEZ02K1", "TEZ0201", "TEZ0211", "TEZ0221", "TEZ0281", "TEZ0282", "TEZ0283", "TEZ0901", "TEZ0902", "TEZ0911", "TEZ0912", "TEZ0913");
+                        break;
+                    case "KSA000":
+                        // 受贈者の贈与税の申告書は贈与税の画面 (Z00000) の最初のタブです
+                        fsm = Form_ZouyoSubForm("Z00000");
+                        break;
                     case "KZKIHO":
                     case "KKIHON":
                         // 基本情報: 申告区分・相続開始日・被相続人などの申告書の項目 (表 X) も入力します

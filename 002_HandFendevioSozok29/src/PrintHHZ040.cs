@@ -15,10 +15,18 @@ namespace Hand.Fendevio.Sozok29
     internal class PrintHHZ040 : SozokuPrintClass
     {
         public PrintHHZ040(string id_, DataManager dm_)
+            : this(id_, dm_, "HHZ040", "HHZ0401")
+        {
+        }
+
+        /// <summary>
+        /// 第5表～第8表 (HHZ050～HHZ080) も同じ形 (会社ごとに1ページ) なので、帳票IDと表を変えて使います。
+        /// </summary>
+        protected PrintHHZ040(string id_, DataManager dm_, string layoutId_, string tableName_)
             : base(id_, dm_)
         {
-            this.drawClasses.Add(new DrawHHZ040("HHZ040", "SozokPrn29.dll", dm_));
-            this.DBID = "HHZ0401";
+            this.drawClasses.Add(new DrawHHZ040(layoutId_, "SozokPrn29.dll", dm_));
+            this.DBID = tableName_;
             this.SortCol = "VIEWIDX";
         }
 

@@ -1,70 +1,16 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Lambda.Print;
-using Hand.Fendevio.Sozok29.Print;
 
 namespace Hand.Fendevio.Sozok29
 {
     /// <summary>
-    /// 取引相場のない株式（出資）の評価明細書 第6表 特定の評価会社の株式及び株式に関する権利の価額の計算明細書 (HHZ060)。会社 (C1 が会社の番号) ごとに HHZ0601 の行を1ページに1行、
-    /// 会社名 (HHZ0101) と印字します。HHZ0601 の行がなくても会社があれば1ページ (会社名だけ) を印字します。
-    /// DataRows[1] は各ページの会社の HHZ0101 の行です。PrintHHZ0KN が "C1=" と会社の番号で選びます。
+    /// 取引相場のない株式（出資）の評価明細書 第6表 特定の評価会社の株式及び株式に関する権利の価額の計算明細書 (HHZ060)。
+    /// 印字の仕方は PrintHHZ040 と同じです (会社ごとに HHZ0601 の行を1ページに1行、会社名と共に)。
     /// </summary>
-    internal class PrintHHZ060 : SozokuPrintClass
+    internal class PrintHHZ060 : PrintHHZ040
     {
         public PrintHHZ060(string id_, DataManager dm_)
-            : base(id_, dm_)
+            : base(id_, dm_, "HHZ060", "HHZ0601")
         {
-            this.drawClasses.Add(new DrawHHZ060("HHZ060", "SozokPrn29.dll", dm_));
-            this.DBID = "HHZ0601";
-            this.SortCol = "VIEWIDX";
-        }
-
-        public override void SetSelectedItems()
-        {
-            this.SetCompanies(string.Empty);
-        }
-
-        public override void SetSelectedItems(string columnName_, int value_)
-        {
-            this.SetCompanies(columnName_ + value_);
-        }
-
-        public override void SetSelectedItems(List<string> columnNameList_, List<int> valueList_, string sort_)
-        {
-            this.SetCompanies(this.MakeConditionStringFromList(columnNameList_, valueList_));
-        }
-
-        private void SetCompanies(string filter_)
-        {
-            List<DataRow> rows = new List<DataRow>();
-            List<DataRow> companies = new List<DataRow>();
-            DataTable table = this.DataManager.T.Tables[this.DBID];
-            foreach (DataRow company in this.DataManager.T.Tables["HHZ0101"].Select(filter_, "C1"))
-            {
-                DataRow[] own = table.Select("C1=" + company["C1"], this.SortCol);
-                for (int i = 0; i < Math.Max(1, own.Length); i++)
-                {
-                    rows.Add(i < own.Length ? own[i] : null);
-                    companies.Add(company);
-                }
-            }
-            foreach (DrawClass dc in this.drawClasses)
-            {
-                dc.DataRows = new DataRow[][] { rows.ToArray(), companies.ToArray() };
-                dc.SetMaxPageNo(rows.Count);
-            }
-        }
-
-        private class DrawHHZ060 : SozokuDrawClass
-        {
-            public DrawHHZ060(string id_, string printdll_, DataManager dm_)
-                : base(id_, printdll_, dm_)
-            {
-                this.onDataRowNo += new DataRowNo(this.GetDataRowNo);
-            }
         }
     }
 }
