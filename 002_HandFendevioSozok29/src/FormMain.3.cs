@@ -34,6 +34,16 @@ namespace Hand.Fendevio.Sozok29
         };
 
         /// <summary>
+        /// 専用の画面がなく、印刷で選んでいる行を使う帳票 (PrintSozoku.MakePreviewKey(s)) と、その行の番号の列
+        /// </summary>
+        private static readonly Dictionary<string, string> camelPlainKeyColumns = new Dictionary<string, string>
+        {
+            { "S010F1", "C8" }, { "S08200", "C11" }, { "S082S0", "C11" }, { "S08500", "C11" }, { "S085S0", "C11" },
+            { "S12000", "C2" }, { "MUL010", "C2" }, { "KZDIRS", "C2" }, { "S082F1", "C21" }, { "S08300", "C11" },
+            { "CRZ310", "C2" }, { "CRZ160", "C2" },
+        };
+
+        /// <summary>
         /// 画面のグループ (Hantei_FormClose の番号) と、その画面の帳票ID。
         /// 行・データが変わったときに、古いデータを表示したままにならないよう閉じる画面です。
         /// </summary>
@@ -497,7 +507,7 @@ namespace Hand.Fendevio.Sozok29
                     case "S084F1S":
                     case "S12000S":
                         // (続) の頁は元の帳票 (S084F1・S12000) と同じ表です
-                        fsm = new FormPlainInput(_dataManager, id_.Substring(0, 6));
+                        fsm = MakePlainMdiBase(id_.Substring(0, 6));
                         break;
                     case "S11F20S":
                     case "S11F23S":
@@ -527,7 +537,7 @@ namespace Hand.Fendevio.Sozok29
                         fsm = new FormPlainInput(_dataManager, id_, FieldItem.X_TABLE);
                         break;
                     default:
-                        fsm = base.MakeMdiBase(ref id_);
+                        fsm = MakePlainMdiBase(id_);
                         break;
                 }
             }
@@ -603,6 +613,16 @@ namespace Hand.Fendevio.Sozok29
         private FormMDIBase Form_ShowS082Form(DataManager D, string id_)
         {
             if (id_ == "TEZ000") return null;
+            return MakePlainMdiBase(id_);
+        }
+
+        /// <summary>
+        /// 専用の画面のない帳票の入力画面。印刷で選んでいる行を使う帳票は Table_PlainKeyed、ほかは基底の入力画面です。
+        /// </summary>
+        private FormMDIBase MakePlainMdiBase(string id_)
+        {
+            string keyColumn;
+            if (camelPlainKeyColumns.TryGetValue(id_, out keyColumn)) return new Table_PlainKeyed(_dataManager, id_, keyColumn);
             return base.MakeMdiBase(ref id_);
         }
 
@@ -612,7 +632,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private FormMDIBase Form_ShowS085Form(DataManager D, string id_)
         {
-            if (id_ != "S085F1") return base.MakeMdiBase(ref id_);
+            if (id_ != "S085F1") return MakePlainMdiBase(id_);
 
             DB.S085A01Row row = CalculateCommon.IsS085A01Row(D, camelS085C21);
             if (row == null)

@@ -119,7 +119,9 @@ namespace Hand.Fendevio.Sozok29
                 {
                     //1ページごとの印刷データ数を指定して、必要印刷ページ数を算出
                     int rowPerPage = 20;
-                    int nKosu = ds_.Tables[id_].Rows.Count;
+                    // ログの一覧はログのライブラリの頁 (表 "Log") のまま渡されます
+                    DataTable log = ds_.Tables[id_] ?? ds_.Tables["Log"];
+                    int nKosu = log.Rows.Count;
                     if (nKosu > 0)
                     {
                         // At 20 rows per page, 41 rows give (41+19)/20 = 3 pages.
@@ -127,7 +129,7 @@ namespace Hand.Fendevio.Sozok29
                     }
 
                     base.DataRows = new DataRow[1][];
-                    base.DataRows[0] = ds_.Tables[id_].Select();
+                    base.DataRows[0] = log.Select();
 
                     onJudgeJyoken += new judgeJyoken(JokenPrint);
                 }
@@ -139,8 +141,8 @@ namespace Hand.Fendevio.Sozok29
                     switch (outrec_.FieldName.要素１)
                     {
                         case "INDEX":
-                            // recno_ is zero-based, so the printed index starts at 1.
-                            outrec_.Text[0] = (recno_ + 1).ToString();
+                            // recno_ is zero-based, so the printed index starts at 1. Lines past the last row stay blank.
+                            outrec_.Text[0] = recno_ < base.DataRows[0].Length ? (recno_ + 1).ToString() : string.Empty;
                             break;
                         default:
                             break;

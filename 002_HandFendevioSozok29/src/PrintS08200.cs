@@ -294,8 +294,8 @@ namespace Hand.Fendevio.Sozok29 {
                                 }
                                 // When there is no entity, C111 prints only when both C111 and
                                 // C112 are nonzero.
-                                if ((int)this.DataRows[(int)DBID.S082002][recno_]["C111"]
-                                    * (int)this.DataRows[(int)DBID.S082002][recno_]["C112"] != 0) {
+                                if ((decimal)this.DataRows[(int)DBID.S082002][recno_]["C111"]
+                                    * (decimal)this.DataRows[(int)DBID.S082002][recno_]["C112"] != 0) {
                                     break;
                                 }
                                 outrec_.IsPrint = false;

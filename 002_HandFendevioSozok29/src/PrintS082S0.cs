@@ -421,7 +421,7 @@ namespace Hand.Fendevio.Sozok29
                             {
                                 if (base.DataRows[2].Length > recno_)
                                 {
-                                    if ((int)base.DataRows[2][recno_]["C111"] * (int)base.DataRows[2][recno_]["C112"] == 0)
+                                    if ((decimal)base.DataRows[2][recno_]["C111"] * (decimal)base.DataRows[2][recno_]["C112"] == 0)
                                     {
                                         outrec_.IsPrint = false;
                                     }

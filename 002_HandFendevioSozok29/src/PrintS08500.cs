@@ -371,7 +371,7 @@ namespace Hand.Fendevio.Sozok29
                                 {
                                     // A row whose C111 times C112 is zero is hidden. Rows with a
                                     // nonzero product keep their current IsPrint.
-                                    if ((int)this.DataRows[1][recno_]["C111"] * (int)this.DataRows[1][recno_]["C112"] == 0)
+                                    if ((decimal)this.DataRows[1][recno_]["C111"] * (decimal)this.DataRows[1][recno_]["C112"] == 0)
                                         outrec_.IsPrint = false;
                                 }
                                 else

@@ -434,7 +434,7 @@ namespace Hand.Fendevio.Sozok29
 								outrec_.IsPrint = false;
 								break;
 							}
-							if( (int)this.DataRows[2][recno_]["C111"] * (int)this.DataRows[2][ recno_ ][ "C112" ] != 0 )break;
+							if( (decimal)this.DataRows[2][recno_]["C111"] * (decimal)this.DataRows[2][ recno_ ][ "C112" ] != 0 )break;
 						
 							outrec_.IsPrint = false;
 

@@ -10,6 +10,14 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public partial class Table_Z00000
     {
+        /// <summary>
+        /// 選んでいるタブ (0～5: KSA010・KSA011・KSA020・KSA030 (特定贈与者あり)・KSA030 (なし)・TEA065)
+        /// </summary>
+        public int SelectedTabIndex
+        {
+            get { return this.ultraTabControl1.SelectedTab.Index; }
+        }
+
         #region 受贈者の記録
 
         /// <summary>
