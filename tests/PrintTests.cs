@@ -234,5 +234,22 @@ namespace Sozok29.Tests
             ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = true;
             Assert.Equal(new[] { "123456789012" }, Print("PrintS01000", "S01000", D)[0]["KSOZK1_D_2_C100"]);
         }
-    }
+
+        /// <summary>
+        /// 第8の2表の持分 (分子 C111／分母 C112) の「／」は実体のない項目で、持分のある行にだけ印字されます (1ページ 7 行)。
+        /// </summary>
+        [Fact]
+        public void 第8の2表の持分の斜線は持分のある行だけに印字される()
+        {
+            DataManager D = Plain();
+            AddRow(D, "S082001", 1, "C10", 1, "C11", 2);
+            AddRow(D, "S082002", 1, "C5", 1, "C102", 2, "C111", 1m, "C112", 3m);
+            AddRow(D, "S082002", 2, "C5", 2, "C102", 3, "C111", 2m, "C112", 3m);
+            D.T.Tables["S082002"].Rows[1]["C1"] = 1;
+
+            Page page = Print("PrintS08200", "S08200", D).Single();
+
+            Assert.Equal(2, page["S08200_D_2_C111"].Count(t => t == "／"));
+        }
+}
 }
