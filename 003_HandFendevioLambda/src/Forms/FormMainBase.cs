@@ -129,6 +129,7 @@ namespace Hand.Fendevio.Lambda
             this._dataManager.DataSet = new DataSet("Lambda");
             this._dataManager.StorageForSave = this.lambdaStorage;
             this._dataManager.MessageManKobetu = this.messageManagerKobetu;
+            this._dataManager.MessageMan = this.messageManagerLambda;
 
             this.ultraTreeTyohyoMenu = new UltraTree();
             this.ultraTreeTyohyoMenu.Name = "ultraTreeTyohyoMenu";

@@ -165,6 +165,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public MessageManager MessageManKobetu { get; set; }
 
+        /// <summary>
+        /// 共通基盤のメッセージ (M64 など) を出すもの
+        /// </summary>
+        public MessageManager MessageMan { get; set; }
+
         #endregion
 
         #region マイナンバー

@@ -17,5 +17,13 @@ namespace Hand.Fendevio.Lambda
             : base(message_, inner_)
         {
         }
+
+        /// <summary>
+        /// メッセージの詳細に出す文字: この例外と内側の例外の型・メッセージとスタックトレース
+        /// </summary>
+        public string GetExceptionDetailString()
+        {
+            return this.ToString();
+        }
     }
 }
