@@ -159,6 +159,14 @@ namespace Hand.Fendevio.Lambda.Print
                 return;
             }
             this.targetflags = this.Current.TargetFlags & this.Current.Target.Target;
+            if (action != PrintAction.PrintToPreview && (this.Current.Layout.Landscape || this.PrintMode == PrintMode.Isanbu))
+            {
+                // Mono のプリンターは文書全体を既定のページ設定の用紙で印刷し、横向き (Landscape) は CUPS にページを回させるので、
+                // 横向きの帳票は幅と高さを入れ替えた用紙で伝えます
+                PaperSize paper = this.DefaultPageSettings.PaperSize;
+                this.DefaultPageSettings.PaperSize = new PaperSize(paper.PaperName, Math.Max(paper.Width, paper.Height), Math.Min(paper.Width, paper.Height));
+                this.DefaultPageSettings.Landscape = false;
+            }
             if (this.StartPageNo > 1 && !this.MoveNextPage())
             {
                 e.Cancel = true;
