@@ -269,6 +269,14 @@ namespace Hand.Fendevio.Lambda
             set { this.SetSilently(this.camelColumnName, value, typeof(string)); }
         }
 
+        /// <summary>
+        /// 真偽値 (0 でない値は true)
+        /// </summary>
+        public bool B
+        {
+            get { return this.C != 0; }
+        }
+
         public FieldAttribute A
         {
             get { return (FieldAttribute)(byte)ToDecimal(this.Get("A_" + this.camelColumnName)); }

@@ -1,0 +1,107 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Hand.Fendevio.Lambda.Print
+{
+    /// <summary>
+    /// 印刷範囲の画面: 帳票のデータ (相続人・物件など) の一覧から印刷するものにチェックを付けます。
+    /// StringItems の i 番目の行が RangeItems の i 番目です。「OK」で閉じたときだけ RangeItems が新しい選択になります。
+    /// </summary>
+    public class HandPrintRangeDialog : Form
+    {
+        private readonly Label camelLetter = new Label();
+        private readonly CheckedListBox camelList = new CheckedListBox();
+        private bool[] camelRangeItems = new bool[0];
+        private ArrayList camelStringItems = new ArrayList();
+
+        public HandPrintRangeDialog()
+        {
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.ClientSize = new Size(520, 360);
+
+            this.camelLetter.SetBounds(12, 12, 496, 20);
+            this.camelList.SetBounds(12, 38, 496, 270);
+            this.camelList.CheckOnClick = true;
+            // 行の文字は Shift_JIS のバイト数でそろえてあるので、等幅の書体で出します
+            this.camelList.Font = new Font(FontFamily.GenericMonospace, 10f);
+
+            Button okButton = NewButton("OK", 336);
+            okButton.DialogResult = DialogResult.OK;
+            okButton.Click += new EventHandler(this.okButton_Click);
+            Button cancelButton = NewButton("キャンセル", 428);
+            cancelButton.DialogResult = DialogResult.Cancel;
+            this.Controls.AddRange(new Control[] { this.camelLetter, this.camelList, okButton, cancelButton });
+            this.AcceptButton = okButton;
+            this.CancelButton = cancelButton;
+        }
+
+        #region プロパティ
+
+        /// <summary>帳票 ID</summary>
+        public string ID { get; set; }
+
+        /// <summary>見出し (画面のタイトル)</summary>
+        public string Title
+        {
+            get { return this.Text; }
+            set { this.Text = value; }
+        }
+
+        /// <summary>案内の文</summary>
+        public string Letter
+        {
+            get { return this.camelLetter.Text; }
+            set { this.camelLetter.Text = value; }
+        }
+
+        /// <summary>行ごとの選択 (設定した配列は変えず、「OK」で新しい配列にします)</summary>
+        public bool[] RangeItems
+        {
+            get { return this.camelRangeItems; }
+            set { this.camelRangeItems = value == null ? new bool[0] : (bool[])value.Clone(); }
+        }
+
+        /// <summary>行の文字 (写しを持ちます)</summary>
+        public ArrayList StringItems
+        {
+            get { return this.camelStringItems; }
+            set { this.camelStringItems = value == null ? new ArrayList() : new ArrayList(value); }
+        }
+
+        #endregion
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            this.camelList.Items.Clear();
+            for (int i = 0; i < this.camelStringItems.Count; i++)
+            {
+                this.camelList.Items.Add(this.camelStringItems[i], i < this.camelRangeItems.Length && this.camelRangeItems[i]);
+            }
+        }
+
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            bool[] items = new bool[this.camelRangeItems.Length];
+            for (int i = 0; i < items.Length && i < this.camelList.Items.Count; i++)
+            {
+                items[i] = this.camelList.GetItemChecked(i);
+            }
+            this.camelRangeItems = items;
+        }
+
+        private static Button NewButton(string text_, int x_)
+        {
+            Button button = new Button();
+            button.Text = text_;
+            button.SetBounds(x_, 320, 84, 28);
+            return button;
+        }
+    }
+}
