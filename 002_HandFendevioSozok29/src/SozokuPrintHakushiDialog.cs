@@ -283,7 +283,7 @@ namespace Hand.Fendevio.Sozok29
                 {
                     continue;
                 }
-                int i = grid_.Rows.Add(string.Empty, form.GetAttribute("no"), form.GetAttribute("text"), false, form_, false, null, grid_.Rows.Count + 1, id);
+                int i = grid_.Rows.Add(string.Empty, form.GetAttribute("no"), form.GetAttribute("text"), false, form_, false, "選択", grid_.Rows.Count + 1, id);
                 ((DataGridViewDisableButtonCell)grid_.Rows[i].Cells[6]).EnabledCell = this.IsRange(id);
             }
         }

@@ -51,6 +51,7 @@ namespace Hand.Fendevio.Sozok29
             this.ckKSA010_Page = NewCheckBox("贈与税の申告書: 個人番号を印字する");
             this.ckTPZ1_1_2 = NewCheckBox("税理士法第33条の2の書面 (非課税資産等の贈与): 16・17 の欄を印字する");
             this.ultraTabControl1.Tabs.AddRange(new UltraTab[] {
+                NewTab("相続税", this.ckS01000_Page, this.ckS010S0_Page, this.ckS010F1_Page, this.ckTEZ020_Page, this.ckTP1_1_1, this.ckTP1_1_2, this.ckTP1_F_1, this.ckTP1_2_5),
                 NewTab("贈与税", this.ckKSA010_Page, this.ckTPZ1_1_2) });
             this.Controls.Add(this.ultraTabControl1);
         }

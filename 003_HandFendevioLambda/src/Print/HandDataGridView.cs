@@ -25,7 +25,7 @@ namespace Hand.Fendevio.Lambda.Print
             this.Columns.Add(new DataGridViewCheckBoxColumn { Name = "print", HeaderText = "印刷", Width = 44, CellTemplate = new DataGridViewDisableCheckBoxCell() });
             this.Columns.Add(NewTextColumn("kubun", "区分", 40));
             this.Columns.Add(NewTextColumn("prnfinal", "prnfinal", 40));
-            this.Columns.Add(new DataGridViewButtonColumn { Name = "range", HeaderText = "範囲", Width = 60, Text = "選択", UseColumnTextForButtonValue = true, CellTemplate = new DataGridViewDisableButtonCell() });
+            this.Columns.Add(new DataGridViewButtonColumn { Name = "range", HeaderText = "範囲", Width = 60, CellTemplate = new DataGridViewDisableButtonCell() });
             this.Columns.Add(NewTextColumn("sort", "並び順", 40));
             this.Columns.Add(NewTextColumn("id", "ID", 70));
             this.Columns[4].Visible = false;
