@@ -23,6 +23,19 @@ namespace Hand.Fendevio.Sozok29
         private static readonly string[] camelMenuStripKeys = { "一覧", "最初", "前へ", "次へ", "最後" };
 
         /// <summary>
+        /// 印刷のメニューに足すツール (白紙印刷と、MenuEnableSet が使用可否を決める印刷)
+        /// </summary>
+        private const string TOOL_HAKUSHI = "白紙印刷";
+        private const string TOOL_OCR_SOZOKU = "OCR印刷（相続税）";
+        private const string TOOL_OCR_ZOUYO = "OCR印刷（贈与税）";
+        private const string TOOL_ISANBU = "遺産分割協議書印刷";
+
+        /// <summary>
+        /// 贈与税の画面 (Table_Z00000) のタブ 0～5 の帳票 ID
+        /// </summary>
+        private static readonly string[] camelZouyoPrintIDs = { "KSA010", "KSA011", "KSA020", "KSA030", "KSA030", "TEA065" };
+
+        /// <summary>
         /// 一覧 (選択のダイアログ) を通して開く帳票 (一覧のツールで選び直せる帳票)
         /// </summary>
         private static readonly string[] camelItiranIDs =
@@ -280,6 +293,17 @@ namespace Hand.Fendevio.Sozok29
                 idou.Tools.Add(tool);
             }
             // 
+            // 印刷のメニュー (印刷プレビュー・印字設定の後)
+            // 
+            PopupMenuTool print = (PopupMenuTool)base.GetTool("印刷");
+            foreach (string key in new string[] { TOOL_HAKUSHI, TOOL_OCR_SOZOKU, TOOL_OCR_ZOUYO, TOOL_ISANBU })
+            {
+                ButtonTool tool = new ButtonTool(key);
+                tool.SharedProps.Caption = key;
+                base.Toolbars.Tools.Add(tool);
+                print.Tools.Add(tool);
+            }
+            // 
             // FormMain
             // 
             this.Name = "FormMain";
@@ -294,7 +318,7 @@ namespace Hand.Fendevio.Sozok29
         #region ツール・ツリーのイベント
 
         /// <summary>
-        /// ツールのクリック。基底が受け持つツール (ファイル・再計算・ヘルプ・帳票のメニュー) は除き、帳票の移動のツールを受け持ちます。
+        /// ツールのクリック。基底が受け持つツール (ファイル・再計算・ヘルプ・帳票のメニュー) は除き、印刷と帳票の移動のツールを受け持ちます。
         /// </summary>
         private void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
         {
@@ -315,6 +339,27 @@ namespace Hand.Fendevio.Sozok29
                     case TOOL_VERSION:
                         return;
                 }
+                switch (key)
+                {
+                    case TOOL_PREVIEW:
+                        if (this.ActiveMdiChild != null) this.NewPrintSozoku().Preview(this.PreviewID(this.ActiveMdiChild), -1);
+                        return;
+                    case TOOL_INJI:
+                        this.InjiSettei(this, TOOL_INJI);
+                        return;
+                    case TOOL_HAKUSHI:
+                        this.NewPrintSozoku().Hakushi();
+                        return;
+                    case TOOL_OCR_SOZOKU:
+                        this.NewPrintSozoku().OCR("0");
+                        return;
+                    case TOOL_OCR_ZOUYO:
+                        this.NewPrintSozoku().OCR("1");
+                        return;
+                    case TOOL_ISANBU:
+                        this.NewPrintSozoku().Isanbu();
+                        return;
+                }
                 if (base.IsMenuItemKey(key)) return;
 
                 int index = Array.IndexOf(camelMenuStripKeys, key);
@@ -329,6 +374,39 @@ namespace Hand.Fendevio.Sozok29
             }
             catch
             {
+            }
+        }
+
+        /// <summary>
+        /// 今のデータを印刷する PrintSozoku (プレビューの「印字設定」は InjiSettei)
+        /// </summary>
+        private PrintSozoku NewPrintSozoku()
+        {
+            PrintSozoku printSozoku = new PrintSozoku(_dataManager);
+            printSozoku.IsFormMain = this;
+            printSozoku.IsOption2 = true;
+            printSozoku.Option2_Click += this.InjiSettei;
+            return printSozoku;
+        }
+
+        /// <summary>
+        /// 画面 form_ の帳票 ID (印刷プレビューの帳票)。贈与税の画面は選んでいるタブの帳票です。
+        /// </summary>
+        private string PreviewID(Form form_)
+        {
+            Table_Z00000 zouyo = form_ as Table_Z00000;
+            if (zouyo != null) return camelZouyoPrintIDs[zouyo.SelectedTabIndex];
+            return form_.Name.Substring(0, 6);
+        }
+
+        /// <summary>
+        /// 印字設定の画面。設定を変えたら true です。
+        /// </summary>
+        private bool InjiSettei(object sender, string id_)
+        {
+            using (DialogInjiSettei dialog = new DialogInjiSettei(_dataManager))
+            {
+                return dialog.ShowDialog(this) == DialogResult.OK;
             }
         }
 
