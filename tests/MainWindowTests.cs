@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Hand.Fendevio;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Controls;
+using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Sozok29;
 using Infragistics.Win.UltraWinTabControl;
 using Xunit;
@@ -166,6 +167,15 @@ namespace Sozok29.Tests
                     yield return child;
                 }
             }
+        }
+
+        /// <summary>
+        /// メイン画面のツールバーのポップアップ popup_ の項目 item_ をクリックします (利用者がメニューを選ぶのと同じ)。
+        /// </summary>
+        private void ClickMenu(string popup_, string item_)
+        {
+            ToolStripDropDownItem popup = AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
+            popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item_).PerformClick();
         }
 
         #endregion
@@ -376,5 +386,39 @@ namespace Sozok29.Tests
                 base.ReDraw();
             }
         }
-    }
+    
+        /// <summary>
+        /// 計算した申告を開き、第1表の画面を前にして印刷のメニューの「印刷プレビュー」を押すと第1表 (相続人 3 人で 2 ページ) の
+        /// プレビューが出て、その印刷ボタンから印刷の画面で OK すると 2 ページがプリンター (PDF) に出ます。
+        /// </summary>
+        [Fact]
+        public void 第1表の画面から印刷プレビューを出して印刷する()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DataManager job = CalculationTests.JobCase();
+            job.T.Merge(this.D.T.Tables["MainMenu"]);
+            string path = Path.Combine(this.camelFolder, "case.xml");
+            new LambdaStorage().Save(job.T, path);
+            this.D.Modified = false;
+            Assert.True(this.camelMain.OpenFile(path, false));
+            this.camelMain.PerformToolClick("S01000_SHINK");
+            Assert.NotNull(this.Child("S01000_SHINK"));
+
+            string[] before = PrintPreviewTests.PdfFiles();
+            string[] ids = null;
+            WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                HandPreviewDialog dialog = (HandPreviewDialog)preview;
+                ids = dialog.Document.DrawClassList.Cast<DrawClass>().Where(d => d.MaxPageNo > 0).Select(d => d.ID).ToArray();
+                WhenDialogShown("PrintKobetsuDialog", delegate (Form kobetsu) { Click(kobetsu, "buttonOK"); });
+                dialog.ButtonPrintOut.PerformClick();
+                preview.Close();
+            });
+            this.ClickMenu("印刷(&P)", FormMainBase.TOOL_PREVIEW);
+
+            Assert.Equal(new[] { "S01000", "S01001" }, ids);
+            Assert.Equal(2, PrintPreviewTests.NewPdfPages(before));
+            Assert.Empty(this.camelMessages);
+        }
+}
 }

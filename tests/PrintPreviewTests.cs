@@ -88,13 +88,29 @@ namespace Sozok29.Tests
         /// </summary>
         private static int PrintToPdf(PrintKobetsuDialog dialog_, string range_)
         {
-            string[] before = Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder) : new string[0];
+            string[] before = PdfFiles();
             dialog_.Show();
             Application.DoEvents();
             ((ComboBox)dialog_.Controls.Find("comboBoxPrinters", true)[0]).SelectedItem = "PDF";
             ((RadioButton)dialog_.Controls.Find(range_, true)[0]).Checked = true;
             ((Button)dialog_.Controls.Find("buttonOK", true)[0]).PerformClick();
             Assert.Equal(DialogResult.OK, dialog_.DialogResult);
+            return NewPdfPages(before);
+        }
+
+        /// <summary>
+        /// cups-pdf の出力先の PDF
+        /// </summary>
+        internal static string[] PdfFiles()
+        {
+            return Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder) : new string[0];
+        }
+
+        /// <summary>
+        /// before_ の後に cups-pdf が書いた PDF (待ちます) のページ数
+        /// </summary>
+        internal static int NewPdfPages(string[] before)
+        {
             string pdf = null;
             for (int i = 0; i < 300 && pdf == null; i++)
             {
