@@ -72,7 +72,7 @@ namespace Sozok29.Tests
         /// <summary>
         /// 次に開くダイアログ (型の名前 typeName_) が出たら、handle_ で操作します (ダイアログの中のメッセージの処理で呼ばれます)。
         /// </summary>
-        private static void WhenDialogShown(string typeName_, Action<Form> handle_)
+        internal static void WhenDialogShown(string typeName_, Action<Form> handle_)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -176,6 +176,36 @@ namespace Sozok29.Tests
         {
             ToolStripDropDownItem popup = AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
             popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item_).PerformClick();
+        }
+
+        /// <summary>
+        /// 計算した申告 (CalculationTests.JobCase) をファイルにして開きます。
+        /// </summary>
+        private void OpenJobCase()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DataManager job = CalculationTests.JobCase();
+            job.T.Merge(this.D.T.Tables["MainMenu"]);
+            string path = Path.Combine(this.camelFolder, "case.xml");
+            new LambdaStorage().Save(job.T, path);
+            this.D.Modified = false;
+            Assert.True(this.camelMain.OpenFile(path, false));
+        }
+
+        /// <summary>
+        /// 前の画面で印刷プレビューを出し、その文書 (描画クラス) を handle_ で調べてから閉じます。
+        /// </summary>
+        private void Preview(Action<HandDocument> handle_)
+        {
+            bool shown = false;
+            WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                shown = true;
+                handle_(((HandPreviewDialog)preview).Document);
+                preview.Close();
+            });
+            this.ClickMenu("印刷(&P)", FormMainBase.TOOL_PREVIEW);
+            Assert.True(shown);
         }
 
         #endregion
@@ -394,13 +424,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 第1表の画面から印刷プレビューを出して印刷する()
         {
-            Assert.True(this.camelMain.NewFile());
-            DataManager job = CalculationTests.JobCase();
-            job.T.Merge(this.D.T.Tables["MainMenu"]);
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            new LambdaStorage().Save(job.T, path);
-            this.D.Modified = false;
-            Assert.True(this.camelMain.OpenFile(path, false));
+            this.OpenJobCase();
             this.camelMain.PerformToolClick("S01000_SHINK");
             Assert.NotNull(this.Child("S01000_SHINK"));
 
@@ -418,6 +442,29 @@ namespace Sozok29.Tests
 
             Assert.Equal(new[] { "S01000", "S01001" }, ids);
             Assert.Equal(2, PrintPreviewTests.NewPdfPages(before));
+            Assert.Empty(this.camelMessages);
+        }
+
+        /// <summary>
+        /// 専用の画面のない第8の2表 (株式等の納税猶予) も、画面で選んでいる相続人 (開いたときは最初の行、C11) の分だけをプレビューします。
+        /// </summary>
+        [Fact]
+        public void 第8の2表の画面から選んでいる相続人の分をプレビューする()
+        {
+            this.OpenJobCase();
+            CalculateCommon.IsKSOZK11Row(this.D, 長男).C40 = 0;
+            CalculateCommon.IsKSOZK11Row(this.D, 孫養子).C40 = 0;
+            Assert.Equal(2, this.Db.S082001.Rows.Count);
+            this.camelMain.PerformToolClick("S08200_SHINK");
+            Assert.NotNull(this.Child("S08200_SHINK"));
+
+            int[] heirs = null;
+            this.Preview(delegate (HandDocument document)
+            {
+                heirs = ((DrawClass)document.DrawClassList[0]).DataRows[0].Select(r => (int)r["C11"]).Distinct().ToArray();
+            });
+
+            Assert.Equal(new[] { 長男 }, heirs);
             Assert.Empty(this.camelMessages);
         }
 }

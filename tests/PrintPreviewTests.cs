@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using Hand.Fendevio.FendevioLog;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.Print;
 using Hand.Fendevio.Sozok29;
@@ -213,5 +214,39 @@ namespace Sozok29.Tests
                 Assert.Equal("ISANCR", ((DrawClass)dialog.Document.DrawClassList[0]).ID);
             }
         }
-    }
+    
+        /// <summary>
+        /// 別のプログラムが渡すマイナンバー操作ログの1ページ (ログのライブラリの表 "Log") の一覧: 21 件は 1ページ 20 行で 2 ページになり、
+        /// 2 ページ目の番号は 21 の1行だけです。
+        /// </summary>
+        [Fact]
+        public void 操作ログの一覧はログのライブラリのページを印刷する()
+        {
+            string root = Path.Combine(this.camelFolder, "logs");
+            DateTime day = new DateTime(2017, 4, 3);
+            Hand.Fendevio.FendevioLog.Example.Program.WriteLogFile(Path.Combine(root, "user1", "PC01", "Sozok", "201704001.mlog"), "k1", day, day.AddSeconds(20), "value",
+                Enumerable.Range(0, 21).Select(i => string.Join("\t", "8", day.AddSeconds(i).ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo), "4", "29", "\"相続人" + i + "\"")));
+            FendevioMyNumberLogList logList = new FendevioMyNumberLogList(root, true);
+            logList.Thread_ReadTargetUserMeisai("user1", "PC01", 4, day, day.AddDays(1), 3);
+            DataSet page = logList.ReadPageData(1);
+
+            Type type = typeof(FormMain).Assembly.GetType("Hand.Fendevio.Sozok29.PrintSozoku", true);
+            object printSozoku = Activator.CreateInstance(type, page, new MessageManager());
+            DrawClass list = null;
+            int pages = 0;
+            MainWindowTests.WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                PrintPreviewDialog dialog = (PrintPreviewDialog)preview;
+                list = (DrawClass)dialog.Document.DrawClassList[0];
+                DoEvents(() => list.DrawnFields.Count > 0);
+                pages = dialog.MaxPageNo;
+                preview.Close();
+            });
+            type.GetMethod("Preview", new[] { typeof(string) }).Invoke(printSozoku, new object[] { "LOGLST" });
+
+            Assert.Equal(2, pages);
+            Assert.Equal(new[] { "21" }, list.DrawnFields.Where(f => f.FieldName.ToString() == "LOGLST_INDEX" && f.Text[0] != string.Empty).Select(f => f.Text[0]));
+            Assert.Equal(new[] { "相続人20" }, list.DrawnFields.Where(f => f.FieldName.ToString() == "LOGLST_D_1_DETAIL1").Select(f => f.Text[0]));
+        }
+}
 }
