@@ -51,6 +51,7 @@ namespace Hand.Fendevio.Sozok29
 
         private static readonly CalculateKSOZK1 camelKSOZK1 = new CalculateKSOZK1();
         private static readonly CalculateKZKIHO camelKZKIHO = new CalculateKZKIHO();
+        private static readonly CalculateHHZ000 camelHHZ000 = new CalculateHHZ000();
 
         /// <summary>
         /// 計算クラス (FormName 別)
@@ -63,7 +64,8 @@ namespace Hand.Fendevio.Sozok29
             new CalculateS01000(), new CalculateS03000(), new CalculateS02000(), new CalculateS03001(),
             new CalculateS07000(), new CalculateS08000(), new CalculateS08001(),
             new CalculateS08200(), new CalculateS08500(), new CalculateS085F1(),
-            new CalculateS01001(), new CalculateS010F1(), new CalculateS010F2(), new CalculateTEZ020(), new CalculateCRZ310());
+            new CalculateS01001(), new CalculateS010F1(), new CalculateS010F2(), new CalculateTEZ020(), new CalculateCRZ310(),
+            camelHHZ000);
 
         /// <summary>
         /// 全体の計算の順。第1表 (S01001) は納税猶予 (S08200・S08500) の前後で計算します
@@ -79,6 +81,7 @@ namespace Hand.Fendevio.Sozok29
             "S07000", "S08000", "S08001",
             "S01001", "S08200", "S08500", "S085F1", "S01001",
             "S010F1", "S010F2", "TEZ020", "CRZ310",
+            "HHZ000",
         };
 
         /// <summary>
@@ -125,6 +128,7 @@ namespace Hand.Fendevio.Sozok29
                 return;
             }
 
+            ExecuteHHZ000Items(D, eventArgs_);
             ExecuteAllZaisan(D);
             Execute(D, eventArgs_, camelAllOrder);
 
@@ -261,6 +265,30 @@ namespace Hand.Fendevio.Sozok29
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// 取引相場のない株式の評価明細書の画面の項目 (HHZ010_T_…・HHZ050_T_…) を直したとき、画面の会社の行に写します。
+        /// </summary>
+        private static void ExecuteHHZ000Items(DataManager D, EventArgs eventArgs_)
+        {
+            DataColumnChangeEventArgs e = eventArgs_ as DataColumnChangeEventArgs;
+            string table = e != null ? e.Column.Table.TableName : string.Empty;
+            if (table != "HHZ010" && table != "HHZ050")
+            {
+                return;
+            }
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                if (table == "HHZ010") camelHHZ000.Calculate_NODATABASE_HHZ0101(D, eventArgs_);
+                else camelHHZ000.Calculate_NODATABASE_HHZ0501(D, eventArgs_);
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
         }
 
         /// <summary>

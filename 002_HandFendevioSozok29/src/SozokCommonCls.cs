@@ -87,6 +87,14 @@ namespace Hand.Fendevio
         }
 
         /// <summary>
+        /// 類似業種比準価額の業種目 gyosyu_ の行 (列 1 が業種目。なければ null)
+        /// </summary>
+        public static string[] GetRuijiFields(string gyosyu_)
+        {
+            return camelRuijiFields.Find(f => f.Length > 1 && f[1] == gyosyu_);
+        }
+
+        /// <summary>
         /// 一覧 id_ で最後に選んだ行の位置 (まだなければ 0)
         /// </summary>
         public static int Get_SelectForm_Index(string id_)

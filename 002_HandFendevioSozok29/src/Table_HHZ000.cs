@@ -8,18 +8,34 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class Table_HHZ000 : FormMDIBaseSozokBase
     {
-        private static readonly string[] camelDetailTables =
+        /// <summary>会社ごとに1行の表 (会社を作るときに一緒に作ります)</summary>
+        private static readonly string[] camelSheetTables =
         {
-            "HHZ0102", "HHZ0121", "HHZ0201", "HHZ0301", "HHZ0401", "HHZ0501", "HHZ0502", "HHZ0503",
-            "HHZ0601", "HHZ0701", "HHZ0801", "HHZ0KN1",
+            "HHZ0KN1", "HHZ0121", "HHZ0201", "HHZ0301", "HHZ0401", "HHZ0501", "HHZ0601", "HHZ0701", "HHZ0801",
         };
+
+        private static readonly string[] camelDetailTables = { "HHZ0102", "HHZ0502", "HHZ0503" };
 
         public Table_HHZ000(DataManager D, int C1_)
             : base(D, "HHZ000", "HHZ0101", "C1", C1_)
         {
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                if (!D.IsReadOnly) D["HHZ010_T_0_0_0"].I = C1_;
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
             this.AddPlainItems("HHZ010");
             this.EnsurePlainRecord(this.AddPlainRecord("HHZ0101", "C1={0}"));
             this.AddPlainItems("HHZ050");
+            foreach (string table in camelSheetTables)
+            {
+                this.EnsurePlainRecord(this.AddPlainRecord(table, "C1={0}"));
+            }
             foreach (string table in camelDetailTables)
             {
                 this.AddPlainList(table, "C1={0}", string.Empty);
