@@ -113,7 +113,7 @@ namespace Hand.Fendevio.Sozok29
             //(2) 株式保有特定会社 (株式等の価額 ÷ 総資産価額、相続税評価額)
             _HHZ0201Row.C302 = _HHZ0501Row.C102;
             _HHZ0201Row.C303 = _HHZ0501Row.C312;
-            _HHZ0201Row.C301 = _HHZ0201Row.C302 == 0 ? 0 : Utl.RoundDown(_HHZ0201Row.C303 / _HHZ0201Row.C302 * 100, 1);
+            _HHZ0201Row.C301 = _HHZ0201Row.C302 == 0 ? 0 : Utl.RoundDown(_HHZ0201Row.C303 / _HHZ0201Row.C302 * 100, -1);
             _HHZ0201Row.C1219 = _HHZ0201Row.C301 >= 50 ? "該当" : "非該当";
 
             //(4) 比準要素数０の会社 (直前期末の Ⓑ Ⓒ Ⓓ)
@@ -145,10 +145,10 @@ namespace Hand.Fendevio.Sozok29
             decimal s50_ = _HHZ0401Row.C502;
 
             //直前期末 (直前期と直前々期) と直前々期末 (直前々期と直前々々期)
-            _HHZ0401Row.C511 = s50_ == 0 ? 0 : Utl.RoundDown((_HHZ0401Row.C201 + _HHZ0401Row.C202) / 2 / s50_, 1);
+            _HHZ0401Row.C511 = s50_ == 0 ? 0 : Utl.RoundDown((_HHZ0401Row.C201 + _HHZ0401Row.C202) / 2 / s50_, -1);
             _HHZ0401Row.C512 = s50_ == 0 ? 0 : Math.Max(0, Utl.RoundDown(Math.Min(_HHZ0401Row.C301, (_HHZ0401Row.C301 + _HHZ0401Row.C302) / 2) / s50_, 0));
             _HHZ0401Row.C513 = s50_ == 0 ? 0 : Math.Max(0, Utl.RoundDown((_HHZ0401Row.C101 + _HHZ0401Row.C401) / s50_, 0));
-            _HHZ0401Row.C521 = s50_ == 0 ? 0 : Utl.RoundDown((_HHZ0401Row.C202 + _HHZ0401Row.C203) / 2 / s50_, 1);
+            _HHZ0401Row.C521 = s50_ == 0 ? 0 : Utl.RoundDown((_HHZ0401Row.C202 + _HHZ0401Row.C203) / 2 / s50_, -1);
             _HHZ0401Row.C522 = s50_ == 0 ? 0 : Math.Max(0, Utl.RoundDown(Math.Min(_HHZ0401Row.C302, (_HHZ0401Row.C302 + _HHZ0401Row.C303) / 2) / s50_, 0));
             _HHZ0401Row.C523 = s50_ == 0 ? 0 : Math.Max(0, Utl.RoundDown((_HHZ0401Row.C101 + _HHZ0401Row.C402) / s50_, 0));
 
@@ -168,9 +168,9 @@ namespace Hand.Fendevio.Sozok29
                 _HHZ0401Row.C604 = Ruiji(ruiji_, 4);
             }
             decimal hijyun_ = Hiritsu(_HHZ0401Row.C511, _HHZ0401Row.C602) + Hiritsu(_HHZ0401Row.C512, _HHZ0401Row.C603) + Hiritsu(_HHZ0401Row.C513, _HHZ0401Row.C604);
-            _HHZ0401Row.C610 = Utl.RoundDown(hijyun_ / 3, 2);
+            _HHZ0401Row.C610 = Utl.RoundDown(hijyun_ / 3, -2);
             decimal sinsyaku_ = _HHZ0121Row.C401 == "大会社" ? 0.7M : _HHZ0121Row.C401 == "小会社" ? 0.5M : 0.6M;
-            _HHZ0401Row.C620 = Utl.RoundDown(_HHZ0401Row.C601 * _HHZ0401Row.C610 * sinsyaku_, 1);
+            _HHZ0401Row.C620 = Utl.RoundDown(_HHZ0401Row.C601 * _HHZ0401Row.C610 * sinsyaku_, -1);
             _HHZ0401Row.C700 = Utl.RoundDown(_HHZ0401Row.C620 * _HHZ0401Row.C501 / 50M, 0);
         }
 
@@ -182,7 +182,7 @@ namespace Hand.Fendevio.Sozok29
 
         private static decimal Hiritsu(decimal kaisya_, decimal gyosyu_)
         {
-            return gyosyu_ == 0 ? 0 : Utl.RoundDown(kaisya_ / gyosyu_, 2);
+            return gyosyu_ == 0 ? 0 : Utl.RoundDown(kaisya_ / gyosyu_, -2);
         }
 
         #endregion
@@ -264,7 +264,7 @@ namespace Hand.Fendevio.Sozok29
             _HHZ0301Row.C501 = _HHZ0301Row.C503 = _HHZ0301Row.C521 = _HHZ0301Row.C523 = _HHZ0301Row.C541 = _HHZ0301Row.C660 = 0;
             if (_HHZ0101Row.C210 != 0 && _HHZ0101Row.C310 != 0) return;
             _HHZ0301Row.C501 = (_HHZ0401Row.C201 + _HHZ0401Row.C202) / 2;
-            _HHZ0301Row.C503 = Math.Max(2.5M, _HHZ0401Row.C502 == 0 ? 0 : Utl.RoundDown(_HHZ0301Row.C501 / _HHZ0401Row.C502, 1));
+            _HHZ0301Row.C503 = Math.Max(2.5M, _HHZ0401Row.C502 == 0 ? 0 : Utl.RoundDown(_HHZ0301Row.C501 / _HHZ0401Row.C502, -1));
             _HHZ0301Row.C521 = Utl.RoundDown(_HHZ0301Row.C503 / 0.1M * _HHZ0401Row.C501 / 50M, 0);
             _HHZ0301Row.C523 = gensoku_;
             _HHZ0301Row.C541 = Math.Min(_HHZ0301Row.C521, _HHZ0301Row.C523);
