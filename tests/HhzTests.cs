@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Hand.Fendevio;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok29;
@@ -166,6 +168,24 @@ namespace Sozok29.Tests
             Assert.Equal(0M, Get(D, "HHZ0101", "C210"));
             Assert.Equal(2.5M, Get(D, "HHZ0301", "C503"));
             Assert.Equal(250M, Get(D, "HHZ0301", "C800"));
+        }
+
+        /// <summary>
+        /// 評価した会社の印刷 (画面のタブの帳票 ID、PrintHHZ0KN): 一般の評価会社なので第1表の1～第5表が並び、
+        /// 第3表に1株当たりの価額、第1表の2に会社規模が印字されます。
+        /// </summary>
+        [Fact]
+        public void 評価した会社の明細書は各表に価額を印字する()
+        {
+            DataManager D = NewCompany();
+
+            var printClass = PrintTests.Load("PrintHHZ0KN", "HHZ030", D);
+            printClass.SetSelectedItems(new List<string> { "C1=" }, new List<int> { 会社 });
+            int images;
+            var pages = PrintTests.Preview(printClass, out images);
+            Assert.Equal(new[] { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050" }, pages.Select(p => p.ID).ToArray());
+            Assert.Equal("中会社（0.60）", pages[1]["HHZ012_D_1_C401"].Single());
+            Assert.Contains("2,704", pages[3]["HHZ030_D_1_C800"].Single());
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Sozok29.Tests
         /// <summary>
         /// 印刷した1枚: 帳票 ID と、描いた項目の文字 (項目名ごとに描いた順)
         /// </summary>
-        private sealed class Page
+        internal sealed class Page
         {
             public string ID;
             public readonly Dictionary<string, List<string>> Texts = new Dictionary<string, List<string>>();
@@ -83,7 +83,7 @@ namespace Sozok29.Tests
         /// <summary>
         /// 印刷クラスを帳票 ID で作ります (PrintSozoku.Load と同じ new)。
         /// </summary>
-        private static SozokuPrintClass Load(string className_, string id_, DataManager dm_)
+        internal static SozokuPrintClass Load(string className_, string id_, DataManager dm_)
         {
             Type type = typeof(FormMain).Assembly.GetType("Hand.Fendevio.Sozok29." + className_, true);
             return (SozokuPrintClass)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
@@ -93,7 +93,7 @@ namespace Sozok29.Tests
         /// <summary>
         /// PrintSozoku.Preview と同じく、描画クラスを HandDocument に並べてプレビューに印刷します。プレビューの枚数も返します。
         /// </summary>
-        private static List<Page> Preview(SozokuPrintClass printClass_, out int images_)
+        internal static List<Page> Preview(SozokuPrintClass printClass_, out int images_)
         {
             using (HandDocument doc = new HandDocument { PrintMode = PrintMode.Preview, DocumentName = printClass_.DocumentName })
             {

@@ -36,6 +36,11 @@ namespace Hand.Fendevio.Sozok29
         private static readonly string[] camelZouyoPrintIDs = { "KSA010", "KSA011", "KSA020", "KSA030", "KSA030", "TEA065" };
 
         /// <summary>
+        /// 取引相場のない株式の評価明細書の画面 (Table_HHZ000) のタブ 0～8 の帳票 ID
+        /// </summary>
+        private static readonly string[] camelHHZPrintIDs = { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050", "HHZ060", "HHZ070", "HHZ080" };
+
+        /// <summary>
         /// 一覧 (選択のダイアログ) を通して開く帳票 (一覧のツールで選び直せる帳票)
         /// </summary>
         private static readonly string[] camelItiranIDs =
@@ -390,12 +395,13 @@ namespace Hand.Fendevio.Sozok29
         }
 
         /// <summary>
-        /// 画面 form_ の帳票 ID (印刷プレビューの帳票)。贈与税の画面は選んでいるタブの帳票です。
+        /// 画面 form_ の帳票 ID (印刷プレビューの帳票)。贈与税・取引相場のない株式の画面は選んでいるタブの帳票です。
         /// </summary>
         private string PreviewID(Form form_)
         {
             Table_Z00000 zouyo = form_ as Table_Z00000;
             if (zouyo != null) return camelZouyoPrintIDs[zouyo.SelectedTabIndex];
+            if (form_ is Table_HHZ000) return camelHHZPrintIDs[((Table_HHZ000)form_).SelectedTabIndex];
             return form_.Name.Substring(0, 6);
         }
 
