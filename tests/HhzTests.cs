@@ -45,7 +45,15 @@ namespace Sozok29.Tests
             hyoka.C3 = 5;
             db.HTOTIK1.AddHTOTIK1Row(hyoka);
             new Table_HHZ000(D, 会社).Dispose();
+            Enter(D, own_, other_, dividend_, profit_);
+            return D;
+        }
 
+        /// <summary>
+        /// 画面で開いた会社 (C1 = 1) に NewCompany の数字を入れます。
+        /// </summary>
+        internal static void Enter(DataManager D, decimal own_ = 20000, decimal other_ = 0, decimal dividend_ = 1000000, decimal profit_ = 8000000)
+        {
             AddHolder(D, 1, own_, "納");
             if (other_ != 0) AddHolder(D, 2, other_, string.Empty);
             Set(D, "HHZ0121", "C101", 3);
@@ -65,7 +73,6 @@ namespace Sozok29.Tests
             D["HHZ050_T_1_1_2"].C = 100000000M;
             D["HHZ050_T_1_1_4"].C = 40000000M;
             D["HHZ050_T_1_1_5"].C = 40000000M;
-            return D;
         }
 
         private static void AddHolder(DataManager D, int no_, decimal shares_, string group_)

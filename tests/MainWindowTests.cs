@@ -467,5 +467,44 @@ namespace Sozok29.Tests
             Assert.Equal(new[] { 長男 }, heirs);
             Assert.Empty(this.camelMessages);
         }
-}
+
+        /// <summary>
+        /// 評価明細書のメニューから取引相場のない株式を開き、一覧で会社を新規に作って OK、HhzTests の会社を入れると、
+        /// 画面の第3表のタブの 1株当たりの価額が 2,704 円 (HhzTests の手計算)。第3表のタブで印刷プレビューを出すと、
+        /// その会社の第1表の1～第5表が並び、第3表に 2,704 円が印字されます。
+        /// </summary>
+        [Fact]
+        public void 取引相場のない株式の画面で評価した会社をプレビューする()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.D["X_SHINKOKUKUBUN"].S = "確定";
+            this.D["X_SOZOKUDAYera"].S = "平成";
+            this.D["X_SOZOKUDAYyy"].I = 29;
+            this.D["X_SOZOKUDAYmm"].I = 5;
+            this.D["X_SOZOKUDAYdd"].I = 10;
+            WhenDialogShown("FormHyokaSelect", delegate (Form dialog)
+            {
+                dialog.Controls.Find("textName", true)[0].Text = "見本株式会社";
+                Click(dialog, "buttonNew");
+                Click(dialog, "buttonOK");
+            });
+            this.camelMain.PerformToolClick("HHZ000_HYOKA");
+            Table_HHZ000 screen = this.camelMain.MdiChildren.OfType<Table_HHZ000>().Single();
+            Assert.Equal(1, this.Db.HTOTIK1.Rows.Count);
+            Assert.Equal(1, this.Db.HHZ0301.Rows.Count);
+            HhzTests.Enter(this.D);
+            Assert.Equal(2704M, this.Db.HHZ0301[0].C800);
+
+            AllControls(screen).OfType<TabControl>().Single().SelectedIndex = 3;
+            string[] ids = null;
+            string value = null;
+            this.Preview(delegate (HandDocument document)
+            {
+                ids = document.DrawClassList.Cast<DrawClass>().Where(d => d.MaxPageNo > 0).Select(d => d.ID).ToArray();
+                value = Convert.ToString(((DrawClass)document.DrawClassList[3]).DataRows[0][0]["C800"]);
+            });
+            Assert.Equal(new[] { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050" }, ids);
+            Assert.Equal("2704", value);
+        }
+    }
 }
