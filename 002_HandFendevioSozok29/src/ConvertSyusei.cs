@@ -38,7 +38,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 確定申告のデータを修正申告のデータにします。
         /// 修正申告の表を確定申告の表の行から作り直し、確定申告の額を修正前の列に入れます。
-        /// 合計の行 (C1=0) の第2表の額 (法定相続人の数・遺産に係る基礎控除額・相続税の総額など) は確定申告の項目から入れます。
+        /// 合計の行 (C1=0) の第2表の額 (法定相続人の数・遺産に係る基礎控除額・相続税の総額など) とあん分割合の合計は確定申告の項目から入れます。
         /// </summary>
         /// <param name="D">DataManager</param>
         /// <param name="Ban_">データの版 ("29" など)</param>
@@ -55,9 +55,9 @@ namespace Hand.Fendevio.Sozok29
                     CopyKakuteiTable(D.T.Tables[camelSyuseiTables[i, 1]], D.T.Tables[camelSyuseiTables[i, 0]]);
                 }
 
-                // 第1表の合計の行: 第2表の額
-                SetTotalRow(D, "S010S01", new string[] { "C1201", "C1202", "C1203" },
-                    new decimal[] { D["S01000_T_1_2_1"].C, D["S01000_T_1_2_2"].C, D["S01000_T_1_2_3"].C });
+                // 第1表の合計の行: 第2表の額とあん分割合の合計
+                SetTotalRow(D, "S010S01", new string[] { "C1201", "C1202", "C1203", "C1204" },
+                    new decimal[] { D["S01000_T_1_2_1"].C, D["S01000_T_1_2_2"].C, D["S01000_T_1_2_3"].C, D["S01000_T_1_2_4"].C });
 
                 // 第3表の合計の行: 期限内の相続税の総額と特別受益額 (農業相続人がいるときだけ)
                 if (D.T.Tables["S030S01"].Rows.Count > 0)

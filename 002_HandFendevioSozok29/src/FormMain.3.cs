@@ -303,6 +303,7 @@ namespace Hand.Fendevio.Sozok29
                 base.Toolbars.Tools.Add(tool);
                 print.Tools.Add(tool);
             }
+            this.InitializeConvert();
             // 
             // FormMain
             // 

@@ -172,8 +172,14 @@ namespace Hand.Fendevio.Lambda
             this.CloseAllMdiChildren();
             this.SetData(data, Path.GetFullPath(path_), readOnly_);
             this.FillCheckItems();
+            bool isOld = this.IsOldEdition();
             try
             {
+                if (isOld)
+                {
+                    // 前の版のファイルはそのままの作りで OldT に読み、afterLoadProc (版の合わせ込み) が今の作りに移します
+                    this._dataManager.OldT = this.Storage.LoadOld(path_);
+                }
                 if (this._dataManager.afterLoadProc != null)
                 {
                     bool invokeEvent = this._dataManager.InvokeEvent;
@@ -187,6 +193,12 @@ namespace Hand.Fendevio.Lambda
                         this._dataManager.InvokeEvent = invokeEvent;
                     }
                 }
+                if (isOld)
+                {
+                    this.ConvertData(this.NewHenkan);
+                    // 変換したデータは前の版のファイルに上書きしません (保存のときに名前を付けます)
+                    this.Storage.FilePath = string.Empty;
+                }
             }
             catch (Exception ex)
             {
@@ -196,7 +208,17 @@ namespace Hand.Fendevio.Lambda
             }
             this.configManager.Setting.SelectDirectory = Path.GetDirectoryName(Path.GetFullPath(path_));
             this.AfterDataLoaded();
+            this._dataManager.Modified = isOld;
             return true;
+        }
+
+        /// <summary>
+        /// 開いたデータが前の版のものか: 年度版 (X_Nendo) が OldEdition か、版 (X_Ban) が OldBan
+        /// </summary>
+        private bool IsOldEdition()
+        {
+            DataManager D = this._dataManager;
+            return (D.OldEdition != 0 && D["X_Nendo"].S == D.OldEdition.ToString()) || (!string.IsNullOrEmpty(D.OldBan) && D["X_Ban"].S == D.OldBan);
         }
 
         /// <summary>
@@ -435,6 +457,48 @@ namespace Hand.Fendevio.Lambda
             this._dataManager.Modified = false;
             this.Storage.FilePath = string.Empty;
             this.TopMenuInit();
+        }
+
+        #endregion
+
+        #region 変換
+
+        /// <summary>
+        /// 前の版のデータをこの版に変換します (派生クラスが製品の変換を呼びます。基底は何もしません)。
+        /// </summary>
+        protected virtual void NewHenkan()
+        {
+        }
+
+        /// <summary>
+        /// データを変換します: BeforeConvertProc、convert_ (計算を止めて)、待っている計算 (InstanceOfCalcManager)、AfterCalculateCheckProc の順です。
+        /// </summary>
+        protected void ConvertData(MethodInvoker convert_)
+        {
+            DataManager D = this._dataManager;
+            if (D.BeforeConvertProc != null)
+            {
+                D.BeforeConvertProc(D, null, this.messageManagerLambda);
+            }
+            bool invokeEvent = D.InvokeEvent;
+            D.InvokeEvent = false;
+            try
+            {
+                convert_();
+            }
+            finally
+            {
+                D.InvokeEvent = invokeEvent;
+            }
+            if (this.InstanceOfCalcManager != null)
+            {
+                this.InstanceOfCalcManager.RecalculationExecute();
+            }
+            if (D.AfterCalculateCheckProc != null)
+            {
+                D.AfterCalculateCheckProc(D, null, this.messageManagerLambda);
+            }
+            D.Modified = true;
         }
 
         #endregion

@@ -606,7 +606,7 @@ namespace Hand.Fendevio.Lambda
                     this.RecalculationProc();
                     return;
                 case TOOL_HELP:
-                    ShowHelp.ShowPDFHelp(0);
+                    this.HelpShow();
                     return;
                 case TOOL_VERSION:
                     using (FormVersionInfo dialog = new FormVersionInfo(this.Text))
@@ -619,6 +619,24 @@ namespace Hand.Fendevio.Lambda
             {
                 this.TyouhyouShow(key_, caption_);
             }
+        }
+
+        /// <summary>
+        /// マニュアルを出します (「マニュアル」・F1)。基底は始めから出します。派生クラスは前に出ている画面のページを出します。
+        /// </summary>
+        protected virtual void HelpShow()
+        {
+            ShowHelp.ShowPDFHelp(0);
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1)
+            {
+                this.HelpShow();
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void ultraTreeTyohyoMenu_BeforeSelectBase(object sender, BeforeSelectEventArgs e)

@@ -11,14 +11,15 @@ namespace Hand.Fendevio.Lambda
     public class FormVersionInfo : Form
     {
         /// <summary>
-        /// プログラムの版
+        /// プログラムの版 ("2.0" のように主・副の2つ。データの X_Version に入れ、数として読みます)
         /// </summary>
         public static Version ProgramVersion
         {
             get
             {
                 Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-                return assembly.GetName().Version ?? new Version(1, 0, 0, 0);
+                Version version = assembly.GetName().Version ?? new Version(1, 0);
+                return new Version(version.Major, version.Minor);
             }
         }
 

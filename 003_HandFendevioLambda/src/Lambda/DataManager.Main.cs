@@ -124,6 +124,12 @@ namespace Hand.Fendevio.Lambda
         /// <summary>版 ("29" など)</summary>
         public string Ban { get; set; }
 
+        /// <summary>前の年度版 (西暦、2016 など)。そのデータのファイルは開くときに変換します。</summary>
+        public int OldEdition { get; set; }
+
+        /// <summary>前の版 ("28" など)。そのデータのファイルは開くときに変換します。</summary>
+        public string OldBan { get; set; }
+
         #endregion
 
         #region 保存

@@ -58,5 +58,15 @@ namespace Hand.Fendevio.Lambda
             data.AcceptChanges();
             return data;
         }
+
+        /// <summary>
+        /// 前の版のファイル path_ を、ファイルのままの作り (表・列は要素から、値は文字) で読んで返します (DataManager.OldT にします)。
+        /// </summary>
+        public DataSet LoadOld(string path_)
+        {
+            DataSet data = new DataSet("OldT");
+            data.ReadXml(path_, XmlReadMode.InferSchema);
+            return data;
+        }
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Hand.Fendevio.Lambda
 {
     /// <summary>
-    /// マニュアル (PDF) を表示します。PDF を開くのは別のプログラム (設定の PdfViewer、なければシステムの既定) です。
+    /// マニュアル (PDF) を表示します。PDF を開くのは別のプログラム (設定の PdfViewer、なければ Unix では evince、Windows ではシステムの既定) です。
     /// </summary>
     public static class ShowHelp
     {
@@ -50,8 +50,9 @@ namespace Hand.Fendevio.Lambda
             }
             else if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
             {
-                info.FileName = "xdg-open";
-                info.Arguments = "\"" + pdf + "\"";
+                // Debian の evince は --page-index でページを開きます
+                info.FileName = "evince";
+                info.Arguments = string.Format(page_ > 0 ? "--page-index={1} \"{0}\"" : "\"{0}\"", pdf, page_);
             }
             else
             {
