@@ -629,14 +629,13 @@ namespace Hand.Fendevio.Lambda
             ShowHelp.ShowPDFHelp(0);
         }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override void OnKeyDown(KeyEventArgs e)
         {
-            if (keyData == Keys.F1)
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.F1)
             {
                 this.HelpShow();
-                return true;
             }
-            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void ultraTreeTyohyoMenu_BeforeSelectBase(object sender, BeforeSelectEventArgs e)
