@@ -606,7 +606,7 @@ namespace Hand.Fendevio.Lambda
                     this.RecalculationProc();
                     return;
                 case TOOL_HELP:
-                    ShowHelp.ShowPDFHelp(0);
+                    this.HelpShow();
                     return;
                 case TOOL_VERSION:
                     using (FormVersionInfo dialog = new FormVersionInfo(this.Text))
@@ -618,6 +618,23 @@ namespace Hand.Fendevio.Lambda
             if (this.IsMenuItemKey(key_))
             {
                 this.TyouhyouShow(key_, caption_);
+            }
+        }
+
+        /// <summary>
+        /// マニュアルを出します (「マニュアル」・F1)。基底は始めから出します。派生クラスは前に出ている画面のページを出します。
+        /// </summary>
+        protected virtual void HelpShow()
+        {
+            ShowHelp.ShowPDFHelp(0);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.F1)
+            {
+                this.HelpShow();
             }
         }
 
