@@ -33,7 +33,7 @@ namespace Hand.Fendevio.Sozok29
                 D[ "X_Ban" ].SS = D.Ban.ToString();
                 D[ "X_Version" ].SS = D.Version.ToString();
                 D[ "X_STATUS" ].SS = DataStatusType.Honrai.ToString();
-                D[ "X_Cloud" ].SS = "0";
+                D.CipherD[ "X_Cloud" ].SS = "0";
 
                 // Version-based conversion first, then the structure-based one; each swallows its
                 // own errors, so a failure there never stops the open.

@@ -241,7 +241,7 @@ namespace Hand.Fendevio.Sozok29
 
         public override bool CheckNewMyNumberId()
         {
-            return base.CheckNewMyNumberId();
+            return SozokMyNumberCls.CheckNewMyNumberId(_dataManager);
         }
 
         private void CalculateMain_CloseTEZ(int GroUpCode_)

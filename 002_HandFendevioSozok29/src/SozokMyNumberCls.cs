@@ -95,7 +95,7 @@ namespace Hand.Fendevio.Sozok29
         /// <param name="title_">画面タイトル</param>
         /// <param name="rangeItems_">範囲項目</param>
         /// <param name="rowIndex_">行番号</param>
-        /// <returns>年号エラーがあればtrue</returns>
+        /// <returns>正常終了：true、年号エラーがあればfalse</returns>
         public static bool MakeXmlData(modeType mode_, menuType menutype_, DataManager D, string id_, string title_, bool[] rangeItems_, int rowIndex_)
         {
             bool AuthorityErrFlag = false;
@@ -124,9 +124,9 @@ namespace Hand.Fendevio.Sozok29
             {
             }
 
-            // True only when the upload found rows with an invalid birth date. A failure part-way
+            // False only when the upload found rows with an invalid birth date. A failure part-way
             // returns whatever flag had been set so far.
-            return AuthorityErrFlag;
+            return !AuthorityErrFlag;
         }
 
         /// <summary>
@@ -509,9 +509,9 @@ namespace Hand.Fendevio.Sozok29
                     {
                         if (!string.Equals(KZYUZO1row.C200, string.Empty))
                         {
-                            // For recipients and the heir list, the local ID is cleared when an
-                            // ID-table row with that cloud ID is found.
-                            if (GetMyNumberDataRow(D, KZYUZO1row.C200, string.Empty) != null)
+                            // As for the persons, the local ID is cleared when no ID-table row
+                            // holds that cloud ID.
+                            if (GetMyNumberDataRow(D, KZYUZO1row.C200, string.Empty) == null)
                             {
                                 KZYUZO1row.C100 = string.Empty;
                             }
@@ -531,7 +531,7 @@ namespace Hand.Fendevio.Sozok29
                     {
                         if (!string.Equals(S010F12row.C200, string.Empty))
                         {
-                            if (GetMyNumberDataRow(D, S010F12row.C200, string.Empty) != null)
+                            if (GetMyNumberDataRow(D, S010F12row.C200, string.Empty) == null)
                             {
                                 S010F12row.C100 = string.Empty;
                             }
@@ -655,6 +655,7 @@ namespace Hand.Fendevio.Sozok29
                             AuthorityErrFlag = true;
                             D.ListAuthorityErr.Add(new string[] { wsozo1Row.C11, string.Format("{0}{1}年{2}月{3}日", wsozo1Row.C12, wsozo1Row.C13, wsozo1Row.C14, wsozo1Row.C15) });
                         }
+                        wsozo1Row.C1000 = string.Empty;
                     }
                 }
             }
@@ -2436,7 +2437,7 @@ namespace Hand.Fendevio.Sozok29
                     Expression_ = "mynumber_id='" + MyNumberId_ + "' AND name='" + Name_ + "'";
                     // The check for a name-and-ID match must come first. Otherwise every ID match
                     // would return 2.
-                    obj = D.CipherD.T.Tables["NUMBER1"].Compute("COUNT(*)", Expression_);
+                    obj = D.CipherD.T.Tables["NUMBER1"].Compute("COUNT(mynumber_id)", Expression_);
 
                     if (((obj is DBNull)) || ((int)obj < 1))
                     {
@@ -2448,7 +2449,7 @@ namespace Hand.Fendevio.Sozok29
 
                     //マイナンバーIDが一致
                     Expression_ = "mynumber_id='" + MyNumberId_ + "'";
-                    obj = D.CipherD.T.Tables["NUMBER1"].Compute("COUNT(*)", Expression_);
+                    obj = D.CipherD.T.Tables["NUMBER1"].Compute("COUNT(mynumber_id)", Expression_);
 
                     if (((obj is DBNull)) || ((int)obj < 1))
                     {

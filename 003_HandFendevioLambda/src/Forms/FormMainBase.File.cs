@@ -194,6 +194,11 @@ namespace Hand.Fendevio.Lambda
                 this.ClearData();
                 return false;
             }
+            if (!this.LoadCipherData())
+            {
+                this.ClearData();
+                return false;
+            }
             this.configManager.Setting.SelectDirectory = Path.GetDirectoryName(Path.GetFullPath(path_));
             this.AfterDataLoaded();
             return true;
@@ -322,6 +327,7 @@ namespace Hand.Fendevio.Lambda
             }
             try
             {
+                this.SaveCipherData();
                 this.Storage.Save(this._dataManager.T, path_);
             }
             catch (Exception ex)
@@ -430,6 +436,7 @@ namespace Hand.Fendevio.Lambda
         {
             this.CloseAllMdiChildren();
             this._dataManager.ReplaceDataSet(this.TakeTemplate().Copy());
+            this._dataManager.CipherD = null;
             this._dataManager.IsDataAlive = false;
             this._dataManager.IsReadOnly = false;
             this._dataManager.Modified = false;
@@ -447,6 +454,7 @@ namespace Hand.Fendevio.Lambda
         private void SetData(DataSet data_, string path_, bool readOnly_)
         {
             this._dataManager.ReplaceDataSet(data_);
+            this._dataManager.CipherD = null;
             this._dataManager.IsReadOnly = readOnly_;
             this._dataManager.IsDataAlive = true;
             this.Storage.FilePath = path_;

@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Hand.Fendevio.FendevioCipher;
+using MyNumberAPI;
 
 namespace Hand.Fendevio.Lambda
 {
@@ -122,7 +128,299 @@ namespace Hand.Fendevio.Lambda
             {
                 return false;
             }
-            return this.MakeXMLDataSub(modeType.Download, id_, docName_, null, rowIndex_);
+            this.PrepareMyNumberLink();
+            if (!this.MakeXMLDataSub(modeType.Download, id_, docName_, null, rowIndex_) || !this.FetchMyNumber())
+            {
+                return false;
+            }
+            this.ShowNotExistMynumber();
+            return true;
+        }
+
+        #endregion
+
+        #region マイナンバーのメニュー
+
+        /// <summary>メニュー: パスワードの設定・変更</summary>
+        public const string MYNUM_PASSWORD = "MYNPAS";
+
+        /// <summary>メニュー: クラウドへ登録</summary>
+        public const string MYNUM_UPLOAD = "MYNUPL";
+
+        /// <summary>メニュー: クラウドから取得</summary>
+        public const string MYNUM_DOWNLOAD = "MYNDWN";
+
+        /// <summary>メニュー: クラウドとの紐付けの解除</summary>
+        public const string MYNUM_UNLINK = "MYNDEL";
+
+        /// <summary>
+        /// 個人番号のデータを暗号化して入れる申告書データの項目
+        /// </summary>
+        public const string CIPHER_ITEM = "X_CipherData";
+
+        /// <summary>
+        /// マイナンバーのメニューの帳票 ID id_ の処理をします。
+        /// </summary>
+        /// <returns>マイナンバーのメニューだったとき true</returns>
+        protected bool MyNumberMenu(string id_)
+        {
+            switch (id_)
+            {
+                case MYNUM_PASSWORD:
+                    this.MyNumberPassword();
+                    return true;
+                case MYNUM_UPLOAD:
+                    this.MyNumberUpload();
+                    return true;
+                case MYNUM_DOWNLOAD:
+                    this.MyNumberDownload();
+                    return true;
+                case MYNUM_UNLINK:
+                    this.MyNumberUnlink();
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// パスワードがなければ設定させ、あれば変更させます。
+        /// </summary>
+        /// <returns>設定・変更したとき true</returns>
+        public bool MyNumberPassword()
+        {
+            CipherDataManager cipher = this._dataManager.CipherD;
+            if (cipher.GetPassword().Length == 0)
+            {
+                return this.IsMyNumberPasswordReady();
+            }
+            using (DialogPasswordChange dialog = new DialogPasswordChange(this.GetPasswordDialogHelpPage("DialogPasswordChange"), cipher.GetPassword()))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return false;
+                }
+                cipher.SetPassword(dialog.Password);
+            }
+            this._dataManager.Modified = true;
+            return true;
+        }
+
+        /// <summary>
+        /// 個人番号を扱えるか: パスワードがなければ設定させます (DialogPasswordSetting)。
+        /// </summary>
+        /// <returns>パスワードがある (設定した) とき true</returns>
+        protected bool IsMyNumberPasswordReady()
+        {
+            CipherDataManager cipher = this._dataManager.CipherD;
+            if (cipher.GetPassword().Length > 0)
+            {
+                return true;
+            }
+            using (DialogPasswordSetting dialog = new DialogPasswordSetting(this.GetPasswordDialogHelpPage("DialogPasswordSetting")))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return false;
+                }
+                cipher.SetPassword(dialog.Password);
+            }
+            this._dataManager.Modified = true;
+            return true;
+        }
+
+        /// <summary>
+        /// 人の個人番号をクラウドに登録し、クラウドが振った ID を申告書データに入れます。
+        /// クラウドと同期する前 (X_Cloud が 0) はクラウドの画面として登録し (この PC の個人番号は消えます)、X_Cloud を 1 にします。
+        /// 生年月日の正しくない人がいれば (M13) 登録しません。
+        /// </summary>
+        /// <returns>登録したとき true</returns>
+        public bool MyNumberUpload()
+        {
+            if (!this.IsMyNumberPasswordReady())
+            {
+                return false;
+            }
+            this.PrepareMyNumberLink();
+            this.MenuType = this._dataManager.CipherD["X_Cloud"].I == 0 ? menuType.ChromaDisplay : menuType.Normal;
+            try
+            {
+                if (!this.MakeXMLDataSub(modeType.Upload))
+                {
+                    this.messageManagerLambda.MessageShow("M13", ListText(this._dataManager.ListAuthorityErr));
+                    return false;
+                }
+                MyNumberClient.FromSetting().Upload(this._dataManager);
+                this.SetReturnCloudId();
+                this._dataManager.CipherD["X_Cloud"].I = 1;
+                this._dataManager.Modified = true;
+                return true;
+            }
+            catch (MyNumberAPIException ex)
+            {
+                this.messageManagerLambda.MessageShow("M15", ex.Message);
+                return false;
+            }
+            finally
+            {
+                this.MenuType = menuType.Normal;
+            }
+        }
+
+        /// <summary>
+        /// 個人番号を印字する帳票 (cautionIDList) の人の個人番号をクラウドから取り、個人番号のデータに入れます。
+        /// 帳票ごとの結果を足していくので一覧として取ります。クラウドになかった人は M14 で知らせます。
+        /// </summary>
+        /// <returns>取れたとき true</returns>
+        public bool MyNumberDownload()
+        {
+            if (!this.IsMyNumberPasswordReady())
+            {
+                return false;
+            }
+            this.PrepareMyNumberLink();
+            this._dataManager.myHash.Clear();
+            this._dataManager.ListNotExistMynumber.Clear();
+            this.MenuType = menuType.Ichiran;
+            try
+            {
+                foreach (string id in this.cautionIDList)
+                {
+                    if (!this.MakeXMLDataSub(modeType.Download, id, id) || !this.FetchMyNumber())
+                    {
+                        return false;
+                    }
+                }
+            }
+            finally
+            {
+                this.MenuType = menuType.Normal;
+            }
+            this.ShowNotExistMynumber();
+            this.SetMyNumberFromCloudToMyNumberData();
+            this._dataManager.Modified = true;
+            return true;
+        }
+
+        /// <summary>
+        /// 申告書データの人とクラウドとの紐付けを解除します (M17 で確かめます)。X_Cloud は 0 に戻ります。
+        /// </summary>
+        public void MyNumberUnlink()
+        {
+            if (this.messageManagerLambda.MessageShow("M17") != "OK")
+            {
+                return;
+            }
+            this.DeleteMyNumberIDFromLambda(true);
+            this._dataManager.CipherD["X_Cloud"].I = 0;
+            this._dataManager.Modified = true;
+        }
+
+        /// <summary>
+        /// クラウドに送る表 (LinkD.mynumberT) を用意します。
+        /// </summary>
+        private void PrepareMyNumberLink()
+        {
+            if (this._dataManager.LinkD.mynumberT == null)
+            {
+                this._dataManager.LinkD.mynumberT = new MyNumberDataSet();
+            }
+        }
+
+        /// <summary>
+        /// LinkD.mynumberT のクラウドの ID の個人番号をクラウドから取ります (myHash)。つながらないときは M15 です。
+        /// </summary>
+        private bool FetchMyNumber()
+        {
+            try
+            {
+                MyNumberClient.FromSetting().Download(this._dataManager);
+                return true;
+            }
+            catch (MyNumberAPIException ex)
+            {
+                this.messageManagerLambda.MessageShow("M15", ex.Message);
+                return false;
+            }
+        }
+
+        private void ShowNotExistMynumber()
+        {
+            if (this._dataManager.ListNotExistMynumber.Count > 0)
+            {
+                this.messageManagerLambda.MessageShow("M14", ListText(this._dataManager.ListNotExistMynumber));
+            }
+        }
+
+        private static string ListText(List<string[]> list_)
+        {
+            List<string> lines = new List<string>();
+            foreach (string[] item in list_)
+            {
+                lines.Add(string.Join(" ", item));
+            }
+            return string.Join(Environment.NewLine, lines.ToArray());
+        }
+
+        #endregion
+
+        #region 個人番号のデータの保存・読込み
+
+        /// <summary>
+        /// 保存の前: 個人番号のデータ (CipherD) を、パスワードとデータの ID (X_DataID) を鍵にして暗号化し、項目 X_CipherData に入れます
+        /// (パスワードがなければ空)。
+        /// パスワードがあり、クラウドに登録していない人 (CheckNewMyNumberId) がいれば M16 で知らせます。
+        /// </summary>
+        protected void SaveCipherData()
+        {
+            CipherDataManager cipher = this._dataManager.CipherD;
+            if (cipher.GetPassword().Length > 0 && this.CheckNewMyNumberId())
+            {
+                this.messageManagerLambda.MessageShow("M16");
+            }
+            string text = string.Empty;
+            if (cipher.GetPassword().Length > 0)
+            {
+                if (this._dataManager["X_DataID"].S.Length == 0)
+                {
+                    this._dataManager["X_DataID"].SS = CipherUtility.UuidCreate();
+                }
+                using (StringWriter writer = new StringWriter())
+                {
+                    cipher.T.WriteXml(writer, XmlWriteMode.IgnoreSchema);
+                    text = CipherUtility.EncryptDataString(writer.ToString(), this._dataManager["X_DataID"].S, cipher.GetPassword());
+                }
+            }
+            this._dataManager[CIPHER_ITEM].SS = text;
+        }
+
+        /// <summary>
+        /// 開いた後: 項目 X_CipherData があれば、パスワードを入力させて (DialogPasswordInputSozok、違うパスワードは断ります)
+        /// 個人番号のデータを復号し、クラウドの ID を申告書データに写します。
+        /// </summary>
+        /// <returns>読んだ (個人番号のデータがない) とき true、入力を取りやめたとき false</returns>
+        protected bool LoadCipherData()
+        {
+            string text = this._dataManager[CIPHER_ITEM].S;
+            if (text.Length == 0)
+            {
+                return true;
+            }
+            string keys = this._dataManager["X_DataID"].S;
+            CipherDataManager cipher = this._dataManager.CipherD;
+            using (DialogPasswordInputSozok dialog = new DialogPasswordInputSozok(this.GetPasswordDialogHelpPage("DialogPasswordInputSozok"),
+                delegate (string password_) { return CipherUtility.DecryptDataString(text, keys, password_).Length > 0; }))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return false;
+                }
+                cipher.T.Clear();
+                cipher.T.ReadXml(new StringReader(CipherUtility.DecryptDataString(text, keys, dialog.Password)), XmlReadMode.IgnoreSchema);
+                cipher.T.AcceptChanges();
+                cipher.SetPassword(dialog.Password);
+            }
+            this.SetCloudIdFromMyNumberDataToLambda();
+            return true;
         }
 
         #endregion

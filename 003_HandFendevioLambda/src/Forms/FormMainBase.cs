@@ -765,11 +765,15 @@ namespace Hand.Fendevio.Lambda
         }
 
         /// <summary>
-        /// 帳票 id_ の入力画面を作ります。基底は専用の画面のない帳票の入力画面 (FormPlainInput) です。
+        /// 帳票 id_ の入力画面を作ります。基底は専用の画面のない帳票の入力画面 (FormPlainInput) です (マイナンバーのメニューはその処理をして null)。
         /// 派生クラスは帳票ごとの画面を返し (id_ を書き換えてもよい)、開かないときは null を返します。
         /// </summary>
         protected virtual FormMDIBase MakeMdiBase(ref string id_)
         {
+            if (this.MyNumberMenu(id_))
+            {
+                return null;
+            }
             return new FormPlainInput(this._dataManager, id_);
         }
 

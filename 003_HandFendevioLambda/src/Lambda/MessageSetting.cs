@@ -265,6 +265,14 @@ namespace Hand.Fendevio.Lambda
             new MessageSetting("M05", "読み取り専用で開いたデータは保存できません。", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
             new MessageSetting("M06", "入力中の内容に誤りがあるため、保存できません。", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
             new MessageSetting("M10", "この帳票には個人番号（マイナンバー）が印字されます。取扱いには十分注意してください。", "確認", MessageIconType.WARNING, MessageButton.OKCancel),
+            // 個人番号 (マイナンバー)
+            new MessageSetting("M11", "パスワードが違います。", "エラー", MessageIconType.ERROR, MessageButton.OK),
+            new MessageSetting("M12", "パスワードと確認のパスワードが一致しません (空のパスワードは使えません)。", "エラー", MessageIconType.ERROR, MessageButton.OK),
+            new MessageSetting("M13", "生年月日が正しくない人がいるため、クラウドに登録できません。\n{0}", "エラー", MessageIconType.ERROR, MessageButton.OK),
+            new MessageSetting("M14", "クラウドに個人番号がない人がいます。\n{0}", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
+            new MessageSetting("M15", "個人番号のクラウドとの受渡しができませんでした。", "エラー", MessageIconType.ERROR, MessageButton.OK),
+            new MessageSetting("M16", "クラウドに登録していない個人番号があります。", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
+            new MessageSetting("M17", "クラウドとの紐付けを解除します。よろしいですか？", "確認", MessageIconType.QUESTION, MessageButton.OKCancel),
             new MessageSetting("M64", "印刷の処理でエラーが発生しました。", "エラー", MessageIconType.ERROR, MessageButton.OK),
             // 相続税の画面
             new MessageSetting("SOZOKI001", "入力されている行を削除します。よろしいですか？", "確認", MessageIconType.QUESTION, MessageButton.OKCancel),
