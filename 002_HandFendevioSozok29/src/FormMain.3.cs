@@ -614,6 +614,16 @@ namespace Hand.Fendevio.Sozok29
                         // (税理士情報は自分の表を持たず、税理士の項目は表 X にあります)
                         fsm = new FormPlainInput(_dataManager, id_, FieldItem.X_TABLE);
                         break;
+                    case "MYNINP":
+                        // 個人番号の入力 (パスワードを設定してから)
+                        if (IsMyNumberPasswordReady())
+                            using (MyNumberInputDialog1 dialog = new MyNumberInputDialog1(_dataManager)) dialog.ShowDialog(this);
+                        break;
+                    case "WSOZO":
+                        // 同姓同名の一括紐付け: 表 WSOZO1 を作って確かめさせます
+                        SetMyNumberKey(false, false);
+                        using (DialogMyNumberKey dialog = new DialogMyNumberKey(_dataManager)) dialog.ShowDialog(this);
+                        break;
                     default:
                         fsm = MakePlainMdiBase(id_);
                         break;
