@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Hand.Fendevio.Lambda;
+using Hand.Fendevio.Lambda.Print;
+using Hand.Fendevio.Sozok29;
+using MyNumberCloud;
+using Xunit;
+
+namespace Sozok29.Tests
+{
+    /// <summary>
+    /// 個人番号 (マイナンバー) を、メイン画面のマイナンバーのメニューから入れ、クラウド (テストが始める代わりのサーバー) と受け渡し、
+    /// 保存・読込み・印刷します。メッセージは画面を出さずに「OK」と答えます (出た ID を覚えます)。
+    /// </summary>
+    public class MyNumberTests : IDisposable
+    {
+        private const string PASSWORD = "himitsu";
+
+        private static readonly Dictionary<string, string> Numbers = new Dictionary<string, string>
+        {
+            { "相続　花子", "123456789012" }, { "相続　一郎", "234567890123" }, { "相続　太郎", "345678901234" },
+        };
+
+        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29MyNumber_" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> camelMessages = new List<string>();
+        private readonly MyNumberCloudServer camelCloud;
+        private readonly FormMain camelMain;
+
+        public MyNumberTests()
+        {
+            Directory.CreateDirectory(this.camelFolder);
+            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
+            ConfigManager.GetInstance().Setting.IsStartPageShow = false;
+            TcpListener port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            this.camelCloud = new MyNumberCloudServer(((IPEndPoint)port.LocalEndpoint).Port, null);
+            port.Stop();
+            this.camelCloud.Start();
+            ConfigManager.GetInstance().Setting.MyNumberCloudAddress = this.camelCloud.Address;
+            MessageManager.AutoAnswer = delegate (string id_) { this.camelMessages.Add(id_); return "OK"; };
+            this.camelMain = new FormMain();
+            this.camelMain.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            this.camelMain.MainDataManager.Modified = false;
+            this.camelMain.Close();
+            this.camelMain.Dispose();
+            MessageManager.AutoAnswer = null;
+            this.camelCloud.Dispose();
+            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
+        }
+
+        #region 操作
+
+        private DataManager D
+        {
+            get { return this.camelMain.MainDataManager; }
+        }
+
+        private IEnumerable<DB.KSOZK11Row> Heirs
+        {
+            get { return ((DB)this.D.T).KSOZK11.Cast<DB.KSOZK11Row>().Where(r => Numbers.ContainsKey(r.C11)).ToList(); }
+        }
+
+        private static void Click(Form dialog_, string button_)
+        {
+            ((Button)dialog_.Controls.Find(button_, true)[0]).PerformClick();
+        }
+
+        private static void EnterPassword(Form dialog_, params string[] texts_)
+        {
+            for (int i = 0; i < texts_.Length; i++)
+            {
+                dialog_.Controls.Find("textPassword" + i, true)[0].Text = texts_[i];
+            }
+            Click(dialog_, "buttonOK");
+        }
+
+        /// <summary>
+        /// 計算した申告 (CalculationTests.JobCase) をファイルにして開きます。
+        /// </summary>
+        private string OpenJobCase()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DataManager job = CalculationTests.JobCase();
+            job.T.Merge(this.D.T.Tables["MainMenu"]);
+            string path = Path.Combine(this.camelFolder, "case.xml");
+            new LambdaStorage().Save(job.T, path);
+            this.D.Modified = false;
+            Assert.True(this.camelMain.OpenFile(path, false));
+            return path;
+        }
+
+        /// <summary>
+        /// マイナンバーのメニューの「個人番号の入力」で、パスワードを設定し、相続人の個人番号 (Numbers) を入れます。
+        /// </summary>
+        private void EnterNumbers()
+        {
+            MainWindowTests.WhenDialogShown("DialogPasswordSetting", d => EnterPassword(d, PASSWORD, PASSWORD));
+            MainWindowTests.WhenDialogShown("MyNumberInputDialog1", delegate (Form dialog)
+            {
+                foreach (DataGridViewRow row in ((DataGridView)dialog.Controls.Find("gridNumber", true)[0]).Rows)
+                {
+                    string number;
+                    if (Numbers.TryGetValue((string)row.Cells[1].Value, out number)) row.Cells[2].Value = number;
+                }
+                Click(dialog, "buttonOK");
+            });
+            this.camelMain.PerformToolClick("MYNINP_MYNUM");
+        }
+
+        /// <summary>
+        /// 個人番号のデータ (NUMBER1) のうち、ID (クラウドの ID、なければこの PC の ID) が id_ の行の番号 (どちらかに番号のある行)
+        /// </summary>
+        private string NumberOf(string id_)
+        {
+            return this.D.CipherD.T.Tables["NUMBER1"].Rows.Cast<DataRow>()
+                .Where(r => ((string)r["mynumber_id_cloud"] == id_ || (string)r["mynumber_id"] == id_) && (string)r["mynumber"] != string.Empty)
+                .Select(r => (string)r["mynumber"]).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// 第1表の画面で印刷プレビューを出し、第1表の1枚目に印字した個人番号 (KSOZK1_D_2_C100) を返します (プレビューが出なければ null)。
+        /// </summary>
+        private List<string> PreviewS01000Numbers()
+        {
+            this.camelMain.PerformToolClick("S01000_SHINK");
+            List<string> texts = null;
+            MainWindowTests.WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                HandDocument document = ((HandPreviewDialog)preview).Document;
+                document.PrintController = new PreviewPrintController();
+                document.Print();
+                DrawClass s01000 = document.DrawClassList.Cast<DrawClass>().First(d => d.ID == "S01000");
+                texts = s01000.DrawnFields.Where(f => f.FieldName.ToString() == "KSOZK1_D_2_C100").Select(f => f.Text[0]).ToList();
+                preview.Close();
+            });
+            ToolStripDropDownItem popup = MainWindowTestsMenu().First(i => i.Text == "印刷(&P)");
+            popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == FormMainBase.TOOL_PREVIEW).PerformClick();
+            return texts;
+        }
+
+        private IEnumerable<ToolStripDropDownItem> MainWindowTestsMenu()
+        {
+            Stack<Control> controls = new Stack<Control>(new Control[] { this.camelMain });
+            while (controls.Count > 0)
+            {
+                Control control = controls.Pop();
+                foreach (Control child in control.Controls) controls.Push(child);
+                if (control is ToolStrip)
+                    foreach (ToolStripDropDownItem item in ((ToolStrip)control).Items.OfType<ToolStripDropDownItem>()) yield return item;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// 相続人 3 人の個人番号をパスワードを設定して入れ、クラウドに登録すると、人にクラウドの ID が付き、この PC の番号は消えます。
+        /// クラウドから取得すると番号がクラウドの ID で戻り、保存したファイルには番号が暗号化されたものしかなく、
+        /// 閉じてパスワードを入れて開き直すと番号があります。
+        /// </summary>
+        [Fact]
+        public void 個人番号を入れクラウドに登録して取得し保存して開き直す()
+        {
+            string path = this.OpenJobCase();
+            this.EnterNumbers();
+            Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C100)));
+
+            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            Assert.All(this.Heirs, h => Assert.NotEqual(string.Empty, h.C200));
+            Assert.All(this.Heirs, h => Assert.Null(this.NumberOf(h.C200)));
+            Assert.Equal(1, this.D.CipherD["X_Cloud"].I);
+
+            this.camelMain.PerformToolClick("MYNDWN_MYNUM");
+            Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
+
+            Assert.True(this.camelMain.SaveFile(path));
+            string saved = File.ReadAllText(path);
+            Assert.All(Numbers.Values, n => Assert.DoesNotContain(n, saved));
+            Assert.True(this.camelMain.CloseFile());
+            Assert.Equal(0, this.D.CipherD.T.Tables["NUMBER1"].Rows.Count);
+
+            MainWindowTests.WhenDialogShown("DialogPasswordInputSozok", d => EnterPassword(d, PASSWORD));
+            Assert.True(this.camelMain.OpenFile(path, false));
+            Assert.Equal(3, this.Heirs.Count());
+            Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
+            Assert.DoesNotContain("M11", this.camelMessages);
+            Assert.DoesNotContain("M15", this.camelMessages);
+        }
+
+        /// <summary>
+        /// 相続人と同じ氏名の受遺者は、同姓同名の一括紐付けで相続人と同じ ID になります。
+        /// </summary>
+        [Fact]
+        public void 同姓同名の一括紐付けで同じIDになる()
+        {
+            this.OpenJobCase();
+            DB db = (DB)this.D.T;
+            DB.KZYUZO1Row donee = db.KZYUZO1.NewKZYUZO1Row();
+            donee.VIEWIDX = donee.C1 = 1;
+            donee.C17 = "相続　一郎";
+            db.KZYUZO1.AddKZYUZO1Row(donee);
+
+            MainWindowTests.WhenDialogShown("DialogMyNumberKey", d => Click(d, "buttonOK"));
+            this.camelMain.PerformToolClick("WSOZO_MYNUM");
+
+            DB.KSOZK11Row heir = this.Heirs.First(h => h.C11 == "相続　一郎");
+            Assert.NotEqual(string.Empty, heir.C100);
+            Assert.Equal(heir.C100, donee.C100);
+            Assert.NotEqual(heir.C100, this.Heirs.First(h => h.C11 == "相続　花子").C100);
+        }
+
+        /// <summary>
+        /// 個人番号のあるファイルを開くとき、違うパスワードは断られ (M11)、取りやめるとファイルは開きません。
+        /// </summary>
+        [Fact]
+        public void 違うパスワードでは開けない()
+        {
+            string path = this.OpenJobCase();
+            this.EnterNumbers();
+            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(this.camelMain.CloseFile());
+
+            MainWindowTests.WhenDialogShown("DialogPasswordInputSozok", delegate (Form dialog)
+            {
+                EnterPassword(dialog, "chigau");
+                Assert.True(dialog.Visible);
+                Click(dialog, "buttonCancel");
+            });
+            Assert.False(this.camelMain.OpenFile(path, false));
+            Assert.Contains("M11", this.camelMessages);
+            Assert.False(this.D.IsDataAlive);
+        }
+
+        /// <summary>
+        /// 生年月日が正しくない人 (平成30年2月30日) がいるとクラウドに登録しません (M13)。
+        /// </summary>
+        [Fact]
+        public void 生年月日が正しくないとクラウドに登録しない()
+        {
+            this.OpenJobCase();
+            DB.KSOZK11Row heir = this.Heirs.First();
+            heir.C12 = "平成";
+            heir.C13 = 30;
+            heir.C14 = 2;
+            heir.C15 = 30;
+            this.EnterNumbers();
+
+            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+
+            Assert.Contains("M13", this.camelMessages);
+            Assert.All(this.Heirs, h => Assert.Equal(string.Empty, h.C200));
+            Assert.Equal(0, this.D.CipherD["X_Cloud"].I);
+        }
+
+        /// <summary>
+        /// 個人番号を印字する設定で第1表をプレビューすると、先に注意 (M10) が出て、「OK」でクラウドから取った番号を印字したプレビューが出ます。
+        /// </summary>
+        [Fact]
+        public void 第1表のプレビューの前に注意を出しクラウドの番号を印字する()
+        {
+            this.OpenJobCase();
+            this.EnterNumbers();
+            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = true;
+
+            List<string> printed = this.PreviewS01000Numbers();
+
+            Assert.Contains("M10", this.camelMessages);
+            Assert.NotNull(printed);
+            Assert.Contains(Numbers["相続　花子"], printed);
+        }
+
+        /// <summary>
+        /// 個人番号を印字しない設定では、注意を出さずに第1表の番号を「＊」で伏せて印字します。
+        /// </summary>
+        [Fact]
+        public void 印字しない設定では個人番号を伏せて印字する()
+        {
+            this.OpenJobCase();
+            this.EnterNumbers();
+            ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = false;
+
+            List<string> printed = this.PreviewS01000Numbers();
+
+            Assert.DoesNotContain("M10", this.camelMessages);
+            Assert.Contains("＊＊＊＊＊＊＊＊＊＊＊＊", printed);
+            Assert.DoesNotContain(Numbers["相続　花子"], printed);
+        }
+    }
+}
