@@ -396,6 +396,17 @@ namespace Hand.Fendevio.Sozok29
         }
 
         /// <summary>
+        /// 個人番号のデータの ID id_ の行に、人の名前とデータの ID を入れる (行がなければ何もしない)
+        /// </summary>
+        private static void SetMyNumberDataName(DataManager D, string id_, string name_, string dataID_)
+        {
+            DataRow row = id_ == string.Empty ? null : GetMyNumberDataRow(D, id_);
+            if (row == null) return;
+            row["name"] = name_;
+            row["data_id"] = dataID_;
+        }
+
+        /// <summary>
         /// データからマイナンバーデータへの反映チェック
         /// </summary>
         /// <param name="D">DataManager</param>
@@ -418,9 +429,11 @@ namespace Hand.Fendevio.Sozok29
                 {
                     KSOZK11row = dr as DB.KSOZK11Row;
 
-                    // The result is only kept in a local and no row is changed.
+                    // A linked person gives its name and the data ID to its ID-table row.
                     IsExists = KSOZK11row.C11 != string.Empty && KSOZK11row.C100 != string.Empty;
+                    if (IsExists) SetMyNumberDataName(D, KSOZK11row.C100, KSOZK11row.C11, dataID);
                     IsExists = KSOZK11row.C1014 != string.Empty && KSOZK11row.C1100 != string.Empty;
+                    if (IsExists) SetMyNumberDataName(D, KSOZK11row.C1100, KSOZK11row.C1014, dataID);
                 }
 
                 //受遺者情報
@@ -429,6 +442,7 @@ namespace Hand.Fendevio.Sozok29
                     KZYUZO1row = dr as DB.KZYUZO1Row;
 
                     IsExists = KZYUZO1row.C200 != string.Empty;
+                    SetMyNumberDataName(D, KZYUZO1row.C100, KZYUZO1row.C17, dataID);
                 }
 
                 //相続人情報
@@ -437,6 +451,7 @@ namespace Hand.Fendevio.Sozok29
                     S010F12row = dr as DB.S010F12Row;
 
                     IsExists = S010F12row.C200 != string.Empty;
+                    SetMyNumberDataName(D, S010F12row.C100, S010F12row.C108, dataID);
                 }
             }
             catch

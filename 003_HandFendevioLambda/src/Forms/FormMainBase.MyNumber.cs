@@ -229,7 +229,7 @@ namespace Hand.Fendevio.Lambda
         }
 
         /// <summary>
-        /// 人の個人番号をクラウドに登録し、クラウドが振った ID を申告書データに入れます。
+        /// 人の個人番号を (人の名前を個人番号のデータに写してから) クラウドに登録し、クラウドが振った ID を申告書データに入れます。
         /// クラウドと同期する前 (X_Cloud が 0) はクラウドの画面として登録し (この PC の個人番号は消えます)、X_Cloud を 1 にします。
         /// 生年月日の正しくない人がいれば (M13) 登録しません。
         /// </summary>
@@ -241,6 +241,7 @@ namespace Hand.Fendevio.Lambda
                 return false;
             }
             this.PrepareMyNumberLink();
+            this.SetDataFromLambdaToMyNumberData();
             this.MenuType = this._dataManager.CipherD["X_Cloud"].I == 0 ? menuType.ChromaDisplay : menuType.Normal;
             try
             {

@@ -271,7 +271,7 @@ namespace Hand.Fendevio.Lambda
             new MessageSetting("M13", "生年月日が正しくない人がいるため、クラウドに登録できません。\n{0}", "エラー", MessageIconType.ERROR, MessageButton.OK),
             new MessageSetting("M14", "クラウドに個人番号がない人がいます。\n{0}", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
             new MessageSetting("M15", "個人番号のクラウドとの受渡しができませんでした。", "エラー", MessageIconType.ERROR, MessageButton.OK),
-            new MessageSetting("M16", "クラウドに登録していない個人番号があります。", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
+            new MessageSetting("M16", "クラウドに登録していない人がいます。", "お知らせ", MessageIconType.WARNING, MessageButton.OK),
             new MessageSetting("M17", "クラウドとの紐付けを解除します。よろしいですか？", "確認", MessageIconType.QUESTION, MessageButton.OKCancel),
             new MessageSetting("M64", "印刷の処理でエラーが発生しました。", "エラー", MessageIconType.ERROR, MessageButton.OK),
             // 相続税の画面
