@@ -156,7 +156,7 @@ namespace Hand.Fendevio.Lambda
         /// <summary>
         /// 個人番号のデータを暗号化して入れる申告書データの項目
         /// </summary>
-        public const string CIPHER_ITEM = "X_CipherData";
+        public const string CIPHER_ITEM = "CIPHER_T_DATA";
 
         /// <summary>
         /// マイナンバーのメニューの帳票 ID id_ の処理をします。
@@ -367,7 +367,7 @@ namespace Hand.Fendevio.Lambda
         #region 個人番号のデータの保存・読込み
 
         /// <summary>
-        /// 保存の前: 個人番号のデータ (CipherD) を、パスワードとデータの ID (X_DataID) を鍵にして暗号化し、項目 X_CipherData に入れます
+        /// 保存の前: 個人番号のデータ (CipherD) を、パスワードとデータの ID (X_DataID) を鍵にして暗号化し、項目 CIPHER_T_DATA (1行の表 CIPHER、画面には出しません) に入れます
         /// (パスワードがなければ空)。
         /// パスワードがあり、クラウドに登録していない人 (CheckNewMyNumberId) がいれば M16 で知らせます。
         /// </summary>
@@ -395,7 +395,7 @@ namespace Hand.Fendevio.Lambda
         }
 
         /// <summary>
-        /// 開いた後: 項目 X_CipherData があれば、パスワードを入力させて (DialogPasswordInputSozok、違うパスワードは断ります)
+        /// 開いた後: 項目 CIPHER_T_DATA があれば、パスワードを入力させて (DialogPasswordInputSozok、違うパスワードは断ります)
         /// 個人番号のデータを復号し、クラウドの ID を申告書データに写します。
         /// </summary>
         /// <returns>読んだ (個人番号のデータがない) とき true、入力を取りやめたとき false</returns>
