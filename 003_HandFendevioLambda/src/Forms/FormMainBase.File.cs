@@ -206,6 +206,11 @@ namespace Hand.Fendevio.Lambda
                 this.ClearData();
                 return false;
             }
+            if (!this.LoadCipherData())
+            {
+                this.ClearData();
+                return false;
+            }
             this.configManager.Setting.SelectDirectory = Path.GetDirectoryName(Path.GetFullPath(path_));
             this.AfterDataLoaded();
             this._dataManager.Modified = isOld;
@@ -344,6 +349,7 @@ namespace Hand.Fendevio.Lambda
             }
             try
             {
+                this.SaveCipherData();
                 this.Storage.Save(this._dataManager.T, path_);
             }
             catch (Exception ex)
@@ -452,6 +458,7 @@ namespace Hand.Fendevio.Lambda
         {
             this.CloseAllMdiChildren();
             this._dataManager.ReplaceDataSet(this.TakeTemplate().Copy());
+            this._dataManager.CipherD = null;
             this._dataManager.IsDataAlive = false;
             this._dataManager.IsReadOnly = false;
             this._dataManager.Modified = false;
@@ -511,6 +518,7 @@ namespace Hand.Fendevio.Lambda
         private void SetData(DataSet data_, string path_, bool readOnly_)
         {
             this._dataManager.ReplaceDataSet(data_);
+            this._dataManager.CipherD = null;
             this._dataManager.IsReadOnly = readOnly_;
             this._dataManager.IsDataAlive = true;
             this.Storage.FilePath = path_;
