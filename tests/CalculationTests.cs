@@ -20,10 +20,9 @@ namespace Sozok29.Tests
         #region 入力 (画面の代わり)
 
         /// <summary>
-        /// 基本情報 (確定、平成29年5月10日相続開始、あん分割合は小数点以下2桁) と、
-        /// 相続人等 3 人 (妻 1/2、長男 1/4、孫の養子 1/4、いずれも法定相続人) の申告書。
+        /// 基本情報 (確定、平成29年5月10日相続開始、あん分割合は小数点以下2桁) だけの、計算をつないだ申告書。
         /// </summary>
-        private static DataManager NewCase()
+        internal static DataManager NewReturn()
         {
             DataManager D = new DataManager();
             D.DataSet = new DB();
@@ -39,7 +38,15 @@ namespace Sozok29.Tests
             D["KKIHON_T_1_1_2"].I = 2;
             CalculateDefault.DefaultKSOZK1_SUM(D);
             CalculateDefault.MakeDefult_SZAIRI1(D);
+            return D;
+        }
 
+        /// <summary>
+        /// 基本情報 (NewReturn) と、相続人等 3 人 (妻 1/2、長男 1/4、孫の養子 1/4、いずれも法定相続人) の申告書。
+        /// </summary>
+        private static DataManager NewCase()
+        {
+            DataManager D = NewReturn();
             AddHeir(D, 1, 妻, "相続　花子", "妻", true, 1, 2);
             AddHeir(D, 2, 長男, "相続　一郎", "長男", false, 1, 4);
             AddHeir(D, 3, 孫養子, "相続　太郎", "養子（孫）", false, 1, 4);

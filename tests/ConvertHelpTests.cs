@@ -16,54 +16,11 @@ namespace Sozok29.Tests
     /// <summary>
     /// メイン画面から: 前の版 (平成28) のファイルを開いて変換する、修正申告のデータを作る、前の画面のマニュアルのページを出す。
     /// </summary>
-    public class ConvertHelpTests : IDisposable
+    public class ConvertHelpTests : MainWindowFixture
     {
-        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29ConvertHelp_" + Guid.NewGuid().ToString("N"));
-        private readonly FormMain camelMain;
-
         public ConvertHelpTests()
+            : base("Sozok29ConvertHelp_")
         {
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
-            ConfigManager.GetInstance().Setting.IsStartPageShow = false;
-            MessageManager.AutoAnswer = delegate (string id_) { return "OK"; };
-            this.camelMain = new FormMain();
-            this.camelMain.Show();
-            Application.DoEvents();
-        }
-
-        public void Dispose()
-        {
-            this.camelMain.MainDataManager.Modified = false;
-            this.camelMain.Close();
-            this.camelMain.Dispose();
-            MessageManager.AutoAnswer = null;
-            CalculateMain.IsCalculateGroup = 0;
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
-        }
-
-        private DataManager D
-        {
-            get { return this.camelMain.MainDataManager; }
-        }
-
-        private DB Db
-        {
-            get { return (DB)this.D.T; }
-        }
-
-        /// <summary>
-        /// メイン画面のツールバーのポップアップ popup_ の項目 item_ をクリックします。
-        /// </summary>
-        private void ClickMenu(string popup_, string item_)
-        {
-            ToolStripDropDownItem popup = All(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
-            popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item_).PerformClick();
-        }
-
-        private static IEnumerable<Control> All(Control parent_)
-        {
-            return parent_.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         /// <summary>
@@ -71,7 +28,7 @@ namespace Sozok29.Tests
         /// </summary>
         private static void AnswerConvert(string name_, string from_, string to_)
         {
-            MainWindowTests.WhenDialogShown("FormConvert", delegate (Form dialog)
+            WhenDialogShown("FormConvert", delegate (Form dialog)
             {
                 Assert.Equal(name_, dialog.Name);
                 if (from_ != null) dialog.Controls.Find("textFrom", true)[0].Text = from_;
@@ -137,13 +94,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 確定申告から修正申告のデータを作る()
         {
-            Assert.True(this.camelMain.NewFile());
-            DataManager job = CalculationTests.JobCase();
-            job.T.Merge(this.D.T.Tables["MainMenu"]);
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            new LambdaStorage().Save(job.T, path);
-            this.D.Modified = false;
-            Assert.True(this.camelMain.OpenFile(path, false));
+            this.OpenJobCase();
             Assert.Equal("確定", this.D["X_SHINKOKUKUBUN"].S);
 
             AnswerConvert("FormConvert3", null, null);

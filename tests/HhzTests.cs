@@ -24,19 +24,7 @@ namespace Sozok29.Tests
         /// </summary>
         private static DataManager NewCompany(decimal own_ = 20000, decimal other_ = 0, decimal dividend_ = 1000000, decimal profit_ = 8000000)
         {
-            DataManager D = new DataManager();
-            D.DataSet = new DB();
-            D.calculateAllExecute = CalculateMain.AllExecute;
-            D.calculatePartExecute = CalculateMain.ZeirishiCalcExecute;
-            D.DBChangeEventEntry();
-            D["X_SHINKOKUKUBUN"].S = "確定";
-            D["X_SOZOKUDAYera"].S = "平成";
-            D["X_SOZOKUDAYyy"].I = 29;
-            D["X_SOZOKUDAYmm"].I = 5;
-            D["X_SOZOKUDAYdd"].I = 10;
-            D["KKIHON_T_1_1_2"].I = 2;
-            CalculateDefault.DefaultKSOZK1_SUM(D);
-            CalculateDefault.MakeDefult_SZAIRI1(D);
+            DataManager D = CalculationTests.NewReturn();
             SozokCommonCls.ReadRuijiFields("Hand.Fendevio.Sozok29.RuijiH29.csv");
 
             DB db = (DB)D.T;

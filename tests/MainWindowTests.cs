@@ -22,74 +22,21 @@ namespace Sozok29.Tests
     /// メイン画面 (FormMain、Program が作るのと同じ) から、メニューで画面を開き、入力し、計算・保存・読込みをします (Xvfb の上)。
     /// 設定とファイルは一時フォルダに置き、メッセージは画面を出さずに答えます (出た ID を覚えます)。
     /// </summary>
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests : MainWindowFixture
     {
         private const string 宅地 = "宅　　　　地";
         private const int 妻 = 2, 長男 = 3, 孫養子 = 4;
 
-        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29MainWindow_" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> camelMessages = new List<string>();
-        private readonly FormMain camelMain;
-
         public MainWindowTests()
+            : base("Sozok29MainWindow_")
         {
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
-            ConfigManager.GetInstance().Setting.IsStartPageShow = false;
-            MessageManager.AutoAnswer = delegate (string id_) { this.camelMessages.Add(id_); return "OK"; };
-            this.camelMain = new FormMain();
-            this.camelMain.Show();
-            Application.DoEvents();
-        }
-
-        public void Dispose()
-        {
-            this.camelMain.MainDataManager.Modified = false;
-            this.camelMain.Close();
-            this.camelMain.Dispose();
-            MessageManager.AutoAnswer = null;
-            CalculateMain.IsCalculateGroup = 0;
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
         }
 
         #region 操作
 
-        private DataManager D
-        {
-            get { return this.camelMain.MainDataManager; }
-        }
-
-        private DB Db
-        {
-            get { return (DB)this.D.T; }
-        }
-
         private Form Child(string name_)
         {
             return this.camelMain.MdiChildren.FirstOrDefault(c => c.Name == name_ && !c.IsDisposed);
-        }
-
-        /// <summary>
-        /// 次に開くダイアログ (型の名前 typeName_) が出たら、handle_ で操作します (ダイアログの中のメッセージの処理で呼ばれます)。
-        /// </summary>
-        internal static void WhenDialogShown(string typeName_, Action<Form> handle_)
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName_ && f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
-                timer.Dispose();
-                handle_(dialog);
-            };
-            timer.Start();
-        }
-
-        private static void Click(Form dialog_, string button_)
-        {
-            ((Button)dialog_.Controls.Find(button_, true)[0]).PerformClick();
         }
 
         /// <summary>
@@ -155,57 +102,6 @@ namespace Sozok29.Tests
         {
             Control box = AllControls(screen_).OfType<laTextBox>().First(c => c.DataItem == item_);
             return decimal.Parse(box.Text, NumberStyles.Number, CultureInfo.InvariantCulture);
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent_)
-        {
-            foreach (Control control in parent_.Controls)
-            {
-                yield return control;
-                foreach (Control child in AllControls(control))
-                {
-                    yield return child;
-                }
-            }
-        }
-
-        /// <summary>
-        /// メイン画面のツールバーのポップアップ popup_ の項目 item_ をクリックします (利用者がメニューを選ぶのと同じ)。
-        /// </summary>
-        private void ClickMenu(string popup_, string item_)
-        {
-            ToolStripDropDownItem popup = AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
-            popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item_).PerformClick();
-        }
-
-        /// <summary>
-        /// 計算した申告 (CalculationTests.JobCase) をファイルにして開きます。
-        /// </summary>
-        private void OpenJobCase()
-        {
-            Assert.True(this.camelMain.NewFile());
-            DataManager job = CalculationTests.JobCase();
-            job.T.Merge(this.D.T.Tables["MainMenu"]);
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            new LambdaStorage().Save(job.T, path);
-            this.D.Modified = false;
-            Assert.True(this.camelMain.OpenFile(path, false));
-        }
-
-        /// <summary>
-        /// 前の画面で印刷プレビューを出し、その文書 (描画クラス) を handle_ で調べてから閉じます。
-        /// </summary>
-        private void Preview(Action<HandDocument> handle_)
-        {
-            bool shown = false;
-            WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
-            {
-                shown = true;
-                handle_(((HandPreviewDialog)preview).Document);
-                preview.Close();
-            });
-            this.ClickMenu("印刷(&P)", FormMainBase.TOOL_PREVIEW);
-            Assert.True(shown);
         }
 
         #endregion

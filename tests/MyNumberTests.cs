@@ -19,7 +19,7 @@ namespace Sozok29.Tests
     /// 個人番号 (マイナンバー) を、メイン画面のマイナンバーのメニューから入れ、クラウド (テストが始める代わりのサーバー) と受け渡し、
     /// 保存・読込み・印刷します。メッセージは画面を出さずに「OK」と答えます (出た ID を覚えます)。
     /// </summary>
-    public class MyNumberTests : IDisposable
+    public class MyNumberTests : MainWindowFixture
     {
         private const string PASSWORD = "himitsu";
 
@@ -28,53 +28,30 @@ namespace Sozok29.Tests
             { "相続　花子", "123456789012" }, { "相続　一郎", "234567890123" }, { "相続　太郎", "345678901234" },
         };
 
-        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29MyNumber_" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> camelMessages = new List<string>();
         private readonly MyNumberCloudServer camelCloud;
-        private readonly FormMain camelMain;
 
         public MyNumberTests()
+            : base("Sozok29MyNumber_")
         {
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
-            ConfigManager.GetInstance().Setting.IsStartPageShow = false;
             TcpListener port = new TcpListener(IPAddress.Loopback, 0);
             port.Start();
             this.camelCloud = new MyNumberCloudServer(((IPEndPoint)port.LocalEndpoint).Port, null);
             port.Stop();
             this.camelCloud.Start();
             ConfigManager.GetInstance().Setting.MyNumberCloudAddress = this.camelCloud.Address;
-            MessageManager.AutoAnswer = delegate (string id_) { this.camelMessages.Add(id_); return "OK"; };
-            this.camelMain = new FormMain();
-            this.camelMain.Show();
-            Application.DoEvents();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            this.camelMain.MainDataManager.Modified = false;
-            this.camelMain.Close();
-            this.camelMain.Dispose();
-            MessageManager.AutoAnswer = null;
+            base.Dispose();
             this.camelCloud.Dispose();
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
         }
 
         #region 操作
 
-        private DataManager D
-        {
-            get { return this.camelMain.MainDataManager; }
-        }
-
         private IEnumerable<DB.KSOZK11Row> Heirs
         {
             get { return ((DB)this.D.T).KSOZK11.Cast<DB.KSOZK11Row>().Where(r => Numbers.ContainsKey(r.C11)).ToList(); }
-        }
-
-        private static void Click(Form dialog_, string button_)
-        {
-            ((Button)dialog_.Controls.Find(button_, true)[0]).PerformClick();
         }
 
         private static void EnterPassword(Form dialog_, params string[] texts_)
@@ -87,27 +64,12 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
-        /// 計算した申告 (CalculationTests.JobCase) をファイルにして開きます。
-        /// </summary>
-        private string OpenJobCase()
-        {
-            Assert.True(this.camelMain.NewFile());
-            DataManager job = CalculationTests.JobCase();
-            job.T.Merge(this.D.T.Tables["MainMenu"]);
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            new LambdaStorage().Save(job.T, path);
-            this.D.Modified = false;
-            Assert.True(this.camelMain.OpenFile(path, false));
-            return path;
-        }
-
-        /// <summary>
         /// マイナンバーのメニューの「個人番号の入力」で、パスワードを設定し、相続人の個人番号 (Numbers) を入れます。
         /// </summary>
         private void EnterNumbers()
         {
-            MainWindowTests.WhenDialogShown("DialogPasswordSetting", d => EnterPassword(d, PASSWORD, PASSWORD));
-            MainWindowTests.WhenDialogShown("MyNumberInputDialog1", delegate (Form dialog)
+            WhenDialogShown("DialogPasswordSetting", d => EnterPassword(d, PASSWORD, PASSWORD));
+            WhenDialogShown("MyNumberInputDialog1", delegate (Form dialog)
             {
                 foreach (DataGridViewRow row in ((DataGridView)dialog.Controls.Find("gridNumber", true)[0]).Rows)
                 {
@@ -130,36 +92,20 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
-        /// 第1表の画面で印刷プレビューを出し、第1表の1枚目に印字した個人番号 (KSOZK1_D_2_C100) を返します (プレビューが出なければ null)。
+        /// 第1表の画面で印刷プレビューを出し、第1表の1枚目に印字した個人番号 (KSOZK1_D_2_C100) を返します。
         /// </summary>
         private List<string> PreviewS01000Numbers()
         {
             this.camelMain.PerformToolClick("S01000_SHINK");
             List<string> texts = null;
-            MainWindowTests.WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            this.Preview(delegate (HandDocument document)
             {
-                HandDocument document = ((HandPreviewDialog)preview).Document;
                 document.PrintController = new PreviewPrintController();
                 document.Print();
                 DrawClass s01000 = document.DrawClassList.Cast<DrawClass>().First(d => d.ID == "S01000");
                 texts = s01000.DrawnFields.Where(f => f.FieldName.ToString() == "KSOZK1_D_2_C100").Select(f => f.Text[0]).ToList();
-                preview.Close();
             });
-            ToolStripDropDownItem popup = MainWindowTestsMenu().First(i => i.Text == "印刷(&P)");
-            popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == FormMainBase.TOOL_PREVIEW).PerformClick();
             return texts;
-        }
-
-        private IEnumerable<ToolStripDropDownItem> MainWindowTestsMenu()
-        {
-            Stack<Control> controls = new Stack<Control>(new Control[] { this.camelMain });
-            while (controls.Count > 0)
-            {
-                Control control = controls.Pop();
-                foreach (Control child in control.Controls) controls.Push(child);
-                if (control is ToolStrip)
-                    foreach (ToolStripDropDownItem item in ((ToolStrip)control).Items.OfType<ToolStripDropDownItem>()) yield return item;
-            }
         }
 
         #endregion
@@ -190,7 +136,7 @@ namespace Sozok29.Tests
             Assert.True(this.camelMain.CloseFile());
             Assert.Equal(0, this.D.CipherD.T.Tables["NUMBER1"].Rows.Count);
 
-            MainWindowTests.WhenDialogShown("DialogPasswordInputSozok", d => EnterPassword(d, PASSWORD));
+            WhenDialogShown("DialogPasswordInputSozok", d => EnterPassword(d, PASSWORD));
             Assert.True(this.camelMain.OpenFile(path, false));
             Assert.Equal(3, this.Heirs.Count());
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
@@ -211,7 +157,7 @@ namespace Sozok29.Tests
             donee.C17 = "相続　一郎";
             db.KZYUZO1.AddKZYUZO1Row(donee);
 
-            MainWindowTests.WhenDialogShown("DialogMyNumberKey", d => Click(d, "buttonOK"));
+            WhenDialogShown("DialogMyNumberKey", d => Click(d, "buttonOK"));
             this.camelMain.PerformToolClick("WSOZO_MYNUM");
 
             DB.KSOZK11Row heir = this.Heirs.First(h => h.C11 == "相続　一郎");
@@ -231,7 +177,7 @@ namespace Sozok29.Tests
             Assert.True(this.camelMain.SaveFile(path));
             Assert.True(this.camelMain.CloseFile());
 
-            MainWindowTests.WhenDialogShown("DialogPasswordInputSozok", delegate (Form dialog)
+            WhenDialogShown("DialogPasswordInputSozok", delegate (Form dialog)
             {
                 EnterPassword(dialog, "chigau");
                 Assert.True(dialog.Visible);

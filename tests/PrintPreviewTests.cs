@@ -234,7 +234,7 @@ namespace Sozok29.Tests
             object printSozoku = Activator.CreateInstance(type, page, new MessageManager());
             DrawClass list = null;
             int pages = 0;
-            MainWindowTests.WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            MainWindowFixture.WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
             {
                 PrintPreviewDialog dialog = (PrintPreviewDialog)preview;
                 list = (DrawClass)dialog.Document.DrawClassList[0];
