@@ -401,6 +401,50 @@ namespace Sozok29.Tests
             });
             Assert.Equal(new[] { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050" }, ids);
             Assert.Equal("2704", value);
+
+            Func<string, decimal> C507 = where => (decimal)this.Db.HHZ0501.Select(where)[0]["C507"];
+            // 2社目を一覧で作ると、第5表の項目はその会社のもの (空) になり、その会社の純資産価額だけが変わります。
+            ChooseCompany(-1);
+            Assert.Equal(0M, this.D["HHZ050_T_1_1_1"].C);
+            this.D["HHZ050_T_1_1_1"].C = 50000000M;
+            this.D["HHZ050_T_1_1_2"].C = 50000000M;
+            this.D["HHZ050_T_1_1_4"].C = 10000000M;
+            this.D["HHZ050_T_1_1_5"].C = 10000000M;
+            decimal second = C507("C1<>1");
+            Assert.NotEqual(3630M, second);
+
+            // 1社目に戻って入れ直しても、保存して開き直しても、それぞれの会社の項目と価額のままです。
+            ChooseCompany(0);
+            Assert.Equal(120000000M, this.D["HHZ050_T_1_1_1"].C);
+            this.D["HHZ050_T_1_1_1"].C = 120000000M;
+            Assert.Equal(3630M, C507("C1=1"));
+            string path = Path.Combine(this.camelFolder, "case.xml");
+            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(this.camelMain.CloseFile());
+            Assert.True(this.camelMain.OpenFile(path, false));
+            ChooseCompany(1);
+            Assert.Equal(50000000M, this.D["HHZ050_T_1_1_1"].C);
+            Assert.Equal(second, C507("C1<>1"));
+        }
+
+        /// <summary>
+        /// 評価の一覧で index_ 番目の会社 (-1 は新しい会社) を選んで、取引相場のない株式の画面に出します。
+        /// </summary>
+        private void ChooseCompany(int index_)
+        {
+            WhenDialogShown("FormHyokaSelect", delegate (Form dialog)
+            {
+                if (index_ < 0)
+                {
+                    dialog.Controls.Find("textName", true)[0].Text = "第二株式会社";
+                    Click(dialog, "buttonNew");
+                }
+                else ((ListView)dialog.Controls.Find("listViewRows", true)[0]).Items[index_].Selected = true;
+                Click(dialog, "buttonOK");
+            });
+            // 画面が出ていれば一覧のツールで開き直します
+            if (!this.camelMain.MdiChildren.OfType<Table_HHZ000>().Any()) this.camelMain.PerformToolClick("HHZ000_HYOKA");
+            else AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "一覧").PerformClick();
         }
     }
 }

@@ -490,20 +490,29 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected void SetPlainHeirCombo(PlainList spec_, string column_)
         {
+            this.camelHeirCells.AddRange(this.SetPlainCombo(spec_, column_, this.HeirItems()));
+        }
+
+        /// <summary>
+        /// 一覧の列 column_ を、選択肢 items_ ("値=表示" または "表示") から選ぶセルにします。そのセルを返します。
+        /// </summary>
+        protected List<Cell> SetPlainCombo(PlainList spec_, string column_, string[] items_)
+        {
+            List<Cell> cells = new List<Cell>();
             if (spec_ == null)
             {
-                return;
+                return cells;
             }
-            string[] items = this.HeirItems();
             foreach (Cell cell in spec_.List.MeisaiCells)
             {
                 if (cell.Column == column_)
                 {
                     cell.Type = CellType.Combo;
-                    cell.Items = items;
-                    this.camelHeirCells.Add(cell);
+                    cell.Items = items_;
+                    cells.Add(cell);
                 }
             }
+            return cells;
         }
 
         /// <summary>

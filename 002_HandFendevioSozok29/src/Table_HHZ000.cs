@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
@@ -26,21 +29,29 @@ namespace Hand.Fendevio.Sozok29
             new[] { "第8表", "HHZ0801" },
         };
 
+        /// <summary>
+        /// 第1表の1・第5表の項目と、その値を持つ会社の表・列 (Calculate_NODATABASE_HHZ0101・HHZ0501 が画面から会社へ写す組)
+        /// </summary>
+        private static readonly string[][] camelCompanyItems =
+        {
+            new[] { "HHZ010_T_1_1_1", "HHZ0101", "C71" }, new[] { "HHZ010_T_1_1_2", "HHZ0101", "C81" },
+            new[] { "HHZ010_T_1_1_3", "HHZ0101", "C101" }, new[] { "HHZ010_T_1_1_5", "HHZ0101", "C103" },
+            new[] { "HHZ010_T_1_1_6", "HHZ0101", "C104" },
+            new[] { "HHZ050_T_1_1_1", "HHZ0501", "C102" }, new[] { "HHZ050_T_1_1_2", "HHZ0501", "C103" },
+            new[] { "HHZ050_T_1_1_3", "HHZ0501", "C104" }, new[] { "HHZ050_T_1_1_4", "HHZ0501", "C302" },
+            new[] { "HHZ050_T_1_1_5", "HHZ0501", "C303" }, new[] { "HHZ050_T_1_1_6", "HHZ0501", "C304" },
+            new[] { "HHZ050_T_1_1_7", "HHZ0501", "C312" }, new[] { "HHZ050_T_1_1_8", "HHZ0501", "C314" },
+            new[] { "HHZ050_T_1_1_9", "HHZ0501", "C322" }, new[] { "HHZ050_T_1_1_10", "HHZ0501", "C323" },
+            new[] { "HHZ050_T_1_1_11", "HHZ0501", "C324" },
+            new[] { "HHZ050_T_2_1_1", "HHZ0501", "C202" }, new[] { "HHZ050_T_2_1_2", "HHZ0501", "C203" },
+            new[] { "HHZ050_T_2_1_3", "HHZ0501", "C204" },
+        };
+
         private readonly TabControl camelTab = new TabControl();
 
         public Table_HHZ000(DataManager D, int C1_)
             : base(D, "HHZ000", "HHZ0101", "C1", C1_)
         {
-            bool invokeEvent = D.InvokeEvent;
-            D.InvokeEvent = false;
-            try
-            {
-                if (!D.IsReadOnly) D["HHZ010_T_0_0_0"].I = C1_;
-            }
-            finally
-            {
-                D.InvokeEvent = invokeEvent;
-            }
             foreach (string[] tab in camelTabs)
             {
                 int start = this.Controls.Count;
@@ -49,12 +60,18 @@ namespace Hand.Fendevio.Sozok29
                 foreach (string table in tab.Skip(1))
                 {
                     if (table.StartsWith("*")) this.AddPlainList(table.Substring(1), "C1={0}", string.Empty);
-                    else this.EnsurePlainRecord(this.AddPlainRecord(table, "C1={0}"));
+                    else
+                    {
+                        PlainList record = this.AddPlainRecord(table, "C1={0}");
+                        this.EnsurePlainRecord(record);
+                        if (table == "HHZ0401") this.SetPlainCombo(record, "C110", ListManager.GetListItems("HHZ_GYOSYU"));
+                    }
                 }
                 this.AddTabPage(tab[0], start);
             }
             this.camelTab.Dock = DockStyle.Fill;
             this.Controls.Add(this.camelTab);
+            this.SetCompanyItems();
         }
 
         /// <summary>
@@ -63,6 +80,44 @@ namespace Hand.Fendevio.Sozok29
         public int SelectedTabIndex
         {
             get { return this.camelTab.SelectedIndex; }
+        }
+
+        /// <summary>
+        /// 会社 (キー) が変わった。第1表の1・第5表の項目をその会社のものにしてから読み直します。
+        /// </summary>
+        public override void ChangeIndex()
+        {
+            this.SetCompanyItems();
+            base.ChangeIndex();
+        }
+
+        /// <summary>
+        /// HHZ010_T_0_0_0 を画面の会社にし、第1表の1・第5表の項目 (値と属性) をその会社の HHZ0101・HHZ0501 の列から設定します (計算はしません)。
+        /// </summary>
+        private void SetCompanyItems()
+        {
+            if (this.D.IsReadOnly) return;
+            bool invokeEvent = this.D.InvokeEvent;
+            this.D.InvokeEvent = false;
+            try
+            {
+                this.D["HHZ010_T_0_0_0"].I = this.IsKey;
+                foreach (string[] item in camelCompanyItems)
+                {
+                    DataRow[] rows = this.D.T.Tables[item[1]].Select("C1=" + this.IsKey.ToString(CultureInfo.InvariantCulture));
+                    object value = rows.Length > 0 ? rows[0][item[2]] : null;
+                    this.D[item[0]].S = Convert.ToString(value, CultureInfo.InvariantCulture);
+                    if (this.D.T.Tables[item[1]].Columns.Contains("A_" + item[2]))
+                    {
+                        object attribute = rows.Length > 0 ? rows[0]["A_" + item[2]] : null;
+                        this.D[item[0]].A = (FieldAttribute)(attribute is byte ? (byte)attribute : 0);
+                    }
+                }
+            }
+            finally
+            {
+                this.D.InvokeEvent = invokeEvent;
+            }
         }
 
         /// <summary>
