@@ -342,6 +342,38 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
+        /// 遺産分割協議書の画面のプレビューの印刷ボタンから印刷の画面で見出しを左上にし、ページ指定 (1ページ目) で OK すると、
+        /// 見出しは左上のまま設定に残り、左上の見出しの1ページ目 (ISANCL) がプリンター (PDF) に出ます。
+        /// </summary>
+        [Fact]
+        public void 遺産分割協議書はページ指定でも選んだ側に見出しを印刷する()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("ISANBU_OTHER");
+
+            string[] before = PrintPreviewTests.PdfFiles();
+            string title = null;
+            WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                WhenDialogShown("PrintIsanbuDialog", delegate (Form isanbu)
+                {
+                    ((RadioButton)isanbu.Controls.Find("radioTitleLeft", true)[0]).Checked = true;
+                    ((RadioButton)isanbu.Controls.Find("radioRange", true)[0]).Checked = true;
+                    ((NumericUpDown)isanbu.Controls.Find("numericTo", true)[0]).Value = 1;
+                    Click(isanbu, "buttonOK");
+                    title = ((DrawClass)((PrintKobetsuDialog)isanbu).Document.DrawClassList[0]).ID;
+                });
+                ((HandPreviewDialog)preview).ButtonPrintOut.PerformClick();
+                preview.Close();
+            });
+            this.ClickMenu("印刷(&P)", FormMainBase.TOOL_PREVIEW);
+
+            Assert.Equal("ISANCL", title);
+            Assert.True(ConfigManager.GetInstance().Setting.SozokSetting.IsPrintIsanbuTitleLeft);
+            Assert.Equal(1, PrintPreviewTests.NewPdfPages(before));
+        }
+
+        /// <summary>
         /// 専用の画面のない第8の2表 (株式等の納税猶予) も、画面で選んでいる相続人 (開いたときは最初の行、C11) の分だけをプレビューします。
         /// </summary>
         [Fact]

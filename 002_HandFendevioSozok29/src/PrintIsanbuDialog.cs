@@ -18,6 +18,8 @@ namespace Hand.Fendevio.Sozok29
 
         private readonly RadioButton radioTitleLeft = new RadioButton();
         private readonly RadioButton radioTitleRight = new RadioButton();
+        /// <summary>見出しの位置の選択 (ページの選択とは別の組)</summary>
+        private readonly Panel panelTitle = new Panel();
 
         #endregion
 
@@ -34,11 +36,13 @@ namespace Hand.Fendevio.Sozok29
             this.Controls.Add(new Label { Text = "見出し", Bounds = new Rectangle(12, 145, 80, 20) });
             this.radioTitleLeft.Name = "radioTitleLeft";
             this.radioTitleLeft.Text = "左上";
-            this.radioTitleLeft.Bounds = new Rectangle(95, 142, 80, 22);
+            this.radioTitleLeft.Bounds = new Rectangle(0, 0, 80, 22);
             this.radioTitleRight.Name = "radioTitleRight";
             this.radioTitleRight.Text = "右上";
-            this.radioTitleRight.Bounds = new Rectangle(180, 142, 80, 22);
-            this.Controls.AddRange(new Control[] { this.radioTitleLeft, this.radioTitleRight });
+            this.radioTitleRight.Bounds = new Rectangle(85, 0, 80, 22);
+            this.panelTitle.Bounds = new Rectangle(95, 142, 170, 22);
+            this.panelTitle.Controls.AddRange(new Control[] { this.radioTitleLeft, this.radioTitleRight });
+            this.Controls.Add(this.panelTitle);
         }
 
         #endregion
