@@ -374,6 +374,38 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
+        /// 印刷のメニューの「OCR印刷（贈与税）」は受贈者ごとの贈与税の申告書を受贈者の氏名で並べ、印刷ボタンから印刷の画面で OK すると
+        /// その申告書 (1ページ) がプリンター (PDF) に出ます。
+        /// </summary>
+        [Fact]
+        public void OCR印刷の贈与税は受贈者の氏名で並べて印刷する()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DB.KZYUZO1Row donee = this.Db.KZYUZO1.NewKZYUZO1Row();
+            donee.VIEWIDX = donee.C1 = 1;
+            donee.C2 = 7;
+            donee.C11 = "麹町";
+            donee.C17 = "受贈　花子";
+            this.Db.KZYUZO1.AddKZYUZO1Row(donee);
+            WhenDialogShown("FormZSozokSelect", delegate (Form select) { Click(select, "buttonOK"); });
+            this.camelMain.PerformToolClick("Z00000_ZOUYO");
+
+            string[] before = PrintPreviewTests.PdfFiles();
+            object[] items = null;
+            WhenDialogShown("PrintOCRDialog", delegate (Form ocr)
+            {
+                items = ((ListBox)ocr.Controls.Find("listBoxForms", true)[0]).Items.Cast<object>().ToArray();
+                WhenDialogShown("PrintKobetsuDialog", delegate (Form kobetsu) { Click(kobetsu, "buttonOK"); });
+                Click(ocr, "buttonPrint");
+                ocr.Close();
+            });
+            this.ClickMenu("印刷(&P)", "OCR印刷（贈与税）");
+
+            Assert.Equal(new object[] { "贈与税の申告書　受贈　花子" }, items);
+            Assert.Equal(1, PrintPreviewTests.NewPdfPages(before));
+        }
+
+        /// <summary>
         /// 専用の画面のない第8の2表 (株式等の納税猶予) も、画面で選んでいる相続人 (開いたときは最初の行、C11) の分だけをプレビューします。
         /// </summary>
         [Fact]
