@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -371,6 +373,26 @@ namespace Sozok29.Tests
             Assert.Equal("ISANCL", title);
             Assert.True(ConfigManager.GetInstance().Setting.SozokSetting.IsPrintIsanbuTitleLeft);
             Assert.Equal(1, PrintPreviewTests.NewPdfPages(before));
+        }
+
+        /// <summary>
+        /// 遺産分割協議書 (横向きの帳票) のプレビューのページは、印刷と同じく横長です。
+        /// </summary>
+        [Fact]
+        public void 遺産分割協議書のプレビューは横長のページ()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("ISANBU_OTHER");
+
+            Size page = Size.Empty;
+            this.Preview(delegate (HandDocument document)
+            {
+                PreviewPrintController controller = new PreviewPrintController();
+                document.PrintController = controller;
+                document.Print();
+                page = controller.GetPreviewPageInfo()[0].Image.Size;
+            });
+            Assert.True(page.Width > page.Height, page.ToString());
         }
 
         /// <summary>

@@ -181,8 +181,12 @@ namespace Hand.Fendevio.Lambda.Print
                 return;
             }
             Layout layout = this.Current.Layout;
-            e.PageSettings.Landscape = layout.Landscape || this.PrintMode == PrintMode.Isanbu;
-            SizeF mm = layout.Landscape ? new SizeF(layout.PaperSize.Height, layout.PaperSize.Width) : layout.PaperSize;
+            bool landscape = layout.Landscape || this.PrintMode == PrintMode.Isanbu;
+            // Mono のプレビュー (PreviewPrintController) はページの画像を用紙の幅と高さだけで作り、横向き (Landscape) を見ないので、
+            // プレビューでは横向きのページを幅と高さを入れ替えた用紙で伝えます
+            bool turn = landscape && this.PrintController != null && this.PrintController.IsPreview;
+            e.PageSettings.Landscape = landscape && !turn;
+            SizeF mm = layout.Landscape != turn ? new SizeF(layout.PaperSize.Height, layout.PaperSize.Width) : layout.PaperSize;
             int width = (int)Math.Round(mm.Width / 0.254f);
             int height = (int)Math.Round(mm.Height / 0.254f);
             foreach (PaperSize size in e.PageSettings.PrinterSettings.PaperSizes)
