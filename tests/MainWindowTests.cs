@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -339,6 +341,90 @@ namespace Sozok29.Tests
             Assert.Equal(new[] { "S01000", "S01001" }, ids);
             Assert.Equal(2, PrintPreviewTests.NewPdfPages(before));
             Assert.Empty(this.camelMessages);
+        }
+
+        /// <summary>
+        /// 遺産分割協議書の画面のプレビューの印刷ボタンから印刷の画面で見出しを左上にし、ページ指定 (1ページ目) で OK すると、
+        /// 見出しは左上のまま設定に残り、左上の見出しの1ページ目 (ISANCL) がプリンター (PDF) に出ます。
+        /// </summary>
+        [Fact]
+        public void 遺産分割協議書はページ指定でも選んだ側に見出しを印刷する()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("ISANBU_OTHER");
+
+            string[] before = PrintPreviewTests.PdfFiles();
+            string title = null;
+            WhenDialogShown("PrintPreviewDialog", delegate (Form preview)
+            {
+                WhenDialogShown("PrintIsanbuDialog", delegate (Form isanbu)
+                {
+                    ((RadioButton)isanbu.Controls.Find("radioTitleLeft", true)[0]).Checked = true;
+                    ((RadioButton)isanbu.Controls.Find("radioRange", true)[0]).Checked = true;
+                    ((NumericUpDown)isanbu.Controls.Find("numericTo", true)[0]).Value = 1;
+                    Click(isanbu, "buttonOK");
+                    title = ((DrawClass)((PrintKobetsuDialog)isanbu).Document.DrawClassList[0]).ID;
+                });
+                ((HandPreviewDialog)preview).ButtonPrintOut.PerformClick();
+                preview.Close();
+            });
+            this.ClickMenu("印刷(&P)", FormMainBase.TOOL_PREVIEW);
+
+            Assert.Equal("ISANCL", title);
+            Assert.True(ConfigManager.GetInstance().Setting.SozokSetting.IsPrintIsanbuTitleLeft);
+            Assert.Equal(1, PrintPreviewTests.NewPdfPages(before));
+        }
+
+        /// <summary>
+        /// 遺産分割協議書 (横向きの帳票) のプレビューのページは、印刷と同じく横長です。
+        /// </summary>
+        [Fact]
+        public void 遺産分割協議書のプレビューは横長のページ()
+        {
+            Assert.True(this.camelMain.NewFile());
+            this.camelMain.PerformToolClick("ISANBU_OTHER");
+
+            Size page = Size.Empty;
+            this.Preview(delegate (HandDocument document)
+            {
+                PreviewPrintController controller = new PreviewPrintController();
+                document.PrintController = controller;
+                document.Print();
+                page = controller.GetPreviewPageInfo()[0].Image.Size;
+            });
+            Assert.True(page.Width > page.Height, page.ToString());
+        }
+
+        /// <summary>
+        /// 印刷のメニューの「OCR印刷（贈与税）」は受贈者ごとの贈与税の申告書を受贈者の氏名で並べ、印刷ボタンから印刷の画面で OK すると
+        /// その申告書 (1ページ) がプリンター (PDF) に出ます。
+        /// </summary>
+        [Fact]
+        public void OCR印刷の贈与税は受贈者の氏名で並べて印刷する()
+        {
+            Assert.True(this.camelMain.NewFile());
+            DB.KZYUZO1Row donee = this.Db.KZYUZO1.NewKZYUZO1Row();
+            donee.VIEWIDX = donee.C1 = 1;
+            donee.C2 = 7;
+            donee.C11 = "麹町";
+            donee.C17 = "受贈　花子";
+            this.Db.KZYUZO1.AddKZYUZO1Row(donee);
+            WhenDialogShown("FormZSozokSelect", delegate (Form select) { Click(select, "buttonOK"); });
+            this.camelMain.PerformToolClick("Z00000_ZOUYO");
+
+            string[] before = PrintPreviewTests.PdfFiles();
+            object[] items = null;
+            WhenDialogShown("PrintOCRDialog", delegate (Form ocr)
+            {
+                items = ((ListBox)ocr.Controls.Find("listBoxForms", true)[0]).Items.Cast<object>().ToArray();
+                WhenDialogShown("PrintKobetsuDialog", delegate (Form kobetsu) { Click(kobetsu, "buttonOK"); });
+                Click(ocr, "buttonPrint");
+                ocr.Close();
+            });
+            this.ClickMenu("印刷(&P)", "OCR印刷（贈与税）");
+
+            Assert.Equal(new object[] { "贈与税の申告書　受贈　花子" }, items);
+            Assert.Equal(1, PrintPreviewTests.NewPdfPages(before));
         }
 
         /// <summary>
