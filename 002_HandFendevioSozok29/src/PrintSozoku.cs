@@ -17,7 +17,7 @@ using Hand.Fendevio.DenshiMaster2;
 
 namespace Hand.Fendevio.Sozok29
 {
-	class PrintSozoku
+	public class PrintSozoku
 	{
         /// <summary>
         /// 印刷プレビュー画面で「オプションボタン2」が押されたときのイベント。
