@@ -402,5 +402,32 @@ namespace Sozok29.Tests
             Assert.Equal(new[] { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050" }, ids);
             Assert.Equal("2704", value);
         }
+
+        /// <summary>
+        /// 修正申告の受贈財産明細書等 (TEZ000) の画面は相続人ごとの行 (TEZ02K1) を並べ、入った行の相続人 (C2) の分だけをプレビューします。
+        /// </summary>
+        [Fact]
+        public void 受贈財産明細書等の画面から入った行の相続人の分をプレビューする()
+        {
+            this.OpenJobCase();
+            this.D["X_SHINKOKUKUBUN"].S = "修正";
+            foreach (int heir in new[] { 妻, 長男 })
+            {
+                CalculateCommon.IsKSOZK11Row(this.D, heir).A_C43 = 3;
+                CalculateCommon.IsKSOZK11Row(this.D, heir).C43 = "作成する";
+            }
+            this.camelMain.PerformToolClick("TEZ000_OTHER");
+            Rows rows = AllControls(this.Child("TEZ000_OTHER")).OfType<RowList>().First(l => l.Name.StartsWith("rowList_TEZ02K1")).meisai;
+            rows.MoveTo(1, rows.Cells[0], true);
+
+            int[] heirs = null;
+            this.Preview(delegate (HandDocument document)
+            {
+                heirs = document.DrawClassList.Cast<DrawClass>().Where(d => d.MaxPageNo > 0).SelectMany(d => d.DataRows[0]).Select(r => Convert.ToInt32(r["C2"])).Distinct().ToArray();
+            });
+
+            Assert.Equal(new[] { 長男 }, heirs);
+            Assert.Empty(this.camelMessages);
+        }
     }
 }

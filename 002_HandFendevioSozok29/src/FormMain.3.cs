@@ -605,11 +605,11 @@ namespace Hand.Fendevio.Sozok29
                         break;
                     case "SKYOFU":
                         // 遺贈寄付の特例: 該当する相続人 (KSOZK11 の C36=0、FormMain.2 の閉じる判定と同じ) の C50
-                        fsm = new Table_PlainLists(_dataManager, id_, "C36=0 AND C1>=1", "KSOZK11");
+                        fsm = new Table_PlainLists(_dataManager, id_, "C36=0 AND C1>=1", string.Empty, "KSOZK11");
                         break;
                     case "TEZ000":
-                        // 更正の請求書等: CalculateTEZ020 の表 (行は相続人ごと)
-                        fsm = new Table_PlainLists(_dataManager, id_, string.Empty, "TEZ02K1", "TEZ0201", "TEZ0211", "TEZ0221", "TEZ0281", "TEZ0282", "TEZ0283", "TEZ0901", "TEZ0902", "TEZ0911", "TEZ0912", "TEZ0913");
+                        // 更正の請求書等: CalculateTEZ020 の表 (行は相続人ごと)。印刷は TEZ02K1 の行の相続人 (C2) の分です
+                        fsm = new Table_PlainLists(_dataManager, id_, string.Empty, "C2", "TEZ02K1", "TEZ0201", "TEZ0211", "TEZ0221", "TEZ0281", "TEZ0282", "TEZ0283", "TEZ0901", "TEZ0902", "TEZ0911", "TEZ0912", "TEZ0913");
                         break;
                     case "KSA000":
                         // 受贈者の贈与税の申告書は贈与税の画面 (Z00000) の最初のタブです

@@ -20,15 +20,24 @@ namespace Hand.Fendevio.Sozok29
         /// <param name="id_">帳票ID ("S08200" など)</param>
         /// <param name="keyColumn_">選んでいる番号の列 (印刷の行の選択の列。"C11" など)</param>
         public Table_PlainKeyed(DataManager D, string id_, string keyColumn_)
-            : base(D, id_, string.Empty, string.Empty, 0)
+            : this(D, id_, id_ + "1", keyColumn_)
         {
-            this.camelKeyTable = id_ + "1";
-            this.camelKeyColumn = keyColumn_;
             this.AddPlainItems(id_);
             for (int n = 1; n <= 9; n++)
             {
                 this.AddPlainList(id_ + n.ToString(), string.Empty, "VIEWIDX");
             }
+        }
+
+        /// <summary>
+        /// 表 keyTable_ の行で番号を選ぶ画面 (並べる項目・一覧は派生の画面が足します)。
+        /// </summary>
+        /// <param name="keyTable_">選んでいる番号の行の表</param>
+        protected Table_PlainKeyed(DataManager D, string id_, string keyTable_, string keyColumn_)
+            : base(D, id_, string.Empty, string.Empty, 0)
+        {
+            this.camelKeyTable = keyTable_;
+            this.camelKeyColumn = keyColumn_;
             DataTable table = D.T.Tables[this.camelKeyTable];
             DataRow[] rows = table != null ? table.Select(string.Empty, "VIEWIDX") : new DataRow[0];
             if (rows.Length > 0)
