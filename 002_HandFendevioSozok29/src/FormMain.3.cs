@@ -57,7 +57,8 @@ namespace Hand.Fendevio.Sozok29
         private static readonly Dictionary<string, string> camelPlainKeyColumns = new Dictionary<string, string>
         {
             { "S010F1", "C8" }, { "S08200", "C11" }, { "S082S0", "C11" }, { "S08500", "C11" }, { "S085S0", "C11" },
-            { "S12000", "C2" }, { "MUL010", "C2" }, { "KZDIRS", "C2" }, { "S082F1", "C21" }, { "S08300", "C11" },
+            { "S12000", "C2" }, { "MUL010", "C2" }, { "KZDIRS", "C2" }, { "KZTPS1", "C2" }, { "KZTPS2", "C2" },
+            { "S082F1", "C21" }, { "S082F2", "C21" }, { "S082F3", "C21" }, { "S08300", "C11" }, { "S083S0", "C11" },
             { "CRZ310", "C2" }, { "CRZ160", "C2" },
         };
 
