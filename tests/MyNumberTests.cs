@@ -228,6 +228,23 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
+        /// クラウドに登録した後、個人番号を印字する設定の受贈財産明細書 (TEZ020、白紙印刷が確かめる) は、相続人のクラウドの ID で番号を取ります。
+        /// </summary>
+        [Fact]
+        public void 受贈財産明細書は相続人のクラウドの番号を取る()
+        {
+            this.OpenJobCase();
+            this.EnterNumbers();
+            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            ConfigManager.GetInstance().Setting.SozokSetting.IsTEZ020_T_P_1_1 = true;
+
+            Assert.True(this.camelMain.MessageShowCautionPrintPreview("TEZ020", "受贈財産明細書（A表）", -1, false, true));
+
+            Assert.Equal(this.Heirs.Select(h => h.C200), this.D.LinkD.mynumberT.mynumber.Rows.Cast<DataRow>().Select(r => (string)r["mynumber_id_cloud"]));
+            Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.D.myHash[h.C200][0]));
+        }
+
+        /// <summary>
         /// 個人番号を印字しない設定では、注意を出さずに第1表の番号を「＊」で伏せて印字します。
         /// </summary>
         [Fact]

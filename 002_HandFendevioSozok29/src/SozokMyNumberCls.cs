@@ -710,6 +710,8 @@ namespace Hand.Fendevio.Sozok29
                     case "S01001":
                     case "S010S0":
                     case "S010S1":
+                    case "TEZ000":
+                    case "TEZ020":
                         cmd_        = "C1<>0 AND ((C11<>'' AND C200<>'') OR (C1014 <> '' AND C1200<>''))";
                         dataRows    = D.T.Tables["KSOZK11"].Select(cmd_);
 
