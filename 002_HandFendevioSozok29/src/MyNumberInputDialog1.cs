@@ -10,7 +10,7 @@ using Hand.Fendevio.Lambda;
 namespace Hand.Fendevio.Sozok29
 {
     /// <summary>
-    /// 個人番号の入力の画面。相続人等・承継相続人・付表1の相続人・受遺者 (SozokMyNumberCls.MynumberIDListSet の4つの氏名の欄) を1人1行で並べ、
+    /// 個人番号の入力の画面。相続人等・承継相続人・付表1の相続人・受贈者 (SozokMyNumberCls.MynumberIDListSet の4つの氏名の欄) を1人1行で並べ、
     /// 個人番号 (12桁) を入れさせます。OK で、入れた番号を個人番号のデータ (CipherD の NUMBER1) に書き、
     /// その ID を人の行 (C100・C1100) と同じ氏名のまだ ID のない行に紐付けます。
     /// </summary>
@@ -26,7 +26,7 @@ namespace Hand.Fendevio.Sozok29
             new string[] { "KSOZK1_D_1_C11", "KSOZK11", "C11", "C100", "C1<>0 AND C11<>''", "相続人等" },
             new string[] { "KSOZK1_D_1_C1014", "KSOZK11", "C1014", "C1100", "C1<>0 AND C1014<>''", "承継相続人" },
             new string[] { "S010F1_D_2_C108", "S010F12", "C108", "C100", "C108<>''", "付表1の相続人" },
-            new string[] { "KZYUZO_D_1_C17", "KZYUZO1", "C17", "C100", "C17<>''", "受遺者" },
+            new string[] { "KZYUZO_D_1_C17", "KZYUZO1", "C17", "C100", "C17<>''", "受贈者" },
         };
 
         private readonly DataManager camelD;
