@@ -38,16 +38,16 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
-        /// 平成28年版 (X_Nendo 2016、X_Ban 28、X_Version version_) のファイルを書きます:
+        /// 版 ban_ (28 は平成28年版: X_Nendo 2016、29 はこの版: 2017)、X_Version version_ のファイルを書きます:
         /// 受遺者 (元号 昭和)、第1表の付表の続柄「8 兄弟姉妹」、特例の選択 (TEA0651) の「有」。
         /// </summary>
-        private string WriteOldCase(string version_)
+        private string WriteOldCase(string ban_, string version_)
         {
             Assert.True(this.camelMain.NewFile());
             DB db = (DB)this.D.T.Copy();
             DB.XRow x = (DB.XRow)db.X.Rows[0];
-            x.X_Nendo = "2016";
-            x.X_Ban = "28";
+            x.X_Nendo = ban_ == "28" ? "2016" : "2017";
+            x.X_Ban = ban_;
             x.X_Version = version_;
             db.KZYUZO1.Rows.Add(1, 1, 1, "昭和");
             db.KZYUZO1[0].C11 = "受遺　一郎";
@@ -56,7 +56,7 @@ namespace Sozok29.Tests
             tea.VIEWIDX = tea.C1 = 1;
             tea.C153 = tea.C855 = "有";
             db.TEA0651.AddTEA0651Row(tea);
-            string path = Path.Combine(this.camelFolder, "h28_" + version_ + ".xml");
+            string path = Path.Combine(this.camelFolder, "h" + ban_ + "_" + version_ + ".xml");
             new LambdaStorage().Save(db, path);
             this.D.Modified = false;
             return path;
@@ -68,7 +68,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 前の版のファイルを開くと変換される()
         {
-            string path = this.WriteOldCase("1.0");
+            string path = this.WriteOldCase("28", "1.0");
             Assert.True(this.camelMain.OpenFile(path, false));
 
             Assert.Equal("29", this.D["X_Ban"].S);
@@ -136,20 +136,28 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
-        /// 版 1.00 のファイルは 1.00 から 2.00 への変換 (Convert100to200) を通り、2.00 のファイルは通りません
-        /// (前年度データの読込で開く・データ変換で保存先に保存する)。
+        /// この版でも版 1.00 のファイルは開くと 1.00 から 2.00 への変換 (Convert100to200) を通り、前の版でも 2.00 のファイルは通りません
+        /// (データ変換で保存先に保存する)。どちらも版 2.0 になります。
         /// </summary>
         [Theory]
-        [InlineData("1.00", "前年度データの読込", "無", "8 上記以外")]
-        [InlineData("2.00", "データ変換", "有", "8 兄弟姉妹")]
-        public void 版による変換(string version_, string menu_, string tokurei_, string zokugara_)
+        [InlineData("29", "1.00", "無", "8 上記以外")]
+        [InlineData("28", "2.00", "有", "8 兄弟姉妹")]
+        public void 版による変換(string ban_, string version_, string tokurei_, string zokugara_)
         {
-            string path = this.WriteOldCase(version_);
-            string to = menu_ == "データ変換" ? Path.Combine(this.camelFolder, "h29.xml") : null;
-            AnswerConvert(menu_ == "データ変換" ? "FormConvert0" : "FormOpen", path, to);
-            this.ClickMenu("ファイル(&F)", menu_);
+            string path = this.WriteOldCase(ban_, version_);
+            string to = ban_ == "28" ? Path.Combine(this.camelFolder, "h29.xml") : null;
+            if (to == null)
+            {
+                Assert.True(this.camelMain.OpenFile(path, false));
+            }
+            else
+            {
+                AnswerConvert("FormConvert0", path, to);
+                this.ClickMenu("ファイル(&F)", "データ変換");
+            }
 
             Assert.Equal("29", this.D["X_Ban"].S);
+            Assert.Equal("2.0", this.D["X_Version"].S);
             Assert.Equal("平成", this.Db.KZYUZO1[0].C9);
             Assert.Equal(tokurei_, this.Db.TEA0651[0].C153);
             Assert.Equal(zokugara_, this.Db.KSA0103[0].C129);

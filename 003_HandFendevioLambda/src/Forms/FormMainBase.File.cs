@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -173,6 +174,8 @@ namespace Hand.Fendevio.Lambda
             this.SetData(data, Path.GetFullPath(path_), readOnly_);
             this.FillCheckItems();
             bool isOld = this.IsOldEdition();
+            // この版でもプログラムの前の版で保存したファイルは、前の版と同じく変換します
+            bool isConvert = isOld || this.IsOldVersion();
             try
             {
                 if (isOld)
@@ -193,11 +196,11 @@ namespace Hand.Fendevio.Lambda
                         this._dataManager.InvokeEvent = invokeEvent;
                     }
                 }
-                if (isOld)
+                if (isConvert)
                 {
                     this.ConvertData(this.NewHenkan);
                     // 変換したデータは前の版のファイルに上書きしません (保存のときに名前を付けます)
-                    this.Storage.FilePath = string.Empty;
+                    if (isOld) this.Storage.FilePath = string.Empty;
                 }
             }
             catch (Exception ex)
@@ -213,7 +216,7 @@ namespace Hand.Fendevio.Lambda
             }
             this.configManager.Setting.SelectDirectory = Path.GetDirectoryName(Path.GetFullPath(path_));
             this.AfterDataLoaded();
-            this._dataManager.Modified = isOld;
+            this._dataManager.Modified = isConvert;
             return true;
         }
 
@@ -224,6 +227,16 @@ namespace Hand.Fendevio.Lambda
         {
             DataManager D = this._dataManager;
             return (D.OldEdition != 0 && D["X_Nendo"].S == D.OldEdition.ToString()) || (!string.IsNullOrEmpty(D.OldBan) && D["X_Ban"].S == D.OldBan);
+        }
+
+        /// <summary>
+        /// 開いたデータのプログラムの版 (X_Version、数として読みます) が、このプログラムの版 (Version) より前か
+        /// </summary>
+        private bool IsOldVersion()
+        {
+            double version;
+            return double.TryParse(this._dataManager["X_Version"].S, NumberStyles.Float, CultureInfo.InvariantCulture, out version)
+                && version < double.Parse(this._dataManager.Version.ToString(2), CultureInfo.InvariantCulture);
         }
 
         /// <summary>

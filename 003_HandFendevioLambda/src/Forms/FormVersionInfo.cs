@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace Hand.Fendevio.Lambda
@@ -11,13 +12,15 @@ namespace Hand.Fendevio.Lambda
     public class FormVersionInfo : Form
     {
         /// <summary>
-        /// プログラムの版 ("2.0" のように主・副の2つ。データの X_Version に入れ、数として読みます)
+        /// プログラムの版 ("2.0" のように主・副の2つ。データの X_Version に入れ、数として読みます)。
+        /// exe から起動していないとき (テストなど) は、版を尋ねたアセンブリ (製品) の版です。
         /// </summary>
         public static Version ProgramVersion
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+                Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly();
                 Version version = assembly.GetName().Version ?? new Version(1, 0);
                 return new Version(version.Major, version.Minor);
             }
