@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
+using Hand.Fendevio.Sozok29;
 
 namespace CommonSozoku
 {
@@ -258,6 +259,7 @@ namespace CommonSozoku
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Name = this.GetType().Name;
+            this.KeyPreview = true;
             this.Load += new EventHandler(this.FormSelectBase_Load);
 
             this.ResumeLayout(false);
@@ -606,6 +608,15 @@ namespace CommonSozoku
         #endregion
 
         #region イベント
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.F1)
+            {
+                SozokHelp.HelpMain(this.Name);
+            }
+        }
 
         private void FormSelectBase_Load(object sender, EventArgs e)
         {
