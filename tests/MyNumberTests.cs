@@ -112,8 +112,8 @@ namespace Sozok29.Tests
 
         /// <summary>
         /// 相続人 3 人の個人番号をパスワードを設定して入れ、クラウドに登録すると、人にクラウドの ID が付き、この PC の番号は消えます。
-        /// クラウドから取得すると番号がクラウドの ID で戻り、保存したファイルには番号が暗号化されたものしかなく、
-        /// 閉じてパスワードを入れて開き直すと番号があります。
+        /// クラウドから取得すると番号がクラウドの ID で戻って個人番号の入力の一覧に出、保存したファイルには番号が暗号化されたものしかなく、
+        /// 閉じてパスワードを入れて開き直すと番号があり、印字しない設定の第1表は「＊」で印字します。
         /// </summary>
         [Fact]
         public void 個人番号を入れクラウドに登録して取得し保存して開き直す()
@@ -129,6 +129,17 @@ namespace Sozok29.Tests
 
             this.camelMain.PerformToolClick("MYNDWN_MYNUM");
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
+            List<string> shown = new List<string>();
+            WhenDialogShown("MyNumberInputDialog1", delegate (Form dialog)
+            {
+                foreach (DataGridViewRow row in ((DataGridView)dialog.Controls.Find("gridNumber", true)[0]).Rows)
+                {
+                    if (Numbers.ContainsKey((string)row.Cells[1].Value)) shown.Add((string)row.Cells[2].Value);
+                }
+                Click(dialog, "buttonCancel");
+            });
+            this.camelMain.PerformToolClick("MYNINP_MYNUM");
+            Assert.Equal(Numbers.Values.OrderBy(n => n), shown.OrderBy(n => n));
 
             Assert.True(this.camelMain.SaveFile(path));
             string saved = File.ReadAllText(path);
@@ -142,6 +153,8 @@ namespace Sozok29.Tests
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
             Assert.DoesNotContain("M11", this.camelMessages);
             Assert.DoesNotContain("M15", this.camelMessages);
+            ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = false;
+            Assert.Equal(new[] { "＊＊＊＊＊＊＊＊＊＊＊＊" }, this.PreviewS01000Numbers());
         }
 
         /// <summary>

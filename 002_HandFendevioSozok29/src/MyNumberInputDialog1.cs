@@ -66,8 +66,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 foreach (DataRow row in D_.T.Tables[field[1]].Select(field[4], "VIEWIDX"))
                 {
-                    DataRow number = SozokMyNumberCls.GetMyNumberDataRow(D_, (string)row[field[3]]);
-                    this.camelGrid.Rows.Add(field[5], row[field[2]], number != null ? number["mynumber"] : string.Empty);
+                    this.camelGrid.Rows.Add(field[5], row[field[2]], PrintSozokuCommonCls.GetMyNumber_Sozok(D_, (string)row[field[3]]));
                     this.camelRows.Add(row);
                     this.camelRowFields.Add(field);
                 }

@@ -329,7 +329,7 @@ namespace Hand.Fendevio.Sozok29
 
         /// <summary>
         /// 個人番号の ID (KSOZK11.C100 など) から番号を引きます: 暗号化データの NUMBER1 の mynumber、
-        /// 空ならクラウドから受け取った番号 (myHash[クラウドの ID][0])。見つからなければ空。
+        /// 空ならその行のクラウドの ID を持つ行 (クラウドから取得した行) の mynumber、なければクラウドから受け取った番号 (myHash[クラウドの ID][0])。見つからなければ空。
         /// </summary>
         public static string GetMyNumber_Sozok(DataManager dm_, string id_)
         {
@@ -354,6 +354,13 @@ namespace Hand.Fendevio.Sozok29
                     return number;
                 }
                 string cloudId = number1.Columns.Contains("mynumber_id_cloud") ? row["mynumber_id_cloud"] as string : null;
+                foreach (DataRow fetched in number1.Rows)
+                {
+                    if (fetched.RowState != DataRowState.Deleted && !string.IsNullOrEmpty(cloudId) && cloudId.Equals(fetched["mynumber_id_cloud"] as string) && !string.IsNullOrEmpty(fetched["mynumber"] as string))
+                    {
+                        return (string)fetched["mynumber"];
+                    }
+                }
                 string[] cloud;
                 if (!string.IsNullOrEmpty(cloudId) && dm_.myHash.TryGetValue(cloudId, out cloud) && cloud != null && cloud.Length > 0)
                 {
