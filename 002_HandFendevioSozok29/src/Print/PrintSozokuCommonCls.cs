@@ -354,15 +354,19 @@ namespace Hand.Fendevio.Sozok29
                     return number;
                 }
                 string cloudId = number1.Columns.Contains("mynumber_id_cloud") ? row["mynumber_id_cloud"] as string : null;
+                if (string.IsNullOrEmpty(cloudId))
+                {
+                    continue;
+                }
                 foreach (DataRow fetched in number1.Rows)
                 {
-                    if (fetched.RowState != DataRowState.Deleted && !string.IsNullOrEmpty(cloudId) && cloudId.Equals(fetched["mynumber_id_cloud"] as string) && !string.IsNullOrEmpty(fetched["mynumber"] as string))
+                    if (fetched.RowState != DataRowState.Deleted && cloudId.Equals(fetched["mynumber_id_cloud"] as string) && !string.IsNullOrEmpty(fetched["mynumber"] as string))
                     {
                         return (string)fetched["mynumber"];
                     }
                 }
                 string[] cloud;
-                if (!string.IsNullOrEmpty(cloudId) && dm_.myHash.TryGetValue(cloudId, out cloud) && cloud != null && cloud.Length > 0)
+                if (dm_.myHash.TryGetValue(cloudId, out cloud) && cloud != null && cloud.Length > 0)
                 {
                     return cloud[0] ?? string.Empty;
                 }
