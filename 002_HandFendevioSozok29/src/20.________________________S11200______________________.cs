@@ -377,7 +377,7 @@ namespace Hand.Fendevio.Sozok29
 					S112003Row_.C10		= S112001Row_.C10;
 					
 					// Values entered earlier by hand for the same heir and rate are put back. Once
-					// rebuilt, the row is locked so they cannot be edited.
+					// rebuilt, the row stays editable so they can be entered or corrected.
 					if(Str_.C1 != 0)
 					{
 						S112001Row_.C12	= Str_.C12;
@@ -385,9 +385,9 @@ namespace Hand.Fendevio.Sozok29
 						S112001Row_.C15	= Str_.C15;
 					}
 
-					S112001Row_.A_C12	= (int)FieldAttribute.READONLY;
-					S112001Row_.A_C14	= (int)FieldAttribute.READONLY;
-					S112001Row_.A_C15	= (int)FieldAttribute.READONLY;
+					S112001Row_.A_C12	= (int)FieldAttribute.ENABLED;
+					S112001Row_.A_C14	= (int)FieldAttribute.ENABLED;
+					S112001Row_.A_C15	= (int)FieldAttribute.ENABLED;
 				}
 			}
 			catch{}
