@@ -2599,10 +2599,9 @@ namespace Hand.Fendevio.Sozok29
 
                 _dt = (D.T as DB).SZAKYO1;
 
-                // New VIEWIDX and C1 values are row counts plus one, not maximums plus one. With 7
-                // rows the new row gets 8. Values only stay distinct while earlier rows have not
-                // been removed.
-                _obj = _dt.Compute("COUNT(VIEWIDX)", null);
+                // New VIEWIDX and C1 values are the table's maximums plus one. With a highest
+                // VIEWIDX of 7 the new row gets 8, even after earlier rows have been removed.
+                _obj = _dt.Compute("Max(VIEWIDX)", null);
 
                 if (_obj is System.DBNull)
                 {
@@ -2613,7 +2612,7 @@ namespace Hand.Fendevio.Sozok29
                     _viewindex = (int)_obj + 1;
                 }
 
-                _obj = _dt.Compute("COUNT(C1)",null);
+                _obj = _dt.Compute("Max(C1)",null);
                 if (_obj is System.DBNull)
                 {
                     _c1 = 1;
