@@ -1285,6 +1285,8 @@ namespace Hand.Fendevio.Sozok29
 							S082F_POST(D,S082A01Row1_,S082A01Row1_.C10,S082A01Row1_.C11,0,S082A01Row1_.C12,S082A01Row1_.C57,string.Empty,BoolType_);
 
 							D.T.Tables["S082A01"].Rows.Remove(S082A01Row1_);
+
+							S082F_POST(D);
 						}
 						break;
 					}
