@@ -16,16 +16,15 @@ namespace Hand.Fendevio.Sozok29
             try
             {
                 // Every company row in HHZ0KN1 is recalculated, in C10 order. An exception stops
-                // the loop silently, so later companies are left unrecalculated.
+                // the loop and is passed on to the caller.
                 selectedRows_ = D.T.Tables["HHZ0KN1"].Select(string.Empty, "C10");
                 for (int i = 0; i < selectedRows_.Length; i++)
                 {
-                    // C1 must hold an int. Any other type throws here and ends the loop through
-                    // the empty catch.
+                    // C1 must hold an int. Any other type throws here and ends the loop.
                     RowCalculate(D, eventArgs_, (int)selectedRows_[i]["C1"]);
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public void Calculate_NODATABASE_HHZ0101(DataManager D, EventArgs eventArgs_)
@@ -254,7 +253,7 @@ namespace Hand.Fendevio.Sozok29
                     RowCalculate_HHZ0201Row(D, _HHZ0101Row, _HHZ0121Row, _HHZ0201Row, _HHZ0401Row, _HHZ0501Row, 2);
                 }
 
-                if (_HHZ0KN1Row != null)
+                if (_HHZ0KN1Row != null && _HHZ0201Row != null)
                 {
                     // This must follow HHZ0201 pass 2, because it reads C800, the valuation
                     // category set there.
@@ -306,8 +305,8 @@ namespace Hand.Fendevio.Sozok29
         #region "HHZ0KN1"
         /// <summary>
         /// Sets flags showing which attached sheets apply. C21 to C23 are always 1, and C24 to C29
-        /// depend only on the HHZ0201 C800 category text. The caller does not check _HHZ0201Row, so
-        /// a null row throws here.
+        /// depend only on the HHZ0201 C800 category text. The caller calls this only when
+        /// _HHZ0201Row exists.
         /// </summary>
         private void RowCalculate_HHZ0KN1(DataManager D, DB.HHZ0KN1Row _HHZ0KN1Row, DB.HHZ0201Row _HHZ0201Row)
         {
