@@ -994,6 +994,11 @@ namespace Hand.Fendevio.Sozok29
                     
                     drKSOZK11Row = CalculateCommon.IsKSOZK11Row(D, drS010S01Row.C2);
 
+                    if (drKSOZK11Row == null)
+                    {
+                        continue;
+                    }
+
                     drS030S01Row = CalculateCommon.IsS030S01Row(D, drS010S01Row.C2);
                     drS080S01Row = CalculateCommon.IsS080S01Row(D, drS010S01Row.C2);
                     
