@@ -387,11 +387,11 @@ namespace Hand.Fendevio.Sozok29
                     dataRow_.A_C1201 = 1;
                     // The fields with flag 1 are copied from the parent row, and the dependent
                     // differences below use them.
-                    dataRow_.C1201 = OyadataRow_.C1201;// 転記
+                    dataRow_.C1201 = OyadataRow_ == null ? 0 : OyadataRow_.C1201;// 転記
                     dataRow_.A_C1202 = 2;
                     dataRow_.A_C1203 = 2;
                     dataRow_.A_C1204 = 1;
-                    dataRow_.C1204 = OyadataRow_.C1204;// 転記
+                    dataRow_.C1204 = OyadataRow_ == null ? 0 : OyadataRow_.C1204;// 転記
                     dataRow_.A_C1205 = 2;
                     dataRow_.A_C1206 = 2;
                     dataRow_.C1207 = dataRow_.C1203 + dataRow_.C1206;
