@@ -257,7 +257,8 @@ namespace Hand.Fendevio.Sozok29
                 }
                 catch
                 {
-
+                    if (WZAKYO1Row != null) WZAKYO1Row.CancelEdit();
+                    throw;
                 }
             }
             catch (Exception e)
