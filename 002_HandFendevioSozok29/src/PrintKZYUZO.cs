@@ -136,8 +136,8 @@ namespace Hand.Fendevio.Sozok29
 					case "KTOKUT_D_3_C19":
 					case "KTOKUT_D_4_C19":
 					case "KTOKUT_D_5_C19":
-						System.Data.DataRow targetRow = DataRows[int.Parse(outrec_.FieldName.要素１) - 1][recno_];
-						if ((string)targetRow["C11"] == string.Empty)
+						System.Data.DataRow[] targetRows = DataRows[int.Parse(outrec_.FieldName.要素１) - 1];
+						if (recno_ >= targetRows.Length || (string)targetRows[recno_]["C11"] == string.Empty)
 						{
 							outrec_.IsPrint = false;
 						}
