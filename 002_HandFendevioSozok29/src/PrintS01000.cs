@@ -88,9 +88,10 @@ namespace Hand.Fendevio.Sozok29
                 if (s010001Rows.Length > 0)
                 {
                     d1.DataRows[0][0] = s010001Rows[0];
-                    // The indexer throws KeyNotFoundException when the first heir has no KSOZK11
-                    // row. Continuation heirs fall back to null instead (see below).
-                    d1.DataRows[1][0] = hashtable[s010001Rows[0].C2];
+                    // The entry is null when the first heir has no KSOZK11 row, the same as for
+                    // continuation heirs (see below).
+                    hashtable.TryGetValue(s010001Rows[0].C2, out ksozkRow);
+                    d1.DataRows[1][0] = ksozkRow;
                 }
 
                 d1.MaxPageNo = 1;
