@@ -422,7 +422,7 @@ namespace Hand.Fendevio.Sozok29
 				{
 					switch( outrec_.FieldName.ToString() )
 					{
-						case "S08500_D_3_C111":
+						case "S085S0_D_3_C111":
 
 							// This check applies only when the field has no value of its own. The
 							// row is hidden when it lies past the end of the padded list, or when
