@@ -134,9 +134,13 @@ namespace Hand.Fendevio.Sozok29
                 {
                     //会社情報の[代表者の属性]による印刷対象判定
                     selRow = dr as DB.SELECT1Row;
-                    // A null result means the list row is skipped for DataRows[0], yet its child
-                    // rows and page count are still added to DataRows[1] and MaxPage_.
+                    // A null result means the list row is skipped in both arrays and in MaxPage_,
+                    // so the header and detail pages stay aligned.
                     rowS11F231 = CalculateCommon.IsS11F231Row(DataManager, selRow.C233);
+                    if (rowS11F231 == null)
+                    {
+                        continue;
+                    }
                     //子行
                     drS11F232 = DataManager.T.Tables["S11F232"].Select("C1=" + selRow.C233.ToString() + " AND F1=true", "C2");
 
