@@ -20,9 +20,6 @@ namespace CommonSozoku
 
         private const string TABLE = "S082A01";
 
-        /// <summary>順位 C20 を写し持つ表 (順位の振り直しに使います)</summary>
-        private static readonly string[] LINKED_TABLES = { "S082003", "S082S02", "S082F11", "S082F21", "S082F31" };
-
         private static readonly string[] FUHYO = { "付表１", "付表２", "付表３" };
 
         #endregion
@@ -179,7 +176,7 @@ namespace CommonSozoku
         }
 
         /// <summary>
-        /// 選んだ行を消し (S082A0_POST の 2)、順位を 1 から振り直します。
+        /// 選んだ行を消します (S082A0_POST の 2。順位は 1 から振り直されます)。
         /// </summary>
         protected override bool ExecDelete(DataRow row_)
         {
@@ -190,7 +187,6 @@ namespace CommonSozoku
             {
                 return false;
             }
-            this.EditWithoutCalculate(delegate { this.Renumber(); });
             if (this.ButtonDeleteClick != null)
             {
                 this.ButtonDeleteClick(this.IsID, c21, c20);
@@ -234,34 +230,6 @@ namespace CommonSozoku
         {
             DataRow[] rows = this.D.T.Tables[TABLE].Select("C21=" + c21_.ToString());
             return rows.Length == 0 ? null : rows[0];
-        }
-
-        /// <summary>
-        /// 順位 C20 を今の順に 1 から振り直し、写しを持つ表 (C21 が同じ行) にも入れます。
-        /// </summary>
-        private void Renumber()
-        {
-            int order = 1;
-            foreach (DataRow row in this.D.T.Tables[TABLE].Select(null, "C20"))
-            {
-                if (ToInt(row["C20"]) != order)
-                {
-                    row["C20"] = order;
-                    foreach (string name in LINKED_TABLES)
-                    {
-                        DataTable table = this.D.T.Tables[name];
-                        if (table == null)
-                        {
-                            continue;
-                        }
-                        foreach (DataRow linked in table.Select("C21=" + ToInt(row["C21"]).ToString()))
-                        {
-                            linked["C20"] = order;
-                        }
-                    }
-                }
-                order++;
-            }
         }
 
         private static void Raise(Event_RowButton event_, string id_, DataRow row_)
