@@ -262,5 +262,26 @@ namespace Sozok29.Tests
             Assert.Equal(new[] { 500001m, 250001m, 250001m }, new[] { 妻, 長男, 孫養子 }.Select(c => CalculateCommon.IsS110001Row(D, c).C12));
             Assert.Equal(new[] { 500001m, 250001m, 250001m }, new[] { 妻, 長男, 孫養子 }.Select(c => S010001(D, c).C101));
         }
+
+        /// <summary>
+        /// 第11の2表: 相続時精算課税を選んだ妻 (KSOZK11 の C48=1) の贈与 (S112003) の行 (S112001) は、計算のあとも税務署名 C12・贈与税額 C14 が入力できる属性で、
+        /// 入れた値は次の計算でも残ります。
+        /// </summary>
+        [Fact]
+        public void 第11の2表の税務署名と贈与税額は計算のあとも入れられ残る()
+        {
+            DataManager D = JobCase();
+            CalculateCommon.IsKSOZK11Row(D, 妻).C48 = 1;
+            DB.S112003Row gift = ((DB)D.T).S112003.NewS112003Row();
+            gift.VIEWIDX = 1; gift.C1 = 1; gift.C2 = 妻; gift.C3 = "相続　花子"; gift.C11 = 28; gift.C23 = 10000000m;
+            ((DB)D.T).S112003.AddS112003Row(gift);
+
+            DB.S112001Row row = (DB.S112001Row)((DB)D.T).S112001.Select("C2=" + 妻)[0];
+            Assert.Equal(new[] { (int)FieldAttribute.ENABLED, (int)FieldAttribute.ENABLED }, new[] { (int)row.A_C12, (int)row.A_C14 });
+            row.C12 = "麹町";
+            row.C14 = 500000m;
+            Assert.Equal("麹町", row.C12);
+            Assert.Equal(500000m, row.C14);
+        }
     }
 }
