@@ -605,7 +605,7 @@ namespace Hand.Fendevio.Sozok29
                         fsm = Form_S11SubForm(_dataManager, ref s11);
                         break;
                     case "SKYOFU":
-                        // 遺贈寄付の特例: 該当する相続人 (KSOZK11 の C36=0、FormMain.2 の閉じる判定と同じ) の C50
+                        // 遺贈寄付の特例: 該当する相続人 (KSOZK11 の C36=0、FormMain.SubForms の閉じる判定と同じ) の C50
                         fsm = new Table_PlainLists(_dataManager, id_, "C36=0 AND C1>=1", string.Empty, "KSOZK11");
                         break;
                     case "TEZ000":
