@@ -43,7 +43,7 @@ namespace Sozok29.Tests
         /// </summary>
         private string WriteOldCase(string ban_, string version_)
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             DB db = (DB)this.D.T.Copy();
             DB.XRow x = (DB.XRow)db.X.Rows[0];
             x.X_Nendo = ban_ == "28" ? "2016" : "2017";
@@ -56,7 +56,7 @@ namespace Sozok29.Tests
             tea.VIEWIDX = tea.C1 = 1;
             tea.C153 = tea.C855 = "有";
             db.TEA0651.AddTEA0651Row(tea);
-            string path = Path.Combine(this.camelFolder, "h" + ban_ + "_" + version_ + ".xml");
+            string path = Path.Combine(this._Folder, "h" + ban_ + "_" + version_ + ".xml");
             new LambdaStorage().Save(db, path);
             this.D.Modified = false;
             return path;
@@ -69,7 +69,7 @@ namespace Sozok29.Tests
         public void 前の版のファイルを開くと変換される()
         {
             string path = this.WriteOldCase("28", "1.0");
-            Assert.True(this.camelMain.OpenFile(path, false));
+            Assert.True(this._Main.OpenFile(path, false));
 
             Assert.Equal("29", this.D["X_Ban"].S);
             Assert.Equal("2017", this.D["X_Nendo"].S);
@@ -84,7 +84,7 @@ namespace Sozok29.Tests
             Assert.Equal("無", this.Db.TEA0651[0].C153);
             Assert.Equal("無", this.Db.TEA0651[0].C855);
             Assert.True(this.Db.Tables["MainMenu"].Rows.Count > 0);
-            Assert.Equal(string.Empty, this.camelMain.CurrentFilePath);
+            Assert.Equal(string.Empty, this._Main.CurrentFilePath);
             Assert.True(this.D.Modified);
         }
 
@@ -111,7 +111,7 @@ namespace Sozok29.Tests
                     Assert.Equal(0m, (decimal)row[column]);
                 }
             }
-            Assert.Equal(string.Empty, this.camelMain.CurrentFilePath);
+            Assert.Equal(string.Empty, this._Main.CurrentFilePath);
         }
 
         /// <summary>
@@ -120,14 +120,14 @@ namespace Sozok29.Tests
         [Fact]
         public void 第1表の画面のヘルプはマニュアルの185ページ()
         {
-            string record = Path.Combine(this.camelFolder, "viewer.txt");
-            string viewer = Path.Combine(this.camelFolder, "viewer.sh");
+            string record = Path.Combine(this._Folder, "viewer.txt");
+            string viewer = Path.Combine(this._Folder, "viewer.sh");
             File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + record + "\n");
             Process.Start("chmod", "+x " + viewer).WaitForExit();
             ConfigManager.GetInstance().Setting.PdfViewer = viewer;
 
-            Assert.True(this.camelMain.NewFile());
-            this.camelMain.PerformToolClick("S01000_SHINK");
+            Assert.True(this._Main.NewFile());
+            this._Main.PerformToolClick("S01000_SHINK");
             this.ClickMenu("ヘルプ(&H)", FormMainBase.TOOL_HELP);
 
             for (int i = 0; i < 100 && !File.Exists(record); i++) Thread.Sleep(50);
@@ -145,10 +145,10 @@ namespace Sozok29.Tests
         public void 版による変換(string ban_, string version_, string tokurei_, string zokugara_)
         {
             string path = this.WriteOldCase(ban_, version_);
-            string to = ban_ == "28" ? Path.Combine(this.camelFolder, "h29.xml") : null;
+            string to = ban_ == "28" ? Path.Combine(this._Folder, "h29.xml") : null;
             if (to == null)
             {
-                Assert.True(this.camelMain.OpenFile(path, false));
+                Assert.True(this._Main.OpenFile(path, false));
             }
             else
             {
@@ -163,7 +163,7 @@ namespace Sozok29.Tests
             Assert.Equal(zokugara_, this.Db.KSA0103[0].C129);
             if (to != null)
             {
-                Assert.Equal(to, this.camelMain.CurrentFilePath);
+                Assert.Equal(to, this._Main.CurrentFilePath);
                 Assert.Contains("<X_Ban>29</X_Ban>", File.ReadAllText(to));
             }
         }

@@ -26,7 +26,7 @@ namespace Sozok29.Tests
 
         private static string Stamp(DateTime t)
         {
-            return t.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo);
+            return t.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon._CultureInfo);
         }
 
         /// <summary>ページ読込用の明細: タブ区切り、詳細は引用符で囲む</summary>
@@ -70,16 +70,16 @@ namespace Sozok29.Tests
             FendevioMyNumberLogList logList = new FendevioMyNumberLogList(root, true);
 
             LogListClass pc = Assert.Single(logList.ReadPCUSERNameLIST());
-            Assert.Equal("user1", pc.camelUserName);
-            Assert.Equal("PC01", pc.camelPCName);
+            Assert.Equal("user1", pc._UserName);
+            Assert.Equal("PC01", pc._PCName);
 
             LogZeihoListClass zeiho = Assert.Single(logList.ReadPCUSERNameLISTFILE("user1", "PC01"));
-            Assert.Equal(4, zeiho.camelZeihoType);
-            LogFileListClass file = Assert.Single(zeiho.camelLogUserFileList);
-            Assert.Equal("201704001.mlog", file.camelFileName);
-            Assert.Equal(new DateTime(2017, 4, 1), file.camelFileDateTime);
-            Assert.Equal(day, file.camelStartDateTime);
-            Assert.Equal(day.AddSeconds(1200), file.camelEndDateTime);
+            Assert.Equal(4, zeiho._ZeihoType);
+            LogFileListClass file = Assert.Single(zeiho._LogUserFileList);
+            Assert.Equal("201704001.mlog", file._FileName);
+            Assert.Equal(new DateTime(2017, 4, 1), file._FileDateTime);
+            Assert.Equal(day, file._StartDateTime);
+            Assert.Equal(day.AddSeconds(1200), file._EndDateTime);
 
             List<int[]> progress = new List<int[]>();
             logList.onEventSetCurrentPage = (current, max) => progress.Add(new[] { current, max });
@@ -195,7 +195,7 @@ namespace Sozok29.Tests
 
             Assert.Empty(logList.ReadPCUSERNameLIST());
             Assert.Empty(logList.ALLLogFolderSearch());
-            Assert.Empty(Assert.Single(logList.ReadPCUSERNameLISTFILE("user1", "PC01")).camelLogUserFileList);
+            Assert.Empty(Assert.Single(logList.ReadPCUSERNameLISTFILE("user1", "PC01"))._LogUserFileList);
             Assert.Null(logList.ReadTargetUserMeisai("user1", "PC01", 4, day, day, 3));
             Assert.Equal(1, logList.GetMaxPage);
 
@@ -209,8 +209,8 @@ namespace Sozok29.Tests
             Program.WriteLogFile(LogPath(Environment.UserName, "PC01", "Sozok", "201704001.mlog"), "k", day, day, "value", new string[0]);
 
             Assert.Equal(new[] { "someone/PC02", Environment.UserName + "/PC01" }.OrderBy(s => s),
-                new FendevioMyNumberLogList(root, true).ALLLogFolderSearch().Select(l => l.camelUserName + "/" + l.camelPCName).OrderBy(s => s));
-            Assert.Equal(Environment.UserName, Assert.Single(new FendevioMyNumberLogList(root, false).ALLLogFolderSearch()).camelUserName);
+                new FendevioMyNumberLogList(root, true).ALLLogFolderSearch().Select(l => l._UserName + "/" + l._PCName).OrderBy(s => s));
+            Assert.Equal(Environment.UserName, Assert.Single(new FendevioMyNumberLogList(root, false).ALLLogFolderSearch())._UserName);
         }
     }
 }

@@ -16,38 +16,38 @@ namespace Sozok29.Tests
     /// </summary>
     public abstract class MainWindowFixture : IDisposable
     {
-        protected readonly string camelFolder;
-        protected readonly List<string> camelMessages = new List<string>();
-        protected readonly FormMain camelMain;
+        protected readonly string _Folder;
+        protected readonly List<string> _Messages = new List<string>();
+        protected readonly FormMain _Main;
 
         /// <param name="folderPrefix_">一時フォルダの名前の頭</param>
         protected MainWindowFixture(string folderPrefix_)
         {
-            this.camelFolder = Path.Combine(Path.GetTempPath(), folderPrefix_ + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = Path.Combine(this.camelFolder, "config");
+            this._Folder = Path.Combine(Path.GetTempPath(), folderPrefix_ + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this._Folder);
+            ConfigManager.ConfigFolder = Path.Combine(this._Folder, "config");
             ConfigManager.GetInstance().Setting.IsStartPageShow = false;
-            MessageManager.AutoAnswer = delegate (string id_) { this.camelMessages.Add(id_); return "OK"; };
-            this.camelMain = new FormMain();
-            this.camelMain.Show();
+            MessageManager.AutoAnswer = delegate (string id_) { this._Messages.Add(id_); return "OK"; };
+            this._Main = new FormMain();
+            this._Main.Show();
             Application.DoEvents();
         }
 
         public virtual void Dispose()
         {
-            this.camelMain.MainDataManager.Modified = false;
-            this.camelMain.Close();
-            this.camelMain.Dispose();
+            this._Main.MainDataManager.Modified = false;
+            this._Main.Close();
+            this._Main.Dispose();
             MessageManager.AutoAnswer = null;
             CalculateMain.IsCalculateGroup = 0;
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
+            try { Directory.Delete(this._Folder, true); } catch (IOException) { }
         }
 
         #region 操作
 
         protected DataManager D
         {
-            get { return this.camelMain.MainDataManager; }
+            get { return this._Main.MainDataManager; }
         }
 
         protected DB Db
@@ -95,7 +95,7 @@ namespace Sozok29.Tests
         /// </summary>
         protected void ClickMenu(string popup_, string item_)
         {
-            ToolStripDropDownItem popup = AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
+            ToolStripDropDownItem popup = AllControls(this._Main).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripDropDownItem>()).First(i => i.Text == popup_);
             popup.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item_).PerformClick();
         }
 
@@ -104,13 +104,13 @@ namespace Sozok29.Tests
         /// </summary>
         protected string OpenJobCase()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             DataManager job = CalculationTests.JobCase();
             job.T.Merge(this.D.T.Tables["MainMenu"]);
-            string path = Path.Combine(this.camelFolder, "case.xml");
+            string path = Path.Combine(this._Folder, "case.xml");
             new LambdaStorage().Save(job.T, path);
             this.D.Modified = false;
-            Assert.True(this.camelMain.OpenFile(path, false));
+            Assert.True(this._Main.OpenFile(path, false));
             return path;
         }
 

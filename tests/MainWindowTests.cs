@@ -38,7 +38,7 @@ namespace Sozok29.Tests
 
         private Form Child(string name_)
         {
-            return this.camelMain.MdiChildren.FirstOrDefault(c => c.Name == name_ && !c.IsDisposed);
+            return this._Main.MdiChildren.FirstOrDefault(c => c.Name == name_ && !c.IsDisposed);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Sozok29.Tests
                 }
                 Click(dialog, "buttonOK");
             });
-            this.camelMain.PerformToolClick("KSOZK1_KIHON");
+            this._Main.PerformToolClick("KSOZK1_KIHON");
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 新規作成から入力して計算し保存して開き直す()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             Assert.NotNull(this.Child("KKIHON_KIHON"));
             this.D["X_SHINKOKUKUBUN"].S = "確定";
             this.D["X_HISOZOKUNINNM"].S = "相続　一男";
@@ -132,12 +132,12 @@ namespace Sozok29.Tests
             this.EnterHeir(長男, "長男", false, 1, 4);
             this.EnterHeir(孫養子, "養子（孫）", false, 1, 4);
 
-            this.camelMain.PerformToolClick("SZAIRI_SHINK");
+            this._Main.PerformToolClick("SZAIRI_SHINK");
             Assert.NotNull(this.Child("SZAIRI_SHINK"));
             this.EnterAsset(1, 宅地, 50005400m, (妻, 50005400m));
             this.EnterAsset(5, "現金預貯金", 50006600m, (長男, 30003700m), (孫養子, 20002900m));
 
-            this.camelMain.PerformToolClick("S01000_SHINK");
+            this._Main.PerformToolClick("S01000_SHINK");
             Form s01000 = this.Child("S01000_SHINK");
             Assert.NotNull(s01000);
             Assert.Equal(100010000m, this.D["S01000_T_1_1_6"].C);
@@ -145,19 +145,19 @@ namespace Sozok29.Tests
             Assert.Equal(100010000m, ShownAmount(s01000, "S01000_T_1_1_6"));
             Assert.Equal(6301300m, ShownAmount(s01000, "S01000_T_1_2_5"));
 
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            Assert.True(this.camelMain.SaveFile(path));
-            Assert.True(this.camelMain.CloseFile());
+            string path = Path.Combine(this._Folder, "case.xml");
+            Assert.True(this._Main.SaveFile(path));
+            Assert.True(this._Main.CloseFile());
             Assert.False(this.D.IsDataAlive);
-            Assert.Empty(this.camelMain.MdiChildren);
+            Assert.Empty(this._Main.MdiChildren);
 
-            Assert.True(this.camelMain.OpenFile(path, false));
-            Assert.Equal(path, this.camelMain.CurrentFilePath);
+            Assert.True(this._Main.OpenFile(path, false));
+            Assert.Equal(path, this._Main.CurrentFilePath);
             Assert.Equal("相続　一男", this.D["X_HISOZOKUNINNM"].S);
             Assert.Equal(new[] { "相続　花子", "相続　一郎", "相続　太郎" }, this.Db.KSOZK11.Select("C1<>0", "C1").Cast<DB.KSOZK11Row>().Select(r => r.C11));
             Assert.Equal(100010000m, this.D["S01000_T_1_1_6"].C);
             Assert.Equal(6301300m, this.D["S02000_T_2_1_1"].C);
-            Assert.Empty(this.camelMessages);
+            Assert.Empty(this._Messages);
         }
 
         /// <summary>
@@ -166,21 +166,21 @@ namespace Sozok29.Tests
         [Fact]
         public void 確かめの要る入力がある画面の間は保存しない()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             NeedCheckScreen screen = new NeedCheckScreen(this.D);
-            screen.MdiParent = this.camelMain;
+            screen.MdiParent = this._Main;
             screen.Show();
             screen.Activate();
             Application.DoEvents();
 
-            string path = Path.Combine(this.camelFolder, "refused.xml");
-            Assert.False(this.camelMain.SaveFile(path));
+            string path = Path.Combine(this._Folder, "refused.xml");
+            Assert.False(this._Main.SaveFile(path));
             Assert.False(File.Exists(path));
-            Assert.Contains("M06", this.camelMessages);
+            Assert.Contains("M06", this._Messages);
             Assert.True(screen.ReDrawCount > 0);
 
             screen.IsPending = false;
-            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(this._Main.SaveFile(path));
             Assert.True(File.Exists(path));
         }
 
@@ -190,11 +190,11 @@ namespace Sozok29.Tests
         [Fact]
         public void 受贈者のない贈与税の画面はメッセージで止まる()
         {
-            Assert.True(this.camelMain.NewFile());
-            this.camelMain.PerformToolClick("Z00000_ZOUYO");
-            this.camelMain.PerformToolClick("KSB010_ZOUYO");
+            Assert.True(this._Main.NewFile());
+            this._Main.PerformToolClick("Z00000_ZOUYO");
+            this._Main.PerformToolClick("KSB010_ZOUYO");
 
-            Assert.Equal(new[] { "SOZOKI044", "SOZOKI059" }, this.camelMessages);
+            Assert.Equal(new[] { "SOZOKI044", "SOZOKI059" }, this._Messages);
             Assert.Null(this.Child("Z00000_ZOUYO"));
             Assert.Null(this.Child("KSB010_ZOUYO"));
         }
@@ -205,23 +205,23 @@ namespace Sozok29.Tests
         [Fact]
         public void 再計算ツールバーで待っている計算をする()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             this.D["X_SHINKOKUKUBUN"].S = "確定";
             this.D["X_SOZOKUDAYyy"].I = 29;
             this.AddHeirsFromMenu("相続　花子");
             this.EnterHeir(妻, "妻", true, 1, 1);
-            this.camelMain.PerformToolClick("SZAIRI_SHINK");
+            this._Main.PerformToolClick("SZAIRI_SHINK");
 
             // 一覧のダイアログの中の編集は計算を止めて行い、再計算を待たせます
-            this.camelMain.DBRowEdit_Recalculation("SZAIRI");
+            this._Main.DBRowEdit_Recalculation("SZAIRI");
             this.D.InvokeEvent = false;
             this.EnterAsset(5, "現金預貯金", 40000000m, (妻, 40000000m));
             this.D.InvokeEvent = true;
-            Assert.True(this.camelMain.Is再計算ボタンVisible);
+            Assert.True(this._Main.Is再計算ボタンVisible);
             Assert.Equal(0m, this.D["S01000_T_1_1_6"].C);
 
-            this.camelMain.PerformToolClick(FormMainBase.TOOL_RECALC);
-            Assert.False(this.camelMain.Is再計算ボタンVisible);
+            this._Main.PerformToolClick(FormMainBase.TOOL_RECALC);
+            Assert.False(this._Main.Is再計算ボタンVisible);
             Assert.Equal(40000000m, this.D["S01000_T_1_1_6"].C);
             Assert.Equal(0, CalculateMain.IsCalculateGroup);
         }
@@ -232,7 +232,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 贈与税の画面のタブと明細の行数の上限()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             DB.KZYUZO1Row donee = this.Db.KZYUZO1.NewKZYUZO1Row();
             donee.VIEWIDX = donee.C1 = 1;
             donee.C2 = 7;
@@ -241,7 +241,7 @@ namespace Sozok29.Tests
             this.Db.KZYUZO1.AddKZYUZO1Row(donee);
 
             Table_Z00000 screen = new Table_Z00000(this.D, 7);
-            screen.MdiParent = this.camelMain;
+            screen.MdiParent = this._Main;
             screen.Show();
             Application.DoEvents();
 
@@ -263,8 +263,8 @@ namespace Sozok29.Tests
         [Fact]
         public void 還付金の受取場所は一つだけ選べ消しても空の行が残る()
         {
-            Assert.True(this.camelMain.NewFile());
-            this.camelMain.PerformToolClick("S010F2_SHINK");
+            Assert.True(this._Main.NewFile());
+            this._Main.PerformToolClick("S010F2_SHINK");
             Table_S010F2 screen = (Table_S010F2)this.Child("S010F2_SHINK");
             Assert.NotNull(screen);
 
@@ -283,7 +283,7 @@ namespace Sozok29.Tests
             screen.DBReDraw();
             screen.MoveFieldNo("S010F2_D_1_C10", 0);
             screen.EditDelete(this.D, screen);
-            Assert.Contains("SOZOKI001", this.camelMessages);
+            Assert.Contains("SOZOKI001", this._Messages);
             DB.S010F21Row blank = this.Db.S010F21.Cast<DB.S010F21Row>().Single();
             Assert.Equal(string.Empty, blank.C10);
             Assert.Equal(0m, blank.C401);
@@ -323,7 +323,7 @@ namespace Sozok29.Tests
         public void 第1表の画面から印刷プレビューを出して印刷する()
         {
             this.OpenJobCase();
-            this.camelMain.PerformToolClick("S01000_SHINK");
+            this._Main.PerformToolClick("S01000_SHINK");
             Assert.NotNull(this.Child("S01000_SHINK"));
 
             string[] before = PrintPreviewTests.PdfFiles();
@@ -340,7 +340,7 @@ namespace Sozok29.Tests
 
             Assert.Equal(new[] { "S01000", "S01001" }, ids);
             Assert.Equal(2, PrintPreviewTests.NewPdfPages(before));
-            Assert.Empty(this.camelMessages);
+            Assert.Empty(this._Messages);
         }
 
         /// <summary>
@@ -350,8 +350,8 @@ namespace Sozok29.Tests
         [Fact]
         public void 遺産分割協議書はページ指定でも選んだ側に見出しを印刷する()
         {
-            Assert.True(this.camelMain.NewFile());
-            this.camelMain.PerformToolClick("ISANBU_OTHER");
+            Assert.True(this._Main.NewFile());
+            this._Main.PerformToolClick("ISANBU_OTHER");
 
             string[] before = PrintPreviewTests.PdfFiles();
             string title = null;
@@ -381,8 +381,8 @@ namespace Sozok29.Tests
         [Fact]
         public void 遺産分割協議書のプレビューは横長のページ()
         {
-            Assert.True(this.camelMain.NewFile());
-            this.camelMain.PerformToolClick("ISANBU_OTHER");
+            Assert.True(this._Main.NewFile());
+            this._Main.PerformToolClick("ISANBU_OTHER");
 
             Size page = Size.Empty;
             this.Preview(delegate (HandDocument document)
@@ -402,7 +402,7 @@ namespace Sozok29.Tests
         [Fact]
         public void OCR印刷の贈与税は受贈者の氏名で並べて印刷する()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             DB.KZYUZO1Row donee = this.Db.KZYUZO1.NewKZYUZO1Row();
             donee.VIEWIDX = donee.C1 = 1;
             donee.C2 = 7;
@@ -410,7 +410,7 @@ namespace Sozok29.Tests
             donee.C17 = "受贈　花子";
             this.Db.KZYUZO1.AddKZYUZO1Row(donee);
             WhenDialogShown("FormZSozokSelect", delegate (Form select) { Click(select, "buttonOK"); });
-            this.camelMain.PerformToolClick("Z00000_ZOUYO");
+            this._Main.PerformToolClick("Z00000_ZOUYO");
 
             string[] before = PrintPreviewTests.PdfFiles();
             object[] items = null;
@@ -437,7 +437,7 @@ namespace Sozok29.Tests
             CalculateCommon.IsKSOZK11Row(this.D, 長男).C40 = 0;
             CalculateCommon.IsKSOZK11Row(this.D, 孫養子).C40 = 0;
             Assert.Equal(2, this.Db.S082001.Rows.Count);
-            this.camelMain.PerformToolClick("S08200_SHINK");
+            this._Main.PerformToolClick("S08200_SHINK");
             Assert.NotNull(this.Child("S08200_SHINK"));
 
             int[] heirs = null;
@@ -447,7 +447,7 @@ namespace Sozok29.Tests
             });
 
             Assert.Equal(new[] { 長男 }, heirs);
-            Assert.Empty(this.camelMessages);
+            Assert.Empty(this._Messages);
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace Sozok29.Tests
         [Fact]
         public void 取引相場のない株式の画面で評価した会社をプレビューする()
         {
-            Assert.True(this.camelMain.NewFile());
+            Assert.True(this._Main.NewFile());
             this.D["X_SHINKOKUKUBUN"].S = "確定";
             this.D["X_SOZOKUDAYera"].S = "平成";
             this.D["X_SOZOKUDAYyy"].I = 29;
@@ -470,8 +470,8 @@ namespace Sozok29.Tests
                 Click(dialog, "buttonNew");
                 Click(dialog, "buttonOK");
             });
-            this.camelMain.PerformToolClick("HHZ000_HYOKA");
-            Table_HHZ000 screen = this.camelMain.MdiChildren.OfType<Table_HHZ000>().Single();
+            this._Main.PerformToolClick("HHZ000_HYOKA");
+            Table_HHZ000 screen = this._Main.MdiChildren.OfType<Table_HHZ000>().Single();
             Assert.Equal(1, this.Db.HTOTIK1.Rows.Count);
             Assert.Equal(1, this.Db.HHZ0301.Rows.Count);
             HhzTests.Enter(this.D);
@@ -504,10 +504,10 @@ namespace Sozok29.Tests
             Assert.Equal(120000000M, this.D["HHZ050_T_1_1_1"].C);
             this.D["HHZ050_T_1_1_1"].C = 120000000M;
             Assert.Equal(3630M, C507("C1=1"));
-            string path = Path.Combine(this.camelFolder, "case.xml");
-            Assert.True(this.camelMain.SaveFile(path));
-            Assert.True(this.camelMain.CloseFile());
-            Assert.True(this.camelMain.OpenFile(path, false));
+            string path = Path.Combine(this._Folder, "case.xml");
+            Assert.True(this._Main.SaveFile(path));
+            Assert.True(this._Main.CloseFile());
+            Assert.True(this._Main.OpenFile(path, false));
             ChooseCompany(1);
             Assert.Equal(50000000M, this.D["HHZ050_T_1_1_1"].C);
             Assert.Equal(second, C507("C1<>1"));
@@ -529,8 +529,8 @@ namespace Sozok29.Tests
                 Click(dialog, "buttonOK");
             });
             // 画面が出ていれば一覧のツールで開き直します
-            if (!this.camelMain.MdiChildren.OfType<Table_HHZ000>().Any()) this.camelMain.PerformToolClick("HHZ000_HYOKA");
-            else AllControls(this.camelMain).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "一覧").PerformClick();
+            if (!this._Main.MdiChildren.OfType<Table_HHZ000>().Any()) this._Main.PerformToolClick("HHZ000_HYOKA");
+            else AllControls(this._Main).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "一覧").PerformClick();
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace Sozok29.Tests
                 CalculateCommon.IsKSOZK11Row(this.D, heir).A_C43 = 3;
                 CalculateCommon.IsKSOZK11Row(this.D, heir).C43 = "作成する";
             }
-            this.camelMain.PerformToolClick("TEZ000_OTHER");
+            this._Main.PerformToolClick("TEZ000_OTHER");
             Rows rows = AllControls(this.Child("TEZ000_OTHER")).OfType<RowList>().First(l => l.Name.StartsWith("rowList_TEZ02K1")).meisai;
             rows.MoveTo(1, rows.Cells[0], true);
 
@@ -557,7 +557,7 @@ namespace Sozok29.Tests
             });
 
             Assert.Equal(new[] { 長男 }, heirs);
-            Assert.Empty(this.camelMessages);
+            Assert.Empty(this._Messages);
         }
     }
 }

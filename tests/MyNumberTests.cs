@@ -28,23 +28,23 @@ namespace Sozok29.Tests
             { "相続　花子", "123456789012" }, { "相続　一郎", "234567890123" }, { "相続　太郎", "345678901234" },
         };
 
-        private readonly MyNumberCloudServer camelCloud;
+        private readonly MyNumberCloudServer _Cloud;
 
         public MyNumberTests()
             : base("Sozok29MyNumber_")
         {
             TcpListener port = new TcpListener(IPAddress.Loopback, 0);
             port.Start();
-            this.camelCloud = new MyNumberCloudServer(((IPEndPoint)port.LocalEndpoint).Port, null);
+            this._Cloud = new MyNumberCloudServer(((IPEndPoint)port.LocalEndpoint).Port, null);
             port.Stop();
-            this.camelCloud.Start();
-            ConfigManager.GetInstance().Setting.MyNumberCloudAddress = this.camelCloud.Address;
+            this._Cloud.Start();
+            ConfigManager.GetInstance().Setting.MyNumberCloudAddress = this._Cloud.Address;
         }
 
         public override void Dispose()
         {
             base.Dispose();
-            this.camelCloud.Dispose();
+            this._Cloud.Dispose();
         }
 
         #region 操作
@@ -78,7 +78,7 @@ namespace Sozok29.Tests
                 }
                 Click(dialog, "buttonOK");
             });
-            this.camelMain.PerformToolClick("MYNINP_MYNUM");
+            this._Main.PerformToolClick("MYNINP_MYNUM");
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Sozok29.Tests
         /// </summary>
         private List<string> PreviewS01000Numbers()
         {
-            this.camelMain.PerformToolClick("S01000_SHINK");
+            this._Main.PerformToolClick("S01000_SHINK");
             List<string> texts = null;
             this.Preview(delegate (HandDocument document)
             {
@@ -122,12 +122,12 @@ namespace Sozok29.Tests
             this.EnterNumbers();
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C100)));
 
-            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            this._Main.PerformToolClick("MYNUPL_MYNUM");
             Assert.All(this.Heirs, h => Assert.NotEqual(string.Empty, h.C200));
             Assert.All(this.Heirs, h => Assert.Null(this.NumberOf(h.C200)));
             Assert.Equal(1, this.D.CipherD["X_Cloud"].I);
 
-            this.camelMain.PerformToolClick("MYNDWN_MYNUM");
+            this._Main.PerformToolClick("MYNDWN_MYNUM");
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
             List<string> shown = new List<string>();
             WhenDialogShown("MyNumberInputDialog1", delegate (Form dialog)
@@ -138,21 +138,21 @@ namespace Sozok29.Tests
                 }
                 Click(dialog, "buttonCancel");
             });
-            this.camelMain.PerformToolClick("MYNINP_MYNUM");
+            this._Main.PerformToolClick("MYNINP_MYNUM");
             Assert.Equal(Numbers.Values.OrderBy(n => n), shown.OrderBy(n => n));
 
-            Assert.True(this.camelMain.SaveFile(path));
+            Assert.True(this._Main.SaveFile(path));
             string saved = File.ReadAllText(path);
             Assert.All(Numbers.Values, n => Assert.DoesNotContain(n, saved));
-            Assert.True(this.camelMain.CloseFile());
+            Assert.True(this._Main.CloseFile());
             Assert.Equal(0, this.D.CipherD.T.Tables["NUMBER1"].Rows.Count);
 
             WhenDialogShown("DialogPasswordInputSozok", d => EnterPassword(d, PASSWORD));
-            Assert.True(this.camelMain.OpenFile(path, false));
+            Assert.True(this._Main.OpenFile(path, false));
             Assert.Equal(3, this.Heirs.Count());
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.NumberOf(h.C200)));
-            Assert.DoesNotContain("M11", this.camelMessages);
-            Assert.DoesNotContain("M15", this.camelMessages);
+            Assert.DoesNotContain("M11", this._Messages);
+            Assert.DoesNotContain("M15", this._Messages);
             ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = false;
             Assert.Equal(new[] { "＊＊＊＊＊＊＊＊＊＊＊＊" }, this.PreviewS01000Numbers());
         }
@@ -171,7 +171,7 @@ namespace Sozok29.Tests
             db.KZYUZO1.AddKZYUZO1Row(donee);
 
             WhenDialogShown("DialogMyNumberKey", d => Click(d, "buttonOK"));
-            this.camelMain.PerformToolClick("WSOZO_MYNUM");
+            this._Main.PerformToolClick("WSOZO_MYNUM");
 
             DB.KSOZK11Row heir = this.Heirs.First(h => h.C11 == "相続　一郎");
             Assert.NotEqual(string.Empty, heir.C100);
@@ -187,8 +187,8 @@ namespace Sozok29.Tests
         {
             string path = this.OpenJobCase();
             this.EnterNumbers();
-            Assert.True(this.camelMain.SaveFile(path));
-            Assert.True(this.camelMain.CloseFile());
+            Assert.True(this._Main.SaveFile(path));
+            Assert.True(this._Main.CloseFile());
 
             WhenDialogShown("DialogPasswordInputSozok", delegate (Form dialog)
             {
@@ -196,8 +196,8 @@ namespace Sozok29.Tests
                 Assert.True(dialog.Visible);
                 Click(dialog, "buttonCancel");
             });
-            Assert.False(this.camelMain.OpenFile(path, false));
-            Assert.Contains("M11", this.camelMessages);
+            Assert.False(this._Main.OpenFile(path, false));
+            Assert.Contains("M11", this._Messages);
             Assert.False(this.D.IsDataAlive);
         }
 
@@ -215,9 +215,9 @@ namespace Sozok29.Tests
             heir.C15 = 30;
             this.EnterNumbers();
 
-            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            this._Main.PerformToolClick("MYNUPL_MYNUM");
 
-            Assert.Contains("M13", this.camelMessages);
+            Assert.Contains("M13", this._Messages);
             Assert.All(this.Heirs, h => Assert.Equal(string.Empty, h.C200));
             Assert.Equal(0, this.D.CipherD["X_Cloud"].I);
         }
@@ -230,12 +230,12 @@ namespace Sozok29.Tests
         {
             this.OpenJobCase();
             this.EnterNumbers();
-            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            this._Main.PerformToolClick("MYNUPL_MYNUM");
             ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1 = true;
 
             List<string> printed = this.PreviewS01000Numbers();
 
-            Assert.Contains("M10", this.camelMessages);
+            Assert.Contains("M10", this._Messages);
             Assert.NotNull(printed);
             Assert.Contains(Numbers["相続　花子"], printed);
         }
@@ -248,10 +248,10 @@ namespace Sozok29.Tests
         {
             this.OpenJobCase();
             this.EnterNumbers();
-            this.camelMain.PerformToolClick("MYNUPL_MYNUM");
+            this._Main.PerformToolClick("MYNUPL_MYNUM");
             ConfigManager.GetInstance().Setting.SozokSetting.IsTEZ020_T_P_1_1 = true;
 
-            Assert.True(this.camelMain.MessageShowCautionPrintPreview("TEZ020", "受贈財産明細書（A表）", -1, false, true));
+            Assert.True(this._Main.MessageShowCautionPrintPreview("TEZ020", "受贈財産明細書（A表）", -1, false, true));
 
             Assert.Equal(this.Heirs.Select(h => h.C200), this.D.LinkD.mynumberT.mynumber.Rows.Cast<DataRow>().Select(r => (string)r["mynumber_id_cloud"]));
             Assert.All(this.Heirs, h => Assert.Equal(Numbers[h.C11], this.D.myHash[h.C200][0]));
@@ -269,7 +269,7 @@ namespace Sozok29.Tests
 
             List<string> printed = this.PreviewS01000Numbers();
 
-            Assert.DoesNotContain("M10", this.camelMessages);
+            Assert.DoesNotContain("M10", this._Messages);
             Assert.Contains("＊＊＊＊＊＊＊＊＊＊＊＊", printed);
             Assert.DoesNotContain(Numbers["相続　花子"], printed);
         }

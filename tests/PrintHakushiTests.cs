@@ -17,17 +17,17 @@ namespace Sozok29.Tests
     /// </summary>
     public class PrintHakushiTests : IDisposable
     {
-        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29Hakushi_" + Guid.NewGuid().ToString("N"));
+        private readonly string _Folder = Path.Combine(Path.GetTempPath(), "Sozok29Hakushi_" + Guid.NewGuid().ToString("N"));
 
         public PrintHakushiTests()
         {
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = this.camelFolder;
+            Directory.CreateDirectory(this._Folder);
+            ConfigManager.ConfigFolder = this._Folder;
         }
 
         public void Dispose()
         {
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
+            try { Directory.Delete(this._Folder, true); } catch (IOException) { }
         }
 
         /// <summary>

@@ -25,17 +25,17 @@ namespace Sozok29.Tests
     public class PrintPreviewTests : IDisposable
     {
         private static readonly string PdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? string.Empty, "PDF");
-        private readonly string camelFolder = Path.Combine(Path.GetTempPath(), "Sozok29Preview_" + Guid.NewGuid().ToString("N"));
+        private readonly string _Folder = Path.Combine(Path.GetTempPath(), "Sozok29Preview_" + Guid.NewGuid().ToString("N"));
 
         public PrintPreviewTests()
         {
-            Directory.CreateDirectory(this.camelFolder);
-            ConfigManager.ConfigFolder = this.camelFolder;
+            Directory.CreateDirectory(this._Folder);
+            ConfigManager.ConfigFolder = this._Folder;
         }
 
         public void Dispose()
         {
-            try { Directory.Delete(this.camelFolder, true); } catch (IOException) { }
+            try { Directory.Delete(this._Folder, true); } catch (IOException) { }
         }
 
         #region 操作
@@ -222,10 +222,10 @@ namespace Sozok29.Tests
         [Fact]
         public void 操作ログの一覧はログのライブラリのページを印刷する()
         {
-            string root = Path.Combine(this.camelFolder, "logs");
+            string root = Path.Combine(this._Folder, "logs");
             DateTime day = new DateTime(2017, 4, 3);
             Hand.Fendevio.FendevioLog.Example.Program.WriteLogFile(Path.Combine(root, "user1", "PC01", "Sozok", "201704001.mlog"), "k1", day, day.AddSeconds(20), "value",
-                Enumerable.Range(0, 21).Select(i => string.Join("\t", "8", day.AddSeconds(i).ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo), "4", "29", "\"相続人" + i + "\"")));
+                Enumerable.Range(0, 21).Select(i => string.Join("\t", "8", day.AddSeconds(i).ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon._CultureInfo), "4", "29", "\"相続人" + i + "\"")));
             FendevioMyNumberLogList logList = new FendevioMyNumberLogList(root, true);
             logList.Thread_ReadTargetUserMeisai("user1", "PC01", 4, day, day.AddDays(1), 3);
             DataSet page = logList.ReadPageData(1);

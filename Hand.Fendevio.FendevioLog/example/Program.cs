@@ -29,8 +29,8 @@ namespace Hand.Fendevio.FendevioLog.Example
             using (XmlWriter xw = XmlWriter.Create(path_, new XmlWriterSettings { Indent = true }))
             {
                 xw.WriteStartElement("Logs");
-                xw.WriteAttributeString("StartDateTime", start_.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo));
-                xw.WriteAttributeString("EndDateTime", end_.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo));
+                xw.WriteAttributeString("StartDateTime", start_.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon._CultureInfo));
+                xw.WriteAttributeString("EndDateTime", end_.ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon._CultureInfo));
                 xw.WriteElementString("Keys", keys_);
                 foreach (string entry in entries_)
                 {
@@ -50,7 +50,7 @@ namespace Hand.Fendevio.FendevioLog.Example
             for (int i = 0; i < 3; i++)
             {
                 entries.Add(string.Join("\t", ((int)FendevioMyNumberLogType.マイナンバー入力).ToString(),
-                    start.AddMinutes(i).ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon.camelCultureInfo),
+                    start.AddMinutes(i).ToString("yyyy/MM/dd HH:mm:ss", FendevioLogCommon._CultureInfo),
                     FendevioLogCommon.GetZeihoTypeFolderType("Sozok").ToString(), "29", "\"相続人" + (i + 1) + "\"", "\"KSOZK1\""));
             }
             WriteLogFile(Path.Combine(root, "user1", "PC01", "Sozok", "201704001.mlog"), Guid.NewGuid().ToString("N"), start, start.AddMinutes(2), "value", entries);
@@ -58,15 +58,15 @@ namespace Hand.Fendevio.FendevioLog.Example
             FendevioMyNumberLogList logList = new FendevioMyNumberLogList(root, true);
             foreach (LogListClass pc in logList.ReadPCUSERNameLIST())
             {
-                Console.WriteLine("User {0} / PC {1}", pc.camelUserName, pc.camelPCName);
-                foreach (LogZeihoListClass zeiho in logList.ReadPCUSERNameLISTFILE(pc.camelUserName, pc.camelPCName))
+                Console.WriteLine("User {0} / PC {1}", pc._UserName, pc._PCName);
+                foreach (LogZeihoListClass zeiho in logList.ReadPCUSERNameLISTFILE(pc._UserName, pc._PCName))
                 {
-                    foreach (LogFileListClass file in zeiho.camelLogUserFileList)
+                    foreach (LogFileListClass file in zeiho._LogUserFileList)
                     {
-                        Console.WriteLine("  {0} {1}  {2:yyyy/MM/dd HH:mm:ss} - {3:yyyy/MM/dd HH:mm:ss}", FendevioLogCommon.GetZeihoName(zeiho.camelZeihoType), file.camelFileName, file.camelStartDateTime, file.camelEndDateTime);
+                        Console.WriteLine("  {0} {1}  {2:yyyy/MM/dd HH:mm:ss} - {3:yyyy/MM/dd HH:mm:ss}", FendevioLogCommon.GetZeihoName(zeiho._ZeihoType), file._FileName, file._StartDateTime, file._EndDateTime);
                     }
 
-                    logList.Thread_ReadTargetUserMeisai(pc.camelUserName, pc.camelPCName, zeiho.camelZeihoType, start.Date, start.Date.AddDays(1), 3);
+                    logList.Thread_ReadTargetUserMeisai(pc._UserName, pc._PCName, zeiho._ZeihoType, start.Date, start.Date.AddDays(1), 3);
                     DataSet page = logList.ReadPageData(1);
                     Console.WriteLine("  entries {0}-{1} of {2}, page 1 of {3}", logList.GetCurrentStartDataSu, logList.GetCurrentEndDataSu, logList.GetTotalDataSu, logList.GetMaxPage);
                     if (page.Tables.Contains("Log"))

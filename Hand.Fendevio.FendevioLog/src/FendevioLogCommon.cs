@@ -17,7 +17,7 @@ namespace Hand.Fendevio.FendevioLog
         /// <summary>
         /// 日付の解析・書式に使うカルチャ (日本語、西暦)
         /// </summary>
-        public static readonly CultureInfo camelCultureInfo;
+        public static readonly CultureInfo _CultureInfo;
 
         /// <summary>
         /// 税法フォルダ名。税法の種類は 1 から順の番号です。
@@ -27,12 +27,12 @@ namespace Hand.Fendevio.FendevioLog
         /// <summary>
         /// 税法の表示名 (ZeihoFolders と同じ順)
         /// </summary>
-        private static readonly string[] camelZeihoNames = { "法人税", "所得税", "消費税", "相続税" };
+        private static readonly string[] _ZeihoNames = { "法人税", "所得税", "消費税", "相続税" };
 
         static FendevioLogCommon()
         {
-            camelCultureInfo = new CultureInfo("ja-JP", false);
-            camelCultureInfo.DateTimeFormat.Calendar = new GregorianCalendar();
+            _CultureInfo = new CultureInfo("ja-JP", false);
+            _CultureInfo.DateTimeFormat.Calendar = new GregorianCalendar();
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Hand.Fendevio.FendevioLog
         /// </summary>
         public static string GetZeihoName(int zeihoType_)
         {
-            return (zeihoType_ >= 1 && zeihoType_ <= camelZeihoNames.Length) ? camelZeihoNames[zeihoType_ - 1] : string.Empty;
+            return (zeihoType_ >= 1 && zeihoType_ <= _ZeihoNames.Length) ? _ZeihoNames[zeihoType_ - 1] : string.Empty;
         }
 
         /// <summary>

@@ -23,56 +23,56 @@ namespace Hand.Fendevio.FendevioLog
         /// value. Every log entry is decrypted with both, so changing this breaks reading of
         /// existing files.
         /// </summary>
-        private const string camelLogCipherKey = "PLACEHOLDER_LOG_CIPHER_KEY";
+        private const string _LogCipherKey = "PLACEHOLDER_LOG_CIPHER_KEY";
 
-        private string camelMyNumberFolderPath = string.Empty;
-        private int camelZeihoType;
-        private string camelBan = string.Empty;
-        private bool camelUserControl;
-        private int camelTotalDataSu;
-        private int camelCurrentStartDataSu;
-        private int camelCurrentEndDataSu;
-        private int camelMaxPage;
+        private string _MyNumberFolderPath = string.Empty;
+        private int _ZeihoType;
+        private string _Ban = string.Empty;
+        private bool _UserControl;
+        private int _TotalDataSu;
+        private int _CurrentStartDataSu;
+        private int _CurrentEndDataSu;
+        private int _MaxPage;
 
         /// <summary>
         /// Stored only. No code shown here reads it.
         /// </summary>
-        private bool camelDebug;
+        private bool _Debug;
         
 
         /// <summary>
         /// Key is the 1-based running entry number, with no gaps, filled by ReadFieldSplit.
         /// ReadPageData stops at the first missing key, so the keys must stay contiguous.
         /// </summary>
-        Dictionary<int,List<FendevioLogDictionaryClass>> camelLogDictionary;
+        Dictionary<int,List<FendevioLogDictionaryClass>> _LogDictionary;
 
         /// <summary>
         /// デバッグ使用するフラグ。リリース時はfalseにすること.false:リリース用,true:デバッグ用
         /// </summary>
         public bool IsDebug
         {
-            set { camelDebug = value; }
-            get { return camelDebug; }
+            set { _Debug = value; }
+            get { return _Debug; }
         }
 
         public FendevioMyNumberLogList() : base() { }
         public FendevioMyNumberLogList(string MyNumberFolderPath_, bool UserControl_) : this()
         {
             this.IsMyNumberFolderPath = MyNumberFolderPath_;
-            this.camelUserControl = UserControl_;
+            this._UserControl = UserControl_;
         }
         public FendevioMyNumberLogList(bool UserControl_, int ZeihoType_, string Ban_) : this()
         {
-            this.camelUserControl = UserControl_;
-            this.camelZeihoType = ZeihoType_;
-            this.camelBan = Ban_;
+            this._UserControl = UserControl_;
+            this._ZeihoType = ZeihoType_;
+            this._Ban = Ban_;
         }
         public FendevioMyNumberLogList(string MyNumberFolderPath_, bool UserControl_, int ZeihoType_, string Ban_) : this()
         {
             this.IsMyNumberFolderPath = MyNumberFolderPath_;
-            this.camelUserControl = UserControl_;
-            this.camelZeihoType = ZeihoType_;
-            this.camelBan = Ban_;
+            this._UserControl = UserControl_;
+            this._ZeihoType = ZeihoType_;
+            this._Ban = Ban_;
         }
         #endregion
 
@@ -83,33 +83,33 @@ namespace Hand.Fendevio.FendevioLog
         {
             get
             {
-                return this.camelMyNumberFolderPath;
+                return this._MyNumberFolderPath;
             }
             set
             {
-                this.camelMyNumberFolderPath = value;
+                this._MyNumberFolderPath = value;
             }
         }
 
         public int GetTotalDataSu
         {
-            get { return this.camelTotalDataSu; }
+            get { return this._TotalDataSu; }
         }
         public int GetCurrentStartDataSu
         {
             // Start index is kept 0-based inside the class and shown 1-based here. Page 3 gives
             // 1001.
-            get { return this.camelCurrentStartDataSu + 1; }
+            get { return this._CurrentStartDataSu + 1; }
         }
         public int GetCurrentEndDataSu
         {
             // Number of the last row written by ReadPageData. It equals the start plus the rows
             // actually written, so a short last page ends below Page_ * 500.
-            get { return this.camelCurrentEndDataSu; }
+            get { return this._CurrentEndDataSu; }
         }
         public int GetMaxPage
         {
-            get { return this.camelMaxPage; }
+            get { return this._MaxPage; }
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Hand.Fendevio.FendevioLog
             List<LogListClass> o_LOG = new List<LogListClass>();
             try
             {
-                o_LOG = FendevioLogCommon.LogFolderSearch(this.camelMyNumberFolderPath, this.camelUserControl);
+                o_LOG = FendevioLogCommon.LogFolderSearch(this._MyNumberFolderPath, this._UserControl);
             }
             catch
             {
@@ -138,7 +138,7 @@ namespace Hand.Fendevio.FendevioLog
 
             try
             {
-                DirectoryInfo dirLogPath = new DirectoryInfo(this.camelMyNumberFolderPath);
+                DirectoryInfo dirLogPath = new DirectoryInfo(this._MyNumberFolderPath);
                 foreach (DirectoryInfo Udir in dirLogPath.GetDirectories())
                 {
                     if (FSManager.FolderCheck(Udir.FullName) == FileSystemError.None)
@@ -204,7 +204,7 @@ namespace Hand.Fendevio.FendevioLog
 
                 DateTime[] dtmTemp;
 
-                DirectoryInfo dirLogPath = new DirectoryInfo(this.camelMyNumberFolderPath);
+                DirectoryInfo dirLogPath = new DirectoryInfo(this._MyNumberFolderPath);
                 // GetDirectories treats the name as a search pattern, so the exact name check
                 // below is what limits the match to this user. The PC lookup works the same way.
                 DirectoryInfo[] dirUserAll = dirLogPath.GetDirectories(UserName_, SearchOption.TopDirectoryOnly);
@@ -226,7 +226,7 @@ namespace Hand.Fendevio.FendevioLog
                                             FendevioLogCommon.GetZeihoTypeFolderType(Zdir.Name));
                                     // Type 0 means the folder name is not a known tax type, and
                                     // the folder is skipped.
-                                    if (cLOGZEIHOLIST.camelZeihoType != 0)
+                                    if (cLOGZEIHOLIST._ZeihoType != 0)
                                     {
                                         foreach (FileInfo file in Zdir.GetFiles("*.mlog"))
                                         {
@@ -236,23 +236,23 @@ namespace Hand.Fendevio.FendevioLog
                                             // so a stem starting "201604" gives 2016/04/01.
                                             if (strFolderFileName.Length == 9)
                                             {
-                                                if (DateTime.TryParse(strFolderFileName.Substring(0, 4) + "/" + strFolderFileName.Substring(4, 2) + "/01", FendevioLogCommon.camelCultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtmFilesFolder))
+                                                if (DateTime.TryParse(strFolderFileName.Substring(0, 4) + "/" + strFolderFileName.Substring(4, 2) + "/01", FendevioLogCommon._CultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtmFilesFolder))
                                                 {
                                                     LogFileListClass cLOGUSERLIST = new LogFileListClass();
                                                     // Element 0 is the file's first entry time and
                                                     // element 1 its last, as used for start and end
                                                     // below.
-                                                    dtmTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon.camelCultureInfo);
+                                                    dtmTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon._CultureInfo);
 
-                                                    cLOGUSERLIST.camelFileName = file.Name;
-                                                    cLOGUSERLIST.camelFilePath = file.FullName;
-                                                    cLOGUSERLIST.camelFileDateTime = dtmFilesFolder;
-                                                    cLOGUSERLIST.camelLastDateTime = file.LastWriteTime;
-                                                    cLOGUSERLIST.camelMakeDateTime = file.CreationTime;
-                                                    cLOGUSERLIST.camelStartDateTime = dtmTemp[0];
-                                                    cLOGUSERLIST.camelEndDateTime = dtmTemp[1];
+                                                    cLOGUSERLIST._FileName = file.Name;
+                                                    cLOGUSERLIST._FilePath = file.FullName;
+                                                    cLOGUSERLIST._FileDateTime = dtmFilesFolder;
+                                                    cLOGUSERLIST._LastDateTime = file.LastWriteTime;
+                                                    cLOGUSERLIST._MakeDateTime = file.CreationTime;
+                                                    cLOGUSERLIST._StartDateTime = dtmTemp[0];
+                                                    cLOGUSERLIST._EndDateTime = dtmTemp[1];
 
-                                                    cLOGZEIHOLIST.camelLogUserFileList.Add(cLOGUSERLIST);
+                                                    cLOGZEIHOLIST._LogUserFileList.Add(cLOGUSERLIST);
                                                 }
                                             }
                                         }
@@ -284,7 +284,7 @@ namespace Hand.Fendevio.FendevioLog
 
             try
             {
-                DirectoryInfo dirLOGPath = new DirectoryInfo(this.camelMyNumberFolderPath);
+                DirectoryInfo dirLOGPath = new DirectoryInfo(this._MyNumberFolderPath);
                 DirectoryInfo[] udirs = dirLOGPath.GetDirectories(UserName_, SearchOption.TopDirectoryOnly);
                 foreach (DirectoryInfo udir in udirs)
                 {
@@ -296,7 +296,7 @@ namespace Hand.Fendevio.FendevioLog
                             if (pdir.Name == PCName_)
                             {
                                 LogListClass cLOGLIST = new LogListClass(udir.Name, pdir.Name, DateTime.Now);
-                                cLOGLIST.camelCheck = true;
+                                cLOGLIST._Check = true;
                                 foreach (DirectoryInfo zdir in pdir.GetDirectories())
                                 {
                                     foreach (FileInfo file in zdir.GetFiles("*.mlog"))
@@ -304,7 +304,7 @@ namespace Hand.Fendevio.FendevioLog
                                         string strFolderFileName = file.Name.Replace(file.Extension, "");
                                         if (strFolderFileName.Length == 9)
                                         {
-                                            dtTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon.camelCultureInfo);
+                                            dtTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon._CultureInfo);
                                             // The requested range must lie inside the file span. A
                                             // range that crosses two files matches neither.
                                             if (Sd_ >= dtTemp[0] && Ed_ <= dtTemp[1])
@@ -329,7 +329,7 @@ namespace Hand.Fendevio.FendevioLog
 
             if (StringList.Count != 0)
             {
-                this.camelTotalDataSu = 0;
+                this._TotalDataSu = 0;
                 return this.ReadLogFiles(StringList);
             }
 
@@ -350,7 +350,7 @@ namespace Hand.Fendevio.FendevioLog
             try
             {
                 // Reset before reading, because ReadLogFiles numbers entries from this counter.
-                this.camelTotalDataSu = 0;
+                this._TotalDataSu = 0;
 
                 if (StringList.Count == 0)
                 {
@@ -367,7 +367,7 @@ namespace Hand.Fendevio.FendevioLog
             {
                 // Ceiling of total / 500, with a minimum of 1. 0 gives 1, 1000 gives 2, 1001 gives
                 // 3. It runs in finally, so it is set even on the early null return.
-                this.camelMaxPage = (this.camelTotalDataSu == 0 ? 1 : (this.camelTotalDataSu % 500 != 0 ? this.camelTotalDataSu / 500 + 1 : this.camelTotalDataSu / 500));
+                this._MaxPage = (this._TotalDataSu == 0 ? 1 : (this._TotalDataSu % 500 != 0 ? this._TotalDataSu / 500 + 1 : this._TotalDataSu / 500));
             }
 
             return DataSetYearResult;
@@ -434,7 +434,7 @@ namespace Hand.Fendevio.FendevioLog
                                                 if (strXmlReaderlocalname == "Log")
                                                 {
                                                     // データ書出し。VIEWIDX is 1-based and counts only the entries written.
-                                                    this.WriteMeisai_To_Memory(Write_Xw_To_Disk, Read_Xr_From_Disk.Value, Keys, this.camelTotalDataSu + 1);
+                                                    this.WriteMeisai_To_Memory(Write_Xw_To_Disk, Read_Xr_From_Disk.Value, Keys, this._TotalDataSu + 1);
                                                 }
                                             }
                                             break;
@@ -482,7 +482,7 @@ namespace Hand.Fendevio.FendevioLog
                 throw;
             }
 
-            if (this.camelTotalDataSu == 0)
+            if (this._TotalDataSu == 0)
             {
                 return null;
             }
@@ -504,10 +504,10 @@ namespace Hand.Fendevio.FendevioLog
 
             try
             {
-                this.camelTotalDataSu = 0;
+                this._TotalDataSu = 0;
 
                 // Replaced on every call, so pages always reflect the latest read only.
-                this.camelLogDictionary = new Dictionary<int, List<FendevioLogDictionaryClass>>();
+                this._LogDictionary = new Dictionary<int, List<FendevioLogDictionaryClass>>();
 
                 foreach (string File_Name in StringList)
                 {
@@ -550,7 +550,7 @@ namespace Hand.Fendevio.FendevioLog
                                             // Entries here are tab-separated and the element is
                                             // named value. ReadLogFiles expects Log elements with
                                             // comma-separated data.
-                                            this.ReadFieldSplit(CipherUtility.DecryptDataString(Read_Xr_From_Disk.Value, Keys, camelLogCipherKey), Sd_, Ed_);
+                                            this.ReadFieldSplit(CipherUtility.DecryptDataString(Read_Xr_From_Disk.Value, Keys, _LogCipherKey), Sd_, Ed_);
                                         }
                                     }
                                     break;
@@ -589,7 +589,7 @@ namespace Hand.Fendevio.FendevioLog
             finally
             {
                 // Same page-count rule as the overload above: total 1001 gives 3 pages.
-                this.camelMaxPage = (this.camelTotalDataSu == 0 ? 1 : (this.camelTotalDataSu % 500 != 0 ? this.camelTotalDataSu / 500 + 1 : this.camelTotalDataSu / 500));
+                this._MaxPage = (this._TotalDataSu == 0 ? 1 : (this._TotalDataSu % 500 != 0 ? this._TotalDataSu / 500 + 1 : this._TotalDataSu / 500));
             }
 
             return;
@@ -626,7 +626,7 @@ namespace Hand.Fendevio.FendevioLog
                     DateTime dt;
                     int ZeihoType;
 
-                    if (DateTime.TryParse(Split_Data[1], FendevioLogCommon.camelCultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dt))
+                    if (DateTime.TryParse(Split_Data[1], FendevioLogCommon._CultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dt))
                     {  
                         // Both ends are inclusive. Entries outside the range are not counted and
                         // not stored.
@@ -634,10 +634,10 @@ namespace Hand.Fendevio.FendevioLog
                         {
                             // This entry's 1-based number, matching the dictionary key added
                             // below.
-                            ListDicClass.Add(new FendevioLogDictionaryClass("VIEWIDX", (this.camelTotalDataSu + 1).ToString()));
+                            ListDicClass.Add(new FendevioLogDictionaryClass("VIEWIDX", (this._TotalDataSu + 1).ToString()));
                             ListDicClass.Add(new FendevioLogDictionaryClass("MyNumberLogType", FendevioLogCommon.IsFendevioMyNumberLogTypeHanteiString(Split_Data[0])));
-                            ListDicClass.Add(new FendevioLogDictionaryClass("EXEDATE", dt.ToString("yyyy/MM/dd", FendevioLogCommon.camelCultureInfo)));
-                            ListDicClass.Add(new FendevioLogDictionaryClass("EXETIME", dt.ToString("HH:mm:ss", FendevioLogCommon.camelCultureInfo)));
+                            ListDicClass.Add(new FendevioLogDictionaryClass("EXEDATE", dt.ToString("yyyy/MM/dd", FendevioLogCommon._CultureInfo)));
+                            ListDicClass.Add(new FendevioLogDictionaryClass("EXETIME", dt.ToString("HH:mm:ss", FendevioLogCommon._CultureInfo)));
 
                             // An unparsable tax type gives an empty name rather than dropping the
                             // entry.
@@ -658,8 +658,8 @@ namespace Hand.Fendevio.FendevioLog
                                 ListDicClass.Add(new FendevioLogDictionaryClass("DETAIL" + (i - 3).ToString(), Split_Data[i]));
                             }
 
-                            this.camelTotalDataSu++;
-                            this.camelLogDictionary.Add(camelTotalDataSu, ListDicClass);
+                            this._TotalDataSu++;
+                            this._LogDictionary.Add(_TotalDataSu, ListDicClass);
 
                         }
                     }
@@ -678,10 +678,10 @@ namespace Hand.Fendevio.FendevioLog
         /// </summary>
         public DataSet ReadPageData(int Page_)
         {
-            this.camelCurrentStartDataSu = (Page_ - 1) * 500;
-            this.camelCurrentEndDataSu = this.camelCurrentStartDataSu;
+            this._CurrentStartDataSu = (Page_ - 1) * 500;
+            this._CurrentEndDataSu = this._CurrentStartDataSu;
 
-            int camelCurrentLastDataSu = Page_ * 500;
+            int _CurrentLastDataSu = Page_ * 500;
 
             DataSet Result_Dataset = new DataSet();
 
@@ -700,20 +700,20 @@ namespace Hand.Fendevio.FendevioLog
                 {
                     Write_Xw_To_Disk.WriteStartElement("Logs");
 
-                    for (int i = this.camelCurrentStartDataSu; i < camelCurrentLastDataSu; i++)
+                    for (int i = this._CurrentStartDataSu; i < _CurrentLastDataSu; i++)
                     {
                         // Keys are contiguous, so the first missing key marks the end of the data.
-                        if (!this.camelLogDictionary.ContainsKey(i + 1))
+                        if (!this._LogDictionary.ContainsKey(i + 1))
                         {
                             break;
                         }
 
-                        if (this.camelLogDictionary.TryGetValue(i + 1, out ListDicClass))
+                        if (this._LogDictionary.TryGetValue(i + 1, out ListDicClass))
                         {
                             Write_Xw_To_Disk.WriteStartElement("Log");
                             this.WriteMeisai_To_Memory(Write_Xw_To_Disk, ListDicClass);
                             Write_Xw_To_Disk.WriteEndElement();
-                            this.camelCurrentEndDataSu++;
+                            this._CurrentEndDataSu++;
                         }
                     }
 
@@ -767,12 +767,12 @@ namespace Hand.Fendevio.FendevioLog
             int iT = 0;
             try
             {
-                string Temp = CipherUtility.DecryptDataString(Value_, Keys_, camelLogCipherKey);
+                string Temp = CipherUtility.DecryptDataString(Value_, Keys_, _LogCipherKey);
                 string[] Split_Data = Temp.Split(new char[] { ',' });
 
                 if (Split_Data.Length >= 4)
                 {
-                    this.camelTotalDataSu = ViewIdx_;
+                    this._TotalDataSu = ViewIdx_;
                     _xw.WriteStartElement("Log");
 
                     // VIEWIDX
@@ -782,7 +782,7 @@ namespace Hand.Fendevio.FendevioLog
                     _xw.WriteElementString("MyNumberLogType", FendevioLogCommon.IsFendevioMyNumberLogTypeHanteiString(Split_Data[0]));
 
                     // 操作日、操作時間
-                    if (DateTime.TryParse(Split_Data[1], FendevioLogCommon.camelCultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtmTemp))
+                    if (DateTime.TryParse(Split_Data[1], FendevioLogCommon._CultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtmTemp))
                     {
                         _xw.WriteElementString("EXEDATE", dtmTemp.ToString("yyyy/MM/dd"));
                         _xw.WriteElementString("EXETIME", dtmTemp.ToString("HH:mm:ss"));
@@ -835,7 +835,7 @@ namespace Hand.Fendevio.FendevioLog
 
             try
             {
-                DirectoryInfo dirLOGPath = new DirectoryInfo(this.camelMyNumberFolderPath);
+                DirectoryInfo dirLOGPath = new DirectoryInfo(this._MyNumberFolderPath);
                 DirectoryInfo[] udirs = dirLOGPath.GetDirectories(UserName_, SearchOption.TopDirectoryOnly);
                 foreach (DirectoryInfo udir in udirs)
                 {
@@ -855,13 +855,13 @@ namespace Hand.Fendevio.FendevioLog
                                             string strFolderFileName = file.Name.Replace(file.Extension, "");
                                             if (strFolderFileName.Length == 9)
                                             {
-                                                dtTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon.camelCultureInfo);
+                                                dtTemp = FendevioLogCommon.ReadXMLLOGSEDateTime(file.FullName, FendevioLogCommon._CultureInfo);
 
                                                 // Truncates the file span to whole days, so
                                                 // comparisons with Sd_/Ed_ work by day. If parsing
                                                 // fails, TryParse writes DateTime.MinValue.
-                                                DateTime.TryParse(dtTemp[0].Year.ToString("00") + "/" + dtTemp[0].Month.ToString("00") + "/" + dtTemp[0].Day.ToString("00"), FendevioLogCommon.camelCultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtTemp[0]);
-                                                DateTime.TryParse(dtTemp[1].Year.ToString("00") + "/" + dtTemp[1].Month.ToString("00") + "/" + dtTemp[1].Day.ToString("00"), FendevioLogCommon.camelCultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtTemp[1]);
+                                                DateTime.TryParse(dtTemp[0].Year.ToString("00") + "/" + dtTemp[0].Month.ToString("00") + "/" + dtTemp[0].Day.ToString("00"), FendevioLogCommon._CultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtTemp[0]);
+                                                DateTime.TryParse(dtTemp[1].Year.ToString("00") + "/" + dtTemp[1].Month.ToString("00") + "/" + dtTemp[1].Day.ToString("00"), FendevioLogCommon._CultureInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out dtTemp[1]);
 
                                                 bkFlg = false;
                                                 // Any ButtonType_ other than 1, 2 or 3 selects no

@@ -8,22 +8,22 @@ namespace Hand.Fendevio.FendevioLog
     /// </summary>
     public class LogListClass
     {
-        public string camelUserName;
-        public string camelPCName;
-        public DateTime camelDateTime;
+        public string _UserName;
+        public string _PCName;
+        public DateTime _DateTime;
         /// <summary>
         /// 一覧で選択されているか
         /// </summary>
-        public bool camelCheck;
+        public bool _Check;
 
         public LogListClass(string UserName_, string PCName_)
         {
-            this.camelUserName = UserName_;
-            this.camelPCName = PCName_;
+            this._UserName = UserName_;
+            this._PCName = PCName_;
         }
         public LogListClass(string UserName_, string PCName_, DateTime DateTime_) : this(UserName_, PCName_)
         {
-            this.camelDateTime = DateTime_;
+            this._DateTime = DateTime_;
         }
     }
 
@@ -32,12 +32,12 @@ namespace Hand.Fendevio.FendevioLog
     /// </summary>
     public class LogZeihoListClass
     {
-        public int camelZeihoType;
-        public List<LogFileListClass> camelLogUserFileList = new List<LogFileListClass>();
+        public int _ZeihoType;
+        public List<LogFileListClass> _LogUserFileList = new List<LogFileListClass>();
 
         public LogZeihoListClass(int ZeihoType_)
         {
-            this.camelZeihoType = ZeihoType_;
+            this._ZeihoType = ZeihoType_;
         }
     }
 
@@ -46,22 +46,22 @@ namespace Hand.Fendevio.FendevioLog
     /// </summary>
     public class LogFileListClass
     {
-        public string camelFileName;
-        public string camelFilePath;
+        public string _FileName;
+        public string _FilePath;
         /// <summary>
         /// ファイル名の年月 (1日)
         /// </summary>
-        public DateTime camelFileDateTime;
-        public DateTime camelLastDateTime;
-        public DateTime camelMakeDateTime;
+        public DateTime _FileDateTime;
+        public DateTime _LastDateTime;
+        public DateTime _MakeDateTime;
         /// <summary>
         /// 最初の明細の日時
         /// </summary>
-        public DateTime camelStartDateTime;
+        public DateTime _StartDateTime;
         /// <summary>
         /// 最後の明細の日時
         /// </summary>
-        public DateTime camelEndDateTime;
+        public DateTime _EndDateTime;
     }
 
     /// <summary>
@@ -69,22 +69,22 @@ namespace Hand.Fendevio.FendevioLog
     /// </summary>
     public class FendevioLogDictionaryClass
     {
-        private string camelElementName;
-        private string camelValue;
+        private string _ElementName;
+        private string _Value;
 
         public FendevioLogDictionaryClass(string ElementName_, string Value_)
         {
-            this.camelElementName = ElementName_;
-            this.camelValue = Value_;
+            this._ElementName = ElementName_;
+            this._Value = Value_;
         }
 
         public string IsElementName
         {
-            get { return this.camelElementName; }
+            get { return this._ElementName; }
         }
         public string IsValue
         {
-            get { return this.camelValue; }
+            get { return this._Value; }
         }
     }
 }

@@ -20,11 +20,11 @@ namespace Hand.Fendevio.Sozok29
         /// 元号の表 (名前、略号、元号コード、元年の西暦、始まりの日)。新しい順。
         /// 元号コードは申告書の記載に使う番号 (1:明治 2:大正 3:昭和 4:平成 5:令和) です。
         /// </summary>
-        private static readonly string[] camelNengoName = new string[] { "令和", "平成", "昭和", "大正", "明治" };
-        private static readonly string[] camelNengoRyaku = new string[] { "R", "H", "S", "T", "M" };
-        private static readonly int[] camelNengoAtai = new int[] { 5, 4, 3, 2, 1 };
-        private static readonly int[] camelNengoGannen = new int[] { 2019, 1989, 1926, 1912, 1868 };
-        private static readonly DateTime[] camelNengoStart = new DateTime[]
+        private static readonly string[] _NengoName = new string[] { "令和", "平成", "昭和", "大正", "明治" };
+        private static readonly string[] _NengoRyaku = new string[] { "R", "H", "S", "T", "M" };
+        private static readonly int[] _NengoAtai = new int[] { 5, 4, 3, 2, 1 };
+        private static readonly int[] _NengoGannen = new int[] { 2019, 1989, 1926, 1912, 1868 };
+        private static readonly DateTime[] _NengoStart = new DateTime[]
         {
             new DateTime(2019, 5, 1),
             new DateTime(1989, 1, 8),
@@ -39,7 +39,7 @@ namespace Hand.Fendevio.Sozok29
         public static string NowNewNengo()
         {
             int index_ = NengoIndex(DateTime.Today);
-            return index_ < 0 ? string.Empty : camelNengoName[index_];
+            return index_ < 0 ? string.Empty : _NengoName[index_];
         }
 
         /// <summary>
@@ -48,17 +48,17 @@ namespace Hand.Fendevio.Sozok29
         public static int NowNewNengoAtai()
         {
             int index_ = NengoIndex(DateTime.Today);
-            return index_ < 0 ? 0 : camelNengoAtai[index_];
+            return index_ < 0 ? 0 : _NengoAtai[index_];
         }
 
         /// <summary>
-        /// 日付の元号の位置 (camelNengo… の添字)。明治より前は -1。
+        /// 日付の元号の位置 (_Nengo… の添字)。明治より前は -1。
         /// </summary>
         private static int NengoIndex(DateTime date_)
         {
-            for (int i = 0; i < camelNengoStart.Length; i++)
+            for (int i = 0; i < _NengoStart.Length; i++)
             {
-                if (date_ >= camelNengoStart[i]) return i;
+                if (date_ >= _NengoStart[i]) return i;
             }
             return -1;
         }
@@ -75,13 +75,13 @@ namespace Hand.Fendevio.Sozok29
             if (year_ <= 0) return 0;
             if (nengo == "西暦") return year_;
 
-            for (int i = 0; i < camelNengoName.Length; i++)
+            for (int i = 0; i < _NengoName.Length; i++)
             {
-                if (nengo == camelNengoName[i]
-                    || string.Equals(nengo, camelNengoRyaku[i], StringComparison.OrdinalIgnoreCase)
-                    || nengo == camelNengoAtai[i].ToString())
+                if (nengo == _NengoName[i]
+                    || string.Equals(nengo, _NengoRyaku[i], StringComparison.OrdinalIgnoreCase)
+                    || nengo == _NengoAtai[i].ToString())
                 {
-                    return camelNengoGannen[i] + year_ - 1;
+                    return _NengoGannen[i] + year_ - 1;
                 }
             }
 
@@ -145,7 +145,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 第15表 (SZASUM1) の財産の種類ごとの細目。添字が並び順 (0 は「全て」)。
         /// </summary>
-        private static readonly string[][] camel15Kubun = new string[][]
+        private static readonly string[][] _15Kubun = new string[][]
         {
             null,
             new string[] { "全　　　　て", "　　 田", "　　 畑", "宅　　　　地", "山　　　　林", "その他の土地" },
@@ -171,8 +171,8 @@ namespace Hand.Fendevio.Sozok29
             string[] list_ = null;
             string key_ = null;
 
-            if (C2_ < 0 || C2_ >= camel15Kubun.Length) return 0;
-            list_ = camel15Kubun[C2_];
+            if (C2_ < 0 || C2_ >= _15Kubun.Length) return 0;
+            list_ = _15Kubun[C2_];
             if (list_ == null) return 0;
 
             key_ = C101_ ?? string.Empty;
@@ -807,7 +807,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// データごとの、入力画面を一覧を通さずに開けるか (帳票ID → 開けるか)。データと一緒に消えます。
         /// </summary>
-        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<DataSet, System.Collections.Generic.Dictionary<string, bool>> camelWindowFormConfig =
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<DataSet, System.Collections.Generic.Dictionary<string, bool>> _WindowFormConfig =
             new System.Runtime.CompilerServices.ConditionalWeakTable<DataSet, System.Collections.Generic.Dictionary<string, bool>>();
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace Hand.Fendevio.Sozok29
         {
             bool enable_;
             if (D == null || D.T == null) return true;
-            return !camelWindowFormConfig.GetOrCreateValue(D.T).TryGetValue(id_, out enable_) || enable_;
+            return !_WindowFormConfig.GetOrCreateValue(D.T).TryGetValue(id_, out enable_) || enable_;
         }
 
         /// <summary>
@@ -827,7 +827,7 @@ namespace Hand.Fendevio.Sozok29
         public static void IsWindowFormConfig(DataManager D, string id_, bool enable_)
         {
             if (D == null || D.T == null) return;
-            camelWindowFormConfig.GetOrCreateValue(D.T)[id_] = enable_;
+            _WindowFormConfig.GetOrCreateValue(D.T)[id_] = enable_;
         }
 
         #endregion

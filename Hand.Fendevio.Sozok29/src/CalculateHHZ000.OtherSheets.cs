@@ -15,18 +15,18 @@ namespace Hand.Fendevio.Sozok29
         #region 定数
 
         /// <summary>会社規模 (HHZ0121.C401)。添字は規模の段階 (0 小会社 … 4 大会社)</summary>
-        private static readonly string[] camelKibo = { "小会社", "中会社（0.60）", "中会社（0.75）", "中会社（0.90）", "大会社" };
+        private static readonly string[] _Kibo = { "小会社", "中会社（0.60）", "中会社（0.75）", "中会社（0.90）", "大会社" };
 
         /// <summary>総資産価額 (帳簿価額) の段階の下限 (業種区分 1 卸売業、2 小売・サービス業、3 その他。中会社0.60、0.75、0.90、大会社)</summary>
-        private static readonly decimal[][] camelSisanBand =
+        private static readonly decimal[][] _SisanBand =
         {
             new decimal[] { 70000000M, 200000000M, 400000000M, 2000000000M },
             new decimal[] { 40000000M, 250000000M, 500000000M, 1500000000M },
             new decimal[] { 50000000M, 250000000M, 500000000M, 1500000000M },
         };
 
-        /// <summary>取引金額の段階の下限 (並びは camelSisanBand と同じ)</summary>
-        private static readonly decimal[][] camelTorihikiBand =
+        /// <summary>取引金額の段階の下限 (並びは _SisanBand と同じ)</summary>
+        private static readonly decimal[][] _TorihikiBand =
         {
             new decimal[] { 200000000M, 350000000M, 700000000M, 3000000000M },
             new decimal[] { 60000000M, 250000000M, 500000000M, 2000000000M },
@@ -43,14 +43,14 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 相続人等の名前 (KSOZK11.C11) の一覧。株主 (HHZ0102.C11) の名前の選択肢です。
         /// </summary>
-        private readonly List<string> camelSozokuNameList = new List<string>();
+        private readonly List<string> _SozokuNameList = new List<string>();
 
         private void MakeListSozokuName(DataManager D)
         {
-            camelSozokuNameList.Clear();
+            _SozokuNameList.Clear();
             foreach (System.Data.DataRow row in D.T.Tables["KSOZK11"].Select("C1<>0", "C1"))
             {
-                camelSozokuNameList.Add(Convert.ToString(row["C11"]));
+                _SozokuNameList.Add(Convert.ToString(row["C11"]));
             }
         }
 
@@ -65,9 +65,9 @@ namespace Hand.Fendevio.Sozok29
         {
             int kubun_ = _HHZ0121Row.C101 >= 1 && _HHZ0121Row.C101 <= 3 ? _HHZ0121Row.C101 - 1 : 2;
             int jyugyoin_ = _HHZ0121Row.C102 > 35 ? 4 : _HHZ0121Row.C102 > 20 ? 2 : _HHZ0121Row.C102 > 5 ? 1 : 0;
-            int sisan_ = Math.Min(Dankai(_HHZ0121Row.C103, camelSisanBand[kubun_]), jyugyoin_);
-            int dankai_ = _HHZ0121Row.C102 >= 70 ? 4 : Math.Max(sisan_, Dankai(_HHZ0121Row.C104, camelTorihikiBand[kubun_]));
-            _HHZ0121Row.C401 = camelKibo[dankai_];
+            int sisan_ = Math.Min(Dankai(_HHZ0121Row.C103, _SisanBand[kubun_]), jyugyoin_);
+            int dankai_ = _HHZ0121Row.C102 >= 70 ? 4 : Math.Max(sisan_, Dankai(_HHZ0121Row.C104, _TorihikiBand[kubun_]));
+            _HHZ0121Row.C401 = _Kibo[dankai_];
         }
 
         private static int Dankai(decimal value_, decimal[] band_)

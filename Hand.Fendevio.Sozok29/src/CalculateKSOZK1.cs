@@ -11,11 +11,11 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class CalculateKSOZK1 : ICalculate
     {
-        private bool camelCloseKoseiForm;
+        private bool _CloseKoseiForm;
         public bool IsCloseKoseiForm
         {
-            get { return camelCloseKoseiForm; }
-            set { camelCloseKoseiForm = value; }
+            get { return _CloseKoseiForm; }
+            set { _CloseKoseiForm = value; }
         }
 
         #region ICalculate メンバ
@@ -30,7 +30,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 // The flag is reset on every full pass. RowCalculate called on its own does not
                 // reset it and only sets it to true.
-                camelCloseKoseiForm = false;
+                _CloseKoseiForm = false;
                 // Rows with C1 equal to 0 are skipped and the rest are processed in VIEWIDX order.
                 rows = (DB.KSOZK11Row[])(D.T as DB).KSOZK11.Select("C1<>0", "VIEWIDX");
                 foreach (DB.KSOZK11Row KSOZK11Row_ in rows)
@@ -113,18 +113,18 @@ namespace Hand.Fendevio.Sozok29
                                 // The flag is raised only when C43 actually changes, so a
                                 // recalculation that leaves the value as it was doesn't ask for
                                 // the form to close.
-                                if (KSOZK11Row_.C43!="作成する") camelCloseKoseiForm = true;
+                                if (KSOZK11Row_.C43!="作成する") _CloseKoseiForm = true;
                                 KSOZK11Row_.C43 = "作成する";
                             }
                             else
                             {
-                                if (KSOZK11Row_.C43 != "作成しない") camelCloseKoseiForm = true;
+                                if (KSOZK11Row_.C43 != "作成しない") _CloseKoseiForm = true;
                                 KSOZK11Row_.C43 = "作成しない";
                             }
                         }
                         else
                         {
-                            if (KSOZK11Row_.C43 != "作成しない") camelCloseKoseiForm = true;
+                            if (KSOZK11Row_.C43 != "作成しない") _CloseKoseiForm = true;
                             KSOZK11Row_.C43 = "作成しない";
                         }
                     }

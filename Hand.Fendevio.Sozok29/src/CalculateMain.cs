@@ -49,15 +49,15 @@ namespace Hand.Fendevio.Sozok29
 
         #region 計算クラス
 
-        private static readonly CalculateKSOZK1 camelKSOZK1 = new CalculateKSOZK1();
-        private static readonly CalculateKZKIHO camelKZKIHO = new CalculateKZKIHO();
-        private static readonly CalculateHHZ000 camelHHZ000 = new CalculateHHZ000();
+        private static readonly CalculateKSOZK1 _KSOZK1 = new CalculateKSOZK1();
+        private static readonly CalculateKZKIHO _KZKIHO = new CalculateKZKIHO();
+        private static readonly CalculateHHZ000 _HHZ000 = new CalculateHHZ000();
 
         /// <summary>
         /// 計算クラス (FormName 別)
         /// </summary>
-        private static readonly Dictionary<string, ICalculate> camelCalculateList = MakeCalculateList(
-            camelKSOZK1, new CalculateKZDIRS(), new CalculateKZDIRZ(), camelKZKIHO,
+        private static readonly Dictionary<string, ICalculate> _CalculateList = MakeCalculateList(
+            _KSOZK1, new CalculateKZDIRS(), new CalculateKZDIRZ(), _KZKIHO,
             new CalculateWKYOFU(), new CalculateWZAKYO(), new CalculateWSELTB(),
             new CalculateS09000(), new CalculateS10000(), new CalculateS09001(), new CalculateS11F21(), new CalculateS11F10(),
             new CalculateSZASUM(), new CalculateS11000(), new CalculateS11200(),
@@ -65,14 +65,14 @@ namespace Hand.Fendevio.Sozok29
             new CalculateS07000(), new CalculateS08000(), new CalculateS08001(),
             new CalculateS08200(), new CalculateS08500(), new CalculateS085F1(),
             new CalculateS01001(), new CalculateS010F1(), new CalculateS010F2(), new CalculateTEZ020(), new CalculateCRZ310(),
-            camelHHZ000);
+            _HHZ000);
 
         /// <summary>
         /// 全体の計算の順。第1表 (S01001) は納税猶予 (S08200・S08500) の前後で計算します
         /// (猶予税額は第1表の算出税額から、第1表は猶予税額を読むため)。
-        /// 作業用の表のダイアログ (camelWorkForms) は入りません。
+        /// 作業用の表のダイアログ (_WorkForms) は入りません。
         /// </summary>
-        private static readonly string[] camelAllOrder =
+        private static readonly string[] _AllOrder =
         {
             "KSOZK1", "KZDIRS1", "KZDIRZ1", "KZKIHO",
             "S09000", "S10000", "S09001", "S11F21", "S11F10",
@@ -88,7 +88,7 @@ namespace Hand.Fendevio.Sozok29
         /// 作業用の表 (&lt;FormName&gt;1) を使うダイアログの計算。その表が変わったときだけ、その計算だけを実行します
         /// (表が空のときは計算できず、結果は画面を閉じるときに書き戻されてから全体を計算するため)。
         /// </summary>
-        private static readonly string[] camelWorkForms = { "WKYOFU", "WZAKYO", "WSELTB" };
+        private static readonly string[] _WorkForms = { "WKYOFU", "WZAKYO", "WSELTB" };
 
         private static Dictionary<string, ICalculate> MakeCalculateList(params ICalculate[] calculates_)
         {
@@ -102,11 +102,11 @@ namespace Hand.Fendevio.Sozok29
 
         #endregion
 
-        private DataManager camelDataManager;
+        private DataManager _DataManager;
 
         public CalculateMain(DataManager D_)
         {
-            this.camelDataManager = D_;
+            this._DataManager = D_;
         }
 
         #region 実行
@@ -130,11 +130,11 @@ namespace Hand.Fendevio.Sozok29
 
             ExecuteHHZ000Items(D, eventArgs_);
             ExecuteAllZaisan(D);
-            Execute(D, eventArgs_, camelAllOrder);
+            Execute(D, eventArgs_, _AllOrder);
 
-            if (camelKSOZK1.IsCloseKoseiForm)
+            if (_KSOZK1.IsCloseKoseiForm)
             {
-                camelKSOZK1.IsCloseKoseiForm = false;
+                _KSOZK1.IsCloseKoseiForm = false;
                 IsCloseKoseiForm = true;
                 if (CloseTEZ != null)
                 {
@@ -152,7 +152,7 @@ namespace Hand.Fendevio.Sozok29
             DataColumnChangeEventArgs e = eventArgs_ as DataColumnChangeEventArgs;
             if (e != null && e.Column.ColumnName == "X_ZEIRISHIADR")
             {
-                camelKZKIHO.PartExecute_Calculate(D, eventArgs_);
+                _KZKIHO.PartExecute_Calculate(D, eventArgs_);
                 return;
             }
             AllExecute(D, eventArgs_);
@@ -257,7 +257,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 return null;
             }
-            foreach (string formName in camelWorkForms)
+            foreach (string formName in _WorkForms)
             {
                 if (table.TableName == formName + "1")
                 {
@@ -282,8 +282,8 @@ namespace Hand.Fendevio.Sozok29
             D.InvokeEvent = false;
             try
             {
-                if (table == "HHZ010") camelHHZ000.Calculate_NODATABASE_HHZ0101(D, eventArgs_);
-                else camelHHZ000.Calculate_NODATABASE_HHZ0501(D, eventArgs_);
+                if (table == "HHZ010") _HHZ000.Calculate_NODATABASE_HHZ0101(D, eventArgs_);
+                else _HHZ000.Calculate_NODATABASE_HHZ0501(D, eventArgs_);
             }
             finally
             {
@@ -319,7 +319,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 foreach (string formName in formNames_)
                 {
-                    camelCalculateList[formName].Calculate(D, eventArgs_);
+                    _CalculateList[formName].Calculate(D, eventArgs_);
                 }
             }
             finally
@@ -342,7 +342,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 return false;
             }
-            AllExecute(this.camelDataManager, EventArgs.Empty);
+            AllExecute(this._DataManager, EventArgs.Empty);
             IsCalculateGroup = 0;
             IsCalculateDBName = string.Empty;
             return true;

@@ -15,7 +15,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 按分割合フォーマット
         /// </summary>
-        private string camelAnbunFormat;
+        private string _AnbunFormat;
 
         #endregion
 
@@ -44,7 +44,7 @@ namespace Hand.Fendevio.Sozok29
         public void Calculate(DataManager D, EventArgs eventArgs_)
         {
             //按分割合フォーマット
-            camelAnbunFormat = SozokCommonCls.AnbunWariaiStringFormat(D);
+            _AnbunFormat = SozokCommonCls.AnbunWariaiStringFormat(D);
 
             try
             {
@@ -673,7 +673,7 @@ namespace Hand.Fendevio.Sozok29
             StrAnbun.YukoSuMinus1 = Convert.ToInt32(
                 Utility.Round(
                     StrAnbun.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0)
-                .ToString(camelAnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
+                .ToString(_AnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
 
             // The remainder is reduced by the truncated ratio, not the finer one, so it measures
             // exactly what truncation lost.
@@ -1451,7 +1451,7 @@ namespace Hand.Fendevio.Sozok29
 
                         StrAnbun.YukoSuMinus1 = Convert.ToInt32(
                             Utility.Round(StrAnbun.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0)
-                            .ToString(camelAnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
+                            .ToString(_AnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
 
                         Amari_ = Amari_ - StrAnbun.AnbunWariai;
 

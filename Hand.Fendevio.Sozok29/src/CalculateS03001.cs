@@ -14,7 +14,7 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class CalculateS03001 : ICalculate
     {
-        private string camelAnbunFormat = string.Empty;
+        private string _AnbunFormat = string.Empty;
         // フォーム名
         public string FormName
         {
@@ -23,7 +23,7 @@ namespace Hand.Fendevio.Sozok29
 
         public void Calculate(DataManager D, EventArgs eventArgs_)
         {
-            camelAnbunFormat = SozokCommonCls.AnbunWariaiStringFormat(D);
+            _AnbunFormat = SozokCommonCls.AnbunWariaiStringFormat(D);
             try
             {
                 if (D["X_SHINKOKUKUBUN"].S == "確定")
@@ -189,7 +189,7 @@ namespace Hand.Fendevio.Sozok29
                 // Takes the digit one place past the kept precision. With precision 3 and
                 // AnbunWariai1 = 0.3333, 0.3333 * 10^4 = 3333, and character 3 of the formatted
                 // text is 3. The sort comparer may order heirs by it.
-                add.YukoSuMinus1 = Convert.ToInt32(Utility.Round(add.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0).ToString(camelAnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
+                add.YukoSuMinus1 = Convert.ToInt32(Utility.Round(add.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0).ToString(_AnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
 
                 // The running remainder starts at 1, and each truncated ratio is subtracted from
                 // it. What is left is how far the rounded ratios fall short of summing to one.
@@ -360,7 +360,7 @@ namespace Hand.Fendevio.Sozok29
                             add.AnbunWariai = Utility.RoundDown(dataRow_.C106 / D["S03000_T_1_1_6"].C, D["KKIHON_T_1_1_2"].I * -1);// 案分割合(有効桁数.を抑制するので切捨て）
                             add.AnbunWariai1 = Utility.RoundDown(dataRow_.C106 / D["S03000_T_1_1_6"].C, (D["KKIHON_T_1_1_2"].I + 1) * -1);// 案分割合(+α桁で戻し調整額算出に使用)
                         }
-                        add.YukoSuMinus1 = Convert.ToInt32(Utility.Round(add.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0).ToString(camelAnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
+                        add.YukoSuMinus1 = Convert.ToInt32(Utility.Round(add.AnbunWariai1 * (decimal)Math.Pow(10, D["KKIHON_T_1_1_2"].I + 1), 0).ToString(_AnbunFormat).Substring(D["KKIHON_T_1_1_2"].I, 1));
 
                         C106Amari -= add.AnbunWariai;
 

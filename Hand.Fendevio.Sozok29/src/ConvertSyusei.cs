@@ -16,7 +16,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 修正申告の表と、確定申告でその額を持つ表 (第1表・第3表・第8表・第8の2表・第8の3表・第8の4表)
         /// </summary>
-        private static readonly string[,] camelSyuseiTables = new string[,]
+        private static readonly string[,] _SyuseiTables = new string[,]
         {
             { "S010S01", "S010001" },
             { "S030S01", "S030001" },
@@ -50,9 +50,9 @@ namespace Hand.Fendevio.Sozok29
             {
                 D.InvokeEvent = false;
 
-                for (int i = 0; i < camelSyuseiTables.GetLength(0); i++)
+                for (int i = 0; i < _SyuseiTables.GetLength(0); i++)
                 {
-                    CopyKakuteiTable(D.T.Tables[camelSyuseiTables[i, 1]], D.T.Tables[camelSyuseiTables[i, 0]]);
+                    CopyKakuteiTable(D.T.Tables[_SyuseiTables[i, 1]], D.T.Tables[_SyuseiTables[i, 0]]);
                 }
 
                 // 第1表の合計の行: 第2表の額とあん分割合の合計
@@ -90,9 +90,9 @@ namespace Hand.Fendevio.Sozok29
             {
                 D.InvokeEvent = false;
 
-                for (int i = 0; i < camelSyuseiTables.GetLength(0); i++)
+                for (int i = 0; i < _SyuseiTables.GetLength(0); i++)
                 {
-                    DataTable table = D.T.Tables[camelSyuseiTables[i, 0]];
+                    DataTable table = D.T.Tables[_SyuseiTables[i, 0]];
                     foreach (DataRow row in table.Select())
                     {
                         CopyToBeforeColumns(row, row);

@@ -13,7 +13,7 @@ namespace Hand.Fendevio.Sozok29.FormDebug
     {
         #region フィールド
 
-        private DataManager camelD;
+        private DataManager _D;
 
         #endregion
 
@@ -29,7 +29,7 @@ namespace Hand.Fendevio.Sozok29.FormDebug
         /// <param name="D_">申告書データ</param>
         public DebugMyNumber(DataManager D_)
         {
-            this.camelD = D_;
+            this._D = D_;
             this.Text = "デバッグ (マイナンバーデータ)";
             this.Name = "DebugMyNumber";
         }
@@ -41,20 +41,20 @@ namespace Hand.Fendevio.Sozok29.FormDebug
         protected override IEnumerable<DataTable> GetTables()
         {
             List<DataTable> tables = new List<DataTable>();
-            if (this.camelD == null)
+            if (this._D == null)
             {
                 return tables;
             }
-            if (this.camelD.LinkD != null && this.camelD.LinkD.mynumberT != null)
+            if (this._D.LinkD != null && this._D.LinkD.mynumberT != null)
             {
-                foreach (DataTable table in this.camelD.LinkD.mynumberT.Tables)
+                foreach (DataTable table in this._D.LinkD.mynumberT.Tables)
                 {
                     tables.Add(table);
                 }
             }
-            if (this.camelD.T != null)
+            if (this._D.T != null)
             {
-                foreach (DataTable table in this.camelD.T.Tables)
+                foreach (DataTable table in this._D.T.Tables)
                 {
                     if (table.TableName.IndexOf("NUMBER", StringComparison.OrdinalIgnoreCase) >= 0)
                     {

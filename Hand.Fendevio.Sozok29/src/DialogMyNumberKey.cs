@@ -12,11 +12,11 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class DialogMyNumberKey : Form
     {
-        private readonly DataManager camelD;
+        private readonly DataManager _D;
 
         public DialogMyNumberKey(DataManager D_)
         {
-            this.camelD = D_;
+            this._D = D_;
             this.Name = "DialogMyNumberKey";
             this.Text = "同姓同名の一括紐付け";
             this.StartPosition = FormStartPosition.CenterParent;
@@ -59,15 +59,15 @@ namespace Hand.Fendevio.Sozok29
 
         private void SetKeys()
         {
-            foreach (DB.WSOZO1Row row in this.camelD.T.Tables["WSOZO1"].Select(string.Empty, "VIEWIDX"))
+            foreach (DB.WSOZO1Row row in this._D.T.Tables["WSOZO1"].Select(string.Empty, "VIEWIDX"))
             {
                 bool isNew = row.C101 != string.Empty;
                 string key = isNew ? row.C101 : row.C100;
                 if (key == string.Empty) continue;
-                SozokMyNumberCls.SearchSameNameKeySetting(this.camelD, "KSOZK1_D_1_C1014", row.C11, key,
+                SozokMyNumberCls.SearchSameNameKeySetting(this._D, "KSOZK1_D_1_C1014", row.C11, key,
                     isNew ? SozokMyNumberCls.MYNUBERKEYTYPE.None : SozokMyNumberCls.MYNUBERKEYTYPE.ローカル無, string.Empty);
             }
-            this.camelD.Modified = true;
+            this._D.Modified = true;
         }
     }
 }

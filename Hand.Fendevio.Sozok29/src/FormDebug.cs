@@ -14,11 +14,11 @@ namespace Hand.Fendevio.Sozok29.FormDebug
     {
         #region フィールド
 
-        private readonly List<DataTable> camelTables = new List<DataTable>();
-        private ComboBox camelTableBox;
-        private DataGridView camelGrid;
-        private Label camelCountLabel;
-        private Button camelReloadButton;
+        private readonly List<DataTable> _Tables = new List<DataTable>();
+        private ComboBox _TableBox;
+        private DataGridView _Grid;
+        private Label _CountLabel;
+        private Button _ReloadButton;
 
         #endregion
 
@@ -41,34 +41,34 @@ namespace Hand.Fendevio.Sozok29.FormDebug
             top.Dock = DockStyle.Top;
             top.Height = 32;
 
-            this.camelTableBox = new ComboBox();
-            this.camelTableBox.Name = "comboTable";
-            this.camelTableBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.camelTableBox.SetBounds(8, 5, 240, 22);
-            this.camelTableBox.SelectedIndexChanged += new EventHandler(this.camelTableBox_SelectedIndexChanged);
+            this._TableBox = new ComboBox();
+            this._TableBox.Name = "comboTable";
+            this._TableBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            this._TableBox.SetBounds(8, 5, 240, 22);
+            this._TableBox.SelectedIndexChanged += new EventHandler(this._TableBox_SelectedIndexChanged);
 
-            this.camelReloadButton = new Button();
-            this.camelReloadButton.Name = "buttonReload";
-            this.camelReloadButton.Text = "更新(&R)";
-            this.camelReloadButton.SetBounds(256, 4, 80, 24);
-            this.camelReloadButton.Click += new EventHandler(this.camelReloadButton_Click);
+            this._ReloadButton = new Button();
+            this._ReloadButton.Name = "buttonReload";
+            this._ReloadButton.Text = "更新(&R)";
+            this._ReloadButton.SetBounds(256, 4, 80, 24);
+            this._ReloadButton.Click += new EventHandler(this._ReloadButton_Click);
 
-            this.camelCountLabel = new Label();
-            this.camelCountLabel.Name = "labelCount";
-            this.camelCountLabel.SetBounds(344, 8, 240, 20);
+            this._CountLabel = new Label();
+            this._CountLabel.Name = "labelCount";
+            this._CountLabel.SetBounds(344, 8, 240, 20);
 
-            top.Controls.Add(this.camelTableBox);
-            top.Controls.Add(this.camelReloadButton);
-            top.Controls.Add(this.camelCountLabel);
+            top.Controls.Add(this._TableBox);
+            top.Controls.Add(this._ReloadButton);
+            top.Controls.Add(this._CountLabel);
 
-            this.camelGrid = new DataGridView();
-            this.camelGrid.Name = "gridTable";
-            this.camelGrid.Dock = DockStyle.Fill;
-            this.camelGrid.ReadOnly = true;
-            this.camelGrid.AllowUserToAddRows = false;
-            this.camelGrid.AllowUserToDeleteRows = false;
+            this._Grid = new DataGridView();
+            this._Grid.Name = "gridTable";
+            this._Grid.Dock = DockStyle.Fill;
+            this._Grid.ReadOnly = true;
+            this._Grid.AllowUserToAddRows = false;
+            this._Grid.AllowUserToDeleteRows = false;
 
-            this.Controls.Add(this.camelGrid);
+            this.Controls.Add(this._Grid);
             this.Controls.Add(top);
 
             this.ClientSize = new Size(800, 500);
@@ -100,9 +100,9 @@ namespace Hand.Fendevio.Sozok29.FormDebug
         /// </summary>
         protected void ReloadTables()
         {
-            string selected = this.camelTableBox.SelectedItem as string;
-            this.camelTables.Clear();
-            this.camelTableBox.Items.Clear();
+            string selected = this._TableBox.SelectedItem as string;
+            this._Tables.Clear();
+            this._TableBox.Items.Clear();
             try
             {
                 foreach (DataTable table in this.GetTables())
@@ -111,21 +111,21 @@ namespace Hand.Fendevio.Sozok29.FormDebug
                     {
                         continue;
                     }
-                    this.camelTables.Add(table);
-                    this.camelTableBox.Items.Add(TableCaption(table));
+                    this._Tables.Add(table);
+                    this._TableBox.Items.Add(TableCaption(table));
                 }
             }
             catch
             {
             }
-            if (this.camelTableBox.Items.Count == 0)
+            if (this._TableBox.Items.Count == 0)
             {
-                this.camelGrid.DataSource = null;
-                this.camelCountLabel.Text = "表がありません";
+                this._Grid.DataSource = null;
+                this._CountLabel.Text = "表がありません";
                 return;
             }
-            int index = selected == null ? -1 : this.camelTableBox.Items.IndexOf(selected);
-            this.camelTableBox.SelectedIndex = index < 0 ? 0 : index;
+            int index = selected == null ? -1 : this._TableBox.Items.IndexOf(selected);
+            this._TableBox.SelectedIndex = index < 0 ? 0 : index;
         }
 
         private static string TableCaption(DataTable table_)
@@ -143,21 +143,21 @@ namespace Hand.Fendevio.Sozok29.FormDebug
             this.ReloadTables();
         }
 
-        private void camelReloadButton_Click(object sender, EventArgs e)
+        private void _ReloadButton_Click(object sender, EventArgs e)
         {
             this.ReloadTables();
         }
 
-        private void camelTableBox_SelectedIndexChanged(object sender, EventArgs e)
+        private void _TableBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int index = this.camelTableBox.SelectedIndex;
-            if (index < 0 || index >= this.camelTables.Count)
+            int index = this._TableBox.SelectedIndex;
+            if (index < 0 || index >= this._Tables.Count)
             {
                 return;
             }
-            DataTable table = this.camelTables[index];
-            this.camelGrid.DataSource = table;
-            this.camelCountLabel.Text = table.Rows.Count.ToString() + " 行 / " + table.Columns.Count.ToString() + " 列";
+            DataTable table = this._Tables[index];
+            this._Grid.DataSource = table;
+            this._CountLabel.Text = table.Rows.Count.ToString() + " 行 / " + table.Columns.Count.ToString() + " 列";
         }
 
         #endregion

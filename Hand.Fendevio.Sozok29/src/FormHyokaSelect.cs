@@ -37,10 +37,10 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private int camelShowType;
-        private int camelC1;
-        private TextBox camelOwnerBox;
-        private TextBox camelNameBox;
+        private int _ShowType;
+        private int _C1;
+        private TextBox _OwnerBox;
+        private TextBox _NameBox;
 
         #endregion
 
@@ -60,7 +60,7 @@ namespace CommonSozoku
         public FormHyokaSelect(DataManager D_, string id_, int showType_, int index_)
             : base(D_, id_, index_)
         {
-            this.camelShowType = showType_;
+            this._ShowType = showType_;
             this.Text = "物件の選択 (" + TypeName(showType_) + ")";
             this.AddColumn("項番", 50, true);
             this.AddColumn("所有者名", 220, false);
@@ -69,10 +69,10 @@ namespace CommonSozoku
                 this.AddColumn("名称", 220, false);
             }
             this.SetButtons(true, true, true, true, true);
-            this.camelOwnerBox = this.AddInputText("textOwner", "所有者名");
+            this._OwnerBox = this.AddInputText("textOwner", "所有者名");
             if (this.HasName)
             {
-                this.camelNameBox = this.AddInputText("textName", "名称");
+                this._NameBox = this.AddInputText("textName", "名称");
             }
         }
 
@@ -83,13 +83,13 @@ namespace CommonSozoku
         /// <summary>選んだ物件のキー (HTOTIK1.C1)</summary>
         public int IsC1
         {
-            get { return this.camelC1; }
+            get { return this._C1; }
         }
 
         /// <summary>名称 (C5) の欄がある種類か (不動産貸付業・買換え特例)</summary>
         private bool HasName
         {
-            get { return this.camelShowType == 4 || this.camelShowType == 5; }
+            get { return this._ShowType == 4 || this._ShowType == 5; }
         }
 
         private DataTable Table
@@ -99,7 +99,7 @@ namespace CommonSozoku
 
         private string Where
         {
-            get { return "C3=" + this.camelShowType.ToString(); }
+            get { return "C3=" + this._ShowType.ToString(); }
         }
 
         private static string TypeName(int showType_)
@@ -136,10 +136,10 @@ namespace CommonSozoku
 
         protected override void RowSelected(DataRow row_)
         {
-            this.camelOwnerBox.Text = row_ == null ? string.Empty : ToText(row_["C4"]);
-            if (this.camelNameBox != null)
+            this._OwnerBox.Text = row_ == null ? string.Empty : ToText(row_["C4"]);
+            if (this._NameBox != null)
             {
-                this.camelNameBox.Text = row_ == null ? string.Empty : ToText(row_["C5"]);
+                this._NameBox.Text = row_ == null ? string.Empty : ToText(row_["C5"]);
             }
         }
 
@@ -159,11 +159,11 @@ namespace CommonSozoku
                 row["VIEWIDX"] = MaxOf(table, "VIEWIDX", null) + 1;
                 row["C1"] = MaxOf(table, "C1", null) + 1;
                 row["C2"] = MaxOf(table, "C2", this.Where) + 1;
-                row["C3"] = this.camelShowType;
-                row["C4"] = this.camelOwnerBox.Text.Trim();
-                if (this.camelNameBox != null)
+                row["C3"] = this._ShowType;
+                row["C4"] = this._OwnerBox.Text.Trim();
+                if (this._NameBox != null)
                 {
-                    row["C5"] = this.camelNameBox.Text.Trim();
+                    row["C5"] = this._NameBox.Text.Trim();
                 }
                 table.Rows.Add(row);
             });
@@ -176,8 +176,8 @@ namespace CommonSozoku
         /// </summary>
         protected override bool ExecChange(DataRow row_)
         {
-            string owner = this.camelOwnerBox.Text.Trim();
-            string name = this.camelNameBox != null ? this.camelNameBox.Text.Trim() : ToText(row_["C5"]);
+            string owner = this._OwnerBox.Text.Trim();
+            string name = this._NameBox != null ? this._NameBox.Text.Trim() : ToText(row_["C5"]);
             if (ToText(row_["C4"]) == owner && ToText(row_["C5"]) == name)
             {
                 return false;
@@ -246,7 +246,7 @@ namespace CommonSozoku
             {
                 return false;
             }
-            this.camelC1 = ToInt(row_["C1"]);
+            this._C1 = ToInt(row_["C1"]);
             return true;
         }
 
@@ -275,7 +275,7 @@ namespace CommonSozoku
             {
                 this.SchemaCheckPaneForceOpenClose();
             }
-            if (this.camelShowType >= 1 && this.camelShowType <= 3 && this.Hantei_FormClose != null)
+            if (this._ShowType >= 1 && this._ShowType <= 3 && this.Hantei_FormClose != null)
             {
                 this.Hantei_FormClose(GROUP_HTOTI);
             }

@@ -83,15 +83,15 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private bool camelZuzo;
-        private string camelTableName;
-        private string camelNameColumn;
-        private TextBox camelNameBox;
-        private bool camelShowKihon;
+        private bool _Zuzo;
+        private string _TableName;
+        private string _NameColumn;
+        private TextBox _NameBox;
+        private bool _ShowKihon;
 
-        private int camelC1;
-        private int camelC2;
-        private string camelC11 = string.Empty;
+        private int _C1;
+        private int _C2;
+        private string _C11 = string.Empty;
 
         #endregion
 
@@ -110,11 +110,11 @@ namespace CommonSozoku
         public FormKSozokSelect(DataManager D_, string id_, int index_)
             : base(D_, id_, index_)
         {
-            this.camelZuzo = id_ == ID_KZYUZO;
-            if (this.camelZuzo)
+            this._Zuzo = id_ == ID_KZYUZO;
+            if (this._Zuzo)
             {
-                this.camelTableName = "KZYUZO1";
-                this.camelNameColumn = "C17";
+                this._TableName = "KZYUZO1";
+                this._NameColumn = "C17";
                 this.Text = "受贈者の選択";
                 this.AddColumn("番号", 50, true);
                 this.AddColumn("受贈者の氏名", 220, false);
@@ -123,8 +123,8 @@ namespace CommonSozoku
             }
             else
             {
-                this.camelTableName = "KSOZK11";
-                this.camelNameColumn = "C11";
+                this._TableName = "KSOZK11";
+                this._NameColumn = "C11";
                 this.Text = "相続人等の選択";
                 this.AddColumn("番号", 50, true);
                 this.AddColumn("氏名", 220, false);
@@ -132,7 +132,7 @@ namespace CommonSozoku
             }
             this.SetButtons(true, true, true, true, true);
             this.AddButton("buttonKihon", "基本情報(&K)", new EventHandler(this.buttonKihon_Click));
-            this.camelNameBox = this.AddInputText("textName", "氏名");
+            this._NameBox = this.AddInputText("textName", "氏名");
             this.FormClosed += new FormClosedEventHandler(this.FormKSozokSelect_FormClosed);
         }
 
@@ -143,24 +143,24 @@ namespace CommonSozoku
         /// <summary>選んだ人の番号 (表示順 C1)</summary>
         public int IsC1
         {
-            get { return this.camelC1; }
+            get { return this._C1; }
         }
 
         /// <summary>選んだ人のコード (C2)</summary>
         public int IsC2
         {
-            get { return this.camelC2; }
+            get { return this._C2; }
         }
 
         /// <summary>選んだ人の氏名 (相続人 C11、受贈者 C17)</summary>
         public string IsC11
         {
-            get { return this.camelC11; }
+            get { return this._C11; }
         }
 
         private DataTable Table
         {
-            get { return this.D.T.Tables[this.camelTableName]; }
+            get { return this.D.T.Tables[this._TableName]; }
         }
 
         #endregion
@@ -174,7 +174,7 @@ namespace CommonSozoku
 
         protected override string[] GetTexts(DataRow row_)
         {
-            if (this.camelZuzo)
+            if (this._Zuzo)
             {
                 int nen = ToInt(row_["C10"]);
                 return new string[] { ToText(row_["C1"]), ToText(row_["C17"]), nen == 0 ? string.Empty : nen.ToString() + "年分", ToText(row_["C31"]) };
@@ -184,7 +184,7 @@ namespace CommonSozoku
 
         protected override void RowSelected(DataRow row_)
         {
-            this.camelNameBox.Text = row_ == null ? string.Empty : ToText(row_[this.camelNameColumn]);
+            this._NameBox.Text = row_ == null ? string.Empty : ToText(row_[this._NameColumn]);
         }
 
         #endregion
@@ -203,10 +203,10 @@ namespace CommonSozoku
             {
                 row["VIEWIDX"] = MaxOf(table, "VIEWIDX", null) + 1;
                 row["C1"] = MaxOf(table, "C1", null) + 1;
-                if (this.camelZuzo)
+                if (this._Zuzo)
                 {
                     row["C2"] = MaxOf(table, "C2", null) + 1;
-                    row["C17"] = this.camelNameBox.Text.Trim();
+                    row["C17"] = this._NameBox.Text.Trim();
                     foreach (string column in NEW_KZYUZO1_SAKUSEI)
                     {
                         row[column] = SAKUSEI_SHINAI;
@@ -215,7 +215,7 @@ namespace CommonSozoku
                 else
                 {
                     row["C2"] = Math.Max(MaxOf(table, "C2", null), 1) + 1;
-                    row["C11"] = this.camelNameBox.Text.Trim();
+                    row["C11"] = this._NameBox.Text.Trim();
                     foreach (string column in NEW_KSOZK11_HIGAITO)
                     {
                         row[column] = 1;
@@ -236,13 +236,13 @@ namespace CommonSozoku
         /// </summary>
         protected override bool ExecChange(DataRow row_)
         {
-            string name = this.camelNameBox.Text.Trim();
-            if (ToText(row_[this.camelNameColumn]) == name)
+            string name = this._NameBox.Text.Trim();
+            if (ToText(row_[this._NameColumn]) == name)
             {
                 return false;
             }
             this.OnRecalculationProc();
-            this.EditWithoutCalculate(delegate { row_[this.camelNameColumn] = name; });
+            this.EditWithoutCalculate(delegate { row_[this._NameColumn] = name; });
             this.OnDBRowEdit_Recalculation();
             return true;
         }
@@ -257,7 +257,7 @@ namespace CommonSozoku
             this.OnRecalculationProc();
 
             string[] afterValues = Values(row_, AFTER_DELETE_COLUMNS);
-            if (this.camelZuzo)
+            if (this._Zuzo)
             {
                 if (this.Before_Delete != null)
                 {
@@ -276,7 +276,7 @@ namespace CommonSozoku
             });
             this.OnDBRowEdit_Recalculation();
 
-            if (this.camelZuzo)
+            if (this._Zuzo)
             {
                 if (this.After_Delete_Zuzo != null)
                 {
@@ -321,9 +321,9 @@ namespace CommonSozoku
             {
                 return false;
             }
-            this.camelC1 = ToInt(row_["C1"]);
-            this.camelC2 = ToInt(row_["C2"]);
-            this.camelC11 = ToText(row_[this.camelNameColumn]);
+            this._C1 = ToInt(row_["C1"]);
+            this._C2 = ToInt(row_["C2"]);
+            this._C11 = ToText(row_[this._NameColumn]);
             if (this.IsEdited && this.RecalculationProcs != null)
             {
                 this.RecalculationProcs();
@@ -388,16 +388,16 @@ namespace CommonSozoku
         private void buttonKihon_Click(object sender, EventArgs e)
         {
             // 被相続人の情報は基本情報の画面にあります。閉じたあとで開かせます。
-            this.camelShowKihon = true;
+            this._ShowKihon = true;
             this.DialogResult = DialogResult.Cancel;
             this.Close();
         }
 
         private void FormKSozokSelect_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (this.camelShowKihon && this.TyouhyouShow != null)
+            if (this._ShowKihon && this.TyouhyouShow != null)
             {
-                this.camelShowKihon = false;
+                this._ShowKihon = false;
                 this.TyouhyouShow("KKIHON_KIHON", "基本情報");
             }
         }

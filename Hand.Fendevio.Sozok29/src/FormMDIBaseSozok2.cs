@@ -14,9 +14,9 @@ namespace Hand.Fendevio.Sozok29
     {
         #region フィールド
 
-        private int[] camelKeyList = new int[0];
-        private bool camelIsPrevKey;
-        private bool camelIsNextKey;
+        private int[] _KeyList = new int[0];
+        private bool _IsPrevKey;
+        private bool _IsNextKey;
 
         #endregion
 
@@ -40,7 +40,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public int[] KeyList
         {
-            get { return (int[])this.camelKeyList.Clone(); }
+            get { return (int[])this._KeyList.Clone(); }
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public bool IsPrevKey
         {
-            get { return this.camelIsPrevKey; }
+            get { return this._IsPrevKey; }
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public bool IsNextKey
         {
-            get { return this.camelIsNextKey; }
+            get { return this._IsNextKey; }
         }
 
         #endregion
@@ -87,7 +87,7 @@ namespace Hand.Fendevio.Sozok29
             catch
             {
             }
-            this.camelKeyList = keys.ToArray();
+            this._KeyList = keys.ToArray();
         }
 
         /// <summary>
@@ -95,9 +95,9 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected virtual void ChangeIndex_EnableButton()
         {
-            int index = Array.IndexOf(this.camelKeyList, this.IsKey);
-            this.camelIsPrevKey = index > 0;
-            this.camelIsNextKey = index >= 0 && index < this.camelKeyList.Length - 1;
+            int index = Array.IndexOf(this._KeyList, this.IsKey);
+            this._IsPrevKey = index > 0;
+            this._IsNextKey = index >= 0 && index < this._KeyList.Length - 1;
             this.StateChange();
         }
 
@@ -106,12 +106,12 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public bool ChangeKeyStep(int step_)
         {
-            int index = Array.IndexOf(this.camelKeyList, this.IsKey) + step_;
-            if (index < 0 || index >= this.camelKeyList.Length || !this.Before_ChangeKey(false))
+            int index = Array.IndexOf(this._KeyList, this.IsKey) + step_;
+            if (index < 0 || index >= this._KeyList.Length || !this.Before_ChangeKey(false))
             {
                 return false;
             }
-            this.ChangeKey(this.camelKeyList[index]);
+            this.ChangeKey(this._KeyList[index]);
             this.ChangeIndex_EnableButton();
             return true;
         }

@@ -11,7 +11,7 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class FormMDIBaseSozok4 : FormMDIBaseSozokBase
     {
-        private string camelIsCodeFieldName = string.Empty;
+        private string _IsCodeFieldName = string.Empty;
 
         public FormMDIBaseSozok4()
         {
@@ -27,8 +27,8 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public string IsCodeFieldName
         {
-            get { return this.camelIsCodeFieldName; }
-            set { this.camelIsCodeFieldName = value ?? string.Empty; }
+            get { return this._IsCodeFieldName; }
+            set { this._IsCodeFieldName = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -39,10 +39,10 @@ namespace Hand.Fendevio.Sozok29
             try
             {
                 DataRow row = this.GetActiveRow();
-                if (this.camelIsCodeFieldName.Length > 0 && row != null && row.RowState != DataRowState.Deleted
-                    && row.RowState != DataRowState.Detached && row.Table.Columns.Contains(this.camelIsCodeFieldName))
+                if (this._IsCodeFieldName.Length > 0 && row != null && row.RowState != DataRowState.Deleted
+                    && row.RowState != DataRowState.Detached && row.Table.Columns.Contains(this._IsCodeFieldName))
                 {
-                    this.IsCode = Convert.ToInt32(row[this.camelIsCodeFieldName], CultureInfo.InvariantCulture);
+                    this.IsCode = Convert.ToInt32(row[this._IsCodeFieldName], CultureInfo.InvariantCulture);
                 }
             }
             catch

@@ -7,7 +7,7 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class FormMDIBaseSozok6 : FormMDIBaseSozokBase
     {
-        private int camelIsNo;
+        private int _IsNo;
 
         public FormMDIBaseSozok6()
         {
@@ -23,8 +23,8 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public int IsNo
         {
-            get { return this.camelIsNo; }
-            set { this.camelIsNo = value; }
+            get { return this._IsNo; }
+            set { this._IsNo = value; }
         }
     }
 }

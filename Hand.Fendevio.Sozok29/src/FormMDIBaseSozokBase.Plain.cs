@@ -41,19 +41,19 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected class PlainList
         {
-            private readonly string camelTableName;
-            private readonly Func<string> camelWhere;
-            private readonly string camelSort;
-            private readonly bool camelIsRecord;
-            private readonly RowList camelList;
+            private readonly string _TableName;
+            private readonly Func<string> _Where;
+            private readonly string _Sort;
+            private readonly bool _IsRecord;
+            private readonly RowList _List;
 
             internal PlainList(string tableName_, Func<string> where_, string sort_, bool isRecord_, RowList list_)
             {
-                this.camelTableName = tableName_;
-                this.camelWhere = where_;
-                this.camelSort = sort_ ?? string.Empty;
-                this.camelIsRecord = isRecord_;
-                this.camelList = list_;
+                this._TableName = tableName_;
+                this._Where = where_;
+                this._Sort = sort_ ?? string.Empty;
+                this._IsRecord = isRecord_;
+                this._List = list_;
                 this.CanAdd = !isRecord_;
             }
 
@@ -62,7 +62,7 @@ namespace Hand.Fendevio.Sozok29
             /// </summary>
             public string TableName
             {
-                get { return this.camelTableName; }
+                get { return this._TableName; }
             }
 
             /// <summary>
@@ -70,7 +70,7 @@ namespace Hand.Fendevio.Sozok29
             /// </summary>
             public string Where
             {
-                get { return this.camelWhere != null ? this.camelWhere() ?? string.Empty : string.Empty; }
+                get { return this._Where != null ? this._Where() ?? string.Empty : string.Empty; }
             }
 
             /// <summary>
@@ -78,7 +78,7 @@ namespace Hand.Fendevio.Sozok29
             /// </summary>
             public string Sort
             {
-                get { return this.camelSort; }
+                get { return this._Sort; }
             }
 
             /// <summary>
@@ -86,7 +86,7 @@ namespace Hand.Fendevio.Sozok29
             /// </summary>
             public bool IsRecord
             {
-                get { return this.camelIsRecord; }
+                get { return this._IsRecord; }
             }
 
             /// <summary>
@@ -104,7 +104,7 @@ namespace Hand.Fendevio.Sozok29
             /// </summary>
             public RowList List
             {
-                get { return this.camelList; }
+                get { return this._List; }
             }
         }
 
@@ -112,11 +112,11 @@ namespace Hand.Fendevio.Sozok29
 
         #region フィールド
 
-        private readonly List<PlainList> camelPlainLists = new List<PlainList>();
-        private readonly List<Cell> camelHeirCells = new List<Cell>();
-        private int camelPlainTop = PLAIN_MARGIN;
-        private int camelPlainRight;
-        private int camelPlainVisibleRows = 8;
+        private readonly List<PlainList> _PlainLists = new List<PlainList>();
+        private readonly List<Cell> _HeirCells = new List<Cell>();
+        private int _PlainTop = PLAIN_MARGIN;
+        private int _PlainRight;
+        private int _PlainVisibleRows = 8;
 
         #endregion
 
@@ -127,7 +127,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected IList<PlainList> PlainLists
         {
-            get { return this.camelPlainLists.AsReadOnly(); }
+            get { return this._PlainLists.AsReadOnly(); }
         }
 
         /// <summary>
@@ -135,8 +135,8 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected int PlainVisibleRows
         {
-            get { return this.camelPlainVisibleRows; }
-            set { this.camelPlainVisibleRows = Math.Max(1, value); }
+            get { return this._PlainVisibleRows; }
+            set { this._PlainVisibleRows = Math.Max(1, value); }
         }
 
         #endregion
@@ -151,10 +151,10 @@ namespace Hand.Fendevio.Sozok29
             Label label = new Label();
             label.AutoSize = true;
             label.Text = text_ ?? string.Empty;
-            label.Location = new Point(PLAIN_MARGIN, this.camelPlainTop);
+            label.Location = new Point(PLAIN_MARGIN, this._PlainTop);
             label.TabIndex = this.Controls.Count;
             this.Controls.Add(label);
-            this.camelPlainTop += Math.Max(label.PreferredHeight, PLAIN_CELL_HEIGHT) + 2;
+            this._PlainTop += Math.Max(label.PreferredHeight, PLAIN_CELL_HEIGHT) + 2;
             this.UpdatePlainSize(label.Right);
             return label;
         }
@@ -179,7 +179,7 @@ namespace Hand.Fendevio.Sozok29
                     continue;
                 }
                 int x = PLAIN_MARGIN + (count % PLAIN_ITEMS_PER_LINE) * (PLAIN_ITEM_LABEL_WIDTH + PLAIN_ITEM_BOX_WIDTH + PLAIN_MARGIN * 2);
-                int y = this.camelPlainTop + (count / PLAIN_ITEMS_PER_LINE) * (PLAIN_CELL_HEIGHT + 4);
+                int y = this._PlainTop + (count / PLAIN_ITEMS_PER_LINE) * (PLAIN_CELL_HEIGHT + 4);
                 Label label = new Label();
                 label.Text = tableName_ + "_" + column.ColumnName;
                 label.Location = new Point(x, y + 3);
@@ -198,7 +198,7 @@ namespace Hand.Fendevio.Sozok29
             }
             if (count > 0)
             {
-                this.camelPlainTop += ((count + PLAIN_ITEMS_PER_LINE - 1) / PLAIN_ITEMS_PER_LINE) * (PLAIN_CELL_HEIGHT + 4) + PLAIN_MARGIN;
+                this._PlainTop += ((count + PLAIN_ITEMS_PER_LINE - 1) / PLAIN_ITEMS_PER_LINE) * (PLAIN_CELL_HEIGHT + 4) + PLAIN_MARGIN;
                 this.UpdatePlainSize(0);
             }
         }
@@ -269,7 +269,7 @@ namespace Hand.Fendevio.Sozok29
             list.HeaderHeight = PLAIN_CELL_HEIGHT + 1;
             Size band = list.meisai.GetRowSizeEx();
             list.Size = new Size(band.Width + SystemInformation.VerticalScrollBarWidth + 2,
-                list.HeaderHeight + band.Height * this.camelPlainVisibleRows + SystemInformation.HorizontalScrollBarHeight);
+                list.HeaderHeight + band.Height * this._PlainVisibleRows + SystemInformation.HorizontalScrollBarHeight);
             string sort = string.IsNullOrEmpty(sort_) && table.Columns.Contains(PLAIN_VIEWIDX) ? PLAIN_VIEWIDX : sort_;
             return this.AddPlainRowList(new PlainList(tableName_, where_, sort, false, list));
         }
@@ -279,13 +279,13 @@ namespace Hand.Fendevio.Sozok29
             Label caption = new Label();
             caption.AutoSize = true;
             caption.Text = tableName_;
-            caption.Location = new Point(PLAIN_MARGIN, this.camelPlainTop);
+            caption.Location = new Point(PLAIN_MARGIN, this._PlainTop);
             caption.TabIndex = this.Controls.Count;
             this.Controls.Add(caption);
-            this.camelPlainTop += caption.PreferredHeight + 2;
+            this._PlainTop += caption.PreferredHeight + 2;
 
             RowList list = new RowList();
-            list.Name = "rowList_" + tableName_ + "_" + this.camelPlainLists.Count.ToString(CultureInfo.InvariantCulture);
+            list.Name = "rowList_" + tableName_ + "_" + this._PlainLists.Count.ToString(CultureInfo.InvariantCulture);
             list.BackColor = SystemColors.ControlDark;
             list.FooterHeight = 0;
             list.GridType = MeisaiType.Nomal;
@@ -295,19 +295,19 @@ namespace Hand.Fendevio.Sozok29
         private PlainList AddPlainRowList(PlainList spec_)
         {
             RowList list = spec_.List;
-            list.Location = new Point(PLAIN_MARGIN, this.camelPlainTop);
+            list.Location = new Point(PLAIN_MARGIN, this._PlainTop);
             list.TabIndex = this.Controls.Count;
             this.Controls.Add(list);
-            this.camelPlainLists.Add(spec_);
-            this.camelPlainTop = list.Bottom + PLAIN_MARGIN * 2;
+            this._PlainLists.Add(spec_);
+            this._PlainTop = list.Bottom + PLAIN_MARGIN * 2;
             this.UpdatePlainSize(list.Right);
             return spec_;
         }
 
         private void UpdatePlainSize(int right_)
         {
-            this.camelPlainRight = Math.Max(this.camelPlainRight, right_);
-            this.ClientSize = new Size(Math.Min(Math.Max(this.camelPlainRight + PLAIN_MARGIN, 400), 1000), Math.Min(Math.Max(this.camelPlainTop, 200), 700));
+            this._PlainRight = Math.Max(this._PlainRight, right_);
+            this.ClientSize = new Size(Math.Min(Math.Max(this._PlainRight + PLAIN_MARGIN, 400), 1000), Math.Min(Math.Max(this._PlainTop, 200), 700));
         }
 
         /// <summary>
@@ -415,7 +415,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected PlainList FindPlainList(string tableName_)
         {
-            foreach (PlainList spec in this.camelPlainLists)
+            foreach (PlainList spec in this._PlainLists)
             {
                 if (spec.TableName == tableName_)
                 {
@@ -490,7 +490,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected void SetPlainHeirCombo(PlainList spec_, string column_)
         {
-            this.camelHeirCells.AddRange(this.SetPlainCombo(spec_, column_, this.HeirItems()));
+            this._HeirCells.AddRange(this.SetPlainCombo(spec_, column_, this.HeirItems()));
         }
 
         /// <summary>
@@ -520,12 +520,12 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected void RefreshHeirItems()
         {
-            if (this.camelHeirCells.Count == 0)
+            if (this._HeirCells.Count == 0)
             {
                 return;
             }
             string[] items = this.HeirItems();
-            foreach (Cell cell in this.camelHeirCells)
+            foreach (Cell cell in this._HeirCells)
             {
                 cell.Items = items;
             }
@@ -559,7 +559,7 @@ namespace Hand.Fendevio.Sozok29
         public override void DBReDraw()
         {
             this.RefreshHeirItems();
-            foreach (PlainList spec in this.camelPlainLists)
+            foreach (PlainList spec in this._PlainLists)
             {
                 DataTable table = this.PlainTable(spec.TableName);
                 if (table == null)
@@ -601,7 +601,7 @@ namespace Hand.Fendevio.Sozok29
             PlainList spec = this.FindPlainList(tableId_);
             if (spec == null)
             {
-                if (this.camelPlainLists.Count == 0)
+                if (this._PlainLists.Count == 0)
                 {
                     base.RowAdd(index_, tableId_, fieldNo_);
                 }

@@ -19,7 +19,7 @@ namespace Hand.Fendevio.Sozok29
     {
         #region フィールド
 
-        private int camelIsCode;
+        private int _IsCode;
 
         #endregion
 
@@ -59,8 +59,8 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public int IsCode
         {
-            get { return this.camelIsCode; }
-            set { this.camelIsCode = value; }
+            get { return this._IsCode; }
+            set { this._IsCode = value; }
         }
 
         #endregion

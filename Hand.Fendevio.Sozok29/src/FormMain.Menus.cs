@@ -20,7 +20,7 @@ namespace Hand.Fendevio.Sozok29
         private const string TOOLBAR_IDOU = "帳票移動ツールバー";
 
         /// <summary>帳票の移動のツール (MenuStrip_一覧 … MenuStrip_最後 の順)</summary>
-        private static readonly string[] camelMenuStripKeys = { "一覧", "最初", "前へ", "次へ", "最後" };
+        private static readonly string[] _MenuStripKeys = { "一覧", "最初", "前へ", "次へ", "最後" };
 
         /// <summary>
         /// 印刷のメニューに足すツール (白紙印刷と、MenuEnableSet が使用可否を決める印刷)
@@ -33,17 +33,17 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 贈与税の画面 (Table_Z00000) のタブ 0～5 の帳票 ID
         /// </summary>
-        private static readonly string[] camelZouyoPrintIDs = { "KSA010", "KSA011", "KSA020", "KSA030", "KSA030", "TEA065" };
+        private static readonly string[] _ZouyoPrintIDs = { "KSA010", "KSA011", "KSA020", "KSA030", "KSA030", "TEA065" };
 
         /// <summary>
         /// 取引相場のない株式の評価明細書の画面 (Table_HHZ000) のタブ 0～8 の帳票 ID
         /// </summary>
-        private static readonly string[] camelHHZPrintIDs = { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050", "HHZ060", "HHZ070", "HHZ080" };
+        private static readonly string[] _HHZPrintIDs = { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050", "HHZ060", "HHZ070", "HHZ080" };
 
         /// <summary>
         /// 一覧 (選択のダイアログ) を通して開く帳票 (一覧のツールで選び直せる帳票)
         /// </summary>
-        private static readonly string[] camelItiranIDs =
+        private static readonly string[] _ItiranIDs =
         {
             "KSOZK1", "KZYUZO", "KZDIRZ", "KZTPZ1", "KZTPZ2",
             "HTOTI1", "HSYAK1", "HNOUTI", "HEIGYO", "HHZ000", "HTEIKI",
@@ -54,7 +54,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 専用の画面がなく、印刷で選んでいる行を使う帳票 (PrintSozoku.MakePreviewKey(s)) と、その行の番号の列
         /// </summary>
-        private static readonly Dictionary<string, string> camelPlainKeyColumns = new Dictionary<string, string>
+        private static readonly Dictionary<string, string> _PlainKeyColumns = new Dictionary<string, string>
         {
             { "S010F1", "C8" }, { "S08200", "C11" }, { "S082S0", "C11" }, { "S08500", "C11" }, { "S085S0", "C11" },
             { "S12000", "C2" }, { "MUL010", "C2" }, { "KZDIRS", "C2" }, { "KZTPS1", "C2" }, { "KZTPS2", "C2" },
@@ -66,7 +66,7 @@ namespace Hand.Fendevio.Sozok29
         /// 画面のグループ (Hantei_FormClose の番号) と、その画面の帳票ID。
         /// 行・データが変わったときに、古いデータを表示したままにならないよう閉じる画面です。
         /// </summary>
-        private static readonly Dictionary<int, string[]> camelFormGroups = new Dictionary<int, string[]>
+        private static readonly Dictionary<int, string[]> _FormGroups = new Dictionary<int, string[]>
         {
             { 1, new string[] { "SZAIRI", "SZAHIS", "SZAKYO", "SZAIKA", "SZASUM", "S11000", "S15000" } },  // 財産
             { 2, new string[] { "S09000", "S10000" } },                 // 遺贈 (生命保険金・退職手当金の取得者)
@@ -115,7 +115,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 医療法人の持分の一覧で最後に加えた・変えた行のキー (C21)。第8の4表付表1 はこの持分を開きます。
         /// </summary>
-        private int camelS085C21;
+        private int _S085C21;
 
         #endregion
 
@@ -290,7 +290,7 @@ namespace Hand.Fendevio.Sozok29
             idou.Text = TOOLBAR_IDOU;
             idou.DockedRow = 1;
             idou.DockedColumn = 2;
-            foreach (string key in camelMenuStripKeys)
+            foreach (string key in _MenuStripKeys)
             {
                 ButtonTool tool = new ButtonTool(key);
                 tool.SharedProps.Caption = key;
@@ -369,7 +369,7 @@ namespace Hand.Fendevio.Sozok29
                 }
                 if (base.IsMenuItemKey(key)) return;
 
-                int index = Array.IndexOf(camelMenuStripKeys, key);
+                int index = Array.IndexOf(_MenuStripKeys, key);
                 if (index == MenuStrip_一覧)
                 {
                     this.ItiranShow();
@@ -402,8 +402,8 @@ namespace Hand.Fendevio.Sozok29
         private string PreviewID(Form form_)
         {
             Table_Z00000 zouyo = form_ as Table_Z00000;
-            if (zouyo != null) return camelZouyoPrintIDs[zouyo.SelectedTabIndex];
-            if (form_ is Table_HHZ000) return camelHHZPrintIDs[((Table_HHZ000)form_).SelectedTabIndex];
+            if (zouyo != null) return _ZouyoPrintIDs[zouyo.SelectedTabIndex];
+            if (form_ is Table_HHZ000) return _HHZPrintIDs[((Table_HHZ000)form_).SelectedTabIndex];
             return form_.Name.Substring(0, 6);
         }
 
@@ -457,11 +457,11 @@ namespace Hand.Fendevio.Sozok29
             Form child = this.ActiveMdiChild;
             if (child == null) return;
             string[] names = child.Name.Split('_');
-            if (names.Length < 2 || Array.IndexOf(camelItiranIDs, names[0]) < 0) return;
+            if (names.Length < 2 || Array.IndexOf(_ItiranIDs, names[0]) < 0) return;
 
             string id = names[0];
             string text = child.Text;
-            camelItiranClick = true;
+            _ItiranClick = true;
             isItiranClick = true;
             try
             {
@@ -482,7 +482,7 @@ namespace Hand.Fendevio.Sozok29
             }
             finally
             {
-                camelItiranClick = false;
+                _ItiranClick = false;
                 isItiranClick = false;
             }
         }
@@ -519,7 +519,7 @@ namespace Hand.Fendevio.Sozok29
         protected override FormMDIBase MakeMdiBase(ref string id_)
         {
             FormMDIBase fsm = null;
-            bool isDialog = Array.IndexOf(camelItiranIDs, id_) >= 0;
+            bool isDialog = Array.IndexOf(_ItiranIDs, id_) >= 0;
             try
             {
                 if (isDialog)
@@ -718,7 +718,7 @@ namespace Hand.Fendevio.Sozok29
         private FormMDIBase MakePlainMdiBase(string id_)
         {
             string keyColumn;
-            if (camelPlainKeyColumns.TryGetValue(id_, out keyColumn)) return new Table_PlainKeyed(_dataManager, id_, keyColumn);
+            if (_PlainKeyColumns.TryGetValue(id_, out keyColumn)) return new Table_PlainKeyed(_dataManager, id_, keyColumn);
             return base.MakeMdiBase(ref id_);
         }
 
@@ -730,7 +730,7 @@ namespace Hand.Fendevio.Sozok29
         {
             if (id_ != "S085F1") return MakePlainMdiBase(id_);
 
-            DB.S085A01Row row = CalculateCommon.IsS085A01Row(D, camelS085C21);
+            DB.S085A01Row row = CalculateCommon.IsS085A01Row(D, _S085C21);
             if (row == null)
             {
                 DataRow[] rows = D.T.Tables["S085A01"].Select(string.Empty, "C20");
@@ -745,15 +745,15 @@ namespace Hand.Fendevio.Sozok29
         #region 画面のグループを閉じる
 
         /// <summary>
-        /// 画面のグループ group_ (camelFormGroups) の開いている画面を閉じます。
+        /// 画面のグループ group_ (_FormGroups) の開いている画面を閉じます。
         /// 閉じている間は IsCloseHantei が true です。
         /// </summary>
         public void Hantei_FormClose(int group_)
         {
             string[] ids;
-            if (!camelFormGroups.TryGetValue(group_, out ids)) return;
-            bool closing = camelCloseHantei;
-            camelCloseHantei = true;
+            if (!_FormGroups.TryGetValue(group_, out ids)) return;
+            bool closing = _CloseHantei;
+            _CloseHantei = true;
             isMDIClosing = true;
             try
             {
@@ -768,7 +768,7 @@ namespace Hand.Fendevio.Sozok29
             }
             finally
             {
-                camelCloseHantei = closing;
+                _CloseHantei = closing;
                 isMDIClosing = closing;
             }
         }
@@ -824,14 +824,14 @@ namespace Hand.Fendevio.Sozok29
             Form child = this.ActiveMdiChild;
             FormMDIBaseSozok2 keyForm = child as FormMDIBaseSozok2;
             bool alive = _dataManager.IsDataAlive;
-            bool isItiran = alive && child != null && Array.IndexOf(camelItiranIDs, child.Name.Split('_')[0]) >= 0;
+            bool isItiran = alive && child != null && Array.IndexOf(_ItiranIDs, child.Name.Split('_')[0]) >= 0;
             bool isPrev = alive && keyForm != null && keyForm.IsPrevKey;
             bool isNext = alive && keyForm != null && keyForm.IsNextKey;
-            this.SetToolEnabled(camelMenuStripKeys[MenuStrip_一覧], isItiran);
-            this.SetToolEnabled(camelMenuStripKeys[MenuStrip_最初], isPrev);
-            this.SetToolEnabled(camelMenuStripKeys[MenuStrip_前へ], isPrev);
-            this.SetToolEnabled(camelMenuStripKeys[MenuStrip_次へ], isNext);
-            this.SetToolEnabled(camelMenuStripKeys[MenuStrip_最後], isNext);
+            this.SetToolEnabled(_MenuStripKeys[MenuStrip_一覧], isItiran);
+            this.SetToolEnabled(_MenuStripKeys[MenuStrip_最初], isPrev);
+            this.SetToolEnabled(_MenuStripKeys[MenuStrip_前へ], isPrev);
+            this.SetToolEnabled(_MenuStripKeys[MenuStrip_次へ], isNext);
+            this.SetToolEnabled(_MenuStripKeys[MenuStrip_最後], isNext);
         }
 
         /// <summary>
@@ -953,7 +953,7 @@ namespace Hand.Fendevio.Sozok29
         private void S085A01_ExecNew(string IsID_, int C21_, int C20_)
         {
             CalculateCommon.IsWindowFormConfig(_dataManager, IsID_, true);
-            camelS085C21 = C21_;
+            _S085C21 = C21_;
             Hantei_FormClose(39);
             SetRowButtonRecalculation(IsID_);
         }
@@ -963,7 +963,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void S085A01_EventChange(string IsID_, int C21_, int C20_)
         {
-            camelS085C21 = C21_;
+            _S085C21 = C21_;
             Hantei_FormClose(39);
             SetRowButtonRecalculation(IsID_);
         }
@@ -973,7 +973,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void S085A01_EventDelete(string IsID_, int C21_, int C20_)
         {
-            if (camelS085C21 == C21_) camelS085C21 = 0;
+            if (_S085C21 == C21_) _S085C21 = 0;
             Hantei_FormClose(38);
             Hantei_FormClose(39);
             SetRowButtonRecalculation(IsID_);

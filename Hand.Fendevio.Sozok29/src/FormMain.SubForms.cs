@@ -205,7 +205,7 @@ namespace Hand.Fendevio.Sozok29
 				// The input screen opens directly only when it is enabled and the call did not
 				// come from the camera/list button. Otherwise the user picks a row in the
 				// selection dialog.
-				if (CheckFlag && camelItiranClick == false)
+				if (CheckFlag && _ItiranClick == false)
 				{
 					// A direct open resets the remembered selection index to 0, so the next
 					// list-button open starts at the first row.
@@ -432,7 +432,7 @@ namespace Hand.Fendevio.Sozok29
 				RowEditorLeaveCell();
 
 				//ｶﾒﾗ＆ﾘｽﾄ(ｺﾝﾎﾞ)ﾎﾞﾀﾝの場合は、設定終了時ｲﾃﾚｰﾀ番号を保持
-				if (camelItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
+				if (_ItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
 				using (FormKSozokSelect f = new FormKSozokSelect(_dataManager, IsID_, GetIndex))
 				{
 					//イベントをセットする
@@ -501,7 +501,7 @@ namespace Hand.Fendevio.Sozok29
 			try
 			{
 				//ｶﾒﾗ＆ﾘｽﾄ(ｺﾝﾎﾞ)ﾎﾞﾀﾝの場合は、設定終了時ｲﾃﾚｰﾀ番号を保持
-				if (camelItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
+				if (_ItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
 				RowEditorLeaveCell();
 
 				using (FormZSozokSelect f = new FormZSozokSelect(_dataManager, GetIndex))
@@ -539,7 +539,7 @@ namespace Hand.Fendevio.Sozok29
 			try
 			{
 				//ｶﾒﾗ＆ﾘｽﾄ(ｺﾝﾎﾞ)ﾎﾞﾀﾝの場合は、設定終了時ｲﾃﾚｰﾀ番号を保持
-				if (camelItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
+				if (_ItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
                 RowEditorLeaveCell();
 
 				using (FormBSozokSelect f = new FormBSozokSelect(_dataManager, GetIndex))
@@ -968,7 +968,7 @@ namespace Hand.Fendevio.Sozok29
 					Hantei_FormClose(31);
 				}
                 //ｶﾒﾗ＆ﾘｽﾄ(ｺﾝﾎﾞ)ﾎﾞﾀﾝの場合は、設定終了時ｲﾃﾚｰﾀ番号を保持
-                if (camelItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
+                if (_ItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(IsID_); }
                 RowEditorLeaveCell();
 
 				using (FormZaisanSelect f = new FormZaisanSelect(_dataManager, IsID_, IsC1_, IsEnable_, IsCheck_, GetIndex))
@@ -1053,7 +1053,7 @@ namespace Hand.Fendevio.Sozok29
 							break;
 					}
                     //ｶﾒﾗ＆ﾘｽﾄ(ｺﾝﾎﾞ)ﾎﾞﾀﾝの場合は、設定終了時ｲﾃﾚｰﾀ番号を保持
-                    if (camelItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(id_); }
+                    if (_ItiranClick) { GetIndex = SozokCommonCls.Get_SelectForm_Index(id_); }
 
 					using (FormHyokaSelect f = new FormHyokaSelect(D, id_, ShowType, GetIndex))
 					{
@@ -1176,7 +1176,7 @@ namespace Hand.Fendevio.Sozok29
 						CalculateCommon.IsWindowFormConfig(D, id_, false);
 					}
 				}
-				if (CheckFlag && camelItiranClick == false)
+				if (CheckFlag && _ItiranClick == false)
 				{
 					fsm = Form_ShowS082Form(D, id_);
 				}
@@ -1229,7 +1229,7 @@ namespace Hand.Fendevio.Sozok29
 						if (id_ != "TEZ000" && IsMdiChildExistence(id_ + "_SHINK") == false)
 						{
 							IsShowSubForm = false;
-							camelItiranClick = false;
+							_ItiranClick = false;
 							fsm = Form_ShowS082Form(D, id_);
 						}
 					}
@@ -1270,7 +1270,7 @@ namespace Hand.Fendevio.Sozok29
 					}
 				}
 
-				if (CheckFlag && camelItiranClick == false)
+				if (CheckFlag && _ItiranClick == false)
 				{
 					fsm = Form_ShowS085Form(D, id_);
 				}
@@ -1313,7 +1313,7 @@ namespace Hand.Fendevio.Sozok29
 						if (IsMdiChildExistence(id_ + "_SHINK") == false)
 						{
 							IsShowSubForm = false;
-							camelItiranClick = false;
+							_ItiranClick = false;
 							fsm = Form_ShowS085Form(D, id_);
 						}
 					}

@@ -37,27 +37,27 @@ namespace Hand.Fendevio.Sozok29
             set { base.Toolbars.Toolbars["再計算ツールバー"].Visible = value; }
         }
 
-        private bool camelItiranClick = false;
+        private bool _ItiranClick = false;
 
-        private bool camelShowSubForm = false;
+        private bool _ShowSubForm = false;
         public bool IsShowSubForm
         {
-            get { return this.camelShowSubForm; }
-            set { this.camelShowSubForm = value; }
+            get { return this._ShowSubForm; }
+            set { this._ShowSubForm = value; }
         }
 
-        private string camelShowSubFormName = string.Empty;
+        private string _ShowSubFormName = string.Empty;
         public string IsShowSubFormName
         {
-            get { return this.camelShowSubFormName; }
-            set { this.camelShowSubFormName = value; }
+            get { return this._ShowSubFormName; }
+            set { this._ShowSubFormName = value; }
         }
 
-        private bool camelCloseHantei = false;
+        private bool _CloseHantei = false;
 
         public bool IsCloseHantei
         {
-            get { return this.camelCloseHantei; }
+            get { return this._CloseHantei; }
         }
         #endregion
 
@@ -70,8 +70,8 @@ namespace Hand.Fendevio.Sozok29
         #endregion
 
         #region スキーマチェック用クラス変数
-        private Hand.Fendevio.SchemaCheck.SchemaClass camelSchemaClass;
-        private Hand.Fendevio.SchemaCheck.SchemaIkkatsuCheck camelSchemaIkkatsuCheck;
+        private Hand.Fendevio.SchemaCheck.SchemaClass _SchemaClass;
+        private Hand.Fendevio.SchemaCheck.SchemaIkkatsuCheck _SchemaIkkatsuCheck;
         #endregion
 
         #region コンストラクタ

@@ -43,9 +43,9 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private TextBox camelNameBox;
-        private ComboBox camelHeirBox;
-        private ComboBox camelHoukiBox;
+        private TextBox _NameBox;
+        private ComboBox _HeirBox;
+        private ComboBox _HoukiBox;
 
         #endregion
 
@@ -72,16 +72,16 @@ namespace CommonSozoku
             this.AddColumn("区分", 90, false);
             this.SetButtons(true, true, true, true, false);
 
-            this.camelNameBox = this.AddInputText("textName", "医療法人名");
-            this.camelHeirBox = this.AddInputCombo("comboHeir", "相続人等");
-            this.camelHoukiBox = this.AddInputCombo("comboHouki", "放棄の区分");
+            this._NameBox = this.AddInputText("textName", "医療法人名");
+            this._HeirBox = this.AddInputCombo("comboHeir", "相続人等");
+            this._HoukiBox = this.AddInputCombo("comboHouki", "放棄の区分");
             // 医療法人の持分の納税猶予の対象の相続人等 (KSOZK11.C49=0)
-            this.FillHeirs(this.camelHeirBox, "C49=0");
+            this.FillHeirs(this._HeirBox, "C49=0");
             // S085A0_POST が C24 に書く表示と同じ
-            this.camelHoukiBox.Items.Add(new ListItem(0, "納税猶予"));
-            this.camelHoukiBox.Items.Add(new ListItem(1, "全て放棄"));
-            this.camelHoukiBox.Items.Add(new ListItem(2, "一部放棄"));
-            this.camelHoukiBox.SelectedIndex = 0;
+            this._HoukiBox.Items.Add(new ListItem(0, "納税猶予"));
+            this._HoukiBox.Items.Add(new ListItem(1, "全て放棄"));
+            this._HoukiBox.Items.Add(new ListItem(2, "一部放棄"));
+            this._HoukiBox.SelectedIndex = 0;
 
             if (!enable_)
             {
@@ -109,9 +109,9 @@ namespace CommonSozoku
 
         protected override void RowSelected(DataRow row_)
         {
-            this.camelNameBox.Text = row_ == null ? string.Empty : ToText(row_["C22"]);
-            SelectValue(this.camelHeirBox, row_ == null ? 0 : ToInt(row_["C11"]));
-            SelectValue(this.camelHoukiBox, row_ == null ? 0 : ToInt(row_["C23"]));
+            this._NameBox.Text = row_ == null ? string.Empty : ToText(row_["C22"]);
+            SelectValue(this._HeirBox, row_ == null ? 0 : ToInt(row_["C11"]));
+            SelectValue(this._HoukiBox, row_ == null ? 0 : ToInt(row_["C23"]));
         }
 
         #endregion
@@ -193,9 +193,9 @@ namespace CommonSozoku
             this.EditWithoutCalculate(delegate
             {
                 CalculateDefault.MakeWorkTable_S085A01(this.D, boolType_, C21_);
-                this.D["S085A0_T_1_1_22"].S = this.camelNameBox.Text.Trim();
-                this.D["S085A0_T_1_1_11"].I = SelectedValue(this.camelHeirBox);
-                this.D["S085A0_T_1_1_23"].I = SelectedValue(this.camelHoukiBox);
+                this.D["S085A0_T_1_1_22"].S = this._NameBox.Text.Trim();
+                this.D["S085A0_T_1_1_11"].I = SelectedValue(this._HeirBox);
+                this.D["S085A0_T_1_1_23"].I = SelectedValue(this._HoukiBox);
             });
         }
 

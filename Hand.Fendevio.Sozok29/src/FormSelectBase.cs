@@ -71,28 +71,28 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private DataManager camelD;
-        private string camelId = string.Empty;
-        private int camelIndex = -1;
-        private int camelFirstIndex;
-        private bool camelEdited;
-        private bool camelLoading;
+        private DataManager _D;
+        private string _Id = string.Empty;
+        private int _Index = -1;
+        private int _FirstIndex;
+        private bool _Edited;
+        private bool _Loading;
 
-        private readonly List<DataRow> camelRows = new List<DataRow>();
+        private readonly List<DataRow> _Rows = new List<DataRow>();
 
-        private ListView camelListView;
-        private FlowLayoutPanel camelButtonPanel;
-        private Panel camelInputPanel;
-        private Label camelMessageLabel;
-        private int camelInputTop = MARGIN;
+        private ListView _ListView;
+        private FlowLayoutPanel _ButtonPanel;
+        private Panel _InputPanel;
+        private Label _MessageLabel;
+        private int _InputTop = MARGIN;
 
-        private Button camelButtonNew;
-        private Button camelButtonChange;
-        private Button camelButtonDelete;
-        private Button camelButtonUp;
-        private Button camelButtonDown;
-        private Button camelButtonOK;
-        private Button camelButtonCancel;
+        private Button _ButtonNew;
+        private Button _ButtonChange;
+        private Button _ButtonDelete;
+        private Button _ButtonUp;
+        private Button _ButtonDown;
+        private Button _ButtonOK;
+        private Button _ButtonCancel;
 
         #endregion
 
@@ -114,9 +114,9 @@ namespace CommonSozoku
         /// <param name="index_">最初に選んでおく行の位置 (前回の選択)</param>
         public FormSelectBase(DataManager D_, string id_, int index_)
         {
-            this.camelD = D_;
-            this.camelId = id_ ?? string.Empty;
-            this.camelFirstIndex = index_;
+            this._D = D_;
+            this._Id = id_ ?? string.Empty;
+            this._FirstIndex = index_;
             this.InitializeComponent();
         }
 
@@ -129,7 +129,7 @@ namespace CommonSozoku
         /// </summary>
         public int IsIndex
         {
-            get { return this.camelIndex < 0 ? 0 : this.camelIndex; }
+            get { return this._Index < 0 ? 0 : this._Index; }
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace CommonSozoku
         /// </summary>
         protected DataManager D
         {
-            get { return this.camelD; }
+            get { return this._D; }
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace CommonSozoku
         /// </summary>
         protected string IsID
         {
-            get { return this.camelId; }
+            get { return this._Id; }
         }
 
         /// <summary>
@@ -153,8 +153,8 @@ namespace CommonSozoku
         /// </summary>
         protected bool IsEdited
         {
-            get { return this.camelEdited; }
-            set { this.camelEdited = value; }
+            get { return this._Edited; }
+            set { this._Edited = value; }
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace CommonSozoku
             get
             {
                 int index = this.SelectedIndex;
-                return index < 0 ? null : this.camelRows[index];
+                return index < 0 ? null : this._Rows[index];
             }
         }
 
@@ -176,12 +176,12 @@ namespace CommonSozoku
         {
             get
             {
-                if (this.camelListView.SelectedIndices.Count == 0)
+                if (this._ListView.SelectedIndices.Count == 0)
                 {
                     return -1;
                 }
-                int index = this.camelListView.SelectedIndices[0];
-                return index < this.camelRows.Count ? index : -1;
+                int index = this._ListView.SelectedIndices[0];
+                return index < this._Rows.Count ? index : -1;
             }
         }
 
@@ -190,7 +190,7 @@ namespace CommonSozoku
         /// </summary>
         protected int RowCount
         {
-            get { return this.camelRows.Count; }
+            get { return this._Rows.Count; }
         }
 
         #endregion
@@ -201,56 +201,56 @@ namespace CommonSozoku
         {
             this.SuspendLayout();
 
-            this.camelListView = new ListView();
-            this.camelListView.Name = "listViewRows";
-            this.camelListView.Dock = DockStyle.Fill;
-            this.camelListView.View = View.Details;
-            this.camelListView.FullRowSelect = true;
-            this.camelListView.GridLines = true;
-            this.camelListView.HideSelection = false;
-            this.camelListView.MultiSelect = false;
-            this.camelListView.SelectedIndexChanged += new EventHandler(this.camelListView_SelectedIndexChanged);
-            this.camelListView.ItemActivate += new EventHandler(this.camelListView_ItemActivate);
+            this._ListView = new ListView();
+            this._ListView.Name = "listViewRows";
+            this._ListView.Dock = DockStyle.Fill;
+            this._ListView.View = View.Details;
+            this._ListView.FullRowSelect = true;
+            this._ListView.GridLines = true;
+            this._ListView.HideSelection = false;
+            this._ListView.MultiSelect = false;
+            this._ListView.SelectedIndexChanged += new EventHandler(this._ListView_SelectedIndexChanged);
+            this._ListView.ItemActivate += new EventHandler(this._ListView_ItemActivate);
 
-            this.camelButtonPanel = new FlowLayoutPanel();
-            this.camelButtonPanel.Name = "panelButtons";
-            this.camelButtonPanel.Dock = DockStyle.Right;
-            this.camelButtonPanel.FlowDirection = FlowDirection.TopDown;
-            this.camelButtonPanel.WrapContents = false;
-            this.camelButtonPanel.Width = BUTTON_WIDTH + MARGIN * 2;
-            this.camelButtonPanel.Padding = new Padding(MARGIN / 2);
+            this._ButtonPanel = new FlowLayoutPanel();
+            this._ButtonPanel.Name = "panelButtons";
+            this._ButtonPanel.Dock = DockStyle.Right;
+            this._ButtonPanel.FlowDirection = FlowDirection.TopDown;
+            this._ButtonPanel.WrapContents = false;
+            this._ButtonPanel.Width = BUTTON_WIDTH + MARGIN * 2;
+            this._ButtonPanel.Padding = new Padding(MARGIN / 2);
 
-            this.camelButtonNew = this.MakeButton("buttonNew", "新規(&N)", new EventHandler(this.camelButtonNew_Click));
-            this.camelButtonChange = this.MakeButton("buttonChange", "変更(&C)", new EventHandler(this.camelButtonChange_Click));
-            this.camelButtonDelete = this.MakeButton("buttonDelete", "削除(&D)", new EventHandler(this.camelButtonDelete_Click));
-            this.camelButtonUp = this.MakeButton("buttonUp", "上へ(&U)", new EventHandler(this.camelButtonUp_Click));
-            this.camelButtonDown = this.MakeButton("buttonDown", "下へ(&W)", new EventHandler(this.camelButtonDown_Click));
-            this.camelButtonOK = this.MakeButton("buttonOK", "OK", new EventHandler(this.camelButtonOK_Click));
-            this.camelButtonCancel = this.MakeButton("buttonCancel", "キャンセル", new EventHandler(this.camelButtonCancel_Click));
-            this.camelButtonOK.Margin = new Padding(3, 3 + MARGIN * 2, 3, 3);
+            this._ButtonNew = this.MakeButton("buttonNew", "新規(&N)", new EventHandler(this._ButtonNew_Click));
+            this._ButtonChange = this.MakeButton("buttonChange", "変更(&C)", new EventHandler(this._ButtonChange_Click));
+            this._ButtonDelete = this.MakeButton("buttonDelete", "削除(&D)", new EventHandler(this._ButtonDelete_Click));
+            this._ButtonUp = this.MakeButton("buttonUp", "上へ(&U)", new EventHandler(this._ButtonUp_Click));
+            this._ButtonDown = this.MakeButton("buttonDown", "下へ(&W)", new EventHandler(this._ButtonDown_Click));
+            this._ButtonOK = this.MakeButton("buttonOK", "OK", new EventHandler(this._ButtonOK_Click));
+            this._ButtonCancel = this.MakeButton("buttonCancel", "キャンセル", new EventHandler(this._ButtonCancel_Click));
+            this._ButtonOK.Margin = new Padding(3, 3 + MARGIN * 2, 3, 3);
 
-            this.camelInputPanel = new Panel();
-            this.camelInputPanel.Name = "panelInput";
-            this.camelInputPanel.Dock = DockStyle.Bottom;
-            this.camelInputPanel.Height = 0;
-            this.camelInputPanel.Visible = false;
+            this._InputPanel = new Panel();
+            this._InputPanel.Name = "panelInput";
+            this._InputPanel.Dock = DockStyle.Bottom;
+            this._InputPanel.Height = 0;
+            this._InputPanel.Visible = false;
 
-            this.camelMessageLabel = new Label();
-            this.camelMessageLabel.Name = "labelMessage";
-            this.camelMessageLabel.Dock = DockStyle.Bottom;
-            this.camelMessageLabel.Height = 22;
-            this.camelMessageLabel.TextAlign = ContentAlignment.MiddleLeft;
-            this.camelMessageLabel.ForeColor = Color.DarkRed;
-            this.camelMessageLabel.Visible = false;
+            this._MessageLabel = new Label();
+            this._MessageLabel.Name = "labelMessage";
+            this._MessageLabel.Dock = DockStyle.Bottom;
+            this._MessageLabel.Height = 22;
+            this._MessageLabel.TextAlign = ContentAlignment.MiddleLeft;
+            this._MessageLabel.ForeColor = Color.DarkRed;
+            this._MessageLabel.Visible = false;
 
             // 一覧 (Fill) を先に加え、端に付くものを後に加えます (後に加えたものから端に付きます)
-            this.Controls.Add(this.camelListView);
-            this.Controls.Add(this.camelInputPanel);
-            this.Controls.Add(this.camelMessageLabel);
-            this.Controls.Add(this.camelButtonPanel);
+            this.Controls.Add(this._ListView);
+            this.Controls.Add(this._InputPanel);
+            this.Controls.Add(this._MessageLabel);
+            this.Controls.Add(this._ButtonPanel);
 
-            this.AcceptButton = this.camelButtonOK;
-            this.CancelButton = this.camelButtonCancel;
+            this.AcceptButton = this._ButtonOK;
+            this.CancelButton = this._ButtonCancel;
             this.ClientSize = new Size(640, 360);
             this.FormBorderStyle = FormBorderStyle.Sizable;
             this.MaximizeBox = false;
@@ -272,7 +272,7 @@ namespace CommonSozoku
             button.Text = text_;
             button.Size = new Size(BUTTON_WIDTH, BUTTON_HEIGHT);
             button.Click += click_;
-            this.camelButtonPanel.Controls.Add(button);
+            this._ButtonPanel.Controls.Add(button);
             return button;
         }
 
@@ -284,7 +284,7 @@ namespace CommonSozoku
         /// <param name="right_">右寄せ (数値の列)</param>
         protected void AddColumn(string caption_, int width_, bool right_)
         {
-            ColumnHeader header = this.camelListView.Columns.Add(caption_, width_);
+            ColumnHeader header = this._ListView.Columns.Add(caption_, width_);
             header.TextAlign = right_ ? HorizontalAlignment.Right : HorizontalAlignment.Left;
         }
 
@@ -293,16 +293,16 @@ namespace CommonSozoku
         /// </summary>
         protected void SetButtons(bool new_, bool change_, bool delete_, bool upDown_, bool ok_)
         {
-            this.camelButtonNew.Visible = new_;
-            this.camelButtonChange.Visible = change_;
-            this.camelButtonDelete.Visible = delete_;
-            this.camelButtonUp.Visible = upDown_;
-            this.camelButtonDown.Visible = upDown_;
-            this.camelButtonOK.Visible = ok_;
+            this._ButtonNew.Visible = new_;
+            this._ButtonChange.Visible = change_;
+            this._ButtonDelete.Visible = delete_;
+            this._ButtonUp.Visible = upDown_;
+            this._ButtonDown.Visible = upDown_;
+            this._ButtonOK.Visible = ok_;
             if (!ok_)
             {
-                this.camelButtonCancel.Text = "閉じる";
-                this.camelButtonCancel.Margin = this.camelButtonOK.Margin;
+                this._ButtonCancel.Text = "閉じる";
+                this._ButtonCancel.Margin = this._ButtonOK.Margin;
                 this.AcceptButton = null;
             }
         }
@@ -313,7 +313,7 @@ namespace CommonSozoku
         protected Button AddButton(string name_, string text_, EventHandler click_)
         {
             Button button = this.MakeButton(name_, text_, click_);
-            this.camelButtonPanel.Controls.SetChildIndex(button, this.camelButtonPanel.Controls.GetChildIndex(this.camelButtonOK));
+            this._ButtonPanel.Controls.SetChildIndex(button, this._ButtonPanel.Controls.GetChildIndex(this._ButtonOK));
             return button;
         }
 
@@ -345,13 +345,13 @@ namespace CommonSozoku
             Label label = new Label();
             label.Text = caption_;
             label.TextAlign = ContentAlignment.MiddleRight;
-            label.SetBounds(MARGIN, this.camelInputTop, CAPTION_WIDTH, INPUT_HEIGHT - 4);
-            control_.SetBounds(MARGIN * 2 + CAPTION_WIDTH, this.camelInputTop, INPUT_WIDTH, INPUT_HEIGHT - 4);
-            this.camelInputPanel.Controls.Add(label);
-            this.camelInputPanel.Controls.Add(control_);
-            this.camelInputTop += INPUT_HEIGHT;
-            this.camelInputPanel.Height = this.camelInputTop + MARGIN / 2;
-            this.camelInputPanel.Visible = true;
+            label.SetBounds(MARGIN, this._InputTop, CAPTION_WIDTH, INPUT_HEIGHT - 4);
+            control_.SetBounds(MARGIN * 2 + CAPTION_WIDTH, this._InputTop, INPUT_WIDTH, INPUT_HEIGHT - 4);
+            this._InputPanel.Controls.Add(label);
+            this._InputPanel.Controls.Add(control_);
+            this._InputTop += INPUT_HEIGHT;
+            this._InputPanel.Height = this._InputTop + MARGIN / 2;
+            this._InputPanel.Visible = true;
         }
 
         /// <summary>
@@ -359,8 +359,8 @@ namespace CommonSozoku
         /// </summary>
         protected void SetMessage(string message_)
         {
-            this.camelMessageLabel.Text = message_ ?? string.Empty;
-            this.camelMessageLabel.Visible = !string.IsNullOrEmpty(message_);
+            this._MessageLabel.Text = message_ ?? string.Empty;
+            this._MessageLabel.Visible = !string.IsNullOrEmpty(message_);
         }
 
         /// <summary>
@@ -537,12 +537,12 @@ namespace CommonSozoku
                 rows = new DataRow[0];
             }
 
-            this.camelLoading = true;
+            this._Loading = true;
             try
             {
-                this.camelListView.BeginUpdate();
-                this.camelListView.Items.Clear();
-                this.camelRows.Clear();
+                this._ListView.BeginUpdate();
+                this._ListView.Items.Clear();
+                this._Rows.Clear();
                 foreach (DataRow row in rows)
                 {
                     string[] texts = null;
@@ -554,22 +554,22 @@ namespace CommonSozoku
                     {
                         texts = new string[] { string.Empty };
                     }
-                    this.camelListView.Items.Add(new ListViewItem(texts));
-                    this.camelRows.Add(row);
+                    this._ListView.Items.Add(new ListViewItem(texts));
+                    this._Rows.Add(row);
                 }
-                this.camelListView.EndUpdate();
+                this._ListView.EndUpdate();
 
-                if (this.camelRows.Count != 0)
+                if (this._Rows.Count != 0)
                 {
-                    int index = Math.Max(0, Math.Min(index_, this.camelRows.Count - 1));
-                    this.camelListView.Items[index].Selected = true;
-                    this.camelListView.Items[index].Focused = true;
-                    this.camelListView.EnsureVisible(index);
+                    int index = Math.Max(0, Math.Min(index_, this._Rows.Count - 1));
+                    this._ListView.Items[index].Selected = true;
+                    this._ListView.Items[index].Focused = true;
+                    this._ListView.EnsureVisible(index);
                 }
             }
             finally
             {
-                this.camelLoading = false;
+                this._Loading = false;
             }
             this.SelectionChanged();
         }
@@ -580,7 +580,7 @@ namespace CommonSozoku
         protected void ReloadRows(DataRow row_)
         {
             this.ReloadRows(0);
-            int index = this.camelRows.IndexOf(row_);
+            int index = this._Rows.IndexOf(row_);
             if (index > 0)
             {
                 this.ReloadRows(index);
@@ -591,14 +591,14 @@ namespace CommonSozoku
         {
             int index = this.SelectedIndex;
             bool selected = index >= 0;
-            this.camelButtonChange.Enabled = selected;
-            this.camelButtonDelete.Enabled = selected;
-            this.camelButtonUp.Enabled = selected && index > 0;
-            this.camelButtonDown.Enabled = selected && index < this.camelRows.Count - 1;
-            this.camelButtonOK.Enabled = selected;
+            this._ButtonChange.Enabled = selected;
+            this._ButtonDelete.Enabled = selected;
+            this._ButtonUp.Enabled = selected && index > 0;
+            this._ButtonDown.Enabled = selected && index < this._Rows.Count - 1;
+            this._ButtonOK.Enabled = selected;
             try
             {
-                this.RowSelected(selected ? this.camelRows[index] : null);
+                this.RowSelected(selected ? this._Rows[index] : null);
             }
             catch
             {
@@ -621,8 +621,8 @@ namespace CommonSozoku
         private void FormSelectBase_Load(object sender, EventArgs e)
         {
             // 全ての列が見える幅にします
-            int width = this.camelButtonPanel.Width + MARGIN * 4;
-            foreach (ColumnHeader header in this.camelListView.Columns)
+            int width = this._ButtonPanel.Width + MARGIN * 4;
+            foreach (ColumnHeader header in this._ListView.Columns)
             {
                 width += header.Width;
             }
@@ -630,26 +630,26 @@ namespace CommonSozoku
             {
                 this.ClientSize = new Size(width, this.ClientSize.Height);
             }
-            this.ReloadRows(this.camelFirstIndex);
+            this.ReloadRows(this._FirstIndex);
         }
 
-        private void camelListView_SelectedIndexChanged(object sender, EventArgs e)
+        private void _ListView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!this.camelLoading)
+            if (!this._Loading)
             {
                 this.SelectionChanged();
             }
         }
 
-        private void camelListView_ItemActivate(object sender, EventArgs e)
+        private void _ListView_ItemActivate(object sender, EventArgs e)
         {
-            if (this.camelButtonOK.Visible && this.camelButtonOK.Enabled)
+            if (this._ButtonOK.Visible && this._ButtonOK.Enabled)
             {
-                this.camelButtonOK.PerformClick();
+                this._ButtonOK.PerformClick();
             }
         }
 
-        private void camelButtonNew_Click(object sender, EventArgs e)
+        private void _ButtonNew_Click(object sender, EventArgs e)
         {
             DataRow row = null;
             try
@@ -661,7 +661,7 @@ namespace CommonSozoku
             }
             if (row != null)
             {
-                this.camelEdited = true;
+                this._Edited = true;
                 this.ReloadRows(row);
             }
             else
@@ -670,7 +670,7 @@ namespace CommonSozoku
             }
         }
 
-        private void camelButtonChange_Click(object sender, EventArgs e)
+        private void _ButtonChange_Click(object sender, EventArgs e)
         {
             DataRow row = this.SelectedRow;
             int index = this.SelectedIndex;
@@ -682,7 +682,7 @@ namespace CommonSozoku
             {
                 if (this.ExecChange(row))
                 {
-                    this.camelEdited = true;
+                    this._Edited = true;
                 }
             }
             catch
@@ -691,7 +691,7 @@ namespace CommonSozoku
             this.ReloadRows(index);
         }
 
-        private void camelButtonDelete_Click(object sender, EventArgs e)
+        private void _ButtonDelete_Click(object sender, EventArgs e)
         {
             DataRow row = this.SelectedRow;
             int index = this.SelectedIndex;
@@ -699,7 +699,7 @@ namespace CommonSozoku
             {
                 return;
             }
-            string name = this.camelListView.Items[index].SubItems.Count > 1 ? this.camelListView.Items[index].SubItems[1].Text : string.Empty;
+            string name = this._ListView.Items[index].SubItems.Count > 1 ? this._ListView.Items[index].SubItems[1].Text : string.Empty;
             if (!this.ConfirmDelete(name))
             {
                 return;
@@ -708,7 +708,7 @@ namespace CommonSozoku
             {
                 if (this.ExecDelete(row))
                 {
-                    this.camelEdited = true;
+                    this._Edited = true;
                 }
             }
             catch
@@ -717,12 +717,12 @@ namespace CommonSozoku
             this.ReloadRows(index);
         }
 
-        private void camelButtonUp_Click(object sender, EventArgs e)
+        private void _ButtonUp_Click(object sender, EventArgs e)
         {
             this.MoveRow(true);
         }
 
-        private void camelButtonDown_Click(object sender, EventArgs e)
+        private void _ButtonDown_Click(object sender, EventArgs e)
         {
             this.MoveRow(false);
         }
@@ -731,14 +731,14 @@ namespace CommonSozoku
         {
             int index = this.SelectedIndex;
             int other = up_ ? index - 1 : index + 1;
-            if (index < 0 || other < 0 || other >= this.camelRows.Count)
+            if (index < 0 || other < 0 || other >= this._Rows.Count)
             {
                 return;
             }
             bool moved = false;
             try
             {
-                moved = this.ExecMove(this.camelRows[index], this.camelRows[other], up_);
+                moved = this.ExecMove(this._Rows[index], this._Rows[other], up_);
             }
             catch
             {
@@ -746,8 +746,8 @@ namespace CommonSozoku
             if (moved)
             {
                 // 動かした行を選び直します (並べ替えが一覧の隣の行とは限らないため、位置でなく行で)
-                this.camelEdited = true;
-                this.ReloadRows(this.camelRows[index]);
+                this._Edited = true;
+                this.ReloadRows(this._Rows[index]);
             }
             else
             {
@@ -755,7 +755,7 @@ namespace CommonSozoku
             }
         }
 
-        private void camelButtonOK_Click(object sender, EventArgs e)
+        private void _ButtonOK_Click(object sender, EventArgs e)
         {
             DataRow row = this.SelectedRow;
             bool ok = false;
@@ -770,7 +770,7 @@ namespace CommonSozoku
             {
                 return;
             }
-            this.camelIndex = this.SelectedIndex;
+            this._Index = this.SelectedIndex;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
@@ -780,12 +780,12 @@ namespace CommonSozoku
         /// </summary>
         protected void CloseWithOK()
         {
-            this.camelIndex = this.SelectedIndex;
+            this._Index = this.SelectedIndex;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
 
-        private void camelButtonCancel_Click(object sender, EventArgs e)
+        private void _ButtonCancel_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
             this.Close();

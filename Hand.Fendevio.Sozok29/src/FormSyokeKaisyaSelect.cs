@@ -45,10 +45,10 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private string camelFuhyo = string.Empty;
-        private TextBox camelNameBox;
-        private ComboBox camelHeirBox;
-        private ComboBox camelFuhyoBox;
+        private string _Fuhyo = string.Empty;
+        private TextBox _NameBox;
+        private ComboBox _HeirBox;
+        private ComboBox _FuhyoBox;
 
         #endregion
 
@@ -71,32 +71,32 @@ namespace CommonSozoku
             switch (id_)
             {
                 case "S082F1":
-                    this.camelFuhyo = FUHYO[0];
+                    this._Fuhyo = FUHYO[0];
                     break;
                 case "S082F2":
-                    this.camelFuhyo = FUHYO[1];
+                    this._Fuhyo = FUHYO[1];
                     break;
                 case "S082F3":
-                    this.camelFuhyo = FUHYO[2];
+                    this._Fuhyo = FUHYO[2];
                     break;
             }
-            this.Text = "承継会社の一覧" + (this.camelFuhyo.Length == 0 ? string.Empty : " (" + this.camelFuhyo + ")");
+            this.Text = "承継会社の一覧" + (this._Fuhyo.Length == 0 ? string.Empty : " (" + this._Fuhyo + ")");
             this.AddColumn("順位", 50, true);
             this.AddColumn("会社名", 200, false);
             this.AddColumn("相続人等", 140, false);
             this.AddColumn("付表", 70, false);
             this.SetButtons(true, true, true, true, false);
 
-            this.camelNameBox = this.AddInputText("textName", "会社名");
-            this.camelHeirBox = this.AddInputCombo("comboHeir", "相続人等");
-            this.camelFuhyoBox = this.AddInputCombo("comboFuhyo", "付表");
+            this._NameBox = this.AddInputText("textName", "会社名");
+            this._HeirBox = this.AddInputCombo("comboHeir", "相続人等");
+            this._FuhyoBox = this.AddInputCombo("comboFuhyo", "付表");
             // 株式等の納税猶予の対象の相続人等 (KSOZK11.C40=0)
-            this.FillHeirs(this.camelHeirBox, "C40=0");
+            this.FillHeirs(this._HeirBox, "C40=0");
             foreach (string fuhyo in FUHYO)
             {
-                this.camelFuhyoBox.Items.Add(fuhyo);
+                this._FuhyoBox.Items.Add(fuhyo);
             }
-            this.SelectFuhyo(this.camelFuhyo);
+            this.SelectFuhyo(this._Fuhyo);
 
             if (!enable_)
             {
@@ -114,7 +114,7 @@ namespace CommonSozoku
 
         protected override DataRow[] GetRows()
         {
-            return this.D.T.Tables[TABLE].Select(this.camelFuhyo.Length == 0 ? null : "C57='" + this.camelFuhyo + "'", "C20");
+            return this.D.T.Tables[TABLE].Select(this._Fuhyo.Length == 0 ? null : "C57='" + this._Fuhyo + "'", "C20");
         }
 
         protected override string[] GetTexts(DataRow row_)
@@ -126,20 +126,20 @@ namespace CommonSozoku
         {
             if (row_ == null)
             {
-                this.camelNameBox.Text = string.Empty;
-                SelectValue(this.camelHeirBox, 0);
-                this.SelectFuhyo(this.camelFuhyo);
+                this._NameBox.Text = string.Empty;
+                SelectValue(this._HeirBox, 0);
+                this.SelectFuhyo(this._Fuhyo);
                 return;
             }
-            this.camelNameBox.Text = ToText(row_["C22"]);
-            SelectValue(this.camelHeirBox, ToInt(row_["C11"]));
+            this._NameBox.Text = ToText(row_["C22"]);
+            SelectValue(this._HeirBox, ToInt(row_["C11"]));
             this.SelectFuhyo(ToText(row_["C57"]));
         }
 
         private void SelectFuhyo(string fuhyo_)
         {
             int index = Array.IndexOf(FUHYO, fuhyo_);
-            this.camelFuhyoBox.SelectedIndex = index < 0 ? 0 : index;
+            this._FuhyoBox.SelectedIndex = index < 0 ? 0 : index;
         }
 
         #endregion
@@ -220,9 +220,9 @@ namespace CommonSozoku
             this.EditWithoutCalculate(delegate
             {
                 CalculateDefault.MakeWorkTable_S082A01(this.D, boolType_, C21_);
-                this.D["S082A0_T_1_1_2"].S = this.camelNameBox.Text.Trim();
-                this.D["S082A0_T_1_1_10"].I = SelectedValue(this.camelHeirBox);
-                this.D["S082A0_T_1_1_12"].S = this.camelFuhyoBox.SelectedItem as string ?? FUHYO[0];
+                this.D["S082A0_T_1_1_2"].S = this._NameBox.Text.Trim();
+                this.D["S082A0_T_1_1_10"].I = SelectedValue(this._HeirBox);
+                this.D["S082A0_T_1_1_12"].S = this._FuhyoBox.SelectedItem as string ?? FUHYO[0];
             });
         }
 

@@ -34,8 +34,8 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private int camelC1;
-        private int camelC2;
+        private int _C1;
+        private int _C2;
 
         #endregion
 
@@ -68,13 +68,13 @@ namespace CommonSozoku
         /// <summary>選んだ受贈者の番号 (C1)</summary>
         public int IsC1
         {
-            get { return this.camelC1; }
+            get { return this._C1; }
         }
 
         /// <summary>選んだ受贈者のコード (C2)</summary>
         public int IsC2
         {
-            get { return this.camelC2; }
+            get { return this._C2; }
         }
 
         #endregion
@@ -98,8 +98,8 @@ namespace CommonSozoku
             {
                 return false;
             }
-            this.camelC1 = ToInt(row_["C1"]);
-            this.camelC2 = ToInt(row_["C2"]);
+            this._C1 = ToInt(row_["C1"]);
+            this._C2 = ToInt(row_["C2"]);
 
             int shown = 0;
             try
@@ -109,7 +109,7 @@ namespace CommonSozoku
             catch
             {
             }
-            if (shown != 0 && shown != this.camelC2 && this.Hantei_FormClose != null)
+            if (shown != 0 && shown != this._C2 && this.Hantei_FormClose != null)
             {
                 this.Hantei_FormClose(GROUP_KSB010);
             }

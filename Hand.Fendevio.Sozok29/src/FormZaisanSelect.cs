@@ -35,11 +35,11 @@ namespace CommonSozoku
 
         #region フィールド
 
-        private int camelScreenType;
-        private bool camelEnable;
-        private bool camelCheck;
-        private string camelNoColumn = string.Empty;
-        private string camelNo = string.Empty;
+        private int _ScreenType;
+        private bool _Enable;
+        private bool _Check;
+        private string _NoColumn = string.Empty;
+        private string _No = string.Empty;
 
         #endregion
 
@@ -61,21 +61,21 @@ namespace CommonSozoku
         public FormZaisanSelect(DataManager D_, string id_, int screenType_, bool enable_, bool check_, int index_)
             : base(D_, id_, index_)
         {
-            this.camelScreenType = screenType_;
-            this.camelEnable = enable_;
-            this.camelCheck = check_;
+            this._ScreenType = screenType_;
+            this._Enable = enable_;
+            this._Check = check_;
             switch (screenType_)
             {
                 case 1:
-                    this.camelNoColumn = "C211";
+                    this._NoColumn = "C211";
                     this.Text = "財産の選択 (第11・11の2表の付表1 小規模宅地等)";
                     break;
                 case 2:
-                    this.camelNoColumn = string.Empty;
+                    this._NoColumn = string.Empty;
                     this.Text = "財産の選択 (第11・11の2表の付表2 特定計画山林)";
                     break;
                 case 3:
-                    this.camelNoColumn = "C411";
+                    this._NoColumn = "C411";
                     this.Text = "財産の選択 (第11・11の2表の付表4)";
                     break;
                 default:
@@ -88,7 +88,7 @@ namespace CommonSozoku
             this.AddColumn("所在場所等", 180, false);
             this.AddColumn("価額", 110, true);
 
-            bool numbered = this.camelNoColumn.Length != 0;
+            bool numbered = this._NoColumn.Length != 0;
             this.SetButtons(numbered, false, false, numbered, true);
 
             if (!enable_)
@@ -108,7 +108,7 @@ namespace CommonSozoku
         /// <summary>選んだ財産の番号 (C211 / C233 / C411)。新規のときは "-99"。</summary>
         public string IsNo
         {
-            get { return this.camelNo; }
+            get { return this._No; }
         }
 
         #endregion
@@ -117,11 +117,11 @@ namespace CommonSozoku
 
         protected override DataRow[] GetRows()
         {
-            if (!this.camelEnable)
+            if (!this._Enable)
             {
                 return new DataRow[0];
             }
-            switch (this.camelScreenType)
+            switch (this._ScreenType)
             {
                 case 1:
                     return this.D.T.Tables["SZAIRI1"].Select("C201=1", "C211");
@@ -136,7 +136,7 @@ namespace CommonSozoku
         protected override string[] GetTexts(DataRow row_)
         {
             DataRow zaisan = row_;
-            if (this.camelScreenType == 2)
+            if (this._ScreenType == 2)
             {
                 // 特例の選択の行 (C2 = 財産の C1) から財産の行を引きます
                 zaisan = CalculateCommon.IsSZAIRI1Row(this.D, ToInt(row_["C2"]));
@@ -150,7 +150,7 @@ namespace CommonSozoku
 
         private string NoOf(DataRow row_)
         {
-            return ToInt(row_[this.camelScreenType == 2 ? "C233" : this.camelNoColumn]).ToString();
+            return ToInt(row_[this._ScreenType == 2 ? "C233" : this._NoColumn]).ToString();
         }
 
         #endregion
@@ -166,7 +166,7 @@ namespace CommonSozoku
             {
                 this.ButtonNewClick(this.IsID);
             }
-            this.camelNo = NO_NEW;
+            this._No = NO_NEW;
             this.CloseWithOK();
             return null;
         }
@@ -176,11 +176,11 @@ namespace CommonSozoku
         /// </summary>
         protected override bool ExecMove(DataRow row_, DataRow other_, bool up_)
         {
-            if (this.camelNoColumn.Length == 0)
+            if (this._NoColumn.Length == 0)
             {
                 return false;
             }
-            this.EditWithoutCalculate(delegate { Swap(row_, other_, this.camelNoColumn); });
+            this.EditWithoutCalculate(delegate { Swap(row_, other_, this._NoColumn); });
             if (this.DBRowEdit_Recalculation != null)
             {
                 this.DBRowEdit_Recalculation(this.IsID);
@@ -194,7 +194,7 @@ namespace CommonSozoku
             {
                 return false;
             }
-            this.camelNo = this.NoOf(row_);
+            this._No = this.NoOf(row_);
             return true;
         }
 

@@ -21,7 +21,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 氏名の欄: 項目番号、表、氏名の列、ID の列、行の条件、区分
         /// </summary>
-        private static readonly string[][] camelFields = new string[][]
+        private static readonly string[][] _Fields = new string[][]
         {
             new string[] { "KSOZK1_D_1_C11", "KSOZK11", "C11", "C100", "C1<>0 AND C11<>''", "相続人等" },
             new string[] { "KSOZK1_D_1_C1014", "KSOZK11", "C1014", "C1100", "C1<>0 AND C1014<>''", "承継相続人" },
@@ -29,10 +29,10 @@ namespace Hand.Fendevio.Sozok29
             new string[] { "KZYUZO_D_1_C17", "KZYUZO1", "C17", "C100", "C17<>''", "受贈者" },
         };
 
-        private readonly DataManager camelD;
-        private readonly DataGridView camelGrid = new DataGridView();
-        private readonly List<DataRow> camelRows = new List<DataRow>();
-        private readonly List<string[]> camelRowFields = new List<string[]>();
+        private readonly DataManager _D;
+        private readonly DataGridView _Grid = new DataGridView();
+        private readonly List<DataRow> _Rows = new List<DataRow>();
+        private readonly List<string[]> _RowFields = new List<string[]>();
 
         #endregion
 
@@ -40,35 +40,35 @@ namespace Hand.Fendevio.Sozok29
 
         public MyNumberInputDialog1(DataManager D_)
         {
-            this.camelD = D_;
+            this._D = D_;
             this.Name = "MyNumberInputDialog1";
             this.Text = "個人番号の入力";
             this.StartPosition = FormStartPosition.CenterParent;
             this.ShowInTaskbar = false;
             this.ClientSize = new Size(560, 360);
 
-            this.camelGrid.Name = "gridNumber";
-            this.camelGrid.Location = new Point(8, 8);
-            this.camelGrid.Size = new Size(544, 306);
-            this.camelGrid.AllowUserToAddRows = false;
-            this.camelGrid.AllowUserToDeleteRows = false;
-            this.camelGrid.RowHeadersVisible = false;
-            this.camelGrid.Columns.Add("区分", "区分");
-            this.camelGrid.Columns.Add("氏名", "氏名");
-            this.camelGrid.Columns.Add("個人番号", "個人番号");
-            this.camelGrid.Columns[0].ReadOnly = true;
-            this.camelGrid.Columns[1].ReadOnly = true;
-            this.camelGrid.Columns[1].Width = 200;
-            this.camelGrid.Columns[2].Width = 200;
-            this.Controls.Add(this.camelGrid);
+            this._Grid.Name = "gridNumber";
+            this._Grid.Location = new Point(8, 8);
+            this._Grid.Size = new Size(544, 306);
+            this._Grid.AllowUserToAddRows = false;
+            this._Grid.AllowUserToDeleteRows = false;
+            this._Grid.RowHeadersVisible = false;
+            this._Grid.Columns.Add("区分", "区分");
+            this._Grid.Columns.Add("氏名", "氏名");
+            this._Grid.Columns.Add("個人番号", "個人番号");
+            this._Grid.Columns[0].ReadOnly = true;
+            this._Grid.Columns[1].ReadOnly = true;
+            this._Grid.Columns[1].Width = 200;
+            this._Grid.Columns[2].Width = 200;
+            this.Controls.Add(this._Grid);
 
-            foreach (string[] field in camelFields)
+            foreach (string[] field in _Fields)
             {
                 foreach (DataRow row in D_.T.Tables[field[1]].Select(field[4], "VIEWIDX"))
                 {
-                    this.camelGrid.Rows.Add(field[5], row[field[2]], PrintSozokuCommonCls.GetMyNumber_Sozok(D_, (string)row[field[3]]));
-                    this.camelRows.Add(row);
-                    this.camelRowFields.Add(field);
+                    this._Grid.Rows.Add(field[5], row[field[2]], PrintSozokuCommonCls.GetMyNumber_Sozok(D_, (string)row[field[3]]));
+                    this._Rows.Add(row);
+                    this._RowFields.Add(field);
                 }
             }
 
@@ -103,31 +103,31 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private bool SetNumbers()
         {
-            this.camelGrid.EndEdit();
-            for (int i = 0; i < this.camelRows.Count; i++)
+            this._Grid.EndEdit();
+            for (int i = 0; i < this._Rows.Count; i++)
             {
-                string number = Convert.ToString(this.camelGrid.Rows[i].Cells[2].Value).Trim();
+                string number = Convert.ToString(this._Grid.Rows[i].Cells[2].Value).Trim();
                 if (number.Length > 0 && !Regex.IsMatch(number, "^[0-9]{12}$"))
                 {
-                    MessageManager.SimpleMessageShow("MYNUM", "個人番号は12桁の数字で入力してください。", Convert.ToString(this.camelGrid.Rows[i].Cells[1].Value), "エラー", MessageIconType.ERROR);
+                    MessageManager.SimpleMessageShow("MYNUM", "個人番号は12桁の数字で入力してください。", Convert.ToString(this._Grid.Rows[i].Cells[1].Value), "エラー", MessageIconType.ERROR);
                     return false;
                 }
             }
 
-            if (this.camelD["X_DataID"].S == string.Empty) this.camelD["X_DataID"].SS = CipherUtility.UuidCreate();
-            DataTable numberTable = this.camelD.CipherD.T.Tables["NUMBER1"];
-            for (int i = 0; i < this.camelRows.Count; i++)
+            if (this._D["X_DataID"].S == string.Empty) this._D["X_DataID"].SS = CipherUtility.UuidCreate();
+            DataTable numberTable = this._D.CipherD.T.Tables["NUMBER1"];
+            for (int i = 0; i < this._Rows.Count; i++)
             {
-                string number = Convert.ToString(this.camelGrid.Rows[i].Cells[2].Value).Trim();
+                string number = Convert.ToString(this._Grid.Rows[i].Cells[2].Value).Trim();
                 if (number.Length == 0) continue;
 
-                DataRow row = this.camelRows[i];
-                string[] field = this.camelRowFields[i];
+                DataRow row = this._Rows[i];
+                string[] field = this._RowFields[i];
                 string name = (string)row[field[2]];
                 string key = (string)row[field[3]];
                 if (key == string.Empty) key = CipherUtility.UuidCreate();
 
-                DataRow numberRow = SozokMyNumberCls.GetMyNumberDataRow(this.camelD, key);
+                DataRow numberRow = SozokMyNumberCls.GetMyNumberDataRow(this._D, key);
                 if (numberRow == null)
                 {
                     numberRow = numberTable.NewRow();
@@ -137,10 +137,10 @@ namespace Hand.Fendevio.Sozok29
                 }
                 numberRow["name"] = name;
                 numberRow["mynumber"] = number;
-                numberRow["data_id"] = this.camelD["X_DataID"].S;
+                numberRow["data_id"] = this._D["X_DataID"].S;
 
-                SozokMyNumberCls.MyNumberKeySetting(this.camelD, row, field[3], key);
-                SozokMyNumberCls.SearchSameNameKeySetting(this.camelD, field[0], name, key, SozokMyNumberCls.MYNUBERKEYTYPE.ローカル無, string.Empty);
+                SozokMyNumberCls.MyNumberKeySetting(this._D, row, field[3], key);
+                SozokMyNumberCls.SearchSameNameKeySetting(this._D, field[0], name, key, SozokMyNumberCls.MYNUBERKEYTYPE.ローカル無, string.Empty);
             }
             return true;
         }

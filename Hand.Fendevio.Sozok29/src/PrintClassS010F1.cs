@@ -24,9 +24,9 @@ namespace Hand.Fendevio.Sozok29
         #region DataTable
         #region 保留表示
         /// <summary>負担金 S001F11用データテーブル</summary>
-        private DataTable camelDataTableS010F11 = null;
+        private DataTable _DataTableS010F11 = null;
         /// <summary>負担金 S001F12用データテーブル</summary>
-        private DataTable camelDataTableS010F12 = null;
+        private DataTable _DataTableS010F12 = null;
         #endregion
         #endregion
 
@@ -34,7 +34,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 2ページ目以降にも引き継いで印刷する項目名
         /// </summary>
-        private string[] camelPrintFieldNames = new string[] { "C18", "C19", "C10", "C11", "C201", "C202", "C301" };
+        private string[] _PrintFieldNames = new string[] { "C18", "C19", "C10", "C11", "C201", "C202", "C301" };
         #endregion
         #endregion
 
@@ -64,10 +64,10 @@ namespace Hand.Fendevio.Sozok29
                 // Copy the tables and clear their rows to keep an empty table with the same
                 // schema, which is used to create blank header and padding rows. If a table is
                 // missing, the exception is swallowed and the field stays null.
-                camelDataTableS010F11 = base.DataManager.T.Tables["S010F11"].Copy();
-                camelDataTableS010F11.Rows.Clear();
-                camelDataTableS010F12 = base.DataManager.T.Tables["S010F12"].Copy();
-                camelDataTableS010F12.Rows.Clear();
+                _DataTableS010F11 = base.DataManager.T.Tables["S010F11"].Copy();
+                _DataTableS010F11.Rows.Clear();
+                _DataTableS010F12 = base.DataManager.T.Tables["S010F12"].Copy();
+                _DataTableS010F12.Rows.Clear();
             }
             catch { }
         }
@@ -216,9 +216,9 @@ namespace Hand.Fendevio.Sozok29
                     meisai_ = new DataRow[ROWNUM_PERPAGE];
                     for (int i = 0; i < ROWNUM_PERPAGE; i++)
                     {
-                        meisai_[i] = camelDataTableS010F12.NewRow();
+                        meisai_[i] = _DataTableS010F12.NewRow();
                         meisai_[i].ItemArray =
-                            (object[])camelDataTableS010F12.NewRow().ItemArray.Clone();
+                            (object[])_DataTableS010F12.NewRow().ItemArray.Clone();
                     }
                 }
 
@@ -257,13 +257,13 @@ namespace Hand.Fendevio.Sozok29
                     else
                     {
                         // Pages after the first get a blank header copy that carries only the
-                        // fields in camelPrintFieldNames, so those fields repeat on each following
+                        // fields in _PrintFieldNames, so those fields repeat on each following
                         // page and other header fields stay empty.
-                        datas_[0][a] = camelDataTableS010F11.NewRow();
+                        datas_[0][a] = _DataTableS010F11.NewRow();
                         datas_[0][a].ItemArray =
-                            (object[])camelDataTableS010F11.NewRow().ItemArray.Clone();
+                            (object[])_DataTableS010F11.NewRow().ItemArray.Clone();
 
-                        foreach (string s in camelPrintFieldNames)
+                        foreach (string s in _PrintFieldNames)
                         {
                             datas_[0][a][s] = S010F11row_[s];
                         }
@@ -280,9 +280,9 @@ namespace Hand.Fendevio.Sozok29
                     {
                         // Padding lines that round the page out are new blank rows from the empty
                         // schema copy made in MakeDataTable.
-                        datas_[1][b] = camelDataTableS010F12.NewRow();
+                        datas_[1][b] = _DataTableS010F12.NewRow();
                         datas_[1][b].ItemArray =
-                            (object[])camelDataTableS010F12.NewRow().ItemArray.Clone();
+                            (object[])_DataTableS010F12.NewRow().ItemArray.Clone();
                     }
                     else
                     {

@@ -52,10 +52,10 @@ namespace Hand.Fendevio.Sozok29
                             HyokaPatternHantei(row.C1);
                             break;
                         case "PATTERN1":
-                            outrec_.IsPrint = (this.camelPatternNum == 1);
+                            outrec_.IsPrint = (this._PatternNum == 1);
                             break;
                         case "PATTERN2":
-                            outrec_.IsPrint = (this.camelPatternNum == 2);
+                            outrec_.IsPrint = (this._PatternNum == 2);
                             break;
                     }
                 }

@@ -12,8 +12,8 @@ namespace Hand.Fendevio.Sozok29
 		// ---
 		static int ROWNUM_PERPAGE = 5; // 上段に印刷する行数
 		
-		private DB.KTOKUT1DataTable camelDataTableKTOKUT1;
-		private DB.KTOKUT1Row camelKTOKUT1EmptyRow;
+		private DB.KTOKUT1DataTable _DataTableKTOKUT1;
+		private DB.KTOKUT1Row _KTOKUT1EmptyRow;
 		
 		public PrintKZYUZO(string id_, DataManager dm_) : base(id_, dm_)
 		{
@@ -29,12 +29,12 @@ namespace Hand.Fendevio.Sozok29
 			{
 				// The copy keeps the KTOKUT1 schema and typed row class; clearing it leaves an
 				// empty table whose blank row can stand in for missing entries.
-				camelDataTableKTOKUT1 = (DB.KTOKUT1DataTable)DataManager.T.Tables["KTOKUT1"].Copy();
-				camelDataTableKTOKUT1.Rows.Clear();
+				_DataTableKTOKUT1 = (DB.KTOKUT1DataTable)DataManager.T.Tables["KTOKUT1"].Copy();
+				_DataTableKTOKUT1.Rows.Clear();
 				
 				// This detached row is never added to the table; it fills any slot that has no
 				// KTOKUT1 row so every column array stays the same length.
-				camelKTOKUT1EmptyRow = (DB.KTOKUT1Row)camelDataTableKTOKUT1.NewRow();
+				_KTOKUT1EmptyRow = (DB.KTOKUT1Row)_DataTableKTOKUT1.NewRow();
 				
 			} catch {}
 		}
@@ -80,7 +80,7 @@ namespace Hand.Fendevio.Sozok29
 						}
 						else
 						{
-							printKTOKU1[kk].Add(camelKTOKUT1EmptyRow);
+							printKTOKU1[kk].Add(_KTOKUT1EmptyRow);
 						}
 					}
 				}

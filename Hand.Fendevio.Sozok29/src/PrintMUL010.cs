@@ -16,11 +16,11 @@ namespace Hand.Fendevio.Sozok29
 		/// <summary>
 		/// 合算用
 		/// </summary>
-		public static int camelPageCounter = 1;
+		public static int _PageCounter = 1;
 		/// <summary>
 		/// 合算用
 		/// </summary>
-		public static int camelAnbun = 2;
+		public static int _Anbun = 2;
 
 		private const int PAGE_MUL010 = 3;
 		private const int PAGE_MUL011 = 4;
@@ -45,7 +45,7 @@ namespace Hand.Fendevio.Sozok29
 			{
 				// Reset for each call because the counter is static and shared with the
 				// continuation and office-copy draw classes.
-				camelPageCounter = 1;
+				_PageCounter = 1;
 				// 第1面 および 合算用第１面
 				drawClasses.Add(new DrawMUL010("MUL010", "SozokPrn29.dll", DataManager));
 				// 合算用第２面
@@ -188,13 +188,13 @@ namespace Hand.Fendevio.Sozok29
 					{
 						case "PRINT_PageNo":
 							// 印刷するページ
-							camelPageCounter = 1;
+							_PageCounter = 1;
 							// The static values are reset at the first page number so the
 							// continuation and copy numbering start from this sheet again.
-							camelAnbun = (int)DataRows[0][0]["C10031"];
+							_Anbun = (int)DataRows[0][0]["C10031"];
 
 							outrec_.Text[0] = this.CurPageNo.ToString();
-							camelPageCounter++;
+							_PageCounter++;
 							break;
 						case "MUL010_D_2_C704":
 							if (outrec_.Jyoken.個別判定要素 == "下段")
@@ -351,9 +351,9 @@ namespace Hand.Fendevio.Sozok29
 					case "PRINT_PageNo":
 						// The continuation numbers on from the main sheet's single page, so page 1
 						// here prints as 2. The counter is left one ahead for the office copy.
-						PrintMUL010.camelPageCounter = base.CurPageNo + 1;
-						outrec_.Text[0] = PrintMUL010.camelPageCounter.ToString();
-						PrintMUL010.camelPageCounter++;
+						PrintMUL010._PageCounter = base.CurPageNo + 1;
+						outrec_.Text[0] = PrintMUL010._PageCounter.ToString();
+						PrintMUL010._PageCounter++;
 						break;
 					case "MUL010_D_2_C704":
 						if (outrec_.Jyoken.個別判定要素 == "下段")
@@ -432,7 +432,7 @@ namespace Hand.Fendevio.Sozok29
 					case "PRINT_PageNo":
 						// The copy prints the shared counter as left by the sheets printed before
 						// it, not its own page number.
-						outrec_.Text[0] = PrintMUL010.camelPageCounter.ToString();
+						outrec_.Text[0] = PrintMUL010._PageCounter.ToString();
 						break;
 				}
 			}

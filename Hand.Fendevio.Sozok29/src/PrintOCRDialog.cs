@@ -17,13 +17,13 @@ namespace Hand.Fendevio.Sozok29
     {
         #region フィールド
 
-        private readonly string camelType;
+        private readonly string _Type;
         private readonly ListBox listBoxForms = new ListBox();
         private readonly Button buttonPrint = new Button();
         private readonly Button buttonPreview = new Button();
         private readonly Button buttonClose = new Button();
         /// <summary>一覧の項目ごとの {帳票ID, 受贈者の番号 (相続税は -1)}</summary>
-        private readonly List<KeyValuePair<string, int>> camelItems = new List<KeyValuePair<string, int>>();
+        private readonly List<KeyValuePair<string, int>> _Items = new List<KeyValuePair<string, int>>();
 
         #endregion
 
@@ -32,7 +32,7 @@ namespace Hand.Fendevio.Sozok29
         /// <param name="type_">"0" 相続税、"1" 贈与税</param>
         public PrintOCRDialog(string type_)
         {
-            this.camelType = type_;
+            this._Type = type_;
             this.Name = "PrintOCRDialog" + type_;
             this.Text = type_ == "1" ? "OCR印刷（贈与税）" : "OCR印刷（相続税）";
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -78,7 +78,7 @@ namespace Hand.Fendevio.Sozok29
         {
             base.OnLoad(e);
             LayoutSet layouts = LayoutSet.Load("SozokPrn29.dll");
-            if (this.camelType == "1")
+            if (this._Type == "1")
             {
                 foreach (DataRow donee in this.DataManager.T.Tables["KSA0101"].Select(string.Empty, "C1"))
                 {
@@ -99,7 +99,7 @@ namespace Hand.Fendevio.Sozok29
 
         private void AddItem(string id_, int key_, string text_)
         {
-            this.camelItems.Add(new KeyValuePair<string, int>(id_, key_));
+            this._Items.Add(new KeyValuePair<string, int>(id_, key_));
             this.listBoxForms.Items.Add(text_);
         }
 
@@ -109,7 +109,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 return;
             }
-            KeyValuePair<string, int> item = this.camelItems[this.listBoxForms.SelectedIndex];
+            KeyValuePair<string, int> item = this._Items[this.listBoxForms.SelectedIndex];
             PrintSozoku print = new PrintSozoku(this.DataManager);
             print.IsFormMain = this.FormMainBase as FormMain;
             if (item.Value < 0)
@@ -129,7 +129,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 return;
             }
-            KeyValuePair<string, int> item = this.camelItems[this.listBoxForms.SelectedIndex];
+            KeyValuePair<string, int> item = this._Items[this.listBoxForms.SelectedIndex];
             try
             {
                 HandDocument document = this.MakeDocument(item);

@@ -30,12 +30,12 @@ namespace Hand.Fendevio.Sozok29
         /// field of the same record reads it. Both draw classes write it, so a HANTEI record must
         /// be processed before the other fields of its record.
         /// </summary>
-        static S010001Row camelS010001Row;
+        static S010001Row _S010001Row;
         /// <summary>
-        /// Paired with camelS010001Row. It is null when the heir has no matching KSOZK11 row, and
+        /// Paired with _S010001Row. It is null when the heir has no matching KSOZK11 row, and
         /// then pattern 0 is used.
         /// </summary>
-        static KSOZK11Row camelKSOZK11Row;
+        static KSOZK11Row _KSOZK11Row;
 
         public PrintS01000(string id_, DataManager dm_)
             : base(id_, dm_)
@@ -178,60 +178,60 @@ namespace Hand.Fendevio.Sozok29
                 if (outrec_.Jyoken.個別判定要素 == "HANTEI")
                 {
                     outrec_.IsPrint = false;
-                    camelS010001Row = null;
-                    camelKSOZK11Row = null;
+                    _S010001Row = null;
+                    _KSOZK11Row = null;
 
                     // The bounds checks keep recno_ beyond the prepared rows from throwing. The
                     // rows then stay null and the pattern becomes 0.
                     if (DataRows[0].Length > recno_)
                     {
-                        camelS010001Row = (S010001Row)DataRows[0][recno_];
+                        _S010001Row = (S010001Row)DataRows[0][recno_];
                     }
 
                     if (DataRows[1].Length > recno_)
                     {
-                        camelKSOZK11Row = (KSOZK11Row)DataRows[1][recno_];
+                        _KSOZK11Row = (KSOZK11Row)DataRows[1][recno_];
                     }
 
-                    if (camelKSOZK11Row == null)
+                    if (_KSOZK11Row == null)
                     {
                         // Pattern 0 matches none of PATTERN1, PATTERN2, PATTERN3 or 個人番号, so all
                         // of those fields are hidden.
-                        camelPatternNum = 0;
+                        _PatternNum = 0;
                         return;
                     }
                     //被相続人が死亡(税理士無)　＋　＜咬下剤Ｑ＞税理士有の場合
-                    if (camelKSOZK11Row.C1001 == 0 && camelKSOZK11Row.C1011 == 0)
-                        camelPatternNum = 1;
+                    if (_KSOZK11Row.C1001 == 0 && _KSOZK11Row.C1011 == 0)
+                        _PatternNum = 1;
                     //被相続人が死亡(税理士有)　＋　＜咬下剤Ｑ＞税理士有の場合
-                    else if (camelKSOZK11Row.C1001 == 0 && camelKSOZK11Row.C1011 == 1)
-                        camelPatternNum = 2;
+                    else if (_KSOZK11Row.C1001 == 0 && _KSOZK11Row.C1011 == 1)
+                        _PatternNum = 2;
                     //それ以外のパターン
                     else
-                        camelPatternNum = 3;
+                        _PatternNum = 3;
 
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN1")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN2")
                 {
-                    outrec_.IsPrint = camelPatternNum == 2 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 2 ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN3")
                 {
                     // PATTERN3 covers both pattern 2 and pattern 3.
-                    outrec_.IsPrint = (camelPatternNum == 2 || camelPatternNum == 3) ? true : false;
+                    outrec_.IsPrint = (_PatternNum == 2 || _PatternNum == 3) ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "個人番号")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                     // ExHosei fields skip the next check. Other personal-number fields also need a
                     // non-empty C1100 and a password from CipherD.
                     if (outrec_.IsPrint && outrec_.Code != DrawCode.ExHosei)
                     {
-                        outrec_.IsPrint = (camelKSOZK11Row.C1100 != string.Empty && DataManager.CipherD.GetPassword() != string.Empty) ? true : false;
+                        outrec_.IsPrint = (_KSOZK11Row.C1100 != string.Empty && DataManager.CipherD.GetPassword() != string.Empty) ? true : false;
                     }
                 }
 
@@ -294,7 +294,7 @@ namespace Hand.Fendevio.Sozok29
 
                 // The fields below read the current heir's rows. If either row is missing, they
                 // keep whatever the earlier steps decided.
-                if (camelKSOZK11Row == null || camelS010001Row == null)
+                if (_KSOZK11Row == null || _S010001Row == null)
                     return;
 
                 switch (outrec_.FieldName.ToString())
@@ -305,7 +305,7 @@ namespace Hand.Fendevio.Sozok29
                     case "S01000_D_1_C3":       //死亡日+0
                         #region 
                         //生存配偶者を含む場合は[-]の[個人お知らせ]は表示しないようにする					
-                        outrec_.IsPrint = outrec_.IsPrint ? camelPatternNum == 3 ? ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2 : true : false;
+                        outrec_.IsPrint = outrec_.IsPrint ? _PatternNum == 3 ? ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2 : true : false;
                         #endregion
                         break;
                     case "KSOZK1_D_2_C1012":    //遺言書も情報
@@ -321,9 +321,9 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             //様式4「(7)提出先」のフィールドの値がnullの場合は印刷しない
-                            if (camelKSOZK11Row.C16 != string.Empty || camelKSOZK11Row.C17 != string.Empty)
+                            if (_KSOZK11Row.C16 != string.Empty || _KSOZK11Row.C17 != string.Empty)
                             {
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C16, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C17, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C16, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C17, 4, false);
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -336,7 +336,7 @@ namespace Hand.Fendevio.Sozok29
                         {
                             // Only the "〒" mark is printed here. The field is hidden when both
                             // parts of the foreign postal code are empty.
-                            if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                            if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
                             {
                                 outrec_.Text[0] = "〒";
                             }
@@ -351,11 +351,11 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             //外国住所_郵便番号のフィールドの値がnullの場合は印刷しない
-                            if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                            if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
                             {
-                                if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                                if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
 
-                                    outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C1015, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C1016, 4, false);
+                                    outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C1015, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C1016, 4, false);
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -367,7 +367,7 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             // The two address parts are joined with no separator.
-                            outrec_.Text[0] = camelKSOZK11Row.C1017 + camelKSOZK11Row.C1018;
+                            outrec_.Text[0] = _KSOZK11Row.C1017 + _KSOZK11Row.C1018;
                         }
                         break;
                     #endregion
@@ -377,7 +377,7 @@ namespace Hand.Fendevio.Sozok29
                         // variants keep their text.
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            outrec_.Text[0] = camelKSOZK11Row.C18 + camelKSOZK11Row.C19;
+                            outrec_.Text[0] = _KSOZK11Row.C18 + _KSOZK11Row.C19;
                         }
                         #endregion
                         break;
@@ -387,11 +387,11 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
                             //リストのC008判定→A004(同時に3項目全て)					
-                            if (camelKSOZK11Row.C20 != string.Empty || camelKSOZK11Row.C21 != string.Empty || camelKSOZK11Row.C22 != string.Empty)
+                            if (_KSOZK11Row.C20 != string.Empty || _KSOZK11Row.C21 != string.Empty || _KSOZK11Row.C22 != string.Empty)
                             {
-                                outrec_.Text[0] = "（" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C20, 6, true) + " - "
-                                    + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C21, 4, true) + " - "
-                                    + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C22, 4, true) + "）";
+                                outrec_.Text[0] = "（" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C20, 6, true) + " - "
+                                    + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C21, 4, true) + " - "
+                                    + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C22, 4, true) + "）";
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -405,15 +405,15 @@ namespace Hand.Fendevio.Sozok29
                             // If year, month and day are all 0, the field is hidden. A single zero
                             // part prints as two spaces, so year 5 with month 0 and day 0 gives
                             // "平成5年  月  日相続開始".
-                            if (camelKSOZK11Row.C1006 + camelKSOZK11Row.C1007 + camelKSOZK11Row.C1008 == 0)
+                            if (_KSOZK11Row.C1006 + _KSOZK11Row.C1007 + _KSOZK11Row.C1008 == 0)
                             {
                                 outrec_.IsPrint = false;
                             }
                             else
                                 outrec_.Text[0] = "平成"
-                                + (camelKSOZK11Row.C1006 == 0 ? "  " : camelKSOZK11Row.C1006.ToString()) + "年"
-                                + (camelKSOZK11Row.C1007 == 0 ? "  " : camelKSOZK11Row.C1007.ToString()) + "月"
-                                + (camelKSOZK11Row.C1008 == 0 ? "  " : camelKSOZK11Row.C1008.ToString()) + "日相続開始";
+                                + (_KSOZK11Row.C1006 == 0 ? "  " : _KSOZK11Row.C1006.ToString()) + "年"
+                                + (_KSOZK11Row.C1007 == 0 ? "  " : _KSOZK11Row.C1007.ToString()) + "月"
+                                + (_KSOZK11Row.C1008 == 0 ? "  " : _KSOZK11Row.C1008.ToString()) + "日相続開始";
                         }
                         #endregion
                         break;
@@ -423,7 +423,7 @@ namespace Hand.Fendevio.Sozok29
                         {
                             if (outrec_.IsPrint)
                             {
-                                outrec_.Text[0] = camelKSOZK11Row.C1013 + " " + camelKSOZK11Row.C1014+" 個人番号";
+                                outrec_.Text[0] = _KSOZK11Row.C1013 + " " + _KSOZK11Row.C1014+" 個人番号";
                                 // This runs only when the field is printed. The shared helper can
                                 // still change IsPrint for the current RepeatCount.
                                 PrintSozokuCommonCls.MyNumberPrintIsPrintSetting(this.ID, ref outrec_, base.RepeatCount);
@@ -434,10 +434,10 @@ namespace Hand.Fendevio.Sozok29
                     case "S01000_D_1_C204":
                         #region
                         //「延納名義財産負担税額」＝０（財産なし）
-                        if (camelS010001Row.C204 == 0)
+                        if (_S010001Row.C204 == 0)
                         {
                             // 連帯納付義務者を記載しない 
-                            if ((camelS010001Row.C1 <= 0 || isC39))
+                            if ((_S010001Row.C1 <= 0 || isC39))
                             {
                                 outrec_.IsPrint = false;
                                 break;
@@ -445,7 +445,7 @@ namespace Hand.Fendevio.Sozok29
                         }
                         // Otherwise the share text is computed from the C204 amount and the
                         // KKIHON_T_1_1_2 value.
-                        PrintSozokuCommonCls.AnbunWariai(ref outrec_, dm_, recno_, dm_["KKIHON_T_1_1_2"].I, camelS010001Row.C204);
+                        PrintSozokuCommonCls.AnbunWariai(ref outrec_, dm_, recno_, dm_["KKIHON_T_1_1_2"].I, _S010001Row.C204);
                         #endregion
                         break;
                     case "S01000_D_1_C511":
@@ -609,55 +609,55 @@ namespace Hand.Fendevio.Sozok29
                 if (outrec_.Jyoken.個別判定要素 == "HANTEI")
                 {
                     outrec_.IsPrint = false;
-                    camelS010001Row = null;
-                    camelKSOZK11Row = null;
+                    _S010001Row = null;
+                    _KSOZK11Row = null;
 
                     if (DataRows[0].Length > recno_)
                     {
-                        camelS010001Row = (S010001Row)DataRows[0][recno_];
+                        _S010001Row = (S010001Row)DataRows[0][recno_];
                     }
 
                     if (DataRows[1].Length > recno_)
                     {
-                        camelKSOZK11Row = (KSOZK11Row)DataRows[1][recno_];
+                        _KSOZK11Row = (KSOZK11Row)DataRows[1][recno_];
                     }
 
-                    if (camelKSOZK11Row == null)
+                    if (_KSOZK11Row == null)
                     {
-                        camelPatternNum = 0;
+                        _PatternNum = 0;
                         return;
                     }
                     //被相続人が死亡(税理士無)　＋　＜咬下剤Ｑ＞税理士有の場合
-                    if (camelKSOZK11Row.C1001 == 0 && camelKSOZK11Row.C1011 == 0)
-                        camelPatternNum = 1;
+                    if (_KSOZK11Row.C1001 == 0 && _KSOZK11Row.C1011 == 0)
+                        _PatternNum = 1;
                     //被相続人が死亡(税理士有)　＋　＜咬下剤Ｑ＞税理士有の場合
-                    else if (camelKSOZK11Row.C1001 == 0 && camelKSOZK11Row.C1011 == 1)
-                        camelPatternNum = 2;
+                    else if (_KSOZK11Row.C1001 == 0 && _KSOZK11Row.C1011 == 1)
+                        _PatternNum = 2;
                     //それ以外のパターン
                     else
-                        camelPatternNum = 3;
+                        _PatternNum = 3;
 
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN1")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN2")
                 {
-                    outrec_.IsPrint = camelPatternNum == 2 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 2 ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN3")
                 {
-                    outrec_.IsPrint = (camelPatternNum == 2 || camelPatternNum == 3) ? true : false;
+                    outrec_.IsPrint = (_PatternNum == 2 || _PatternNum == 3) ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "個人番号")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                     if (outrec_.IsPrint && outrec_.Code != DrawCode.ExHosei)
                     {
                         // On continuation pages, the personal number also requires the
                         // IsS01000_T_P_2_1 setting.
-                        outrec_.IsPrint = (camelKSOZK11Row.C1100 != string.Empty && DataManager.CipherD.GetPassword() != string.Empty && ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1) ? true : false;
+                        outrec_.IsPrint = (_KSOZK11Row.C1100 != string.Empty && DataManager.CipherD.GetPassword() != string.Empty && ConfigManager.GetInstance().Setting.SozokSetting.IsS01000_T_P_2_1) ? true : false;
                     }
                 }
 
@@ -672,7 +672,7 @@ namespace Hand.Fendevio.Sozok29
 
                 // The same guard as on the first page. Tax-accountant fields and the C11
                 // death-date field have no special handling here.
-                if (camelKSOZK11Row == null || camelS010001Row == null)
+                if (_KSOZK11Row == null || _S010001Row == null)
                     return;
 
                 switch (outrec_.FieldName.ToString())
@@ -681,7 +681,7 @@ namespace Hand.Fendevio.Sozok29
                     case "S01000_D_1_C3":
                         #region 
                         //生存配偶者を含む場合は[-]の[個人お知らせ]は表示しないようにする					
-                        outrec_.IsPrint = outrec_.IsPrint ? camelPatternNum == 3 ? ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2 : true : false;
+                        outrec_.IsPrint = outrec_.IsPrint ? _PatternNum == 3 ? ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2 : true : false;
                         #endregion
                         break;
                     case "KSOZK1_D_2_C1012":    //遺言書も情報
@@ -694,7 +694,7 @@ namespace Hand.Fendevio.Sozok29
                         #region
                         S010001Row row = null;
                         // The row is read from DataRows by recno_ rather than from
-                        // camelS010001Row. Both refer to the same record after HANTEI.
+                        // _S010001Row. Both refer to the same record after HANTEI.
                         row = (S010001Row)DataRows[0][recno_];
                         //「延納名義財産負担税額」＝０（財産なし）
                         if (row.C204 == 0)
@@ -717,9 +717,9 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             //様式4「(7)提出先」のフィールドの値がnullの場合は印刷しない
-                            if (camelKSOZK11Row.C16 != string.Empty || camelKSOZK11Row.C17 != string.Empty)
+                            if (_KSOZK11Row.C16 != string.Empty || _KSOZK11Row.C17 != string.Empty)
                             {
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C16, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C17, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C16, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C17, 4, false);
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -730,7 +730,7 @@ namespace Hand.Fendevio.Sozok29
                         #region 
                         if (outrec_.IsPrint)
                         {
-                            if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                            if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
                             {
                                 outrec_.Text[0] = "〒";
                             }
@@ -745,11 +745,11 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             //外国住所_郵便番号のフィールドの値がnullの場合は印刷しない
-                            if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                            if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
                             {
-                                if (camelKSOZK11Row.C1015 != string.Empty || camelKSOZK11Row.C1016 != string.Empty)
+                                if (_KSOZK11Row.C1015 != string.Empty || _KSOZK11Row.C1016 != string.Empty)
 
-                                    outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C1015, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C1016, 4, false);
+                                    outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C1015, 3, false) + "－" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C1016, 4, false);
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -760,7 +760,7 @@ namespace Hand.Fendevio.Sozok29
                         #region
                         if (outrec_.IsPrint)
                         {
-                            outrec_.Text[0] = camelKSOZK11Row.C1017 + camelKSOZK11Row.C1018;
+                            outrec_.Text[0] = _KSOZK11Row.C1017 + _KSOZK11Row.C1018;
                         }
                         break;
                     #endregion
@@ -768,7 +768,7 @@ namespace Hand.Fendevio.Sozok29
                         #region 
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            outrec_.Text[0] = camelKSOZK11Row.C18 + camelKSOZK11Row.C19;
+                            outrec_.Text[0] = _KSOZK11Row.C18 + _KSOZK11Row.C19;
                         }
                         #endregion
                         break;
@@ -778,11 +778,11 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
                             //リストのC008判定→A004(同時に3項目全て)					
-                            if (camelKSOZK11Row.C20 != string.Empty || camelKSOZK11Row.C21 != string.Empty || camelKSOZK11Row.C22 != string.Empty)
+                            if (_KSOZK11Row.C20 != string.Empty || _KSOZK11Row.C21 != string.Empty || _KSOZK11Row.C22 != string.Empty)
                             {
-                                outrec_.Text[0] = "（" + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C20, 6, true) + " - "
-                                    + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C21, 4, true) + " - "
-                                    + PrintSozokuCommonCls.PattingMoji(camelKSOZK11Row.C22, 4, true) + "）";
+                                outrec_.Text[0] = "（" + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C20, 6, true) + " - "
+                                    + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C21, 4, true) + " - "
+                                    + PrintSozokuCommonCls.PattingMoji(_KSOZK11Row.C22, 4, true) + "）";
                             }
                             else
                                 outrec_.IsPrint = false;
@@ -793,15 +793,15 @@ namespace Hand.Fendevio.Sozok29
                         #region 
                         if (outrec_.Jyoken.個別判定要素 == "PATTERN1" && outrec_.IsPrint)
                         {
-                            if (camelKSOZK11Row.C1006 + camelKSOZK11Row.C1007 + camelKSOZK11Row.C1008 == 0)
+                            if (_KSOZK11Row.C1006 + _KSOZK11Row.C1007 + _KSOZK11Row.C1008 == 0)
                             {
                                 outrec_.IsPrint = false;
                             }
                             else
                                 outrec_.Text[0] = "平成"
-                                + (camelKSOZK11Row.C1006 == 0 ? "  " : camelKSOZK11Row.C1006.ToString()) + "年"
-                                + (camelKSOZK11Row.C1007 == 0 ? "  " : camelKSOZK11Row.C1007.ToString()) + "月"
-                                + (camelKSOZK11Row.C1008 == 0 ? "  " : camelKSOZK11Row.C1008.ToString()) + "日相続開始";
+                                + (_KSOZK11Row.C1006 == 0 ? "  " : _KSOZK11Row.C1006.ToString()) + "年"
+                                + (_KSOZK11Row.C1007 == 0 ? "  " : _KSOZK11Row.C1007.ToString()) + "月"
+                                + (_KSOZK11Row.C1008 == 0 ? "  " : _KSOZK11Row.C1008.ToString()) + "日相続開始";
                         }
                         #endregion
                         break;
@@ -811,7 +811,7 @@ namespace Hand.Fendevio.Sozok29
                         {
                             if (outrec_.IsPrint)
                             {
-                                outrec_.Text[0] = camelKSOZK11Row.C1013 + " " + camelKSOZK11Row.C1014 + " 個人番号";
+                                outrec_.Text[0] = _KSOZK11Row.C1013 + " " + _KSOZK11Row.C1014 + " 個人番号";
                                 PrintSozokuCommonCls.MyNumberPrintIsPrintSetting(this.ID, ref outrec_, this.RepeatCount);
                             }
                             else

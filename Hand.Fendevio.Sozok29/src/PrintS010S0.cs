@@ -22,8 +22,8 @@ namespace Hand.Fendevio.Sozok29
         /// HANTEI must therefore be evaluated before the other fields of the same record, or they
         /// see the previous record's rows.
         /// </summary>
-        static DB.S010S01Row camelS010S01Row;
-        static DB.KSOZK11Row camelKSOZK11Row;
+        static DB.S010S01Row _S010S01Row;
+        static DB.KSOZK11Row _KSOZK11Row;
         public PrintS010S0(string id_, Lambda.DataManager dm_)
             : base(id_,dm_)
         {
@@ -136,71 +136,71 @@ namespace Hand.Fendevio.Sozok29
             {
                 #region 対象行の抽出
                 // HANTEI itself never prints. It loads the record's rows into the shared statics
-                // and sets camelPatternNum. Pattern 0 means no KSOZK11 row. Pattern 1 means C1001
+                // and sets _PatternNum. Pattern 0 means no KSOZK11 row. Pattern 1 means C1001
                 // and C1011 are both 0. Pattern 2 means C1001 is 0 and C1011 is 1. Pattern 3
                 // covers everything else.
                 if (outrec_.Jyoken.個別判定要素 == "HANTEI")
                 {
                     outrec_.IsPrint = false;
-                    PrintS010S0.camelS010S01Row = null;
-                    PrintS010S0.camelKSOZK11Row = null;
+                    PrintS010S0._S010S01Row = null;
+                    PrintS010S0._KSOZK11Row = null;
                     // The bounds checks leave a row null when the record number is past its array.
                     // Slot 1 on this page has at most one entry.
                     if (DataRows[0].Length > recno_)
                     {
-                        PrintS010S0.camelS010S01Row = (DB.S010S01Row)DataRows[0][recno_];
+                        PrintS010S0._S010S01Row = (DB.S010S01Row)DataRows[0][recno_];
                     }
                     if (DataRows[1].Length > recno_)
                     {
-                        PrintS010S0.camelKSOZK11Row = (DB.KSOZK11Row)DataRows[1][recno_];
+                        PrintS010S0._KSOZK11Row = (DB.KSOZK11Row)DataRows[1][recno_];
                     }
                     //何も取れなかった場合はそのまま抜ける
-                    if (PrintS010S0.camelKSOZK11Row == null)
+                    if (PrintS010S0._KSOZK11Row == null)
                     {
-                        camelPatternNum= 0;
+                        _PatternNum= 0;
                         return;
                     }
                     //年金、死亡保険金、死亡退職金すべてなし
-                    else if (PrintS010S0.camelKSOZK11Row.C1001== 0 && PrintS010S0.camelKSOZK11Row.C1011== 0)
+                    else if (PrintS010S0._KSOZK11Row.C1001== 0 && PrintS010S0._KSOZK11Row.C1011== 0)
                     {
-                        camelPatternNum = 1;
+                        _PatternNum = 1;
                     }
                     //年金、死亡保険金、死亡退職金すべてなし以外で、相続税の申告要否判定パターン　３または４
-                    else if (PrintS010S0.camelKSOZK11Row.C1001 == 0 && PrintS010S0.camelKSOZK11Row.C1011== 1)
+                    else if (PrintS010S0._KSOZK11Row.C1001 == 0 && PrintS010S0._KSOZK11Row.C1011== 1)
                     {
-                        camelPatternNum = 2;
+                        _PatternNum = 2;
 
                     }
                     //相続税の申告要否判定パターン　１または２
                     else
                     {
-                        camelPatternNum = 3;
+                        _PatternNum = 3;
                     }
                 }
                 // 判定文書（パターン１）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN1")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                 }
                 // 判定文書（パターン２）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN2")
                 {
-                    outrec_.IsPrint = camelPatternNum == 2 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 2 ? true : false;
                 }
                 // 判定文書（パターン３４）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN3")
                 {
                     // The PATTERN3 wording prints for both pattern 2 and pattern 3.
-                    outrec_.IsPrint = (camelPatternNum == 2 || camelPatternNum == 3) ? true : false;
+                    outrec_.IsPrint = (_PatternNum == 2 || _PatternNum == 3) ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "個人番号")
                 {
                     // The ID block prints only in pattern 1. Unless the field is drawn masked, it
                     // also needs a stored ID (C1100) and a non-empty password from CipherD.
-                    outrec_.IsPrint = (camelPatternNum == 1 ? true : false);
+                    outrec_.IsPrint = (_PatternNum == 1 ? true : false);
                     //マスクされてる場合は個人番号取得
                     if (outrec_.IsPrint && outrec_.Code != DrawCode.Mask)
-                        outrec_.IsPrint = (PrintS010S0.camelKSOZK11Row.C1100 != String.Empty && base.DataManager.CipherD.GetPassword() != String.Empty) ? true : false;
+                        outrec_.IsPrint = (PrintS010S0._KSOZK11Row.C1100 != String.Empty && base.DataManager.CipherD.GetPassword() != String.Empty) ? true : false;
                 }
                 #endregion
 
@@ -239,7 +239,7 @@ namespace Hand.Fendevio.Sozok29
                 }
 
                 //対応するデータがない場合				
-                if ((camelKSOZK11Row == null || camelS010S01Row == null) && recno_ > 0
+                if ((_KSOZK11Row == null || _S010S01Row == null) && recno_ > 0
                     )
                 {
                     return;
@@ -253,7 +253,7 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C11":               //被相続人氏名
                         // For pattern 3, the deceased's name prints only when IsTP1_1_2 is on. It
                         // is never switched on if it was already hidden.
-                        outrec_.IsPrint = outrec_.IsPrint && ((camelPatternNum != 3) ? true : ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2);
+                        outrec_.IsPrint = outrec_.IsPrint && ((_PatternNum != 3) ? true : ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2);
                         break;
                     case "KSOZK1_D_2_C1012":             //個人番号
                     case "KSOZK1_D_2_C1014":             //個人番号
@@ -307,13 +307,13 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C16":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C16 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C17 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C16 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C17 != String.Empty)
                             {
                                 // Postcode printed as a 3-digit and a 4-digit part joined by a
                                 // full-width dash. It is hidden only when both parts are empty.
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C16, 3, false) + "－"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C17, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C16, 3, false) + "－"
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C17, 4, false);
                             }
                             else
                             {
@@ -324,8 +324,8 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1015":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C1015 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C1016 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C1015 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C1016 != String.Empty)
                             {
                                 // Prints the postcode mark when either part of the postcode
                                 // exists.
@@ -340,11 +340,11 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1016":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C1015 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C1016 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C1015 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C1016 != String.Empty)
                             {
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C1015, 3, false) + "－"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C1016, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C1015, 3, false) + "－"
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C1016, 4, false);
                             }
                             else
                             {
@@ -356,29 +356,29 @@ namespace Hand.Fendevio.Sozok29
                         if (outrec_.IsPrint)
                         {
                             // Both address parts are joined without a separator.
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C1017 + PrintS010S0.camelKSOZK11Row.C1018;
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C1017 + PrintS010S0._KSOZK11Row.C1018;
                         }
                         break;
                     case "KSOZK1_D_2_C18":
                         // The name text is replaced only in the pattern 1 wording.
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C18 + PrintS010S0.camelKSOZK11Row.C19;
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C18 + PrintS010S0._KSOZK11Row.C19;
                         }
                         break;
                     case "KSOZK1_D_2_C20":
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C20 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C21 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C22 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C20 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C21 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C22 != String.Empty)
                             {
                                 // Phone printed as (part1 - part2 - part3) with widths 6, 4 and 4.
                                 // It is hidden only when all three are empty.
                                 outrec_.Text[0] = "（"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C20, 6, true) + " - "
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C21, 4, true) + " - "
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C22, 4, true)
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C20, 6, true) + " - "
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C21, 4, true) + " - "
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C22, 4, true)
                                                 + "）";
                             }
                             else
@@ -392,16 +392,16 @@ namespace Hand.Fendevio.Sozok29
                         {
                             // Hidden only when year, month and day are all 0. A zero part prints
                             // as two spaces. For example, 5/0/3 gives 平成5年  月3日相続開始.
-                            if ((PrintS010S0.camelKSOZK11Row.C1006 + PrintS010S0.camelKSOZK11Row.C1007 + PrintS010S0.camelKSOZK11Row.C1008) == 0)
+                            if ((PrintS010S0._KSOZK11Row.C1006 + PrintS010S0._KSOZK11Row.C1007 + PrintS010S0._KSOZK11Row.C1008) == 0)
                             {
                                 outrec_.IsPrint = false;
                             }
                             else
                             {
                                 outrec_.Text[0] = "平成"
-                                                + (PrintS010S0.camelKSOZK11Row.C1006 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1006.ToString()) + "年"
-                                                + (PrintS010S0.camelKSOZK11Row.C1007 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1007.ToString()) +"月"
-                                                + (PrintS010S0.camelKSOZK11Row.C1008 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1008.ToString()) + "日相続開始";
+                                                + (PrintS010S0._KSOZK11Row.C1006 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1006.ToString()) + "年"
+                                                + (PrintS010S0._KSOZK11Row.C1007 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1007.ToString()) +"月"
+                                                + (PrintS010S0._KSOZK11Row.C1008 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1008.ToString()) + "日相続開始";
                             }
                         }
                         break;
@@ -410,7 +410,7 @@ namespace Hand.Fendevio.Sozok29
                         {
                             // Joins both name parts before the 個人番号 label, then applies the shared
                             // ID print setting.
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C1013 + " " + PrintS010S0.camelKSOZK11Row.C1014 + " 個人番号";
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C1013 + " " + PrintS010S0._KSOZK11Row.C1014 + " 個人番号";
                             PrintSozokuCommonCls.MyNumberPrintIsPrintSetting(base.ID, ref outrec_, base.RepeatCount);
                         }
                         break;
@@ -625,60 +625,60 @@ namespace Hand.Fendevio.Sozok29
                 if (outrec_.Jyoken.個別判定要素 == "HANTEI")
                 {
                     outrec_.IsPrint = false;
-                    PrintS010S0.camelS010S01Row = null;
-                    PrintS010S0.camelKSOZK11Row = null;
+                    PrintS010S0._S010S01Row = null;
+                    PrintS010S0._KSOZK11Row = null;
                     if (DataRows[0].Length > recno_)
                     {
-                        PrintS010S0.camelS010S01Row = (DB.S010S01Row)DataRows[0][recno_];
+                        PrintS010S0._S010S01Row = (DB.S010S01Row)DataRows[0][recno_];
                     }
                     if (DataRows[1].Length > recno_)
                     {
-                        PrintS010S0.camelKSOZK11Row = (DB.KSOZK11Row)DataRows[1][recno_];
+                        PrintS010S0._KSOZK11Row = (DB.KSOZK11Row)DataRows[1][recno_];
                     }
                     //何も取れなかった場合はそのまま抜ける
-                    if (PrintS010S0.camelKSOZK11Row == null)
+                    if (PrintS010S0._KSOZK11Row == null)
                     {
-                        camelPatternNum= 0;
+                        _PatternNum= 0;
                         return;
                     }
                     //年金、死亡保険金、死亡退職金すべてなし
-                    else if (PrintS010S0.camelKSOZK11Row.C1001== 0 && PrintS010S0.camelKSOZK11Row.C1011== 0)
+                    else if (PrintS010S0._KSOZK11Row.C1001== 0 && PrintS010S0._KSOZK11Row.C1011== 0)
                     {
-                        camelPatternNum= 1;
+                        _PatternNum= 1;
                     }
                     //年金、死亡保険金、死亡退職金すべてなし以外で、相続税の申告要否判定パターン　３または４
-                    else if (PrintS010S0.camelKSOZK11Row.C1001 == 0 && PrintS010S0.camelKSOZK11Row.C1011== 1)
+                    else if (PrintS010S0._KSOZK11Row.C1001 == 0 && PrintS010S0._KSOZK11Row.C1011== 1)
                     {
-                        camelPatternNum= 2;
+                        _PatternNum= 2;
 
                     }
                     //相続税の申告要否判定パターン　１または２
                     else
                     {
-                        camelPatternNum= 3;
+                        _PatternNum= 3;
                     }
                 }
                 // 判定文書（パターン１）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN1")
                 {
-                    outrec_.IsPrint = camelPatternNum == 1 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 1 ? true : false;
                 }
                 // 判定文書（パターン２）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN2")
                 {
-                    outrec_.IsPrint = camelPatternNum == 2 ? true : false;
+                    outrec_.IsPrint = _PatternNum == 2 ? true : false;
                 }
                 // 判定文書（パターン３４）
                 else if (outrec_.Jyoken.個別判定要素 == "PATTERN3")
                 {
-                    outrec_.IsPrint = (camelPatternNum == 2 || camelPatternNum == 3) ? true : false;
+                    outrec_.IsPrint = (_PatternNum == 2 || _PatternNum == 3) ? true : false;
                 }
                 else if (outrec_.Jyoken.個別判定要素 == "個人番号")
                 {
-                    outrec_.IsPrint = (camelPatternNum == 1 ? true : false);
+                    outrec_.IsPrint = (_PatternNum == 1 ? true : false);
                     //マスクされてる場合は個人番号取得
                     if (outrec_.IsPrint && outrec_.Code != DrawCode.Mask)
-                        outrec_.IsPrint = (PrintS010S0.camelKSOZK11Row.C1100 != String.Empty && base.DataManager.CipherD.GetPassword() != String.Empty) ? true : false;
+                        outrec_.IsPrint = (PrintS010S0._KSOZK11Row.C1100 != String.Empty && base.DataManager.CipherD.GetPassword() != String.Empty) ? true : false;
                 }
                 #endregion
 
@@ -696,7 +696,7 @@ namespace Hand.Fendevio.Sozok29
                 #endregion
 
                 //対応するデータがない場合
-                if (PrintS010S0.camelKSOZK11Row == null || PrintS010S0.camelS010S01Row == null)
+                if (PrintS010S0._KSOZK11Row == null || PrintS010S0._S010S01Row == null)
                 {
                     return;
                 }
@@ -709,7 +709,7 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C10":               //被相続人氏名
                     // On this page, the kana name is controlled in place of C11.
                     case "S010S0_D_1_C3":                //被相続人氏名（カナ）
-                        outrec_.IsPrint = outrec_.IsPrint && ((camelPatternNum != 3) ? true : ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2);
+                        outrec_.IsPrint = outrec_.IsPrint && ((_PatternNum != 3) ? true : ConfigManager.GetInstance().Setting.SozokSetting.IsTP1_1_2);
                         break;
                     case "KSOZK1_D_2_C1012":             //個人番号
                     case "KSOZK1_D_2_C1014":             //個人番号
@@ -740,13 +740,13 @@ namespace Hand.Fendevio.Sozok29
                                 case "S010S0_D_1_C204":
                                     // Reads the ratio from the shared static row. That row was
                                     // loaded by HANTEI for this record.
-                                    num = PrintS010S0.camelS010S01Row.C204;
+                                    num = PrintS010S0._S010S01Row.C204;
                                     break;
                                 case "S010S0_D_1_C1204":
-                                    num = PrintS010S0.camelS010S01Row.C1204;
+                                    num = PrintS010S0._S010S01Row.C1204;
                                     break;
                                 case "S010S0_D_1_C2204":
-                                    num = PrintS010S0.camelS010S01Row.C2204;
+                                    num = PrintS010S0._S010S01Row.C2204;
                                     break;
                             }
                             //案分合計を求める
@@ -757,11 +757,11 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C16":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C16 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C17 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C16 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C17 != String.Empty)
                             {
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C16, 3, false) + "－"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C17, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C16, 3, false) + "－"
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C17, 4, false);
                             }
                             else
                             {
@@ -772,8 +772,8 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1015":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C1015 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C1016 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C1015 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C1016 != String.Empty)
                             {
                                 outrec_.Text[0] = "〒";
                             }
@@ -786,11 +786,11 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1016":
                         if (outrec_.IsPrint)
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C1015 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C1016 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C1015 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C1016 != String.Empty)
                             {
-                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C1015, 3, false) + "－"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C1016, 4, false);
+                                outrec_.Text[0] = PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C1015, 3, false) + "－"
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C1016, 4, false);
                             }
                             else
                             {
@@ -801,26 +801,26 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1017":
                         if (outrec_.IsPrint)
                         {
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C1017 + PrintS010S0.camelKSOZK11Row.C1018;
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C1017 + PrintS010S0._KSOZK11Row.C1018;
                         }
                         break;
                     case "KSOZK1_D_2_C18":
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C18 + PrintS010S0.camelKSOZK11Row.C19;
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C18 + PrintS010S0._KSOZK11Row.C19;
                         }
                         break;
                     case "KSOZK1_D_2_C20":
                         if (outrec_.IsPrint && outrec_.Jyoken.個別判定要素 == "PATTERN1")
                         {
-                            if (PrintS010S0.camelKSOZK11Row.C20 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C21 != String.Empty
-                                || PrintS010S0.camelKSOZK11Row.C22 != String.Empty)
+                            if (PrintS010S0._KSOZK11Row.C20 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C21 != String.Empty
+                                || PrintS010S0._KSOZK11Row.C22 != String.Empty)
                             {
                                 outrec_.Text[0] = "（"
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C20, 6, true) + " - "
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C21, 4, true) + " - "
-                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0.camelKSOZK11Row.C22, 4, true)
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C20, 6, true) + " - "
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C21, 4, true) + " - "
+                                                + PrintSozokuCommonCls.PattingMoji(PrintS010S0._KSOZK11Row.C22, 4, true)
                                                 + "）";
                             }
                             else
@@ -832,23 +832,23 @@ namespace Hand.Fendevio.Sozok29
                     case "KSOZK1_D_2_C1006":
                         if (outrec_.Jyoken.個別判定要素 == "PATTERN1" && outrec_.IsPrint)
                         {
-                            if ((PrintS010S0.camelKSOZK11Row.C1006 + PrintS010S0.camelKSOZK11Row.C1007 + PrintS010S0.camelKSOZK11Row.C1008) == 0)
+                            if ((PrintS010S0._KSOZK11Row.C1006 + PrintS010S0._KSOZK11Row.C1007 + PrintS010S0._KSOZK11Row.C1008) == 0)
                             {
                                 outrec_.IsPrint = false;
                             }
                             else
                             {
                                 outrec_.Text[0] = "平成"
-                                                + (PrintS010S0.camelKSOZK11Row.C1006 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1006.ToString()) + "年"
-                                                + (PrintS010S0.camelKSOZK11Row.C1007 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1007.ToString()) + "月"
-                                                + (PrintS010S0.camelKSOZK11Row.C1008 == 0 ? "  " : PrintS010S0.camelKSOZK11Row.C1008.ToString()) + "日相続開始";
+                                                + (PrintS010S0._KSOZK11Row.C1006 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1006.ToString()) + "年"
+                                                + (PrintS010S0._KSOZK11Row.C1007 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1007.ToString()) + "月"
+                                                + (PrintS010S0._KSOZK11Row.C1008 == 0 ? "  " : PrintS010S0._KSOZK11Row.C1008.ToString()) + "日相続開始";
                             }
                         }
                         break;
                     case "KSOZK1_D_2_C1013":
                         if (outrec_.Jyoken.個別判定要素 == "個人番号" && outrec_.IsPrint)
                         {
-                            outrec_.Text[0] = PrintS010S0.camelKSOZK11Row.C1013 + " " + PrintS010S0.camelKSOZK11Row.C1014 + " 個人番号";
+                            outrec_.Text[0] = PrintS010S0._KSOZK11Row.C1013 + " " + PrintS010S0._KSOZK11Row.C1014 + " 個人番号";
                             PrintSozokuCommonCls.MyNumberPrintIsPrintSetting(base.ID, ref outrec_, base.RepeatCount);
                         }
                         break;

@@ -21,9 +21,9 @@ namespace Hand.Fendevio.Sozok29 {
 		private enum MaxPageID { PAGE_S082002 = 7, PAGE_S082003 = 3 }
         private enum NoteType { Output = 2, Printable = 4 }
 
-        private DataTable camelDataTableS082001;
-        private DataTable camelDataTableS082002;
-        private DataTable camelDataTableS082003;
+        private DataTable _DataTableS082001;
+        private DataTable _DataTableS082002;
+        private DataTable _DataTableS082003;
 
         /// <summary>
         /// 初期処理
@@ -40,12 +40,12 @@ namespace Hand.Fendevio.Sozok29 {
         protected override void MakeDataTable() {
             try {
                 //プリントデータの作成は、dataTableData　ではなく、t　から行う
-                this.camelDataTableS082001 = this.DataManager.T.Tables["S082001"].Copy();
-                this.camelDataTableS082001.Rows.Clear();
-                this.camelDataTableS082002 = this.DataManager.T.Tables["S082002"].Copy();
-                this.camelDataTableS082002.Rows.Clear();
-                this.camelDataTableS082003 = this.DataManager.T.Tables["S082003"].Copy();
-                this.camelDataTableS082003.Rows.Clear();
+                this._DataTableS082001 = this.DataManager.T.Tables["S082001"].Copy();
+                this._DataTableS082001.Rows.Clear();
+                this._DataTableS082002 = this.DataManager.T.Tables["S082002"].Copy();
+                this._DataTableS082002.Rows.Clear();
+                this._DataTableS082003 = this.DataManager.T.Tables["S082003"].Copy();
+                this._DataTableS082003.Rows.Clear();
             }
             catch (Exception) { }
         }
@@ -150,7 +150,7 @@ namespace Hand.Fendevio.Sozok29 {
                 // Every new page slot gets a fresh row holding C12, so pages without flags still
                 // carry that value.
                 for (repeat = recCount; repeat < dc_.DataRows[DBID_].Length; repeat++) {
-                    dc_.DataRows[DBID_][repeat] = this.camelDataTableS082001.NewRow();
+                    dc_.DataRows[DBID_][repeat] = this._DataTableS082001.NewRow();
                     dc_.DataRows[DBID_][repeat]["C12"] = S082001Row_.C12;
                 }
 
@@ -195,10 +195,10 @@ namespace Hand.Fendevio.Sozok29 {
                 for (repeat = recCount; repeat < dc_.DataRows[DBID_].Length; repeat++) {
                     // Index 1 takes S082002 rows and every other index takes S082003, so the
                     // blanks match the columns of the table being filled.
-                    dc_.DataRows[DBID_][repeat] = (DBID_ == 1) ? (DataRow)this.camelDataTableS082002.NewRow()
-                                                              : (DataRow)this.camelDataTableS082003.NewRow();
-                    dc_.DataRows[DBID_][repeat].ItemArray = (DBID_ == 1) ? (object[])this.camelDataTableS082002.NewRow().ItemArray.Clone()
-                                                                         : (object[])this.camelDataTableS082003.NewRow().ItemArray.Clone();
+                    dc_.DataRows[DBID_][repeat] = (DBID_ == 1) ? (DataRow)this._DataTableS082002.NewRow()
+                                                              : (DataRow)this._DataTableS082003.NewRow();
+                    dc_.DataRows[DBID_][repeat].ItemArray = (DBID_ == 1) ? (object[])this._DataTableS082002.NewRow().ItemArray.Clone()
+                                                                         : (object[])this._DataTableS082003.NewRow().ItemArray.Clone();
                 }
 
                 // Actual rows overwrite the blank slots from the block start onward. Slots beyond

@@ -25,15 +25,15 @@ namespace Hand.Fendevio.Sozok29
 		/// <summary>
 		/// S082S01
 		/// </summary>
-		private DataTable camelDataTableS082S01;
+		private DataTable _DataTableS082S01;
         /// <summary>
         /// S082S02
         /// </summary>
-        private DataTable camelDataTableS082S02;
+        private DataTable _DataTableS082S02;
         /// <summary>
         /// S082002
         /// </summary>
-        private DataTable camelDataTableS082002;
+        private DataTable _DataTableS082002;
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
@@ -56,12 +56,12 @@ namespace Hand.Fendevio.Sozok29
 			{
                 // Copy keeps the schema of each source table, and clearing the rows leaves empty
                 // tables whose NewRow gives blank rows with the right columns for padding pages.
-                this.camelDataTableS082S01 = this.DataManager.T.Tables["S082S01"].Copy();
-				this.camelDataTableS082S01.Rows.Clear();
-                this.camelDataTableS082002 = this.DataManager.T.Tables["S082002"].Copy();
-                this.camelDataTableS082002.Rows.Clear();
-                this.camelDataTableS082S02 = this.DataManager.T.Tables["S082S02"].Copy();
-                this.camelDataTableS082S02.Rows.Clear();
+                this._DataTableS082S01 = this.DataManager.T.Tables["S082S01"].Copy();
+				this._DataTableS082S01.Rows.Clear();
+                this._DataTableS082002 = this.DataManager.T.Tables["S082002"].Copy();
+                this._DataTableS082002.Rows.Clear();
+                this._DataTableS082S02 = this.DataManager.T.Tables["S082S02"].Copy();
+                this._DataTableS082S02.Rows.Clear();
             }
 			catch
 			{
@@ -199,7 +199,7 @@ namespace Hand.Fendevio.Sozok29
                 {
                     // Every page of the heir starts as a blank row that carries C12, so
                     // continuation pages still show that value.
-                    dc_.DataRows[DBID_][i] = this.camelDataTableS082S01.NewRow();
+                    dc_.DataRows[DBID_][i] = this._DataTableS082S01.NewRow();
                     dc_.DataRows[DBID_][i]["C12"] = S082S01Row_.C12;
                 }
                 dc_.DataRows[DBID_][basePoint].ItemArray = (object[])S082S01Row_.ItemArray.Clone();
@@ -259,8 +259,8 @@ namespace Hand.Fendevio.Sozok29
                 for (int i = basePoint; i < dc_.DataRows[DBID_].Length; i++)
                 {
                     //遺産目録と相続財産目録で別のデータテーブルから出力するのでここで正しく分ける
-                    dc_.DataRows[DBID_][i] = (DBID_ == 1) ? this.camelDataTableS082S02.NewRow() : this.camelDataTableS082002.NewRow();
-                    dc_.DataRows[DBID_][i].ItemArray = (DBID_ == 1) ? (object[])this.camelDataTableS082S02.NewRow().ItemArray.Clone() : (object[])this.camelDataTableS082002.NewRow().ItemArray.Clone();
+                    dc_.DataRows[DBID_][i] = (DBID_ == 1) ? this._DataTableS082S02.NewRow() : this._DataTableS082002.NewRow();
+                    dc_.DataRows[DBID_][i].ItemArray = (DBID_ == 1) ? (object[])this._DataTableS082S02.NewRow().ItemArray.Clone() : (object[])this._DataTableS082002.NewRow().ItemArray.Clone();
 
                 }
                 for (int i = 0; i < MaxPage_ * PageMeisai_; i++)

@@ -24,9 +24,9 @@ namespace Hand.Fendevio.Sozok29
         /// These are empty copies of the source tables' schemas. They are used only to create blank
         /// padding and page rows with matching columns.
         /// </summary>
-        private DataTable camelDataTableS085001;
-        private DataTable camelDataTableS085002;
-        private DataTable camelDataTableS085003;
+        private DataTable _DataTableS085001;
+        private DataTable _DataTableS085002;
+        private DataTable _DataTableS085003;
 
         /// <summary>
         /// コンストラクタ
@@ -49,14 +49,14 @@ namespace Hand.Fendevio.Sozok29
             // the later NewRow calls.
             try
             {
-                camelDataTableS085001 = this.DataManager.T.Tables["S085001"].Copy();
-                camelDataTableS085001.Rows.Clear();
+                _DataTableS085001 = this.DataManager.T.Tables["S085001"].Copy();
+                _DataTableS085001.Rows.Clear();
 
-                camelDataTableS085002 = this.DataManager.T.Tables["S085002"].Copy();
-                camelDataTableS085002.Rows.Clear();
+                _DataTableS085002 = this.DataManager.T.Tables["S085002"].Copy();
+                _DataTableS085002.Rows.Clear();
 
-                camelDataTableS085003 = this.DataManager.T.Tables["S085003"].Copy();
-                camelDataTableS085003.Rows.Clear();
+                _DataTableS085003 = this.DataManager.T.Tables["S085003"].Copy();
+                _DataTableS085003.Rows.Clear();
             }
             catch { }
         }
@@ -188,7 +188,7 @@ namespace Hand.Fendevio.Sozok29
 
                 for (int intloop = iStart; intloop < dc_.DataRows[DBID_].Length; intloop++)
                 {
-                    dc_.DataRows[DBID_][intloop] = camelDataTableS085001.NewRow();
+                    dc_.DataRows[DBID_][intloop] = _DataTableS085001.NewRow();
                     //氏名ページの描画に関係するフィールドだけ取得
                     dc_.DataRows[DBID_][intloop]["C12"] = S085001Row_.C12;
                 }
@@ -250,8 +250,8 @@ namespace Hand.Fendevio.Sozok29
                 {
                     // Every slot is first filled with a blank row of the matching schema. Unused
                     // slots then print as empty lines.
-                    dc_.DataRows[DBID_][intloop] = DBID_ == 1 ? camelDataTableS085002.NewRow() : camelDataTableS085003.NewRow();
-                    dc_.DataRows[DBID_][intloop].ItemArray = DBID_ == 1 ? (object[])camelDataTableS085002.NewRow().ItemArray.Clone() : (object[])camelDataTableS085003.NewRow().ItemArray.Clone();
+                    dc_.DataRows[DBID_][intloop] = DBID_ == 1 ? _DataTableS085002.NewRow() : _DataTableS085003.NewRow();
+                    dc_.DataRows[DBID_][intloop].ItemArray = DBID_ == 1 ? (object[])_DataTableS085002.NewRow().ItemArray.Clone() : (object[])_DataTableS085003.NewRow().ItemArray.Clone();
                 }
 
                 // The real rows replace the leading blanks in order. Rows beyond the reserved

@@ -26,9 +26,9 @@ namespace Hand.Fendevio.Sozok29
 		private const int PAGE_S085S02  = 3;
 		#endregion
 		#region Private変数
-		private DataTable camelDataTableS085S01;
-		private DataTable camelDataTableS085002;
-		private DataTable camelDataTableS085S02;
+		private DataTable _DataTableS085S01;
+		private DataTable _DataTableS085002;
+		private DataTable _DataTableS085S02;
 		#endregion
 
 		public PrintS085S0( string id_, DataManager dm_ )
@@ -43,14 +43,14 @@ namespace Hand.Fendevio.Sozok29
 			{
 				// Copies take only the table layouts, with rows cleared. SetDBMain and SetDBMeisai
 				// use them as factories for blank placeholder rows.
-				this.camelDataTableS085S01 = this.DataManager.T.Tables[ "S085S01" ].Copy();
-				this.camelDataTableS085S01.Rows.Clear();
+				this._DataTableS085S01 = this.DataManager.T.Tables[ "S085S01" ].Copy();
+				this._DataTableS085S01.Rows.Clear();
 
-				this.camelDataTableS085002 = this.DataManager.T.Tables[ "S085002" ].Copy();
-				this.camelDataTableS085002.Rows.Clear();
+				this._DataTableS085002 = this.DataManager.T.Tables[ "S085002" ].Copy();
+				this._DataTableS085002.Rows.Clear();
 
-				this.camelDataTableS085S02 = this.DataManager.T.Tables[ "S085S02" ].Copy();
-				this.camelDataTableS085S02.Rows.Clear();
+				this._DataTableS085S02 = this.DataManager.T.Tables[ "S085S02" ].Copy();
+				this._DataTableS085S02.Rows.Clear();
 			}
 			catch
 			{
@@ -167,7 +167,7 @@ namespace Hand.Fendevio.Sozok29
 				// still have a row to read the flags from.
 				for( int Loop12 = DataCount ; Loop12 < dc_.DataRows[ DBID_ ].Length ; Loop12++ )
 				{
-					dc_.DataRows[ DBID_ ][ Loop12 ] = this.camelDataTableS085S01.NewRow();
+					dc_.DataRows[ DBID_ ][ Loop12 ] = this._DataTableS085S01.NewRow();
 					dc_.DataRows[ DBID_ ][ Loop12 ][ "C12" ] = S085S01Row_.C12;
 				}
 
@@ -228,15 +228,15 @@ namespace Hand.Fendevio.Sozok29
 				{
 					if ( DBID_ == 1 )
 					{
-						dc_.DataRows[ DBID_ ][ Loop13 ] = this.camelDataTableS085S02.NewRow();
+						dc_.DataRows[ DBID_ ][ Loop13 ] = this._DataTableS085S02.NewRow();
 						// The item array is replaced with a copy from a fresh row, so each
 						// placeholder holds the table's default values.
-						dc_.DataRows[ DBID_ ][ Loop13 ].ItemArray = (object[])this.camelDataTableS085S02.NewRow().ItemArray.Clone();
+						dc_.DataRows[ DBID_ ][ Loop13 ].ItemArray = (object[])this._DataTableS085S02.NewRow().ItemArray.Clone();
 					}
 					else
 					{
-						dc_.DataRows[ DBID_ ][ Loop13 ] = this.camelDataTableS085002.NewRow();
-						dc_.DataRows[ DBID_ ][ Loop13 ].ItemArray = (object[])this.camelDataTableS085002.NewRow().ItemArray.Clone();
+						dc_.DataRows[ DBID_ ][ Loop13 ] = this._DataTableS085002.NewRow();
+						dc_.DataRows[ DBID_ ][ Loop13 ].ItemArray = (object[])this._DataTableS085002.NewRow().ItemArray.Clone();
 					}
 				}
 

@@ -24,11 +24,11 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 第２四半期用リスト印刷用データテーブル
         /// </summary>
-        DataTable camelDataTableS11F231;
+        DataTable _DataTableS11F231;
         /// <summary>
         /// 第２四半期用リスト印刷合計欄データテーブル
         /// </summary>
-        DataTable camelDataTableS11F232;
+        DataTable _DataTableS11F232;
 
         /// <summary>
         /// 印刷クラスS11F23
@@ -52,12 +52,12 @@ namespace Hand.Fendevio.Sozok29
             {
                 // Copy keeps the schema so NewRow gives rows of the right shape; the rows are
                 // cleared because only fresh rows built for printing are wanted.
-                this.camelDataTableS11F231 = DataManager.T.Tables["S11F231"].Copy();
-                this.camelDataTableS11F231.Rows.Clear();
+                this._DataTableS11F231 = DataManager.T.Tables["S11F231"].Copy();
+                this._DataTableS11F231.Rows.Clear();
                 // Any failure here is swallowed, leaving the tables null; later NewRow calls then
                 // throw inside the caller's own empty catch.
-                this.camelDataTableS11F232 = DataManager.T.Tables["S11F232"].Copy();
-                this.camelDataTableS11F232.Rows.Clear();
+                this._DataTableS11F232 = DataManager.T.Tables["S11F232"].Copy();
+                this._DataTableS11F232.Rows.Clear();
             }
             catch { }
         }
@@ -168,12 +168,12 @@ namespace Hand.Fendevio.Sozok29
                             // blank.
                             if (x == 0)
                             {
-                                RowsArray[0][S231cnt] = this.camelDataTableS11F231.NewRow();
+                                RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
                                 RowsArray[0][S231cnt].ItemArray = (object[])rowS11F231.ItemArray.Clone();
                             }
                             else
                             {
-                                RowsArray[0][S231cnt] = this.camelDataTableS11F231.NewRow();
+                                RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
                                 RowsArray[0][S231cnt]["C10"] = rowS11F231.C10;
                                 RowsArray[0][S231cnt]["C11"] = rowS11F231.C11;
                             }
@@ -197,12 +197,12 @@ namespace Hand.Fendevio.Sozok29
                         // gets its full two lines.
                         if (drS11F232.Length > x)
                         {
-                            RowsArray[1][S232cnt] = this.camelDataTableS11F232.NewRow();
+                            RowsArray[1][S232cnt] = this._DataTableS11F232.NewRow();
                             RowsArray[1][S232cnt].ItemArray = (object[])drS11F232[x].ItemArray.Clone();
                         }
                         else
                         {
-                            RowsArray[1][S232cnt] = this.camelDataTableS11F232.NewRow();
+                            RowsArray[1][S232cnt] = this._DataTableS11F232.NewRow();
                         }
                         S232cnt++;
                     }
@@ -271,12 +271,12 @@ namespace Hand.Fendevio.Sozok29
                     {
                         if (x == 0)
                         {
-                            RowsArray[0][S231cnt] = camelDataTableS11F231.NewRow();
+                            RowsArray[0][S231cnt] = _DataTableS11F231.NewRow();
                             RowsArray[0][S231cnt].ItemArray = (object[])rowS11F231.ItemArray.Clone();
                         }
                         else
                         {
-                            RowsArray[0][S231cnt] = camelDataTableS11F231.NewRow();
+                            RowsArray[0][S231cnt] = _DataTableS11F231.NewRow();
                             RowsArray[0][S231cnt]["C10"] = rowS11F231.C10;
                             RowsArray[0][S231cnt]["C11"] = rowS11F231.C11;
                         }
@@ -297,12 +297,12 @@ namespace Hand.Fendevio.Sozok29
                 {//ctr=出力行位置
                     if (drS11F232.Length > x)
                     {
-                        RowsArray[1][S232cnt] = camelDataTableS11F232.NewRow();
+                        RowsArray[1][S232cnt] = _DataTableS11F232.NewRow();
                         RowsArray[1][S232cnt].ItemArray = (object[])drS11F232[x].ItemArray.Clone();
                     }
                     else
                     {
-                        RowsArray[1][S232cnt] = camelDataTableS11F232.NewRow();
+                        RowsArray[1][S232cnt] = _DataTableS11F232.NewRow();
                     }
                     S232cnt++;
                 }

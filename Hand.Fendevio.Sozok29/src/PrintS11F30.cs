@@ -64,7 +64,7 @@ namespace Hand.Fendevio.Sozok29
             /// スリット罫線用変数
             /// true:スリット罫線を印刷しない false:スリット罫線を印刷する
             /// </summary>
-            private bool[] camelS11F301flg = new bool[3];
+            private bool[] _S11F301flg = new bool[3];
             
             /// <summary>
             /// 印刷：相続税の申告書の第11表２枚のリストの印刷クラスからなるインスタンスを初期化
@@ -101,7 +101,7 @@ namespace Hand.Fendevio.Sozok29
                         {
                             //スリット出力制御
                             case "14":
-                                this.camelS11F301flg[0] = false;
+                                this._S11F301flg[0] = false;
                                 // The first record always gets its divider, since there is no
                                 // earlier row to compare with.
                                 if (recno_ != 0)
@@ -124,10 +124,10 @@ namespace Hand.Fendevio.Sozok29
                                                          && string.Compare((string)DataRows[0][recno_]["C14"], (string)DataRows[0][recno_ - 1]["C14"]) == 0
                                                          && string.Compare((string)DataRows[0][recno_]["C15"], (string)DataRows[0][recno_ - 1]["C15"]) == 0)
                                     {
-                                        this.camelS11F301flg[0] = true;
+                                        this._S11F301flg[0] = true;
                                     }
                                 }
-                                outrec_.IsPrint = !this.camelS11F301flg[0];
+                                outrec_.IsPrint = !this._S11F301flg[0];
                                 break;
                             case "15":
                                 // Element "15" fields follow the decision made for "14": normal
@@ -135,15 +135,15 @@ namespace Hand.Fendevio.Sozok29
                                 // place.
                                 if (!outrec_.Jyoken.実体なし)
                                 {
-                                    outrec_.IsPrint = !this.camelS11F301flg[0];
+                                    outrec_.IsPrint = !this._S11F301flg[0];
                                 }
                                 else
-                                    outrec_.IsPrint = this.camelS11F301flg[0];
+                                    outrec_.IsPrint = this._S11F301flg[0];
                                 break;
 
                             //スリット出力制御(分割)
                             case "28":
-                                this.camelS11F301flg[1] = false;
+                                this._S11F301flg[1] = false;
                                 if (recno_ != 0)
                                 {
                                     j = recno_;
@@ -158,15 +158,15 @@ namespace Hand.Fendevio.Sozok29
                                     if (j % (k * intPageNo) != 0 && base.DataRows[0].Length > recno_ && (string)DataRows[0][recno_]["C28"] != string.Empty
                                                                  && string.Compare((string)DataRows[0][recno_]["C28"], (string)DataRows[0][recno_ - 1]["C28"]) == 0)
                                     {
-                                        this.camelS11F301flg[1] = true;
+                                        this._S11F301flg[1] = true;
                                     }
                                 }
-                                outrec_.IsPrint = !this.camelS11F301flg[1];
+                                outrec_.IsPrint = !this._S11F301flg[1];
                                 break;
 
                             //スリット出力制御(分割)
                             case "31":
-                                this.camelS11F301flg[2] = false;
+                                this._S11F301flg[2] = false;
                                 if (recno_ != 0)
                                 {
                                     j = recno_;
@@ -179,10 +179,10 @@ namespace Hand.Fendevio.Sozok29
                                     if (j % (k * intPageNo) != 0 && base.DataRows[0].Length > recno_ && (string)DataRows[0][recno_]["C31"] != string.Empty
                                                                  && string.Compare((string)DataRows[0][recno_]["C31"], (string)DataRows[0][recno_ - 1]["C31"]) == 0)
                                     {
-                                        this.camelS11F301flg[2] = true;
+                                        this._S11F301flg[2] = true;
                                     }
                                 }
-                                outrec_.IsPrint = !this.camelS11F301flg[2];
+                                outrec_.IsPrint = !this._S11F301flg[2];
                                 break;
 
                             //110520 SozokuUtility.StringWariaiを実行

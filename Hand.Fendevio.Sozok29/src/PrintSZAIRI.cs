@@ -24,11 +24,11 @@ namespace Hand.Fendevio.Sozok29
         }
 
         #region 宣言
-        private DataTable camelDataTableSZAIRI1;
-        private DataTable camelDataTableSZAKYO1;
+        private DataTable _DataTableSZAIRI1;
+        private DataTable _DataTableSZAKYO1;
 
-        DB.SZAIRI1Row camelSZAIRI1EmptyRow;
-        DB.SZAKYO1Row camelSZAKYO1EmptyRow;
+        DB.SZAIRI1Row _SZAIRI1EmptyRow;
+        DB.SZAKYO1Row _SZAKYO1EmptyRow;
 
         #endregion
 
@@ -40,13 +40,13 @@ namespace Hand.Fendevio.Sozok29
             {
                 // Only the schema is copied. The new rows are never added to a table and serve as
                 // shared filler for padding.
-                camelDataTableSZAIRI1 = DataManager.T.Tables["SZAIRI1"].Copy();
-                camelDataTableSZAIRI1.Rows.Clear();
-                camelSZAIRI1EmptyRow = (DB.SZAIRI1Row)camelDataTableSZAIRI1.NewRow();
+                _DataTableSZAIRI1 = DataManager.T.Tables["SZAIRI1"].Copy();
+                _DataTableSZAIRI1.Rows.Clear();
+                _SZAIRI1EmptyRow = (DB.SZAIRI1Row)_DataTableSZAIRI1.NewRow();
 
-                camelDataTableSZAKYO1 = DataManager.T.Tables["SZAKYO1"].Copy();
-                camelDataTableSZAKYO1.Rows.Clear();
-                camelSZAKYO1EmptyRow = (DB.SZAKYO1Row)camelDataTableSZAKYO1.NewRow();
+                _DataTableSZAKYO1 = DataManager.T.Tables["SZAKYO1"].Copy();
+                _DataTableSZAKYO1.Rows.Clear();
+                _SZAKYO1EmptyRow = (DB.SZAKYO1Row)_DataTableSZAKYO1.NewRow();
             }
             catch
             {
@@ -190,7 +190,7 @@ namespace Hand.Fendevio.Sozok29
                 if (dataDictionary.ContainsKey(dataRow.C2))
                     resultDataList.Add(dataDictionary[dataRow.C2]);
                 else
-                    resultDataList.Add(camelSZAIRI1EmptyRow);
+                    resultDataList.Add(_SZAIRI1EmptyRow);
             }
 
             //未分割データをセットリストへセットする
@@ -211,7 +211,7 @@ namespace Hand.Fendevio.Sozok29
                 base.DataManager.InvokeEvent = false;
                 // Padding rows carry C1 = 0, so they never match a real property key when totals
                 // or page numbers are looked up.
-                camelSZAIRI1EmptyRow.C1 = 0;
+                _SZAIRI1EmptyRow.C1 = 0;
             }
             finally
             {
@@ -235,8 +235,8 @@ namespace Hand.Fendevio.Sozok29
                     {
                         for (int j = 0; j < ROWNUM_PERPAGE - (count % ROWNUM_PERPAGE); j++)
                         {
-                            resultDataList1.Add(camelSZAIRI1EmptyRow);
-                            resultDataList2.Add(camelSZAKYO1EmptyRow);
+                            resultDataList1.Add(_SZAIRI1EmptyRow);
+                            resultDataList2.Add(_SZAKYO1EmptyRow);
                         }
                     }
 
@@ -262,8 +262,8 @@ namespace Hand.Fendevio.Sozok29
                         //余り行を埋める
                         for (int j = 0; j < ROWNUM_PERPAGE - (count % ROWNUM_PERPAGE); j++)
                         {
-                            resultDataList1.Add(camelSZAIRI1EmptyRow);
-                            resultDataList2.Add(camelSZAKYO1EmptyRow);
+                            resultDataList1.Add(_SZAIRI1EmptyRow);
+                            resultDataList2.Add(_SZAKYO1EmptyRow);
                         }
                     }
                 }
@@ -273,7 +273,7 @@ namespace Hand.Fendevio.Sozok29
             for (int i = dataList1.Count; i < resultDataList.Count; i++)
             {
                 resultDataList1.Add(resultDataList[i]);
-                resultDataList2.Add(camelSZAKYO1EmptyRow);
+                resultDataList2.Add(_SZAKYO1EmptyRow);
             }
 
             //データセット

@@ -30,18 +30,18 @@ namespace Hand.Fendevio.Sozok29
 		private const int PAGE_TEZ0913 = 3;
 		#endregion
 		#region メンバ定義
-		private System.Data.DataTable camelDataTableTEZ0281;		//受贈財産明細書(Ａ表)相続開始前3年以内・・・行のデータテーブル
-		private System.Data.DataTable camelDataTableTEZ0282;		//受贈財産明細書(Ａ表)相続開始前7年以内・・・行のデータテーブル
-		private System.Data.DataTable camelDataTableTEZ0283;		//受贈財産明細書(Ａ表)相続開始前7年以内・・・(２)居住用財産の利用区分・・・行のデータテーブル
-		private System.Data.DataTable camelDataTableTEZ0911;		//受贈財産明細書(Ａ表)相続開始前3年以内・・・行のデータテーブル
-		private System.Data.DataTable camelDataTableTEZ0912;		//受贈財産明細書(Ａ表)相続開始前7年を超えて相続開始前10年以内・・・行のデータテーブル
-		private System.Data.DataTable camelDataTableTEZ0913;		//受贈財産明細書(Ａ表)相続開始前7年を超えて相続開始前10年以内・・・(２)居住用財産の利用区分・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0281;		//受贈財産明細書(Ａ表)相続開始前3年以内・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0282;		//受贈財産明細書(Ａ表)相続開始前7年以内・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0283;		//受贈財産明細書(Ａ表)相続開始前7年以内・・・(２)居住用財産の利用区分・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0911;		//受贈財産明細書(Ａ表)相続開始前3年以内・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0912;		//受贈財産明細書(Ａ表)相続開始前7年を超えて相続開始前10年以内・・・行のデータテーブル
+		private System.Data.DataTable _DataTableTEZ0913;		//受贈財産明細書(Ａ表)相続開始前7年を超えて相続開始前10年以内・・・(２)居住用財産の利用区分・・・行のデータテーブル
 		/// <summary>
 		/// Static, so the value set by the most recent constructor is shared by every nested draw
 		/// class and by every other instance.
 		/// </summary>
-		private static bool camelC39;
-		private static bool camelC49;
+		private static bool _C39;
+		private static bool _C49;
 		#endregion
 		#region コンストラクタ
 		public PrintTEZ020(string id_, DataManager dm_) : base(id_, dm_)
@@ -54,11 +54,11 @@ namespace Hand.Fendevio.Sozok29
 			{
 				// COUNT returns an int. The flag is true when at least one KSOZK11 row has C39
 				// equal to 0.
-				camelC39 = (int)ans >= 1;
+				_C39 = (int)ans >= 1;
 			}
 			else
 			{
-				camelC39 = false;
+				_C39 = false;
 			}
 
 			ans = base.DataManager.T.Tables["KSOZK11"].Compute("COUNT(VIEWIDX)",
@@ -66,11 +66,11 @@ namespace Hand.Fendevio.Sozok29
 			// 遺言書が無い場合
 			if (!(ans is DBNull))
 			{
-				camelC49 = (int)ans >= 1;
+				_C49 = (int)ans >= 1;
 			}
 			else
 			{
-				camelC49 = false;
+				_C49 = false;
 			}
 		}
 		#endregion
@@ -83,18 +83,18 @@ namespace Hand.Fendevio.Sozok29
 			{
 				// Copy followed by Rows.Clear keeps only the column schema. These empty tables are
 				// used solely as NewRow factories for the blank page and detail rows.
-				camelDataTableTEZ0281 = base.DataManager.T.Tables["TEZ0281"].Copy();
-				camelDataTableTEZ0281.Rows.Clear();
-				camelDataTableTEZ0282 = base.DataManager.T.Tables["TEZ0282"].Copy();
-				camelDataTableTEZ0282.Rows.Clear();
-				camelDataTableTEZ0283 = base.DataManager.T.Tables["TEZ0283"].Copy();
-				camelDataTableTEZ0283.Rows.Clear();
-				camelDataTableTEZ0911 = base.DataManager.T.Tables["TEZ0911"].Copy();
-				camelDataTableTEZ0911.Rows.Clear();
-				camelDataTableTEZ0912 = base.DataManager.T.Tables["TEZ0912"].Copy();
-				camelDataTableTEZ0912.Rows.Clear();
-				camelDataTableTEZ0913 = base.DataManager.T.Tables["TEZ0913"].Copy();
-				camelDataTableTEZ0913.Rows.Clear();
+				_DataTableTEZ0281 = base.DataManager.T.Tables["TEZ0281"].Copy();
+				_DataTableTEZ0281.Rows.Clear();
+				_DataTableTEZ0282 = base.DataManager.T.Tables["TEZ0282"].Copy();
+				_DataTableTEZ0282.Rows.Clear();
+				_DataTableTEZ0283 = base.DataManager.T.Tables["TEZ0283"].Copy();
+				_DataTableTEZ0283.Rows.Clear();
+				_DataTableTEZ0911 = base.DataManager.T.Tables["TEZ0911"].Copy();
+				_DataTableTEZ0911.Rows.Clear();
+				_DataTableTEZ0912 = base.DataManager.T.Tables["TEZ0912"].Copy();
+				_DataTableTEZ0912.Rows.Clear();
+				_DataTableTEZ0913 = base.DataManager.T.Tables["TEZ0913"].Copy();
+				_DataTableTEZ0913.Rows.Clear();
 			}
 			catch { }
 		}
@@ -357,7 +357,7 @@ namespace Hand.Fendevio.Sozok29
 						}
 						for (int i = index; i < dc_.DataRows[DBID_].Length; i++)
 						{
-							dc_.DataRows[DBID_][i] = camelDataTableTEZ0281.NewRow();
+							dc_.DataRows[DBID_][i] = _DataTableTEZ0281.NewRow();
 						}
 						// Only the first page row gets the source values. The other page rows stay
 						// blank except for the flag bits and the few totals copied in below, which
@@ -398,7 +398,7 @@ namespace Hand.Fendevio.Sozok29
 						}
 						for (int i = index; i < dc_.DataRows[DBID_].Length; i++)
 						{
-							dc_.DataRows[DBID_][i] = camelDataTableTEZ0911.NewRow();
+							dc_.DataRows[DBID_][i] = _DataTableTEZ0911.NewRow();
 						}
 						dc_.DataRows[DBID_][index].ItemArray = (object[])TargetRow_.ItemArray.Clone();
 						dc_.DataRows[DBID_][index]["C1"] = 0;
@@ -454,12 +454,12 @@ namespace Hand.Fendevio.Sozok29
 							// DBID_ 1 is the property detail table and any other id is the
 							// usage-category table. This must stay in step with the DBID_ values
 							// passed by the caller.
-							dc_.DataRows[DBID_][i] = DBID_ == 1 ? camelDataTableTEZ0282.NewRow() : camelDataTableTEZ0283.NewRow();
-							dc_.DataRows[DBID_][i].ItemArray = DBID_ == 1 ? (object[])camelDataTableTEZ0282.NewRow().ItemArray.Clone() : (object[])camelDataTableTEZ0283.NewRow().ItemArray.Clone();
+							dc_.DataRows[DBID_][i] = DBID_ == 1 ? _DataTableTEZ0282.NewRow() : _DataTableTEZ0283.NewRow();
+							dc_.DataRows[DBID_][i].ItemArray = DBID_ == 1 ? (object[])_DataTableTEZ0282.NewRow().ItemArray.Clone() : (object[])_DataTableTEZ0283.NewRow().ItemArray.Clone();
 							break;
 						case "TEZ091":
-							dc_.DataRows[DBID_][i] = DBID_ == 1 ? camelDataTableTEZ0912.NewRow() : camelDataTableTEZ0913.NewRow();
-							dc_.DataRows[DBID_][i].ItemArray = DBID_ == 1 ? (object[])camelDataTableTEZ0912.NewRow().ItemArray.Clone() : (object[])camelDataTableTEZ0913.NewRow().ItemArray.Clone();
+							dc_.DataRows[DBID_][i] = DBID_ == 1 ? _DataTableTEZ0912.NewRow() : _DataTableTEZ0913.NewRow();
+							dc_.DataRows[DBID_][i].ItemArray = DBID_ == 1 ? (object[])_DataTableTEZ0912.NewRow().ItemArray.Clone() : (object[])_DataTableTEZ0913.NewRow().ItemArray.Clone();
 							break;
 					}
 				}
@@ -484,10 +484,10 @@ namespace Hand.Fendevio.Sozok29
 
 		private class DrawTEZ020 : SozokuDrawClass
 		{
-			private bool camelIsTP1_2_2;
-			private bool camelIsTP1_2_3;
-			private bool camelIsTP1_2_4;
-			private bool camelIsTP1_2_5;
+			private bool _IsTP1_2_2;
+			private bool _IsTP1_2_3;
+			private bool _IsTP1_2_4;
+			private bool _IsTP1_2_5;
 
 			public DrawTEZ020(string id_, string printdll_, DataManager dm_)
 				: base(id_, printdll_, dm_)
@@ -522,10 +522,10 @@ namespace Hand.Fendevio.Sozok29
 						case "X_ZEIRISHITELtel2":
 						case "X_ZEIRISHITELtel3":
 							// 印字設定が１，２の場合に該当財務の税理士情報を印刷する
-							outrec_.IsPrint = camelIsTP1_2_5;
+							outrec_.IsPrint = _IsTP1_2_5;
 							// The middle telephone part is suppressed when its value is empty and
 							// the field's condition has 実体なし set.
-							if (camelIsTP1_2_5 == true && outrec_.FieldName.ToString() == "X_ZEIRISHITELtel2" && base.DataManager["X_ZEIRISHITELtel2"].S == string.Empty && outrec_.Jyoken.実体なし)
+							if (_IsTP1_2_5 == true && outrec_.FieldName.ToString() == "X_ZEIRISHITELtel2" && base.DataManager["X_ZEIRISHITELtel2"].S == string.Empty && outrec_.Jyoken.実体なし)
 							{
 								outrec_.IsPrint = false;
 							}
@@ -551,10 +551,10 @@ namespace Hand.Fendevio.Sozok29
 			private void ConfigSet()
 			{
 				Hand.Fendevio.FendevioCommon2.ConfigSettingSozok configSetting = ConfigManager.GetInstance().Setting.SozokSetting;
-				camelIsTP1_2_2 = configSetting.IsTP1_2_2;
-				camelIsTP1_2_3 = configSetting.IsTP1_2_3;
-				camelIsTP1_2_4 = configSetting.IsTP1_2_4;
-				camelIsTP1_2_5 = configSetting.IsTP1_2_5;
+				_IsTP1_2_2 = configSetting.IsTP1_2_2;
+				_IsTP1_2_3 = configSetting.IsTP1_2_3;
+				_IsTP1_2_4 = configSetting.IsTP1_2_4;
+				_IsTP1_2_5 = configSetting.IsTP1_2_5;
 			}
 			#endregion
 
@@ -593,7 +593,7 @@ namespace Hand.Fendevio.Sozok29
 							case "1205":
 							case "205":
 								// 遺言書が無い場合
-								if (PrintTEZ020.camelC39 == false)
+								if (PrintTEZ020._C39 == false)
 								{
 									return true;
 								}
@@ -601,7 +601,7 @@ namespace Hand.Fendevio.Sozok29
 							case "1206":
 							case "206":
 								// 遺言書が無い場合
-								if (PrintTEZ020.camelC39 == true)
+								if (PrintTEZ020._C39 == true)
 								{
 									return true;
 								}
@@ -656,7 +656,7 @@ namespace Hand.Fendevio.Sozok29
 								case "204":
 									// The third argument of StringWariai follows the C39 flag. It
 									// is true when no KSOZK11 row has C39 equal to 0.
-									if (PrintTEZ020.camelC39 == false)
+									if (PrintTEZ020._C39 == false)
 									{
 										outrec_.Text[0] = SozokuUtility.StringWariai(outrec_.Text[0], base.DataManager["KKIHON_T_1_1_2"].I, true);
 									}

@@ -50,19 +50,19 @@ namespace Hand.Fendevio
         /// <summary>
         /// 一覧 (選択のダイアログ) ごとの、最後に選んだ行の位置 (帳票ID → 位置)
         /// </summary>
-        private static readonly System.Collections.Generic.Dictionary<string, int> camelSelectFormIndex = new System.Collections.Generic.Dictionary<string, int>();
+        private static readonly System.Collections.Generic.Dictionary<string, int> _SelectFormIndex = new System.Collections.Generic.Dictionary<string, int>();
 
         /// <summary>
         /// 類似の項目の表 (リソースの CSV の各行を "," で分けたもの)
         /// </summary>
-        private static readonly System.Collections.Generic.List<string[]> camelRuijiFields = new System.Collections.Generic.List<string[]>();
+        private static readonly System.Collections.Generic.List<string[]> _RuijiFields = new System.Collections.Generic.List<string[]>();
 
         /// <summary>
         /// 起動時の設定。一覧で覚えている行の位置を消します。
         /// </summary>
         public static void FirstSetting()
         {
-            camelSelectFormIndex.Clear();
+            _SelectFormIndex.Clear();
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Hand.Fendevio
         /// <param name="resourceName_">リソースの名前 ("Hand.Fendevio.Sozok29.RuijiH29.csv")</param>
         public static void ReadRuijiFields(string resourceName_)
         {
-            camelRuijiFields.Clear();
+            _RuijiFields.Clear();
             using (System.IO.Stream stream_ = typeof(SozokCommonCls).Assembly.GetManifestResourceStream(resourceName_))
             {
                 if (stream_ == null) return;
@@ -80,7 +80,7 @@ namespace Hand.Fendevio
                     string line_;
                     while ((line_ = reader_.ReadLine()) != null)
                     {
-                        if (line_.Trim().Length > 0) camelRuijiFields.Add(line_.Split(','));
+                        if (line_.Trim().Length > 0) _RuijiFields.Add(line_.Split(','));
                     }
                 }
             }
@@ -91,7 +91,7 @@ namespace Hand.Fendevio
         /// </summary>
         public static string[] GetRuijiFields(string gyosyu_)
         {
-            return camelRuijiFields.Find(f => f.Length > 1 && f[1] == gyosyu_);
+            return _RuijiFields.Find(f => f.Length > 1 && f[1] == gyosyu_);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Hand.Fendevio
         public static int Get_SelectForm_Index(string id_)
         {
             int index_;
-            return id_ != null && camelSelectFormIndex.TryGetValue(id_, out index_) ? index_ : 0;
+            return id_ != null && _SelectFormIndex.TryGetValue(id_, out index_) ? index_ : 0;
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Hand.Fendevio
         public static void Set_SelectForm_Index(string id_, int index_)
         {
             if (id_ == null) return;
-            camelSelectFormIndex[id_] = index_ < 0 ? 0 : index_;
+            _SelectFormIndex[id_] = index_ < 0 ? 0 : index_;
         }
 
         #endregion

@@ -95,17 +95,17 @@ namespace Hand.Fendevio.Sozok29
         protected Button buttonClose;
         protected UltraToolTipManager ultraToolTipManagerBase;
 
-        private NumericUpDown camelCopies;
-        private CheckBox camelCollate;
+        private NumericUpDown _Copies;
+        private CheckBox _Collate;
 
         #endregion
 
         #region フィールド
 
-        private static XmlDocument camelFormList;
-        private readonly Hashtable camelRangeSelection = new Hashtable();
-        private readonly Hashtable camelRangeKeys = new Hashtable();
-        private readonly Hashtable camelDBTableName = new Hashtable();
+        private static XmlDocument _FormList;
+        private readonly Hashtable _RangeSelection = new Hashtable();
+        private readonly Hashtable _RangeKeys = new Hashtable();
+        private readonly Hashtable _DBTableName = new Hashtable();
 
         #endregion
 
@@ -147,19 +147,19 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>帳票 ID → 範囲の行ごとの選択 (bool[])</summary>
         protected Hashtable RangeSelection
         {
-            get { return this.camelRangeSelection; }
+            get { return this._RangeSelection; }
         }
 
         /// <summary>帳票 ID → 範囲の行ごとのキー (RangeKey[]、RangeSelection と同じ順)</summary>
         protected Hashtable RangeKeys
         {
-            get { return this.camelRangeKeys; }
+            get { return this._RangeKeys; }
         }
 
         /// <summary>帳票 ID → 範囲の行の表の名前</summary>
         protected Hashtable DBTableName
         {
-            get { return this.camelDBTableName; }
+            get { return this._DBTableName; }
         }
 
         private HandDataGridView[] Grids
@@ -266,17 +266,17 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         protected void SetHandGridView(HandDataGridView grid_, string form_)
         {
-            if (camelFormList == null)
+            if (_FormList == null)
             {
                 XmlDocument list = new XmlDocument();
                 using (System.IO.Stream stream = typeof(SozokuPrintHakushiDialog).Assembly.GetManifestResourceStream("Hand.Fendevio.Sozok29.PrintHakushiList.xml"))
                 {
                     list.Load(stream);
                 }
-                camelFormList = list;
+                _FormList = list;
             }
             grid_.Rows.Clear();
-            foreach (XmlElement form in camelFormList.DocumentElement.ChildNodes.OfType<XmlElement>())
+            foreach (XmlElement form in _FormList.DocumentElement.ChildNodes.OfType<XmlElement>())
             {
                 string id = form.GetAttribute("id");
                 if (form.GetAttribute("group") != form_ || !this.IsID(id, form_))
@@ -432,11 +432,11 @@ namespace Hand.Fendevio.Sozok29
                 return false;
             }
             printer.PrinterName = printerName;
-            int copies = (int)this.camelCopies.Value;
+            int copies = (int)this._Copies.Value;
             // 個人番号を確かめる印刷では、文書が1部ずつ描きます (部数ごとの個人番号の印字を判定するため)
             document_.IsCopies = document_.IsMyNumberPrintHantei ? copies : 1;
             printer.PrinterSettings.Copies = (short)(document_.IsMyNumberPrintHantei ? 1 : copies);
-            printer.PrinterSettings.Collate = this.camelCollate.Checked;
+            printer.PrinterSettings.Collate = this._Collate.Checked;
             document_.PrinterSettings = printer.PrinterSettings;
             document_.PrintController = new StandardPrintController();
             using (PrintingDialog dialog = new PrintingDialog())
@@ -533,11 +533,11 @@ namespace Hand.Fendevio.Sozok29
             this.buttonAdjust = new Button { Text = "印字位置調整", Location = new Point(420, 14), Size = new Size(110, 30), Visible = false };
             this.panelPrinter.Controls.AddRange(new Control[] { printerLabel, this.comboBoxPrinters, this.buttonAdjust });
             this.groupBoxCopies = new UltraGroupBox { Text = "部数", Dock = DockStyle.Right, Width = 230 };
-            this.camelCopies = new NumericUpDown { Minimum = 1, Maximum = 99, Value = 1, Location = new Point(10, 22), Width = 60 };
+            this._Copies = new NumericUpDown { Minimum = 1, Maximum = 99, Value = 1, Location = new Point(10, 22), Width = 60 };
             this.userControlPrintCopiesCommon = new UserControl { Location = new Point(80, 18), Size = new Size(140, 30) };
-            this.camelCollate = new CheckBox { Text = "部単位で印刷", Dock = DockStyle.Fill };
-            this.userControlPrintCopiesCommon.Controls.Add(this.camelCollate);
-            this.groupBoxCopies.Controls.AddRange(new Control[] { this.camelCopies, this.userControlPrintCopiesCommon });
+            this._Collate = new CheckBox { Text = "部単位で印刷", Dock = DockStyle.Fill };
+            this.userControlPrintCopiesCommon.Controls.Add(this._Collate);
+            this.groupBoxCopies.Controls.AddRange(new Control[] { this._Copies, this.userControlPrintCopiesCommon });
             this.panel9.Controls.Add(this.panelPrinter);
             this.panel9.Controls.Add(this.groupBoxCopies);
 

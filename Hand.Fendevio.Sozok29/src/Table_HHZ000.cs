@@ -16,7 +16,7 @@ namespace Hand.Fendevio.Sozok29
     public class Table_HHZ000 : FormMDIBaseSozokBase
     {
         /// <summary>タブ (0～8) の見出しと、そのタブの会社ごとに1行の表・明細の表</summary>
-        private static readonly string[][] camelTabs =
+        private static readonly string[][] _Tabs =
         {
             new[] { "第1表の1", "HHZ0101", "HHZ0KN1", "*HHZ0102" },
             new[] { "第1表の2", "HHZ0121" },
@@ -32,7 +32,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 第1表の1・第5表の項目と、その値を持つ会社の表・列 (Calculate_NODATABASE_HHZ0101・HHZ0501 が画面から会社へ写す組)
         /// </summary>
-        private static readonly string[][] camelCompanyItems =
+        private static readonly string[][] _CompanyItems =
         {
             new[] { "HHZ010_T_1_1_1", "HHZ0101", "C71" }, new[] { "HHZ010_T_1_1_2", "HHZ0101", "C81" },
             new[] { "HHZ010_T_1_1_3", "HHZ0101", "C101" }, new[] { "HHZ010_T_1_1_5", "HHZ0101", "C103" },
@@ -47,12 +47,12 @@ namespace Hand.Fendevio.Sozok29
             new[] { "HHZ050_T_2_1_3", "HHZ0501", "C204" },
         };
 
-        private readonly TabControl camelTab = new TabControl();
+        private readonly TabControl _Tab = new TabControl();
 
         public Table_HHZ000(DataManager D, int C1_)
             : base(D, "HHZ000", "HHZ0101", "C1", C1_)
         {
-            foreach (string[] tab in camelTabs)
+            foreach (string[] tab in _Tabs)
             {
                 int start = this.Controls.Count;
                 if (tab[0] == "第1表の1") this.AddPlainItems("HHZ010");
@@ -69,8 +69,8 @@ namespace Hand.Fendevio.Sozok29
                 }
                 this.AddTabPage(tab[0], start);
             }
-            this.camelTab.Dock = DockStyle.Fill;
-            this.Controls.Add(this.camelTab);
+            this._Tab.Dock = DockStyle.Fill;
+            this.Controls.Add(this._Tab);
             this.SetCompanyItems();
         }
 
@@ -79,7 +79,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public int SelectedTabIndex
         {
-            get { return this.camelTab.SelectedIndex; }
+            get { return this._Tab.SelectedIndex; }
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Hand.Fendevio.Sozok29
             try
             {
                 this.D["HHZ010_T_0_0_0"].I = this.IsKey;
-                foreach (string[] item in camelCompanyItems)
+                foreach (string[] item in _CompanyItems)
                 {
                     DataRow[] rows = this.D.T.Tables[item[1]].Select("C1=" + this.IsKey.ToString(CultureInfo.InvariantCulture));
                     object value = rows.Length > 0 ? rows[0][item[2]] : null;
@@ -134,7 +134,7 @@ namespace Hand.Fendevio.Sozok29
                 control.Top -= top - 6;
                 page.Controls.Add(control);
             }
-            this.camelTab.TabPages.Add(page);
+            this._Tab.TabPages.Add(page);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class Table_KSOZK1 : FormMDIBaseSozokBase
     {
-        private readonly Label camelNameLabel;
+        private readonly Label _NameLabel;
 
         public Table_KSOZK1(DataManager D, int C2_)
             : this(D, "KSOZK1", C2_)
@@ -21,7 +21,7 @@ namespace Hand.Fendevio.Sozok29
         protected Table_KSOZK1(DataManager D, string id_, int C2_)
             : base(D, id_, "KSOZK11", "C2", C2_)
         {
-            this.camelNameLabel = this.AddPlainCaption(string.Empty);
+            this._NameLabel = this.AddPlainCaption(string.Empty);
             this.AddPlainRecord("KSOZK11", "C2={0}");
         }
 
@@ -30,8 +30,8 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public string IsName
         {
-            get { return this.camelNameLabel.Text; }
-            set { this.camelNameLabel.Text = value ?? string.Empty; }
+            get { return this._NameLabel.Text; }
+            set { this._NameLabel.Text = value ?? string.Empty; }
         }
     }
 }

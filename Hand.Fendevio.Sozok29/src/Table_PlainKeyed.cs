@@ -13,8 +13,8 @@ namespace Hand.Fendevio.Sozok29
     /// </summary>
     public class Table_PlainKeyed : FormMDIBaseSozok6
     {
-        private readonly string camelKeyTable;
-        private readonly string camelKeyColumn;
+        private readonly string _KeyTable;
+        private readonly string _KeyColumn;
 
         /// <param name="D">申告書データ</param>
         /// <param name="id_">帳票ID ("S08200" など)</param>
@@ -36,9 +36,9 @@ namespace Hand.Fendevio.Sozok29
         protected Table_PlainKeyed(DataManager D, string id_, string keyTable_, string keyColumn_)
             : base(D, id_, string.Empty, string.Empty, 0)
         {
-            this.camelKeyTable = keyTable_;
-            this.camelKeyColumn = keyColumn_;
-            DataTable table = D.T.Tables[this.camelKeyTable];
+            this._KeyTable = keyTable_;
+            this._KeyColumn = keyColumn_;
+            DataTable table = D.T.Tables[this._KeyTable];
             DataRow[] rows = table != null ? table.Select(string.Empty, "VIEWIDX") : new DataRow[0];
             if (rows.Length > 0)
             {
@@ -55,7 +55,7 @@ namespace Hand.Fendevio.Sozok29
             {
                 DataRow row = this.GetActiveRow();
                 if (row != null && row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
-                    && row.Table.TableName == this.camelKeyTable)
+                    && row.Table.TableName == this._KeyTable)
                 {
                     this.SetKey(row);
                 }
@@ -68,9 +68,9 @@ namespace Hand.Fendevio.Sozok29
 
         private void SetKey(DataRow row_)
         {
-            if (row_.Table.Columns.Contains(this.camelKeyColumn) && !(row_[this.camelKeyColumn] is DBNull))
+            if (row_.Table.Columns.Contains(this._KeyColumn) && !(row_[this._KeyColumn] is DBNull))
             {
-                this.IsKey = this.IsCode = this.IsNo = Convert.ToInt32(row_[this.camelKeyColumn], CultureInfo.InvariantCulture);
+                this.IsKey = this.IsCode = this.IsNo = Convert.ToInt32(row_[this._KeyColumn], CultureInfo.InvariantCulture);
             }
         }
     }

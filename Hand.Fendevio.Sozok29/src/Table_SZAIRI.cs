@@ -23,34 +23,34 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>
         /// 財産の一覧で先に並べる列 (種類、種類の中の番号、細目、価額)
         /// </summary>
-        private static readonly string[] camelFirstColumns = { "C2", "C3", "C101", "C124" };
+        private static readonly string[] _FirstColumns = { "C2", "C3", "C101", "C124" };
 
         /// <summary>
         /// 財産の一覧に並べない列 (番号、項目 SZAIRI_T_1_1_5～7 で入力する共有の欄)
         /// </summary>
-        private static readonly string[] camelHiddenColumns = { "C1", "C171", "C172", "C173" };
+        private static readonly string[] _HiddenColumns = { "C1", "C171", "C172", "C173" };
 
         #endregion
 
         #region フィールド
 
-        private readonly PlainList camelAssetList;
-        private readonly PlainList camelAcquirerList;
+        private readonly PlainList _AssetList;
+        private readonly PlainList _AcquirerList;
 
         /// <summary>
         /// 取得者の明細を開いている財産 (SZAIRI1.C1。0 はなし)
         /// </summary>
-        private int camelAssetC1;
+        private int _AssetC1;
 
         /// <summary>
         /// 開いている取得者の明細の作り方 ("A" 作り直す、"B" ある行を直す、"C" 見るだけ)
         /// </summary>
-        private string camelJyoken = string.Empty;
+        private string _Jyoken = string.Empty;
 
         /// <summary>
         /// 開いている取得者の明細を書き戻す必要があるか
         /// </summary>
-        private bool camelIsWorkChanged;
+        private bool _IsWorkChanged;
 
         #endregion
 
@@ -64,14 +64,14 @@ namespace Hand.Fendevio.Sozok29
                 CalculateDefault.MakeDefult_SZAIRI1(D);
             }
             this.PlainVisibleRows = 10;
-            this.camelAssetList = this.AddPlainList("SZAIRI1", string.Empty, "VIEWIDX", AssetColumns(D));
-            this.camelAssetList.Adder = this.AddAsset;
+            this._AssetList = this.AddPlainList("SZAIRI1", string.Empty, "VIEWIDX", AssetColumns(D));
+            this._AssetList.Adder = this.AddAsset;
             this.AddPlainItems("SZAIRI", "T_1_1_5", "T_1_1_6", "T_1_1_7");
             this.AddPlainItems("SZAKYO");
             this.PlainVisibleRows = 8;
-            this.camelAcquirerList = this.AddPlainList("WZAKYO1", delegate { return "C1=" + this.camelAssetC1.ToString(CultureInfo.InvariantCulture); }, "C2",
+            this._AcquirerList = this.AddPlainList("WZAKYO1", delegate { return "C1=" + this._AssetC1.ToString(CultureInfo.InvariantCulture); }, "C2",
                 "C102", "C111", "C112", "C113", "C215");
-            this.SetPlainHeirCombo(this.camelAcquirerList, "C102");
+            this.SetPlainHeirCombo(this._AcquirerList, "C102");
         }
 
         /// <summary>
@@ -79,11 +79,11 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private static string[] AssetColumns(DataManager D)
         {
-            List<string> columns = new List<string>(camelFirstColumns);
+            List<string> columns = new List<string>(_FirstColumns);
             foreach (DataColumn column in D.T.Tables["SZAIRI1"].Columns)
             {
                 string name = column.ColumnName;
-                if (name == "VIEWIDX" || name.StartsWith("A_", StringComparison.Ordinal) || columns.Contains(name) || Array.IndexOf(camelHiddenColumns, name) >= 0)
+                if (name == "VIEWIDX" || name.StartsWith("A_", StringComparison.Ordinal) || columns.Contains(name) || Array.IndexOf(_HiddenColumns, name) >= 0)
                 {
                     continue;
                 }
@@ -108,20 +108,20 @@ namespace Hand.Fendevio.Sozok29
             {
                 return;
             }
-            this.camelAssetC1 = C1_;
+            this._AssetC1 = C1_;
             if (asset.F2 || this.D.IsReadOnly)
             {
-                this.camelJyoken = "C";
+                this._Jyoken = "C";
             }
             else if (asset.C201 == 1 || asset.C401 == 1)
             {
-                this.camelJyoken = "B";
+                this._Jyoken = "B";
             }
             else
             {
-                this.camelJyoken = "A";
+                this._Jyoken = "A";
             }
-            this.camelAcquirerList.CanAdd = this.camelJyoken == "A";
+            this._AcquirerList.CanAdd = this._Jyoken == "A";
 
             bool invokeEvent = this.D.InvokeEvent;
             try
@@ -141,13 +141,13 @@ namespace Hand.Fendevio.Sozok29
                 this.D.InvokeEvent = invokeEvent;
             }
 
-            CalculateDefault.MakeWorkTable_WZAKYO1(this.D, C1_, this.camelJyoken);
-            if (this.camelJyoken != "C")
+            CalculateDefault.MakeWorkTable_WZAKYO1(this.D, C1_, this._Jyoken);
+            if (this._Jyoken != "C")
             {
                 // 取得者の価額を今の財産の価額で求め直す (入力したときと同じ計算)
                 this.CalculateWork();
             }
-            this.camelIsWorkChanged = this.camelJyoken != "C" && this.D.T.Tables["WZAKYO1"].Select("C101<>0").Length != 0;
+            this._IsWorkChanged = this._Jyoken != "C" && this.D.T.Tables["WZAKYO1"].Select("C101<>0").Length != 0;
         }
 
         /// <summary>
@@ -155,16 +155,16 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void CloseAsset()
         {
-            if (this.camelAssetC1 == 0)
+            if (this._AssetC1 == 0)
             {
                 return;
             }
-            int c1 = this.camelAssetC1;
-            string jyoken = this.camelJyoken;
-            bool isChanged = this.camelIsWorkChanged;
+            int c1 = this._AssetC1;
+            string jyoken = this._Jyoken;
+            bool isChanged = this._IsWorkChanged;
             this.LeaveCell();
-            this.camelAssetC1 = 0;
-            this.camelIsWorkChanged = false;
+            this._AssetC1 = 0;
+            this._IsWorkChanged = false;
             if (!isChanged || jyoken == "C" || this.D.IsReadOnly)
             {
                 CalculateDefault.Clear_WZAKYO1(this.D);
@@ -230,7 +230,7 @@ namespace Hand.Fendevio.Sozok29
             base.SetNewRowKey(row_);
             if (row_.Table.TableName == "WZAKYO1")
             {
-                object max = row_.Table.Compute("MAX(C2)", "C1=" + this.camelAssetC1.ToString(CultureInfo.InvariantCulture));
+                object max = row_.Table.Compute("MAX(C2)", "C1=" + this._AssetC1.ToString(CultureInfo.InvariantCulture));
                 row_["C2"] = (max is DBNull ? 0 : Convert.ToInt32(max, CultureInfo.InvariantCulture)) + 1;
             }
         }
@@ -246,10 +246,10 @@ namespace Hand.Fendevio.Sozok29
             {
                 int c1 = Convert.ToInt32(row["C1"], CultureInfo.InvariantCulture);
                 this.LeaveCell();
-                if (c1 == this.camelAssetC1)
+                if (c1 == this._AssetC1)
                 {
-                    this.camelAssetC1 = 0;
-                    this.camelIsWorkChanged = false;
+                    this._AssetC1 = 0;
+                    this._IsWorkChanged = false;
                     CalculateDefault.Clear_WZAKYO1(D);
                 }
                 bool invokeEvent = D.InvokeEvent;
@@ -285,7 +285,7 @@ namespace Hand.Fendevio.Sozok29
                 return;
             }
             int c1 = Convert.ToInt32(row["C1"], CultureInfo.InvariantCulture);
-            if (c1 != this.camelAssetC1)
+            if (c1 != this._AssetC1)
             {
                 this.SwitchAsset(c1);
             }
@@ -299,16 +299,16 @@ namespace Hand.Fendevio.Sozok29
         {
             if (fno_.StartsWith("WZAKYO_D_1_", StringComparison.Ordinal) || fno_.StartsWith("SZAIRI_T_", StringComparison.Ordinal))
             {
-                this.camelIsWorkChanged = true;
+                this._IsWorkChanged = true;
             }
-            else if (fno_.StartsWith("SZAIRI_D_1_", StringComparison.Ordinal) && this.camelAssetC1 != 0)
+            else if (fno_.StartsWith("SZAIRI_D_1_", StringComparison.Ordinal) && this._AssetC1 != 0)
             {
                 DataRow row = this.GetActiveRow();
                 if (row != null && row.Table.TableName == "SZAIRI1" && row.RowState != DataRowState.Deleted
-                    && Convert.ToInt32(row["C1"], CultureInfo.InvariantCulture) == this.camelAssetC1)
+                    && Convert.ToInt32(row["C1"], CultureInfo.InvariantCulture) == this._AssetC1)
                 {
-                    int c1 = this.camelAssetC1;
-                    this.camelIsWorkChanged = true;
+                    int c1 = this._AssetC1;
+                    this._IsWorkChanged = true;
                     this.CloseAsset();
                     this.OpenAsset(c1);
                     this.DBReDraw();
@@ -323,9 +323,9 @@ namespace Hand.Fendevio.Sozok29
         public override bool IsNeedCheck()
         {
             this.LeaveCell();
-            if (this.camelAssetC1 != 0 && this.camelIsWorkChanged)
+            if (this._AssetC1 != 0 && this._IsWorkChanged)
             {
-                int c1 = this.camelAssetC1;
+                int c1 = this._AssetC1;
                 this.CloseAsset();
                 this.OpenAsset(c1);
                 this.DBReDraw();

@@ -92,7 +92,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void laButton1Click_ShowForm()
         {
-            this.ShowKZYUZOForm(ref this.camelIsShowForm1);
+            this.ShowKZYUZOForm(ref this._IsShowForm1);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void laButton2Click_ShowForm()
         {
-            this.ShowKZYUZOForm(ref this.camelIsShowForm2);
+            this.ShowKZYUZOForm(ref this._IsShowForm2);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         private void laButton3Click_ShowForm()
         {
-            this.ShowKZYUZOForm(ref this.camelIsShowForm3);
+            this.ShowKZYUZOForm(ref this._IsShowForm3);
         }
 
         /// <summary>

@@ -26,14 +26,14 @@ namespace Hand.Fendevio.Sozok29
         /// Same content and order as Str_KSA020, but paired with comboBox2.
         /// </summary>
         private Str_KTOKUT[] Str_KSA030;
-        private bool camelIsShowForm1;
-        private bool camelIsShowForm2;
-        private bool camelIsShowForm3;
+        private bool _IsShowForm1;
+        private bool _IsShowForm2;
+        private bool _IsShowForm3;
         /// <summary>
         /// Set while the category combos are being refilled, so their SelectedIndexChanged handlers
         /// do nothing until the lists are complete.
         /// </summary>
-        private bool camelSkip;
+        private bool _Skip;
         private IContainer components;
         private Infragistics.Win.UltraWinTabControl.UltraTabControl ultraTabControl1;
         private Infragistics.Win.UltraWinTabControl.UltraTabSharedControlsPage ultraTabSharedControlsPage1;
@@ -88,7 +88,7 @@ namespace Hand.Fendevio.Sozok29
         private laRadioGroup laRadioGroup1;
         private laRadioButton laRadioButton1;
         private laRadioButton laRadioButton2;
-        private string[] camelTargetField = new string[] { "KSA000_T_1_1_1", "KSA000_T_1_1_2", "KSA000_T_1_1_3", "KSA000_T_1_1_4", "KSA000_T_1_1_5", "KSA000_T_1_1_6", "KSA000_T_1_1_7", "KSA000_T_1_1_8", "KSA000_T_1_1_9", "KSA000_T_1_1_10", "KSA000_T_1_1_11", "KSA000_T_1_1_12", "KSA000_T_1_1_13", "KSA000_T_1_1_14", "KSA000_T_1_1_15", "KSA000_T_1_1_16", "KSA000_T_1_1_17", "KSA000_T_1_1_18", "KSA000_T_1_1_19", "KSA000_T_1_1_20", "KSA000_T_1_1_21" };
+        private string[] _TargetField = new string[] { "KSA000_T_1_1_1", "KSA000_T_1_1_2", "KSA000_T_1_1_3", "KSA000_T_1_1_4", "KSA000_T_1_1_5", "KSA000_T_1_1_6", "KSA000_T_1_1_7", "KSA000_T_1_1_8", "KSA000_T_1_1_9", "KSA000_T_1_1_10", "KSA000_T_1_1_11", "KSA000_T_1_1_12", "KSA000_T_1_1_13", "KSA000_T_1_1_14", "KSA000_T_1_1_15", "KSA000_T_1_1_16", "KSA000_T_1_1_17", "KSA000_T_1_1_18", "KSA000_T_1_1_19", "KSA000_T_1_1_20", "KSA000_T_1_1_21" };
         
         public Table_Z00000()
         {
@@ -433,22 +433,22 @@ namespace Hand.Fendevio.Sozok29
                     this.comboBox1.Items.Clear();
                     // Adding items does not change the selection, but the flag also covers the
                     // Clear above it.
-                    this.camelSkip = true;
+                    this._Skip = true;
                     foreach (Str_KTOKUT str_KTOKUT in this.Str_KSA020)
                     {
                         this.comboBox1.Items.Add(str_KTOKUT.C11);
                     }
-                    this.camelSkip = false;
+                    this._Skip = false;
                 }
                 if (this.Str_KSA030 != null)
                 {
                     this.comboBox2.Items.Clear();
-                    this.camelSkip = true;
+                    this._Skip = true;
                     foreach (Str_KTOKUT str_KTOKUT2 in this.Str_KSA030)
                     {
                         this.comboBox2.Items.Add(str_KTOKUT2.C11);
                     }
-                    this.camelSkip = false;
+                    this._Skip = false;
                 }
             }
             catch
@@ -692,12 +692,12 @@ namespace Hand.Fendevio.Sozok29
                 this.IndexSelect();
                 // A pending jump to a stored field is made only once. The flag stops later Shown
                 // calls from repeating it.
-                if (!base.camelSchemaTableActive)
+                if (!base._SchemaTableActive)
                 {
-                    if (base.camelFiedlNo != string.Empty)
+                    if (base._FiedlNo != string.Empty)
                     {
-                        base.Schama_MoveField(base.camelFiedlNo, base.camelKey1, base.camelKey2, base.camelSortNum, true);
-                        base.camelSchemaTableActive = true;
+                        base.Schama_MoveField(base._FiedlNo, base._Key1, base._Key2, base._SortNum, true);
+                        base._SchemaTableActive = true;
                     }
                     else
                     {
@@ -718,7 +718,7 @@ namespace Hand.Fendevio.Sozok29
         {
             try
             {
-                if (!this.camelSkip) {
+                if (!this._Skip) {
                     base.LeaveCell();
                     base.Row.Editor = null;
                     this.ReDrawTokutei_KSA020();
@@ -736,7 +736,7 @@ namespace Hand.Fendevio.Sozok29
         {
             try
             {
-                if (!this.camelSkip) {
+                if (!this._Skip) {
                     base.LeaveCell();
                     base.Row.Editor = null;
                     this.ReDrawTokutei_KSA030();

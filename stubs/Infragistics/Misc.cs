@@ -12,7 +12,7 @@ namespace Infragistics.Win.Misc
     /// </summary>
     public class UltraLabel : Label
     {
-        private Appearance camelAppearance;
+        private Appearance _Appearance;
 
         public UltraLabel()
         {
@@ -24,10 +24,10 @@ namespace Infragistics.Win.Misc
         /// </summary>
         public Appearance Appearance
         {
-            get { return this.camelAppearance; }
+            get { return this._Appearance; }
             set
             {
-                this.camelAppearance = value;
+                this._Appearance = value;
                 this.Invalidate();
             }
         }
@@ -48,7 +48,7 @@ namespace Infragistics.Win.Misc
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Appearance app = this.camelAppearance;
+            Appearance app = this._Appearance;
             if (app == null)
             {
                 base.OnPaint(e);

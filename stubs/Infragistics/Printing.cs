@@ -21,15 +21,15 @@ namespace Infragistics.Win.Printing
         /// </summary>
         internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
-        private readonly UltraPrintPreviewSettings camelSettings;
-        private int camelUpdateCount = 0;
-        private bool camelStale = true;
+        private readonly UltraPrintPreviewSettings _Settings;
+        private int _UpdateCount = 0;
+        private bool _Stale = true;
 
         public UltraPrintPreviewControl()
         {
-            this.camelSettings = new UltraPrintPreviewSettings(this);
-            this.camelSettings.Columns = 1;
-            this.camelSettings.Rows = 1;
+            this._Settings = new UltraPrintPreviewSettings(this);
+            this._Settings.Columns = 1;
+            this._Settings.Rows = 1;
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Infragistics.Win.Printing
         /// </summary>
         public UltraPrintPreviewSettings Settings
         {
-            get { return this.camelSettings; }
+            get { return this._Settings; }
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Infragistics.Win.Printing
         /// </summary>
         public new void InvalidatePreview()
         {
-            this.camelStale = true;
+            this._Stale = true;
             base.InvalidatePreview();
             this.Invalidate();
         }
@@ -73,14 +73,14 @@ namespace Infragistics.Win.Printing
         /// </summary>
         public void BeginUpdate()
         {
-            this.camelUpdateCount++;
+            this._UpdateCount++;
         }
 
         public void EndUpdate()
         {
-            if (this.camelUpdateCount == 0) return;
-            this.camelUpdateCount--;
-            if (this.camelUpdateCount == 0) this.Invalidate();
+            if (this._UpdateCount == 0) return;
+            this._UpdateCount--;
+            if (this._UpdateCount == 0) this.Invalidate();
         }
 
         void ISupportInitialize.BeginInit()
@@ -93,8 +93,8 @@ namespace Infragistics.Win.Printing
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            bool generating = this.camelStale && base.Document != null;
-            if (this.camelUpdateCount == 0)
+            bool generating = this._Stale && base.Document != null;
+            if (this._UpdateCount == 0)
             {
                 base.OnPaint(e);
             }
@@ -115,7 +115,7 @@ namespace Infragistics.Win.Printing
             }
             if (generating)
             {
-                this.camelStale = false;
+                this._Stale = false;
                 EventHandler handler = this.PreviewGenerated;
                 if (handler != null) handler(this, EventArgs.Empty);
             }
@@ -127,12 +127,12 @@ namespace Infragistics.Win.Printing
     /// </summary>
     public class UltraPrintPreviewSettings
     {
-        private readonly UltraPrintPreviewControl camelOwner;
-        private int camelRows = 1;
+        private readonly UltraPrintPreviewControl _Owner;
+        private int _Rows = 1;
 
         internal UltraPrintPreviewSettings(UltraPrintPreviewControl owner_)
         {
-            this.camelOwner = owner_;
+            this._Owner = owner_;
         }
 
         /// <summary>
@@ -140,8 +140,8 @@ namespace Infragistics.Win.Printing
         /// </summary>
         public int Columns
         {
-            get { return this.camelOwner.Columns; }
-            set { this.camelOwner.Columns = Math.Max(1, value); }
+            get { return this._Owner.Columns; }
+            set { this._Owner.Columns = Math.Max(1, value); }
         }
 
         /// <summary>
@@ -149,11 +149,11 @@ namespace Infragistics.Win.Printing
         /// </summary>
         public int Rows
         {
-            get { return this.camelRows; }
+            get { return this._Rows; }
             set
             {
-                this.camelRows = Math.Max(1, value);
-                this.camelOwner.Rows = UltraPrintPreviewControl.IsMono ? this.camelRows - 1 : this.camelRows;
+                this._Rows = Math.Max(1, value);
+                this._Owner.Rows = UltraPrintPreviewControl.IsMono ? this._Rows - 1 : this._Rows;
             }
         }
 

@@ -31,23 +31,23 @@ namespace Infragistics.Win.UltraWinDock
     /// </summary>
     public class UltraDockManager : Component
     {
-        private readonly DockableControlPanesCollection camelControlPanes = new DockableControlPanesCollection();
-        private readonly Panel camelSidePanel;
-        private readonly Splitter camelSplitter;
-        private Control camelHost;
-        private bool camelShowCloseButton = true;
+        private readonly DockableControlPanesCollection _ControlPanes = new DockableControlPanesCollection();
+        private readonly Panel _SidePanel;
+        private readonly Splitter _Splitter;
+        private Control _Host;
+        private bool _ShowCloseButton = true;
 
         public UltraDockManager()
         {
-            this.camelSidePanel = new Panel();
-            this.camelSidePanel.Name = "UltraDockManagerSidePanel";
-            this.camelSidePanel.Dock = DockStyle.Left;
-            this.camelSidePanel.Width = 220;
-            this.camelSidePanel.Visible = false;
-            this.camelSidePanel.Resize += delegate { this.ArrangePanes(); };
-            this.camelSplitter = new Splitter();
-            this.camelSplitter.Dock = DockStyle.Left;
-            this.camelSplitter.Visible = false;
+            this._SidePanel = new Panel();
+            this._SidePanel.Name = "UltraDockManagerSidePanel";
+            this._SidePanel.Dock = DockStyle.Left;
+            this._SidePanel.Width = 220;
+            this._SidePanel.Visible = false;
+            this._SidePanel.Resize += delegate { this.ArrangePanes(); };
+            this._Splitter = new Splitter();
+            this._Splitter.Dock = DockStyle.Left;
+            this._Splitter.Visible = false;
         }
 
         public UltraDockManager(IContainer container_)
@@ -61,20 +61,20 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public Control HostControl
         {
-            get { return this.camelHost; }
+            get { return this._Host; }
             set
             {
-                if (this.camelHost == value) return;
-                if (this.camelHost != null)
+                if (this._Host == value) return;
+                if (this._Host != null)
                 {
-                    this.camelHost.Controls.Remove(this.camelSplitter);
-                    this.camelHost.Controls.Remove(this.camelSidePanel);
+                    this._Host.Controls.Remove(this._Splitter);
+                    this._Host.Controls.Remove(this._SidePanel);
                 }
-                this.camelHost = value;
+                this._Host = value;
                 if (value != null)
                 {
-                    value.Controls.Add(this.camelSidePanel);
-                    value.Controls.Add(this.camelSplitter);
+                    value.Controls.Add(this._SidePanel);
+                    value.Controls.Add(this._Splitter);
                     this.PlaceSidePanel();
                 }
             }
@@ -85,11 +85,11 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public bool ShowCloseButton
         {
-            get { return this.camelShowCloseButton; }
+            get { return this._ShowCloseButton; }
             set
             {
-                this.camelShowCloseButton = value;
-                foreach (DockableControlPane pane in this.camelControlPanes)
+                this._ShowCloseButton = value;
+                foreach (DockableControlPane pane in this._ControlPanes)
                 {
                     pane.UpdateCloseButton();
                 }
@@ -101,7 +101,7 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public DockableControlPanesCollection ControlPanes
         {
-            get { return this.camelControlPanes; }
+            get { return this._ControlPanes; }
         }
 
         /// <summary>
@@ -109,10 +109,10 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public DockableControlPane DockControls(Control control_, string key_, string text_)
         {
-            DockableControlPane pane = this.camelControlPanes[key_];
+            DockableControlPane pane = this._ControlPanes[key_];
             if (pane != null) return pane;
             pane = new DockableControlPane(this, control_, key_, text_);
-            this.camelControlPanes.Add(pane);
+            this._ControlPanes.Add(pane);
             this.ArrangePanes();
             return pane;
         }
@@ -139,7 +139,7 @@ namespace Infragistics.Win.UltraWinDock
                 if (bool.TryParse(root.GetAttribute("ShowCloseButton"), out flag)) this.ShowCloseButton = flag;
                 if (int.TryParse(root.GetAttribute("Width"), NumberStyles.Integer, CultureInfo.InvariantCulture, out width) && width > 0)
                 {
-                    this.camelSidePanel.Width = width;
+                    this._SidePanel.Width = width;
                 }
 
                 List<DockableControlPane> order = new List<DockableControlPane>();
@@ -148,14 +148,14 @@ namespace Infragistics.Win.UltraWinDock
                     XmlElement element = node as XmlElement;
                     if (element == null || element.Name != "Pane") continue;
                     string key = element.GetAttribute("Key");
-                    DockableControlPane pane = this.camelControlPanes[key];
+                    DockableControlPane pane = this._ControlPanes[key];
                     if (pane == null)
                     {
                         Control control = this.FindHostControl(element.GetAttribute("ControlName"));
                         if (control == null) continue;
                         string text = element.HasAttribute("Text") ? element.GetAttribute("Text") : key;
                         pane = new DockableControlPane(this, control, key, text);
-                        this.camelControlPanes.Add(pane);
+                        this._ControlPanes.Add(pane);
                     }
                     else if (element.HasAttribute("Text"))
                     {
@@ -166,7 +166,7 @@ namespace Infragistics.Win.UltraWinDock
                     if (Enum.TryParse(element.GetAttribute("DockedState"), out state)) pane.SetDockedState(state);
                     order.Add(pane);
                 }
-                this.camelControlPanes.Reorder(order);
+                this._ControlPanes.Reorder(order);
                 this.ArrangePanes();
             }
             catch
@@ -176,8 +176,8 @@ namespace Infragistics.Win.UltraWinDock
 
         private Control FindHostControl(string name_)
         {
-            if (this.camelHost == null || string.IsNullOrEmpty(name_)) return null;
-            Control[] found = this.camelHost.Controls.Find(name_, true);
+            if (this._Host == null || string.IsNullOrEmpty(name_)) return null;
+            Control[] found = this._Host.Controls.Find(name_, true);
             return found.Length > 0 ? found[0] : null;
         }
 
@@ -186,11 +186,11 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         private void PlaceSidePanel()
         {
-            Control host = this.camelHost;
+            Control host = this._Host;
             if (host == null) return;
             // ドックは Controls の後ろから順に外側へ並ぶ: [Fill…, スプリッタ, パネル, ツールバー…]
-            host.Controls.SetChildIndex(this.camelSidePanel, 0);
-            host.Controls.SetChildIndex(this.camelSplitter, 0);
+            host.Controls.SetChildIndex(this._SidePanel, 0);
+            host.Controls.SetChildIndex(this._Splitter, 0);
             List<Control> fills = new List<Control>();
             foreach (Control control in host.Controls)
             {
@@ -208,27 +208,27 @@ namespace Infragistics.Win.UltraWinDock
         internal void ArrangePanes()
         {
             List<DockableControlPane> shown = new List<DockableControlPane>();
-            foreach (DockableControlPane pane in this.camelControlPanes)
+            foreach (DockableControlPane pane in this._ControlPanes)
             {
                 if (!pane.Closed && pane.DockedState == DockedState.Docked) shown.Add(pane);
             }
 
-            this.camelSidePanel.SuspendLayout();
-            int height = shown.Count == 0 ? 0 : this.camelSidePanel.ClientSize.Height / shown.Count;
+            this._SidePanel.SuspendLayout();
+            int height = shown.Count == 0 ? 0 : this._SidePanel.ClientSize.Height / shown.Count;
             for (int i = shown.Count - 1; i >= 0; i--)
             {
                 Panel frame = shown[i].Frame;
-                if (frame.Parent != this.camelSidePanel) this.camelSidePanel.Controls.Add(frame);
+                if (frame.Parent != this._SidePanel) this._SidePanel.Controls.Add(frame);
                 frame.Visible = true;
                 frame.Dock = i == shown.Count - 1 ? DockStyle.Fill : DockStyle.Top;
                 if (frame.Dock == DockStyle.Top) frame.Height = height;
-                this.camelSidePanel.Controls.SetChildIndex(frame, this.camelSidePanel.Controls.Count - 1);
+                this._SidePanel.Controls.SetChildIndex(frame, this._SidePanel.Controls.Count - 1);
             }
-            this.camelSidePanel.ResumeLayout();
+            this._SidePanel.ResumeLayout();
 
             bool any = shown.Count > 0;
-            this.camelSidePanel.Visible = any;
-            this.camelSplitter.Visible = any;
+            this._SidePanel.Visible = any;
+            this._Splitter.Visible = any;
         }
     }
 
@@ -237,7 +237,7 @@ namespace Infragistics.Win.UltraWinDock
     /// </summary>
     public class DockableControlPanesCollection : IEnumerable<DockableControlPane>
     {
-        private readonly List<DockableControlPane> camelList = new List<DockableControlPane>();
+        private readonly List<DockableControlPane> _List = new List<DockableControlPane>();
 
         internal DockableControlPanesCollection()
         {
@@ -248,22 +248,22 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public DockableControlPane this[string key_]
         {
-            get { return this.camelList.Find(p => p.Key == key_); }
+            get { return this._List.Find(p => p.Key == key_); }
         }
 
         public DockableControlPane this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         internal void Add(DockableControlPane pane_)
         {
-            this.camelList.Add(pane_);
+            this._List.Add(pane_);
         }
 
         /// <summary>
@@ -271,15 +271,15 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         internal void Reorder(List<DockableControlPane> order_)
         {
-            List<DockableControlPane> rest = this.camelList.FindAll(p => !order_.Contains(p));
-            this.camelList.Clear();
-            this.camelList.AddRange(order_);
-            this.camelList.AddRange(rest);
+            List<DockableControlPane> rest = this._List.FindAll(p => !order_.Contains(p));
+            this._List.Clear();
+            this._List.AddRange(order_);
+            this._List.AddRange(rest);
         }
 
         public IEnumerator<DockableControlPane> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -293,17 +293,17 @@ namespace Infragistics.Win.UltraWinDock
     /// </summary>
     public class DockableControlPane
     {
-        private readonly UltraDockManager camelManager;
-        private readonly Label camelCaption;
-        private readonly Button camelCloseButton;
-        private bool camelClosed = false;
-        private DockedState camelDockedState = DockedState.Docked;
-        private Form camelFloatForm;
-        private bool camelWaitingOwner = false;
+        private readonly UltraDockManager _Manager;
+        private readonly Label _Caption;
+        private readonly Button _CloseButton;
+        private bool _Closed = false;
+        private DockedState _DockedState = DockedState.Docked;
+        private Form _FloatForm;
+        private bool _WaitingOwner = false;
 
         internal DockableControlPane(UltraDockManager manager_, Control control_, string key_, string text_)
         {
-            this.camelManager = manager_;
+            this._Manager = manager_;
             this.Key = key_;
             this.Control = control_;
 
@@ -313,19 +313,19 @@ namespace Infragistics.Win.UltraWinDock
             header.Dock = DockStyle.Top;
             header.Height = 22;
             header.BackColor = SystemColors.ActiveCaption;
-            this.camelCaption = new Label();
-            this.camelCaption.Dock = DockStyle.Fill;
-            this.camelCaption.TextAlign = ContentAlignment.MiddleLeft;
-            this.camelCaption.ForeColor = SystemColors.ActiveCaptionText;
-            this.camelCaption.Text = text_ ?? string.Empty;
-            this.camelCloseButton = new Button();
-            this.camelCloseButton.Dock = DockStyle.Right;
-            this.camelCloseButton.Width = 22;
-            this.camelCloseButton.Text = "×";
-            this.camelCloseButton.FlatStyle = FlatStyle.Flat;
-            this.camelCloseButton.Click += delegate { this.Closed = true; };
-            header.Controls.Add(this.camelCaption);
-            header.Controls.Add(this.camelCloseButton);
+            this._Caption = new Label();
+            this._Caption.Dock = DockStyle.Fill;
+            this._Caption.TextAlign = ContentAlignment.MiddleLeft;
+            this._Caption.ForeColor = SystemColors.ActiveCaptionText;
+            this._Caption.Text = text_ ?? string.Empty;
+            this._CloseButton = new Button();
+            this._CloseButton.Dock = DockStyle.Right;
+            this._CloseButton.Width = 22;
+            this._CloseButton.Text = "×";
+            this._CloseButton.FlatStyle = FlatStyle.Flat;
+            this._CloseButton.Click += delegate { this.Closed = true; };
+            header.Controls.Add(this._Caption);
+            header.Controls.Add(this._CloseButton);
 
             control_.Dock = DockStyle.Fill;
             this.Frame.Controls.Add(control_);
@@ -345,11 +345,11 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public string Text
         {
-            get { return this.camelCaption.Text; }
+            get { return this._Caption.Text; }
             set
             {
-                this.camelCaption.Text = value ?? string.Empty;
-                if (this.camelFloatForm != null) this.camelFloatForm.Text = this.camelCaption.Text;
+                this._Caption.Text = value ?? string.Empty;
+                if (this._FloatForm != null) this._FloatForm.Text = this._Caption.Text;
             }
         }
 
@@ -363,11 +363,11 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public bool Closed
         {
-            get { return this.camelClosed; }
+            get { return this._Closed; }
             set
             {
                 this.SetClosed(value);
-                this.camelManager.ArrangePanes();
+                this._Manager.ArrangePanes();
             }
         }
 
@@ -376,7 +376,7 @@ namespace Infragistics.Win.UltraWinDock
         /// </summary>
         public DockedState DockedState
         {
-            get { return this.camelDockedState; }
+            get { return this._DockedState; }
         }
 
         /// <summary>
@@ -385,38 +385,38 @@ namespace Infragistics.Win.UltraWinDock
         public void Pin()
         {
             this.SetDockedState(DockedState.Docked);
-            this.camelManager.ArrangePanes();
+            this._Manager.ArrangePanes();
         }
 
         internal void SetClosed(bool closed_)
         {
-            this.camelClosed = closed_;
+            this._Closed = closed_;
             if (closed_) this.Frame.Visible = false;
             this.UpdateFloatForm();
         }
 
         internal void SetDockedState(DockedState state_)
         {
-            this.camelDockedState = state_;
+            this._DockedState = state_;
             if (state_ == DockedState.Docked)
             {
-                if (this.camelFloatForm != null)
+                if (this._FloatForm != null)
                 {
-                    this.camelFloatForm.Controls.Remove(this.Frame);
+                    this._FloatForm.Controls.Remove(this.Frame);
                     this.Frame.Visible = false;
-                    this.camelFloatForm.Dispose();
-                    this.camelFloatForm = null;
+                    this._FloatForm.Dispose();
+                    this._FloatForm = null;
                 }
                 return;
             }
-            if (this.camelFloatForm == null)
+            if (this._FloatForm == null)
             {
-                this.camelFloatForm = new Form();
-                this.camelFloatForm.FormBorderStyle = FormBorderStyle.SizableToolWindow;
-                this.camelFloatForm.ShowInTaskbar = false;
-                this.camelFloatForm.StartPosition = FormStartPosition.CenterParent;
-                this.camelFloatForm.Size = new Size(240, 400);
-                this.camelFloatForm.FormClosing += delegate (object sender, FormClosingEventArgs e)
+                this._FloatForm = new Form();
+                this._FloatForm.FormBorderStyle = FormBorderStyle.SizableToolWindow;
+                this._FloatForm.ShowInTaskbar = false;
+                this._FloatForm.StartPosition = FormStartPosition.CenterParent;
+                this._FloatForm.Size = new Size(240, 400);
+                this._FloatForm.FormClosing += delegate (object sender, FormClosingEventArgs e)
                 {
                     if (e.CloseReason != CloseReason.UserClosing) return;
                     e.Cancel = true;
@@ -424,35 +424,35 @@ namespace Infragistics.Win.UltraWinDock
                 };
                 if (this.Frame.Parent != null) this.Frame.Parent.Controls.Remove(this.Frame);
                 this.Frame.Dock = DockStyle.Fill;
-                this.camelFloatForm.Controls.Add(this.Frame);
+                this._FloatForm.Controls.Add(this.Frame);
             }
-            this.camelFloatForm.Text = this.camelCaption.Text;
+            this._FloatForm.Text = this._Caption.Text;
             this.UpdateFloatForm();
         }
 
         private void UpdateFloatForm()
         {
-            if (this.camelFloatForm == null) return;
-            if (this.camelClosed)
+            if (this._FloatForm == null) return;
+            if (this._Closed)
             {
-                this.camelFloatForm.Hide();
+                this._FloatForm.Hide();
                 return;
             }
             this.Frame.Visible = true;
-            Control host = this.camelManager.HostControl;
+            Control host = this._Manager.HostControl;
             Form owner = host == null ? null : host.FindForm();
-            if (owner != null && this.camelFloatForm.Owner != owner) this.camelFloatForm.Owner = owner;
+            if (owner != null && this._FloatForm.Owner != owner) this._FloatForm.Owner = owner;
             if (owner == null || owner.Visible)
             {
-                this.camelFloatForm.Show();
+                this._FloatForm.Show();
             }
-            else if (!this.camelWaitingOwner)
+            else if (!this._WaitingOwner)
             {
                 // フォームが表示されたときに出す
-                this.camelWaitingOwner = true;
+                this._WaitingOwner = true;
                 owner.Shown += delegate
                 {
-                    this.camelWaitingOwner = false;
+                    this._WaitingOwner = false;
                     this.UpdateFloatForm();
                 };
             }
@@ -460,7 +460,7 @@ namespace Infragistics.Win.UltraWinDock
 
         internal void UpdateCloseButton()
         {
-            this.camelCloseButton.Visible = this.camelManager.ShowCloseButton;
+            this._CloseButton.Visible = this._Manager.ShowCloseButton;
         }
     }
 }

@@ -36,15 +36,15 @@ namespace Infragistics.Win.UltraWinTabControl
     /// </summary>
     public class UltraTabControl : TabControl, ISupportInitialize
     {
-        private readonly UltraTabsCollection camelTabs;
-        private readonly UltraTabPageMargins camelTabPageMargins = new UltraTabPageMargins();
-        private int camelInitCount = 0;
-        private bool camelSyncing = false;
-        private UltraTab camelLastSelected = null;
+        private readonly UltraTabsCollection _Tabs;
+        private readonly UltraTabPageMargins _TabPageMargins = new UltraTabPageMargins();
+        private int _InitCount = 0;
+        private bool _Syncing = false;
+        private UltraTab _LastSelected = null;
 
         public UltraTabControl()
         {
-            this.camelTabs = new UltraTabsCollection(this);
+            this._Tabs = new UltraTabsCollection(this);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         public UltraTabsCollection Tabs
         {
-            get { return this.camelTabs; }
+            get { return this._Tabs; }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         public UltraTabPageMargins TabPageMargins
         {
-            get { return this.camelTabPageMargins; }
+            get { return this._TabPageMargins; }
         }
 
         /// <summary>
@@ -82,19 +82,19 @@ namespace Infragistics.Win.UltraWinTabControl
 
         void ISupportInitialize.BeginInit()
         {
-            this.camelInitCount++;
+            this._InitCount++;
         }
 
         void ISupportInitialize.EndInit()
         {
-            if (this.camelInitCount > 0) this.camelInitCount--;
-            if (this.camelInitCount == 0) this.SyncPages();
+            if (this._InitCount > 0) this._InitCount--;
+            if (this._InitCount == 0) this.SyncPages();
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            if (!this.camelSyncing && this.camelInitCount == 0) this.RaiseIfChanged(false);
+            if (!this._Syncing && this._InitCount == 0) this.RaiseIfChanged(false);
         }
 
         /// <summary>
@@ -103,10 +103,10 @@ namespace Infragistics.Win.UltraWinTabControl
         internal void SelectTab(UltraTab tab_)
         {
             if (tab_.TabPage == null || !tab_.Visible) return;
-            if (this.camelInitCount == 0) this.SyncPages();
+            if (this._InitCount == 0) this.SyncPages();
             if (!this.TabPages.Contains(tab_.TabPage)) return;
             base.SelectedTab = tab_.TabPage;
-            if (this.camelInitCount == 0) this.RaiseIfChanged(false);
+            if (this._InitCount == 0) this.RaiseIfChanged(false);
         }
 
         /// <summary>
@@ -114,10 +114,10 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         internal void SyncPages()
         {
-            if (this.camelInitCount > 0) return;
+            if (this._InitCount > 0) return;
 
             List<TabPage> desired = new List<TabPage>();
-            foreach (UltraTab tab in this.camelTabs)
+            foreach (UltraTab tab in this._Tabs)
             {
                 if (tab.Visible && tab.TabPage != null) desired.Add(tab.TabPage);
             }
@@ -128,11 +128,11 @@ namespace Infragistics.Win.UltraWinTabControl
                 same = this.TabPages[i] == desired[i];
             }
             // まだ何も選ばれていなければ最初の見えるタブを選ぶ
-            TabPage selected = this.camelLastSelected != null ? this.camelLastSelected.TabPage
+            TabPage selected = this._LastSelected != null ? this._LastSelected.TabPage
                 : (desired.Count > 0 ? desired[0] : null);
             if (!same || (selected != null && desired.Contains(selected) && base.SelectedTab != selected))
             {
-                this.camelSyncing = true;
+                this._Syncing = true;
                 this.SuspendLayout();
                 try
                 {
@@ -159,7 +159,7 @@ namespace Infragistics.Win.UltraWinTabControl
                 }
                 finally
                 {
-                    this.camelSyncing = false;
+                    this._Syncing = false;
                     this.ResumeLayout();
                 }
             }
@@ -171,7 +171,7 @@ namespace Infragistics.Win.UltraWinTabControl
             if (disposing)
             {
                 // 隠したタブのページは TabControl の外にあるので自分で片付ける
-                foreach (UltraTab tab in this.camelTabs)
+                foreach (UltraTab tab in this._Tabs)
                 {
                     if (tab.TabPage != null && tab.TabPage.Parent == null) tab.TabPage.Dispose();
                 }
@@ -182,9 +182,9 @@ namespace Infragistics.Win.UltraWinTabControl
         private void RaiseIfChanged(bool silentFirst_)
         {
             UltraTab current = this.SelectedTab;
-            if (current == this.camelLastSelected) return;
-            UltraTab previous = this.camelLastSelected;
-            this.camelLastSelected = current;
+            if (current == this._LastSelected) return;
+            UltraTab previous = this._LastSelected;
+            this._LastSelected = current;
             if (current == null || (silentFirst_ && previous == null)) return;
             SelectedTabChangedEventHandler handler = this.SelectedTabChanged;
             if (handler != null) handler(this, new SelectedTabChangedEventArgs(current));
@@ -196,22 +196,22 @@ namespace Infragistics.Win.UltraWinTabControl
     /// </summary>
     public class UltraTabsCollection : IEnumerable<UltraTab>
     {
-        private readonly UltraTabControl camelOwner;
-        private readonly List<UltraTab> camelList = new List<UltraTab>();
+        private readonly UltraTabControl _Owner;
+        private readonly List<UltraTab> _List = new List<UltraTab>();
 
         internal UltraTabsCollection(UltraTabControl owner_)
         {
-            this.camelOwner = owner_;
+            this._Owner = owner_;
         }
 
         public UltraTab this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         /// <summary>
@@ -221,21 +221,21 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             foreach (UltraTab tab in tabs_)
             {
-                if (tab == null || this.camelList.Contains(tab)) continue;
-                tab.Owner = this.camelOwner;
-                this.camelList.Add(tab);
+                if (tab == null || this._List.Contains(tab)) continue;
+                tab.Owner = this._Owner;
+                this._List.Add(tab);
             }
-            this.camelOwner.SyncPages();
+            this._Owner.SyncPages();
         }
 
         internal int IndexOf(UltraTab tab_)
         {
-            return this.camelList.IndexOf(tab_);
+            return this._List.IndexOf(tab_);
         }
 
         public IEnumerator<UltraTab> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -249,9 +249,9 @@ namespace Infragistics.Win.UltraWinTabControl
     /// </summary>
     public class UltraTab
     {
-        private string camelText = string.Empty;
-        private bool camelVisible = true;
-        private UltraTabPageControl camelTabPage;
+        private string _Text = string.Empty;
+        private bool _Visible = true;
+        private UltraTabPageControl _TabPage;
 
         public UltraTab()
         {
@@ -264,11 +264,11 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         public string Text
         {
-            get { return this.camelText; }
+            get { return this._Text; }
             set
             {
-                this.camelText = value ?? string.Empty;
-                if (this.camelTabPage != null) this.camelTabPage.Text = this.camelText;
+                this._Text = value ?? string.Empty;
+                if (this._TabPage != null) this._TabPage.Text = this._Text;
             }
         }
 
@@ -285,11 +285,11 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         public bool Visible
         {
-            get { return this.camelVisible; }
+            get { return this._Visible; }
             set
             {
-                if (this.camelVisible == value) return;
-                this.camelVisible = value;
+                if (this._Visible == value) return;
+                this._Visible = value;
                 if (this.Owner != null) this.Owner.SyncPages();
             }
         }
@@ -301,7 +301,7 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             get
             {
-                return this.Owner != null && this.camelTabPage != null && this.Owner.SelectedTab == this;
+                return this.Owner != null && this._TabPage != null && this.Owner.SelectedTab == this;
             }
             set
             {
@@ -314,15 +314,15 @@ namespace Infragistics.Win.UltraWinTabControl
         /// </summary>
         public UltraTabPageControl TabPage
         {
-            get { return this.camelTabPage; }
+            get { return this._TabPage; }
             set
             {
-                if (this.camelTabPage != null && this.camelTabPage.Tab == this) this.camelTabPage.Tab = null;
-                this.camelTabPage = value;
+                if (this._TabPage != null && this._TabPage.Tab == this) this._TabPage.Tab = null;
+                this._TabPage = value;
                 if (value != null)
                 {
                     value.Tab = this;
-                    value.Text = this.camelText;
+                    value.Text = this._Text;
                 }
                 if (this.Owner != null) this.Owner.SyncPages();
             }

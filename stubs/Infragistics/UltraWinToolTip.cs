@@ -11,8 +11,8 @@ namespace Infragistics.Win.UltraWinToolTip
     /// </summary>
     public class UltraToolTipManager : Component
     {
-        private readonly Dictionary<Control, ToolTip> camelToolTips = new Dictionary<Control, ToolTip>();
-        private bool camelEnabled = true;
+        private readonly Dictionary<Control, ToolTip> _ToolTips = new Dictionary<Control, ToolTip>();
+        private bool _Enabled = true;
 
         public UltraToolTipManager()
         {
@@ -29,11 +29,11 @@ namespace Infragistics.Win.UltraWinToolTip
         /// </summary>
         public bool Enabled
         {
-            get { return this.camelEnabled; }
+            get { return this._Enabled; }
             set
             {
-                this.camelEnabled = value;
-                foreach (ToolTip tip in this.camelToolTips.Values)
+                this._Enabled = value;
+                foreach (ToolTip tip in this._ToolTips.Values)
                 {
                     tip.Active = value;
                 }
@@ -48,9 +48,9 @@ namespace Infragistics.Win.UltraWinToolTip
             if (control_ == null) return;
 
             ToolTip tip;
-            if (this.camelToolTips.TryGetValue(control_, out tip))
+            if (this._ToolTips.TryGetValue(control_, out tip))
             {
-                this.camelToolTips.Remove(control_);
+                this._ToolTips.Remove(control_);
                 tip.Dispose();
             }
             if (info_ == null || info_.Enabled == DefaultableBoolean.False) return;
@@ -58,19 +58,19 @@ namespace Infragistics.Win.UltraWinToolTip
             tip = new ToolTip();
             tip.ToolTipTitle = info_.ToolTipTitle ?? string.Empty;
             tip.SetToolTip(control_, info_.ToolTipText);
-            tip.Active = this.camelEnabled;
-            this.camelToolTips[control_] = tip;
+            tip.Active = this._Enabled;
+            this._ToolTips[control_] = tip;
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                foreach (ToolTip tip in this.camelToolTips.Values)
+                foreach (ToolTip tip in this._ToolTips.Values)
                 {
                     tip.Dispose();
                 }
-                this.camelToolTips.Clear();
+                this._ToolTips.Clear();
             }
             base.Dispose(disposing);
         }

@@ -52,16 +52,16 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class UltraToolbarsManager : Component
     {
-        private readonly UltraToolbarsCollection camelToolbars;
-        private readonly ToolsCollection camelTools;
-        private Control camelContainer;
-        private bool camelVisible = true;
-        private int camelUpdateCount = 0;
+        private readonly UltraToolbarsCollection _Toolbars;
+        private readonly ToolsCollection _Tools;
+        private Control _Container;
+        private bool _Visible = true;
+        private int _UpdateCount = 0;
 
         public UltraToolbarsManager()
         {
-            this.camelToolbars = new UltraToolbarsCollection(this);
-            this.camelTools = new ToolsCollection(this, null);
+            this._Toolbars = new UltraToolbarsCollection(this);
+            this._Tools = new ToolsCollection(this, null);
         }
 
         public UltraToolbarsManager(IContainer container_)
@@ -75,18 +75,18 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public Control DockWithinContainer
         {
-            get { return this.camelContainer; }
+            get { return this._Container; }
             set
             {
-                if (this.camelContainer == value) return;
-                if (this.camelContainer != null)
+                if (this._Container == value) return;
+                if (this._Container != null)
                 {
-                    foreach (UltraToolbar toolbar in this.camelToolbars)
+                    foreach (UltraToolbar toolbar in this._Toolbars)
                     {
-                        this.camelContainer.Controls.Remove(toolbar.Strip);
+                        this._Container.Controls.Remove(toolbar.Strip);
                     }
                 }
-                this.camelContainer = value;
+                this._Container = value;
                 this.LayoutToolbars();
             }
         }
@@ -96,7 +96,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public UltraToolbarsCollection Toolbars
         {
-            get { return this.camelToolbars; }
+            get { return this._Toolbars; }
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public ToolsCollection Tools
         {
-            get { return this.camelTools; }
+            get { return this._Tools; }
         }
 
         /// <summary>
@@ -112,11 +112,11 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public bool Visible
         {
-            get { return this.camelVisible; }
+            get { return this._Visible; }
             set
             {
-                this.camelVisible = value;
-                foreach (UltraToolbar toolbar in this.camelToolbars)
+                this._Visible = value;
+                foreach (UltraToolbar toolbar in this._Toolbars)
                 {
                     toolbar.UpdateStrip();
                 }
@@ -138,11 +138,11 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public void BeginUpdate()
         {
-            this.camelUpdateCount++;
-            if (this.camelUpdateCount == 1)
+            this._UpdateCount++;
+            if (this._UpdateCount == 1)
             {
-                if (this.camelContainer != null) this.camelContainer.SuspendLayout();
-                foreach (UltraToolbar toolbar in this.camelToolbars)
+                if (this._Container != null) this._Container.SuspendLayout();
+                foreach (UltraToolbar toolbar in this._Toolbars)
                 {
                     toolbar.Strip.SuspendLayout();
                 }
@@ -151,15 +151,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
         public void EndUpdate()
         {
-            if (this.camelUpdateCount == 0) return;
-            this.camelUpdateCount--;
-            if (this.camelUpdateCount == 0)
+            if (this._UpdateCount == 0) return;
+            this._UpdateCount--;
+            if (this._UpdateCount == 0)
             {
-                foreach (UltraToolbar toolbar in this.camelToolbars)
+                foreach (UltraToolbar toolbar in this._Toolbars)
                 {
                     toolbar.Strip.ResumeLayout();
                 }
-                if (this.camelContainer != null) this.camelContainer.ResumeLayout();
+                if (this._Container != null) this._Container.ResumeLayout();
             }
         }
 
@@ -180,9 +180,9 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         internal void LayoutToolbars()
         {
-            if (this.camelContainer == null) return;
+            if (this._Container == null) return;
 
-            List<UltraToolbar> list = new List<UltraToolbar>(this.camelToolbars);
+            List<UltraToolbar> list = new List<UltraToolbar>(this._Toolbars);
             List<UltraToolbar> sorted = new List<UltraToolbar>(list);
             sorted.Sort(delegate (UltraToolbar a, UltraToolbar b)
             {
@@ -193,21 +193,21 @@ namespace Infragistics.Win.UltraWinToolbars
             });
 
             // 上端ドックは Controls の後ろのものほど外側 (上) に並ぶので、下のツールバーから順に末尾へ送る
-            this.camelContainer.SuspendLayout();
+            this._Container.SuspendLayout();
             for (int i = sorted.Count - 1; i >= 0; i--)
             {
                 ToolStrip strip = sorted[i].Strip;
-                if (strip.Parent != this.camelContainer) this.camelContainer.Controls.Add(strip);
-                this.camelContainer.Controls.SetChildIndex(strip, this.camelContainer.Controls.Count - 1);
+                if (strip.Parent != this._Container) this._Container.Controls.Add(strip);
+                this._Container.Controls.SetChildIndex(strip, this._Container.Controls.Count - 1);
             }
-            this.camelContainer.ResumeLayout();
+            this._Container.ResumeLayout();
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                foreach (UltraToolbar toolbar in this.camelToolbars)
+                foreach (UltraToolbar toolbar in this._Toolbars)
                 {
                     toolbar.Strip.Dispose();
                 }
@@ -221,12 +221,12 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class UltraToolbarsCollection : IEnumerable<UltraToolbar>
     {
-        private readonly UltraToolbarsManager camelManager;
-        private readonly List<UltraToolbar> camelList = new List<UltraToolbar>();
+        private readonly UltraToolbarsManager _Manager;
+        private readonly List<UltraToolbar> _List = new List<UltraToolbar>();
 
         internal UltraToolbarsCollection(UltraToolbarsManager manager_)
         {
-            this.camelManager = manager_;
+            this._Manager = manager_;
         }
 
         /// <summary>
@@ -234,17 +234,17 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public UltraToolbar this[string key_]
         {
-            get { return this.camelList.Find(t => t.Key == key_); }
+            get { return this._List.Find(t => t.Key == key_); }
         }
 
         public UltraToolbar this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         /// <summary>
@@ -252,15 +252,15 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public UltraToolbar AddToolbar(string key_)
         {
-            UltraToolbar toolbar = new UltraToolbar(this.camelManager, key_);
-            this.camelList.Add(toolbar);
-            this.camelManager.LayoutToolbars();
+            UltraToolbar toolbar = new UltraToolbar(this._Manager, key_);
+            this._List.Add(toolbar);
+            this._Manager.LayoutToolbars();
             return toolbar;
         }
 
         public IEnumerator<UltraToolbar> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -274,21 +274,21 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class UltraToolbar
     {
-        private readonly UltraToolbarsManager camelManager;
-        private readonly ToolsCollection camelTools;
-        private bool camelVisible = true;
-        private int camelDockedRow = 0;
-        private int camelDockedColumn = 0;
+        private readonly UltraToolbarsManager _Manager;
+        private readonly ToolsCollection _Tools;
+        private bool _Visible = true;
+        private int _DockedRow = 0;
+        private int _DockedColumn = 0;
 
         internal UltraToolbar(UltraToolbarsManager manager_, string key_)
         {
-            this.camelManager = manager_;
+            this._Manager = manager_;
             this.Key = key_;
             this.Strip = new ToolStrip();
             this.Strip.Dock = DockStyle.Top;
             this.Strip.Name = key_;
             this.Strip.Text = key_;
-            this.camelTools = new ToolsCollection(manager_, this.Strip.Items);
+            this._Tools = new ToolsCollection(manager_, this.Strip.Items);
             this.UpdateStrip();
         }
 
@@ -310,15 +310,15 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public ToolsCollection Tools
         {
-            get { return this.camelTools; }
+            get { return this._Tools; }
         }
 
         public bool Visible
         {
-            get { return this.camelVisible; }
+            get { return this._Visible; }
             set
             {
-                this.camelVisible = value;
+                this._Visible = value;
                 this.UpdateStrip();
             }
         }
@@ -328,11 +328,11 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public int DockedRow
         {
-            get { return this.camelDockedRow; }
+            get { return this._DockedRow; }
             set
             {
-                this.camelDockedRow = value;
-                this.camelManager.LayoutToolbars();
+                this._DockedRow = value;
+                this._Manager.LayoutToolbars();
             }
         }
 
@@ -341,17 +341,17 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public int DockedColumn
         {
-            get { return this.camelDockedColumn; }
+            get { return this._DockedColumn; }
             set
             {
-                this.camelDockedColumn = value;
-                this.camelManager.LayoutToolbars();
+                this._DockedColumn = value;
+                this._Manager.LayoutToolbars();
             }
         }
 
         internal void UpdateStrip()
         {
-            this.Strip.Visible = this.camelVisible && this.camelManager.Visible;
+            this.Strip.Visible = this._Visible && this._Manager.Visible;
         }
     }
 
@@ -360,26 +360,26 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class ToolsCollection : IEnumerable<ToolBase>
     {
-        private readonly UltraToolbarsManager camelManager;
-        private readonly List<ToolBase> camelList = new List<ToolBase>();
-        private readonly ToolStripItemCollection camelItems;
-        private readonly PopupMenuTool camelPopup;
+        private readonly UltraToolbarsManager _Manager;
+        private readonly List<ToolBase> _List = new List<ToolBase>();
+        private readonly ToolStripItemCollection _Items;
+        private readonly PopupMenuTool _Popup;
 
         /// <param name="items_">表示先 (マネージャの全ツールとポップアップは null)</param>
         internal ToolsCollection(UltraToolbarsManager manager_, ToolStripItemCollection items_)
         {
-            this.camelManager = manager_;
-            this.camelItems = items_;
+            this._Manager = manager_;
+            this._Items = items_;
         }
 
         internal ToolsCollection(PopupMenuTool popup_)
         {
-            this.camelPopup = popup_;
+            this._Popup = popup_;
         }
 
         private bool IsRoot
         {
-            get { return this.camelManager != null && this.camelItems == null; }
+            get { return this._Manager != null && this._Items == null; }
         }
 
         /// <summary>
@@ -387,17 +387,17 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public ToolBase this[string key_]
         {
-            get { return this.camelList.Find(t => t.Key == key_); }
+            get { return this._List.Find(t => t.Key == key_); }
         }
 
         public ToolBase this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         /// <summary>
@@ -433,19 +433,19 @@ namespace Infragistics.Win.UltraWinToolbars
 
         public void Remove(ToolBase tool_)
         {
-            if (this.camelList.Remove(tool_)) this.Changed();
+            if (this._List.Remove(tool_)) this.Changed();
         }
 
         public void Clear()
         {
-            if (this.camelList.Count == 0) return;
-            this.camelList.Clear();
+            if (this._List.Count == 0) return;
+            this._List.Clear();
             this.Changed();
         }
 
         public IEnumerator<ToolBase> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -455,7 +455,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private UltraToolbarsManager Manager
         {
-            get { return this.camelPopup != null ? this.camelPopup.Manager : this.camelManager; }
+            get { return this._Popup != null ? this._Popup.Manager : this._Manager; }
         }
 
         private void AddCore(ToolBase tool_)
@@ -474,7 +474,7 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 manager.Tools.Add(tool_);
             }
-            this.camelList.Add(tool_);
+            this._List.Add(tool_);
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         internal void RegisterTo(UltraToolbarsManager manager_)
         {
-            foreach (ToolBase tool in this.camelList)
+            foreach (ToolBase tool in this._List)
             {
                 if (manager_.Tools[tool.Key] == null) manager_.Tools.Add(tool);
             }
@@ -490,13 +490,13 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private void Changed()
         {
-            if (this.camelItems != null)
+            if (this._Items != null)
             {
-                Fill(this.camelItems, this, true);
+                Fill(this._Items, this, true);
             }
-            else if (this.camelPopup != null)
+            else if (this._Popup != null)
             {
-                this.camelPopup.RefillItems();
+                this._Popup.RefillItems();
             }
         }
 
@@ -546,12 +546,12 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public abstract class ToolBase
     {
-        private readonly SharedProps camelSharedProps;
+        private readonly SharedProps _SharedProps;
 
         protected ToolBase(string key_)
         {
             this.Key = key_;
-            this.camelSharedProps = new SharedProps(this);
+            this._SharedProps = new SharedProps(this);
             this.Items = new List<ToolStripItem>();
         }
 
@@ -562,7 +562,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public SharedProps SharedProps
         {
-            get { return this.camelSharedProps; }
+            get { return this._SharedProps; }
         }
 
         internal UltraToolbarsManager Manager { get; set; }
@@ -595,9 +595,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private void UpdateItem(ToolStripItem item_)
         {
-            item_.Text = this.camelSharedProps.Caption;
-            item_.Enabled = this.camelSharedProps.Enabled;
-            item_.Visible = this.camelSharedProps.Visible;
+            item_.Text = this._SharedProps.Caption;
+            item_.Enabled = this._SharedProps.Enabled;
+            item_.Visible = this._SharedProps.Visible;
         }
     }
 
@@ -606,43 +606,43 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class SharedProps
     {
-        private readonly ToolBase camelTool;
-        private string camelCaption = string.Empty;
-        private bool camelEnabled = true;
-        private bool camelVisible = true;
+        private readonly ToolBase _Tool;
+        private string _Caption = string.Empty;
+        private bool _Enabled = true;
+        private bool _Visible = true;
 
         internal SharedProps(ToolBase tool_)
         {
-            this.camelTool = tool_;
+            this._Tool = tool_;
         }
 
         public string Caption
         {
-            get { return this.camelCaption; }
+            get { return this._Caption; }
             set
             {
-                this.camelCaption = value ?? string.Empty;
-                this.camelTool.UpdateItems();
+                this._Caption = value ?? string.Empty;
+                this._Tool.UpdateItems();
             }
         }
 
         public bool Enabled
         {
-            get { return this.camelEnabled; }
+            get { return this._Enabled; }
             set
             {
-                this.camelEnabled = value;
-                this.camelTool.UpdateItems();
+                this._Enabled = value;
+                this._Tool.UpdateItems();
             }
         }
 
         public bool Visible
         {
-            get { return this.camelVisible; }
+            get { return this._Visible; }
             set
             {
-                this.camelVisible = value;
-                this.camelTool.UpdateItems();
+                this._Visible = value;
+                this._Tool.UpdateItems();
             }
         }
     }
@@ -674,12 +674,12 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class PopupMenuTool : ToolBase
     {
-        private readonly ToolsCollection camelTools;
+        private readonly ToolsCollection _Tools;
 
         public PopupMenuTool(string key_)
             : base(key_)
         {
-            this.camelTools = new ToolsCollection(this);
+            this._Tools = new ToolsCollection(this);
         }
 
         /// <summary>
@@ -687,7 +687,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// </summary>
         public ToolsCollection Tools
         {
-            get { return this.camelTools; }
+            get { return this._Tools; }
         }
 
         internal override ToolStripItem CreateItem(bool onToolbar_)
@@ -698,7 +698,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 if (this.Manager != null) this.Manager.OnBeforeToolDropdown(this);
             };
             this.Register(item);
-            ToolsCollection.Fill(item.DropDownItems, this.camelTools, false);
+            ToolsCollection.Fill(item.DropDownItems, this._Tools, false);
             return item;
         }
 
@@ -710,7 +710,7 @@ namespace Infragistics.Win.UltraWinToolbars
             foreach (ToolStripItem item in this.Items.ToArray())
             {
                 ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-                if (dropDown != null) ToolsCollection.Fill(dropDown.DropDownItems, this.camelTools, false);
+                if (dropDown != null) ToolsCollection.Fill(dropDown.DropDownItems, this._Tools, false);
             }
         }
     }

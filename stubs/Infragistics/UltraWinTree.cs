@@ -58,26 +58,26 @@ namespace Infragistics.Win.UltraWinTree
     /// </summary>
     public class SelectedNodesCollection : IEnumerable<UltraTreeNode>
     {
-        private readonly List<UltraTreeNode> camelList = new List<UltraTreeNode>();
+        private readonly List<UltraTreeNode> _List = new List<UltraTreeNode>();
 
         internal SelectedNodesCollection(UltraTreeNode node_)
         {
-            if (node_ != null) this.camelList.Add(node_);
+            if (node_ != null) this._List.Add(node_);
         }
 
         public UltraTreeNode this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         public IEnumerator<UltraTreeNode> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -91,23 +91,23 @@ namespace Infragistics.Win.UltraWinTree
     /// </summary>
     public class UltraTree : Control
     {
-        private readonly TreeView camelTreeView;
-        private readonly TreeNodesCollection camelNodes;
+        private readonly TreeView _TreeView;
+        private readonly TreeNodesCollection _Nodes;
 
         public UltraTree()
         {
-            this.camelTreeView = new TreeView();
-            this.camelTreeView.Dock = DockStyle.Fill;
-            this.camelTreeView.HideSelection = false;
-            this.camelTreeView.BeforeSelect += new TreeViewCancelEventHandler(this.TreeView_BeforeSelect);
-            this.camelTreeView.AfterSelect += new TreeViewEventHandler(this.TreeView_AfterSelect);
-            this.Controls.Add(this.camelTreeView);
-            this.camelNodes = new TreeNodesCollection(this, null);
+            this._TreeView = new TreeView();
+            this._TreeView.Dock = DockStyle.Fill;
+            this._TreeView.HideSelection = false;
+            this._TreeView.BeforeSelect += new TreeViewCancelEventHandler(this.TreeView_BeforeSelect);
+            this._TreeView.AfterSelect += new TreeViewEventHandler(this.TreeView_AfterSelect);
+            this.Controls.Add(this._TreeView);
+            this._Nodes = new TreeNodesCollection(this, null);
         }
 
         internal TreeView TreeView
         {
-            get { return this.camelTreeView; }
+            get { return this._TreeView; }
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public TreeNodesCollection Nodes
         {
-            get { return this.camelNodes; }
+            get { return this._Nodes; }
         }
 
         /// <summary>
@@ -131,8 +131,8 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public UltraTreeNode ActiveNode
         {
-            get { return ToUltra(this.camelTreeView.SelectedNode); }
-            set { this.camelTreeView.SelectedNode = value == null ? null : value.TreeNode; }
+            get { return ToUltra(this._TreeView.SelectedNode); }
+            set { this._TreeView.SelectedNode = value == null ? null : value.TreeNode; }
         }
 
         /// <summary>
@@ -150,12 +150,12 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public void BeginUpdate()
         {
-            this.camelTreeView.BeginUpdate();
+            this._TreeView.BeginUpdate();
         }
 
         public void EndUpdate()
         {
-            this.camelTreeView.EndUpdate();
+            this._TreeView.EndUpdate();
         }
 
         private static UltraTreeNode ToUltra(TreeNode node_)
@@ -191,14 +191,14 @@ namespace Infragistics.Win.UltraWinTree
     /// </summary>
     public class TreeNodesCollection : IEnumerable<UltraTreeNode>
     {
-        private readonly UltraTree camelTree;
-        private readonly UltraTreeNode camelParent;
-        private readonly List<UltraTreeNode> camelList = new List<UltraTreeNode>();
+        private readonly UltraTree _Tree;
+        private readonly UltraTreeNode _Parent;
+        private readonly List<UltraTreeNode> _List = new List<UltraTreeNode>();
 
         internal TreeNodesCollection(UltraTree tree_, UltraTreeNode parent_)
         {
-            this.camelTree = tree_;
-            this.camelParent = parent_;
+            this._Tree = tree_;
+            this._Parent = parent_;
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         private TreeNodeCollection Target
         {
-            get { return this.camelParent == null ? this.camelTree.TreeView.Nodes : this.camelParent.TreeNode.Nodes; }
+            get { return this._Parent == null ? this._Tree.TreeView.Nodes : this._Parent.TreeNode.Nodes; }
         }
 
         /// <summary>
@@ -214,17 +214,17 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public UltraTreeNode this[string key_]
         {
-            get { return this.camelList.Find(n => n.Key == key_); }
+            get { return this._List.Find(n => n.Key == key_); }
         }
 
         public UltraTreeNode this[int index_]
         {
-            get { return this.camelList[index_]; }
+            get { return this._List[index_]; }
         }
 
         public int Count
         {
-            get { return this.camelList.Count; }
+            get { return this._List.Count; }
         }
 
         /// <summary>
@@ -232,21 +232,21 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public UltraTreeNode Add(string key_, string text_)
         {
-            UltraTreeNode node = new UltraTreeNode(this.camelTree, this, key_, text_);
-            this.camelList.Add(node);
+            UltraTreeNode node = new UltraTreeNode(this._Tree, this, key_, text_);
+            this._List.Add(node);
             this.Target.Add(node.TreeNode);
             return node;
         }
 
         public void Remove(UltraTreeNode node_)
         {
-            if (node_ == null || !this.camelList.Remove(node_)) return;
+            if (node_ == null || !this._List.Remove(node_)) return;
             if (node_.TreeNode.Parent != null || node_.TreeNode.TreeView != null) node_.TreeNode.Remove();
         }
 
         public void Clear()
         {
-            this.camelList.Clear();
+            this._List.Clear();
             this.Target.Clear();
         }
 
@@ -264,7 +264,7 @@ namespace Infragistics.Win.UltraWinTree
                 return;
             }
             int index = 0;
-            foreach (UltraTreeNode sibling in this.camelList)
+            foreach (UltraTreeNode sibling in this._List)
             {
                 if (sibling == node_) break;
                 if (sibling.Visible) index++;
@@ -274,7 +274,7 @@ namespace Infragistics.Win.UltraWinTree
 
         public IEnumerator<UltraTreeNode> GetEnumerator()
         {
-            return this.camelList.GetEnumerator();
+            return this._List.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -288,19 +288,19 @@ namespace Infragistics.Win.UltraWinTree
     /// </summary>
     public class UltraTreeNode
     {
-        private readonly TreeNodesCollection camelOwner;
-        private readonly TreeNodesCollection camelNodes;
-        private bool camelVisible = true;
-        private bool camelEnabled = true;
+        private readonly TreeNodesCollection _Owner;
+        private readonly TreeNodesCollection _Nodes;
+        private bool _Visible = true;
+        private bool _Enabled = true;
 
         internal UltraTreeNode(UltraTree tree_, TreeNodesCollection owner_, string key_, string text_)
         {
-            this.camelOwner = owner_;
+            this._Owner = owner_;
             this.Key = key_;
             this.TreeNode = new TreeNode(text_ ?? string.Empty);
             this.TreeNode.Name = key_;
             this.TreeNode.Tag = this;
-            this.camelNodes = new TreeNodesCollection(tree_, this);
+            this._Nodes = new TreeNodesCollection(tree_, this);
         }
 
         internal TreeNode TreeNode { get; private set; }
@@ -318,7 +318,7 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public TreeNodesCollection Nodes
         {
-            get { return this.camelNodes; }
+            get { return this._Nodes; }
         }
 
         /// <summary>
@@ -326,12 +326,12 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public bool Visible
         {
-            get { return this.camelVisible; }
+            get { return this._Visible; }
             set
             {
-                if (this.camelVisible == value) return;
-                this.camelVisible = value;
-                this.camelOwner.ShowNode(this, value);
+                if (this._Visible == value) return;
+                this._Visible = value;
+                this._Owner.ShowNode(this, value);
             }
         }
 
@@ -340,10 +340,10 @@ namespace Infragistics.Win.UltraWinTree
         /// </summary>
         public bool Enabled
         {
-            get { return this.camelEnabled; }
+            get { return this._Enabled; }
             set
             {
-                this.camelEnabled = value;
+                this._Enabled = value;
                 this.TreeNode.ForeColor = value ? Color.Empty : SystemColors.GrayText;
             }
         }

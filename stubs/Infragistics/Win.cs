@@ -37,7 +37,7 @@ namespace Infragistics.Win
     /// </summary>
     public class Appearance
     {
-        private readonly FontData camelFontData = new FontData();
+        private readonly FontData _FontData = new FontData();
 
         public Appearance()
         {
@@ -61,7 +61,7 @@ namespace Infragistics.Win
 
         public FontData FontData
         {
-            get { return this.camelFontData; }
+            get { return this._FontData; }
         }
 
         /// <summary>

@@ -19,23 +19,23 @@ namespace MyNumberCloud
     /// </summary>
     public class MyNumberCloudServer : IDisposable
     {
-        private static readonly string[] camelColumns = new string[] { "customer_id", "mynumber_id_cloud", "mynumber_id", "name", "name_kn", "address", "birth", "mynumber", "deletedate" };
+        private static readonly string[] _Columns = new string[] { "customer_id", "mynumber_id_cloud", "mynumber_id", "name", "name_kn", "address", "birth", "mynumber", "deletedate" };
 
-        private readonly HttpListener camelListener = new HttpListener();
-        private readonly DataTable camelStore = MakeTable("mynumber", camelColumns);
-        private readonly string camelDataFile;
+        private readonly HttpListener _Listener = new HttpListener();
+        private readonly DataTable _Store = MakeTable("mynumber", _Columns);
+        private readonly string _DataFile;
 
         /// <param name="port_">ループバックのポート</param>
         /// <param name="dataFile_">保管のファイル (null ならメモリーだけ)</param>
         public MyNumberCloudServer(int port_, string dataFile_)
         {
-            this.camelDataFile = dataFile_;
+            this._DataFile = dataFile_;
             if (dataFile_ != null && File.Exists(dataFile_))
             {
-                this.camelStore.DataSet.ReadXml(dataFile_, XmlReadMode.IgnoreSchema);
+                this._Store.DataSet.ReadXml(dataFile_, XmlReadMode.IgnoreSchema);
             }
             this.Address = "http://127.0.0.1:" + port_ + "/";
-            this.camelListener.Prefixes.Add(this.Address);
+            this._Listener.Prefixes.Add(this.Address);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace MyNumberCloud
         /// </summary>
         public void Start()
         {
-            this.camelListener.Start();
+            this._Listener.Start();
             Thread thread = new Thread(this.Listen);
             thread.IsBackground = true;
             thread.Start();
@@ -56,17 +56,17 @@ namespace MyNumberCloud
 
         public void Dispose()
         {
-            this.camelListener.Close();
+            this._Listener.Close();
         }
 
         private void Listen()
         {
-            while (this.camelListener.IsListening)
+            while (this._Listener.IsListening)
             {
                 HttpListenerContext context;
                 try
                 {
-                    context = this.camelListener.GetContext();
+                    context = this._Listener.GetContext();
                 }
                 catch (Exception)
                 {
@@ -99,16 +99,16 @@ namespace MyNumberCloud
                 return;
             }
 
-            DataTable request = MakeTable("mynumber", camelColumns);
+            DataTable request = MakeTable("mynumber", _Columns);
             request.DataSet.ReadXml(context_.Request.InputStream, XmlReadMode.IgnoreSchema);
             string customer = context_.Request.Headers["X-Customer-Id"] ?? string.Empty;
             DataTable response;
-            lock (this.camelStore)
+            lock (this._Store)
             {
                 response = isCreate ? this.Create(request, customer) : this.Fetch(request, customer);
-                if (isCreate && this.camelDataFile != null)
+                if (isCreate && this._DataFile != null)
                 {
-                    this.camelStore.DataSet.WriteXml(this.camelDataFile, XmlWriteMode.IgnoreSchema);
+                    this._Store.DataSet.WriteXml(this._DataFile, XmlWriteMode.IgnoreSchema);
                 }
             }
             context_.Response.ContentType = "application/xml; charset=utf-8";
@@ -123,12 +123,12 @@ namespace MyNumberCloud
                 DataRow stored = this.Find(customer_, row["mynumber_id_cloud"].ToString());
                 if (stored == null)
                 {
-                    stored = this.camelStore.NewRow();
+                    stored = this._Store.NewRow();
                     stored["customer_id"] = customer_;
                     stored["mynumber_id_cloud"] = Guid.NewGuid().ToString("D");
-                    this.camelStore.Rows.Add(stored);
+                    this._Store.Rows.Add(stored);
                 }
-                foreach (string column in camelColumns)
+                foreach (string column in _Columns)
                 {
                     if (column != "customer_id" && column != "mynumber_id_cloud" && row[column].ToString() != string.Empty)
                     {
@@ -156,7 +156,7 @@ namespace MyNumberCloud
 
         private DataRow Find(string customer_, string cloudId_)
         {
-            foreach (DataRow row in this.camelStore.Rows)
+            foreach (DataRow row in this._Store.Rows)
             {
                 if (cloudId_ != string.Empty && row["customer_id"].ToString() == customer_ && row["mynumber_id_cloud"].ToString() == cloudId_)
                 {

@@ -32,13 +32,13 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private string camelFieldNo = string.Empty;
-        private Rectangle camelBounds = new Rectangle(0, 0, 80, 20);
-        private CellType camelType = CellType.Text;
-        private string camelEditorName = string.Empty;
-        private string camelText = string.Empty;
-        private string[] camelItems = new string[0];
-        private HorizontalAlignment? camelAlignment;
+        private string _FieldNo = string.Empty;
+        private Rectangle _Bounds = new Rectangle(0, 0, 80, 20);
+        private CellType _Type = CellType.Text;
+        private string _EditorName = string.Empty;
+        private string _Text = string.Empty;
+        private string[] _Items = new string[0];
+        private HorizontalAlignment? _Alignment;
 
         #endregion
 
@@ -57,8 +57,8 @@ namespace Hand.Fendevio.Lambda.Controls
         public Cell(string fieldNo_, Rectangle bounds_, CellType type_)
         {
             this.FieldNo = fieldNo_;
-            this.camelBounds = bounds_;
-            this.camelType = type_;
+            this._Bounds = bounds_;
+            this._Type = type_;
         }
 
         #endregion
@@ -70,8 +70,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string FieldNo
         {
-            get { return this.camelFieldNo; }
-            set { this.camelFieldNo = value ?? string.Empty; }
+            get { return this._FieldNo; }
+            set { this._FieldNo = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string Column
         {
-            get { return FieldBinding.ColumnOf(this.camelFieldNo); }
+            get { return FieldBinding.ColumnOf(this._FieldNo); }
         }
 
         /// <summary>
@@ -87,8 +87,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public Rectangle Bounds
         {
-            get { return this.camelBounds; }
-            set { this.camelBounds = value; }
+            get { return this._Bounds; }
+            set { this._Bounds = value; }
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public CellType Type
         {
-            get { return this.camelType; }
-            set { this.camelType = value; }
+            get { return this._Type; }
+            set { this._Type = value; }
         }
 
         /// <summary>
@@ -105,8 +105,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string EditorName
         {
-            get { return this.camelEditorName; }
-            set { this.camelEditorName = value ?? string.Empty; }
+            get { return this._EditorName; }
+            set { this._EditorName = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string Text
         {
-            get { return this.camelText; }
-            set { this.camelText = value ?? string.Empty; }
+            get { return this._Text; }
+            set { this._Text = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -123,8 +123,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string[] Items
         {
-            get { return this.camelItems; }
-            set { this.camelItems = value ?? new string[0]; }
+            get { return this._Items; }
+            set { this._Items = value ?? new string[0]; }
         }
 
         /// <summary>
@@ -132,8 +132,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public HorizontalAlignment? Alignment
         {
-            get { return this.camelAlignment; }
-            set { this.camelAlignment = value; }
+            get { return this._Alignment; }
+            set { this._Alignment = value; }
         }
 
         #endregion
@@ -145,7 +145,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string ItemValue(int index_)
         {
-            string item = this.camelItems[index_];
+            string item = this._Items[index_];
             int eq = item.IndexOf('=');
             return eq < 0 ? item : item.Substring(0, eq);
         }
@@ -155,7 +155,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string ItemText(int index_)
         {
-            string item = this.camelItems[index_];
+            string item = this._Items[index_];
             int eq = item.IndexOf('=');
             return eq < 0 ? item : item.Substring(eq + 1);
         }
@@ -165,7 +165,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public int IndexOfValue(string value_)
         {
-            for (int i = 0; i < this.camelItems.Length; i++)
+            for (int i = 0; i < this._Items.Length; i++)
             {
                 if (this.ItemValue(i) == value_)
                 {

@@ -8,35 +8,35 @@ namespace Hand.Fendevio.Lambda.Controls
     /// </summary>
     public class CellCollection<T> : Collection<T>
     {
-        private readonly Action camelChanged;
+        private readonly Action _Changed;
 
         internal CellCollection(Action changed_)
         {
-            this.camelChanged = changed_;
+            this._Changed = changed_;
         }
 
         protected override void InsertItem(int index, T item)
         {
             base.InsertItem(index, item);
-            this.camelChanged();
+            this._Changed();
         }
 
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
-            this.camelChanged();
+            this._Changed();
         }
 
         protected override void SetItem(int index, T item)
         {
             base.SetItem(index, item);
-            this.camelChanged();
+            this._Changed();
         }
 
         protected override void ClearItems()
         {
             base.ClearItems();
-            this.camelChanged();
+            this._Changed();
         }
     }
 }

@@ -10,24 +10,24 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region シングルトン
 
-        private static ControlsManager camelInstance;
+        private static ControlsManager _Instance;
 
         /// <summary>
         /// 唯一のインスタンスを返します。
         /// </summary>
         public static ControlsManager GetInstance()
         {
-            if (camelInstance == null)
+            if (_Instance == null)
             {
-                camelInstance = new ControlsManager();
+                _Instance = new ControlsManager();
             }
-            return camelInstance;
+            return _Instance;
         }
 
         #endregion
 
-        private readonly float camelDpiX = 96f;
-        private readonly float camelDpiY = 96f;
+        private readonly float _DpiX = 96f;
+        private readonly float _DpiY = 96f;
 
         private ControlsManager()
         {
@@ -35,8 +35,8 @@ namespace Hand.Fendevio.Lambda.Controls
             {
                 using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
                 {
-                    this.camelDpiX = g.DpiX;
-                    this.camelDpiY = g.DpiY;
+                    this._DpiX = g.DpiX;
+                    this._DpiY = g.DpiY;
                 }
             }
             catch
@@ -49,7 +49,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public float DpiX
         {
-            get { return this.camelDpiX; }
+            get { return this._DpiX; }
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public double AdjustmentHeight
         {
-            get { return this.camelDpiY / 96.0; }
+            get { return this._DpiY / 96.0; }
         }
     }
 }

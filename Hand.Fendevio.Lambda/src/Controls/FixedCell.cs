@@ -18,9 +18,9 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private Rectangle camelBounds = new Rectangle(0, 0, 80, 20);
-        private string camelText = string.Empty;
-        private HorizontalAlignment camelAlignment = HorizontalAlignment.Center;
+        private Rectangle _Bounds = new Rectangle(0, 0, 80, 20);
+        private string _Text = string.Empty;
+        private HorizontalAlignment _Alignment = HorizontalAlignment.Center;
 
         #endregion
 
@@ -36,7 +36,7 @@ namespace Hand.Fendevio.Lambda.Controls
         public FixedCell(string text_, Rectangle bounds_)
         {
             this.Text = text_;
-            this.camelBounds = bounds_;
+            this._Bounds = bounds_;
         }
 
         #region プロパティ
@@ -46,8 +46,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public Rectangle Bounds
         {
-            get { return this.camelBounds; }
-            set { this.camelBounds = value; }
+            get { return this._Bounds; }
+            set { this._Bounds = value; }
         }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string Text
         {
-            get { return this.camelText; }
-            set { this.camelText = value ?? string.Empty; }
+            get { return this._Text; }
+            set { this._Text = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -64,8 +64,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public HorizontalAlignment Alignment
         {
-            get { return this.camelAlignment; }
-            set { this.camelAlignment = value; }
+            get { return this._Alignment; }
+            set { this._Alignment = value; }
         }
 
         #endregion

@@ -39,19 +39,19 @@ namespace Hand.Fendevio.Lambda.Controls
 
         #region フィールド
 
-        private readonly CellCollection<FixedCell> camelHeaderFixedCells;
-        private readonly CellCollection<Cell> camelMeisaiCells;
-        private readonly CellCollection<FixedCell> camelMeisaiFixedCells;
-        private Color camelAlternatingRowColor = SystemColors.Window;
-        private int camelColumnCursorHeight;
-        private int camelDesignRowCount = 3;
-        private int camelFooterWidth;
-        private int camelHeaderWidth;
-        private MeisaiType camelGridType = MeisaiType.Nomal;
-        private int camelRowCursorWidth;
-        private bool camelShowColumnCursor;
-        private bool camelShowRowCursor;
-        private bool camelReadOnly;
+        private readonly CellCollection<FixedCell> _HeaderFixedCells;
+        private readonly CellCollection<Cell> _MeisaiCells;
+        private readonly CellCollection<FixedCell> _MeisaiFixedCells;
+        private Color _AlternatingRowColor = SystemColors.Window;
+        private int _ColumnCursorHeight;
+        private int _DesignRowCount = 3;
+        private int _FooterWidth;
+        private int _HeaderWidth;
+        private MeisaiType _GridType = MeisaiType.Nomal;
+        private int _RowCursorWidth;
+        private bool _ShowColumnCursor;
+        private bool _ShowRowCursor;
+        private bool _ReadOnly;
 
         #endregion
 
@@ -61,11 +61,11 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             this.SetStyle(ControlStyles.Selectable, false);
             this.TabStop = false;
-            this.camelHeaderFixedCells = new CellCollection<FixedCell>(this.OnHeaderCellsChanged);
-            this.camelMeisaiCells = new CellCollection<Cell>(this.OnMeisaiCellsChanged);
-            this.camelMeisaiFixedCells = new CellCollection<FixedCell>(this.OnMeisaiCellsChanged);
+            this._HeaderFixedCells = new CellCollection<FixedCell>(this.OnHeaderCellsChanged);
+            this._MeisaiCells = new CellCollection<Cell>(this.OnMeisaiCellsChanged);
+            this._MeisaiFixedCells = new CellCollection<FixedCell>(this.OnMeisaiCellsChanged);
 
-            this.header = new Row(this, null, this.camelHeaderFixedCells);
+            this.header = new Row(this, null, this._HeaderFixedCells);
             this.header.Name = "header";
             this.header.Dock = DockStyle.Top;
             this.header.Height = 20;
@@ -81,7 +81,7 @@ namespace Hand.Fendevio.Lambda.Controls
             this.scrollArea.Dock = DockStyle.Fill;
             this.scrollArea.AutoScroll = true;
             this.scrollArea.BackColor = SystemColors.Window;
-            this.meisai = new Rows(this, this.camelMeisaiCells, this.camelMeisaiFixedCells);
+            this.meisai = new Rows(this, this._MeisaiCells, this._MeisaiFixedCells);
             this.meisai.Name = "meisai";
             this.meisai.Location = new Point(0, 0);
             this.scrollArea.Controls.Add(this.meisai);
@@ -104,10 +104,10 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public Color AlternatingRowColor
         {
-            get { return this.camelAlternatingRowColor; }
+            get { return this._AlternatingRowColor; }
             set
             {
-                this.camelAlternatingRowColor = value;
+                this._AlternatingRowColor = value;
                 this.meisai.Invalidate();
             }
         }
@@ -118,10 +118,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int ColumnCursorHeight
         {
-            get { return this.camelColumnCursorHeight; }
+            get { return this._ColumnCursorHeight; }
             set
             {
-                this.camelColumnCursorHeight = value;
+                this._ColumnCursorHeight = value;
                 this.header.Invalidate();
             }
         }
@@ -153,10 +153,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(3)]
         public int DesignRowCount
         {
-            get { return this.camelDesignRowCount; }
+            get { return this._DesignRowCount; }
             set
             {
-                this.camelDesignRowCount = value;
+                this._DesignRowCount = value;
                 this.meisai.UpdateSize();
             }
         }
@@ -176,8 +176,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int FooterWidth
         {
-            get { return this.camelFooterWidth; }
-            set { this.camelFooterWidth = value; }
+            get { return this._FooterWidth; }
+            set { this._FooterWidth = value; }
         }
 
         /// <summary>
@@ -186,8 +186,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(MeisaiType.Nomal)]
         public MeisaiType GridType
         {
-            get { return this.camelGridType; }
-            set { this.camelGridType = value; }
+            get { return this._GridType; }
+            set { this._GridType = value; }
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace Hand.Fendevio.Lambda.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public CellCollection<FixedCell> HeaderFixedCells
         {
-            get { return this.camelHeaderFixedCells; }
+            get { return this._HeaderFixedCells; }
         }
 
         /// <summary>
@@ -214,8 +214,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int HeaderWidth
         {
-            get { return this.camelHeaderWidth; }
-            set { this.camelHeaderWidth = value; }
+            get { return this._HeaderWidth; }
+            set { this._HeaderWidth = value; }
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace Hand.Fendevio.Lambda.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public CellCollection<Cell> MeisaiCells
         {
-            get { return this.camelMeisaiCells; }
+            get { return this._MeisaiCells; }
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Hand.Fendevio.Lambda.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public CellCollection<FixedCell> MeisaiFixedCells
         {
-            get { return this.camelMeisaiFixedCells; }
+            get { return this._MeisaiFixedCells; }
         }
 
         /// <summary>
@@ -242,10 +242,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int RowCursorWidth
         {
-            get { return this.camelRowCursorWidth; }
+            get { return this._RowCursorWidth; }
             set
             {
-                this.camelRowCursorWidth = Math.Max(0, value);
+                this._RowCursorWidth = Math.Max(0, value);
                 this.meisai.UpdateSize();
                 this.Invalidate(true);
             }
@@ -257,10 +257,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool ShowColumnCursor
         {
-            get { return this.camelShowColumnCursor; }
+            get { return this._ShowColumnCursor; }
             set
             {
-                this.camelShowColumnCursor = value;
+                this._ShowColumnCursor = value;
                 this.header.Invalidate();
             }
         }
@@ -271,10 +271,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool ShowRowCursor
         {
-            get { return this.camelShowRowCursor; }
+            get { return this._ShowRowCursor; }
             set
             {
-                this.camelShowRowCursor = value;
+                this._ShowRowCursor = value;
                 this.meisai.Invalidate();
             }
         }
@@ -285,14 +285,14 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool ReadOnly
         {
-            get { return this.camelReadOnly; }
+            get { return this._ReadOnly; }
             set
             {
-                if (this.camelReadOnly == value)
+                if (this._ReadOnly == value)
                 {
                     return;
                 }
-                this.camelReadOnly = value;
+                this._ReadOnly = value;
                 this.meisai.ReloadEditor();
                 this.meisai.Invalidate();
             }

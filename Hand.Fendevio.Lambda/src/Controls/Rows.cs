@@ -15,15 +15,15 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private DataRow[] camelDataRows = new DataRow[0];
-        private int camelCurrentRow;
-        private Cell camelCurrentCell;
-        private Control camelEditor;
-        private readonly Dictionary<CellType, Control> camelDefaultEditors = new Dictionary<CellType, Control>();
-        private readonly Dictionary<string, Control> camelNamedEditors = new Dictionary<string, Control>();
-        private IRowsHost camelHost;
-        private bool camelMoving;
-        private bool camelCommitting;
+        private DataRow[] _DataRows = new DataRow[0];
+        private int _CurrentRow;
+        private Cell _CurrentCell;
+        private Control _Editor;
+        private readonly Dictionary<CellType, Control> _DefaultEditors = new Dictionary<CellType, Control>();
+        private readonly Dictionary<string, Control> _NamedEditors = new Dictionary<string, Control>();
+        private IRowsHost _Host;
+        private bool _Moving;
+        private bool _Committing;
 
         #endregion
 
@@ -50,13 +50,13 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public DataRow[] DataRows
         {
-            get { return this.camelDataRows; }
+            get { return this._DataRows; }
             set
             {
-                this.camelDataRows = value ?? new DataRow[0];
-                if (this.camelCurrentRow >= this.camelDataRows.Length)
+                this._DataRows = value ?? new DataRow[0];
+                if (this._CurrentRow >= this._DataRows.Length)
                 {
-                    this.camelCurrentRow = Math.Max(0, this.camelDataRows.Length - 1);
+                    this._CurrentRow = Math.Max(0, this._DataRows.Length - 1);
                 }
                 this.UpdateSize();
                 this.ReloadEditor();
@@ -69,7 +69,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public int RowCount
         {
-            get { return this.camelDataRows.Length; }
+            get { return this._DataRows.Length; }
         }
 
         /// <summary>
@@ -77,15 +77,15 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public int CurrentRowIndex
         {
-            get { return this.camelCurrentRow; }
+            get { return this._CurrentRow; }
             set
             {
-                if (value == this.camelCurrentRow)
+                if (value == this._CurrentRow)
                 {
                     return;
                 }
                 this.CommitEditor();
-                this.camelCurrentRow = Math.Max(0, value);
+                this._CurrentRow = Math.Max(0, value);
                 this.ReloadEditor();
                 this.Invalidate();
             }
@@ -96,7 +96,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public Cell CurrentCell
         {
-            get { return this.camelCurrentCell; }
+            get { return this._CurrentCell; }
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public string CurrentFieldNo
         {
-            get { return this.camelCurrentCell != null ? this.camelCurrentCell.FieldNo : string.Empty; }
+            get { return this._CurrentCell != null ? this._CurrentCell.FieldNo : string.Empty; }
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             get
             {
-                return this.camelCurrentRow >= 0 && this.camelCurrentRow < this.camelDataRows.Length ? this.camelDataRows[this.camelCurrentRow] : null;
+                return this._CurrentRow >= 0 && this._CurrentRow < this._DataRows.Length ? this._DataRows[this._CurrentRow] : null;
             }
         }
 
@@ -125,7 +125,7 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             get
             {
-                foreach (DataRow row in this.camelDataRows)
+                foreach (DataRow row in this._DataRows)
                 {
                     if (row != null)
                     {
@@ -150,7 +150,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public override Control Editor
         {
-            get { return this.camelEditor; }
+            get { return this._Editor; }
             set
             {
                 if (value == null)
@@ -158,12 +158,12 @@ namespace Hand.Fendevio.Lambda.Controls
                     this.CommitEditor();
                     this.HideEditor();
                 }
-                else if (!object.ReferenceEquals(value, this.camelEditor) && value is ILaControl && this.camelCurrentCell != null)
+                else if (!object.ReferenceEquals(value, this._Editor) && value is ILaControl && this._CurrentCell != null)
                 {
                     this.HideEditor();
                     this.Adopt(value);
-                    this.camelNamedEditors[this.camelCurrentCell.EditorName.Length > 0 ? this.camelCurrentCell.EditorName : value.Name] = value;
-                    this.camelEditor = value;
+                    this._NamedEditors[this._CurrentCell.EditorName.Length > 0 ? this._CurrentCell.EditorName : value.Name] = value;
+                    this._Editor = value;
                     this.ShowEditor(false);
                 }
             }
@@ -174,8 +174,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         internal IRowsHost Host
         {
-            get { return this.camelHost; }
-            set { this.camelHost = value; }
+            get { return this._Host; }
+            set { this._Host = value; }
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 {
                     return true;
                 }
-                DataManager D = this.camelHost != null ? this.camelHost.HostDataManager : null;
+                DataManager D = this._Host != null ? this._Host.HostDataManager : null;
                 return D != null && D.IsReadOnly;
             }
         }
@@ -210,7 +210,7 @@ namespace Hand.Fendevio.Lambda.Controls
         internal void UpdateSize()
         {
             Size band = this.GetRowSizeEx();
-            int count = this.camelDataRows.Length;
+            int count = this._DataRows.Length;
             if (this.DesignMode && this.Owner != null)
             {
                 count = Math.Max(count, this.Owner.DesignRowCount);
@@ -260,7 +260,7 @@ namespace Hand.Fendevio.Lambda.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             int bandHeight = this.GetRowSizeEx().Height;
-            int count = this.camelDataRows.Length;
+            int count = this._DataRows.Length;
             if (this.DesignMode && this.Owner != null)
             {
                 count = Math.Max(count, this.Owner.DesignRowCount);
@@ -269,12 +269,12 @@ namespace Hand.Fendevio.Lambda.Controls
             int last = Math.Min(count - 1, e.ClipRectangle.Bottom / bandHeight);
             for (int i = first; i <= last; i++)
             {
-                DataRow row = i < this.camelDataRows.Length ? this.camelDataRows[i] : null;
-                this.PaintBand(e.Graphics, this.BandOrigin(i), row, i, i == this.camelCurrentRow);
+                DataRow row = i < this._DataRows.Length ? this._DataRows[i] : null;
+                this.PaintBand(e.Graphics, this.BandOrigin(i), row, i, i == this._CurrentRow);
             }
-            if (this.Focused && this.camelCurrentCell != null && this.camelCurrentRow < this.camelDataRows.Length)
+            if (this.Focused && this._CurrentCell != null && this._CurrentRow < this._DataRows.Length)
             {
-                ControlPaint.DrawFocusRectangle(e.Graphics, Rectangle.Inflate(this.GetCellRectangle(this.camelCurrentRow, this.camelCurrentCell), -1, -1));
+                ControlPaint.DrawFocusRectangle(e.Graphics, Rectangle.Inflate(this.GetCellRectangle(this._CurrentRow, this._CurrentCell), -1, -1));
             }
         }
 
@@ -309,7 +309,7 @@ namespace Hand.Fendevio.Lambda.Controls
         private Control FindNamedEditor(string name_)
         {
             Control editor;
-            if (this.camelNamedEditors.TryGetValue(name_, out editor))
+            if (this._NamedEditors.TryGetValue(name_, out editor))
             {
                 return editor;
             }
@@ -324,7 +324,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 if (control is ILaControl)
                 {
                     this.Adopt(control);
-                    this.camelNamedEditors[name_] = control;
+                    this._NamedEditors[name_] = control;
                     return control;
                 }
             }
@@ -370,7 +370,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 }
             }
             Control editor;
-            if (!this.camelDefaultEditors.TryGetValue(cell_.Type, out editor))
+            if (!this._DefaultEditors.TryGetValue(cell_.Type, out editor))
             {
                 switch (cell_.Type)
                 {
@@ -389,7 +389,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 }
                 editor.Name = "editor" + cell_.Type.ToString();
                 this.Adopt(editor);
-                this.camelDefaultEditors[cell_.Type] = editor;
+                this._DefaultEditors[cell_.Type] = editor;
             }
             if (cell_.Type == CellType.Check && cell_.Text.Length > 0)
             {
@@ -403,11 +403,11 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public bool IsEditable(int index_, Cell cell_)
         {
-            if (cell_ == null || index_ < 0 || index_ >= this.camelDataRows.Length || this.IsReadOnly)
+            if (cell_ == null || index_ < 0 || index_ >= this._DataRows.Length || this.IsReadOnly)
             {
                 return false;
             }
-            DataRow row = this.camelDataRows[index_];
+            DataRow row = this._DataRows[index_];
             if (row == null || row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached
                 || !row.Table.Columns.Contains(cell_.Column))
             {
@@ -421,19 +421,19 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void ShowEditor(bool focus_)
         {
-            Cell cell = this.camelCurrentCell;
-            int index = this.camelCurrentRow;
+            Cell cell = this._CurrentCell;
+            int index = this._CurrentRow;
             if (!this.IsEditable(index, cell))
             {
                 this.HideEditor();
                 return;
             }
             Control editor = this.GetEditor(cell);
-            if (this.camelEditor != null && !object.ReferenceEquals(this.camelEditor, editor))
+            if (this._Editor != null && !object.ReferenceEquals(this._Editor, editor))
             {
                 this.HideEditor();
             }
-            this.camelEditor = editor;
+            this._Editor = editor;
             ILaControl la = (ILaControl)editor;
             la.Cell = cell;
             la.CurrentRecordNum = index;
@@ -444,7 +444,7 @@ namespace Hand.Fendevio.Lambda.Controls
             r.Offset(1, 1);
             r.Width = Math.Max(1, r.Width - 1);
             r.Height = Math.Max(1, r.Height - 1);
-            DataRow row = this.camelDataRows[index];
+            DataRow row = this._DataRows[index];
             Type type = row.Table.Columns[cell.Column].DataType;
             laTextBox text = editor as laTextBox;
             if (text != null)
@@ -479,7 +479,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void FocusEditor()
         {
-            Control editor = this.camelEditor;
+            Control editor = this._Editor;
             if (editor == null)
             {
                 return;
@@ -505,13 +505,13 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         internal void FocusCurrent()
         {
-            if (this.camelEditor != null && this.camelEditor.Visible)
+            if (this._Editor != null && this._Editor.Visible)
             {
                 this.FocusEditor();
             }
-            else if (this.camelCurrentCell != null && this.IsEditable(this.camelCurrentRow, this.camelCurrentCell))
+            else if (this._CurrentCell != null && this.IsEditable(this._CurrentRow, this._CurrentCell))
             {
-                this.MoveTo(this.camelCurrentRow, this.camelCurrentCell, true);
+                this.MoveTo(this._CurrentRow, this._CurrentCell, true);
             }
             else
             {
@@ -524,12 +524,12 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void LoadEditorValue()
         {
-            ILaControl la = this.camelEditor as ILaControl;
-            if (la == null || la.Cell == null || la.CurrentRecordNum < 0 || la.CurrentRecordNum >= this.camelDataRows.Length)
+            ILaControl la = this._Editor as ILaControl;
+            if (la == null || la.Cell == null || la.CurrentRecordNum < 0 || la.CurrentRecordNum >= this._DataRows.Length)
             {
                 return;
             }
-            DataRow row = this.camelDataRows[la.CurrentRecordNum];
+            DataRow row = this._DataRows[la.CurrentRecordNum];
             string column = la.Cell.Column;
             if (row == null || row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached || !row.Table.Columns.Contains(column))
             {
@@ -545,24 +545,24 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         internal void ReloadEditor()
         {
-            if (this.camelEditor == null)
+            if (this._Editor == null)
             {
                 return;
             }
-            ILaControl la = (ILaControl)this.camelEditor;
-            if (la.IsInput && la.CurrentRecordNum == this.camelCurrentRow)
+            ILaControl la = (ILaControl)this._Editor;
+            if (la.IsInput && la.CurrentRecordNum == this._CurrentRow)
             {
                 return;
             }
-            bool focused = this.camelEditor.ContainsFocus;
-            this.camelMoving = true;
+            bool focused = this._Editor.ContainsFocus;
+            this._Moving = true;
             try
             {
                 this.ShowEditor(focused);
             }
             finally
             {
-                this.camelMoving = false;
+                this._Moving = false;
             }
         }
 
@@ -571,14 +571,14 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void HideEditor()
         {
-            Control editor = this.camelEditor;
+            Control editor = this._Editor;
             if (editor == null)
             {
                 return;
             }
-            this.camelEditor = null;
+            this._Editor = null;
             bool focused = editor.ContainsFocus;
-            this.camelMoving = true;
+            this._Moving = true;
             try
             {
                 if (focused)
@@ -589,7 +589,7 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             finally
             {
-                this.camelMoving = false;
+                this._Moving = false;
             }
         }
 
@@ -598,8 +598,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public bool CommitEditor()
         {
-            ILaControl la = this.camelEditor as ILaControl;
-            if (la == null || !la.IsInput || this.camelCommitting)
+            ILaControl la = this._Editor as ILaControl;
+            if (la == null || !la.IsInput || this._Committing)
             {
                 return false;
             }
@@ -610,7 +610,7 @@ namespace Hand.Fendevio.Lambda.Controls
             {
                 return false;
             }
-            DataRow row = this.camelDataRows[index];
+            DataRow row = this._DataRows[index];
             string column = cell.Column;
             object value = FieldBinding.ParseValue(la.EditValue, row.Table.Columns[column].DataType);
             if (value == null)
@@ -619,11 +619,11 @@ namespace Hand.Fendevio.Lambda.Controls
                 this.LoadEditorValue();
                 return false;
             }
-            this.camelCommitting = true;
+            this._Committing = true;
             bool written;
             try
             {
-                written = FieldBinding.WriteCell(this.camelHost != null ? this.camelHost.HostDataManager : null, row, column, value);
+                written = FieldBinding.WriteCell(this._Host != null ? this._Host.HostDataManager : null, row, column, value);
             }
             catch (Exception ex)
             {
@@ -633,7 +633,7 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             finally
             {
-                this.camelCommitting = false;
+                this._Committing = false;
             }
             if (!written)
             {
@@ -641,11 +641,11 @@ namespace Hand.Fendevio.Lambda.Controls
                 return false;
             }
             this.Invalidate();
-            if (this.camelHost != null)
+            if (this._Host != null)
             {
-                this.camelHost.OnCalculatedCell(this, cell.FieldNo);
+                this._Host.OnCalculatedCell(this, cell.FieldNo);
             }
-            if (this.camelEditor != null && !((ILaControl)this.camelEditor).IsInput)
+            if (this._Editor != null && !((ILaControl)this._Editor).IsInput)
             {
                 // 計算で変わった値・属性を編集部品にも
                 this.ReloadEditor();
@@ -655,7 +655,7 @@ namespace Hand.Fendevio.Lambda.Controls
 
         private void Editor_CommitRequest(object sender, EventArgs e)
         {
-            if (object.ReferenceEquals(sender, this.camelEditor))
+            if (object.ReferenceEquals(sender, this._Editor))
             {
                 this.CommitEditor();
             }
@@ -663,15 +663,15 @@ namespace Hand.Fendevio.Lambda.Controls
 
         private void Editor_Leave(object sender, EventArgs e)
         {
-            if (this.camelMoving || !object.ReferenceEquals(sender, this.camelEditor))
+            if (this._Moving || !object.ReferenceEquals(sender, this._Editor))
             {
                 return;
             }
             this.CommitEditor();
-            if (this.camelEditor != null && !this.camelEditor.ContainsFocus)
+            if (this._Editor != null && !this._Editor.ContainsFocus)
             {
-                this.camelEditor.Visible = false;
-                this.camelEditor = null;
+                this._Editor.Visible = false;
+                this._Editor = null;
                 this.Invalidate();
             }
         }
@@ -694,9 +694,9 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             this.CommitEditor();
             MoveEventArgs e = new MoveEventArgs(this.CurrentFieldNo, new KeyEventArgs(keyData_));
-            if (this.camelHost != null)
+            if (this._Host != null)
             {
-                this.camelHost.OnMovingCell(this, e);
+                this._Host.OnMovingCell(this, e);
             }
             if (!e.Handled)
             {
@@ -713,7 +713,7 @@ namespace Hand.Fendevio.Lambda.Controls
             e_.Handled = true;
             Keys code = e_.KeyEventArgs.KeyCode;
             bool shift = e_.KeyEventArgs.Shift;
-            if (this.camelDataRows.Length == 0)
+            if (this._DataRows.Length == 0)
             {
                 if ((code == Keys.Return && !shift) || code == Keys.Down)
                 {
@@ -762,25 +762,25 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public bool MoveTo(int index_, Cell cell_, bool focus_)
         {
-            if (cell_ == null || index_ < 0 || index_ >= this.camelDataRows.Length)
+            if (cell_ == null || index_ < 0 || index_ >= this._DataRows.Length)
             {
                 return false;
             }
-            if (this.camelEditor != null)
+            if (this._Editor != null)
             {
                 this.CommitEditor();
-                if (index_ >= this.camelDataRows.Length)
+                if (index_ >= this._DataRows.Length)
                 {
                     return false;
                 }
             }
-            this.camelCurrentRow = index_;
-            this.camelCurrentCell = cell_;
-            this.camelMoving = true;
+            this._CurrentRow = index_;
+            this._CurrentCell = cell_;
+            this._Moving = true;
             try
             {
                 this.ShowEditor(focus_);
-                if (this.camelEditor == null)
+                if (this._Editor == null)
                 {
                     this.ScrollIntoView(this.GetCellRectangle(index_, cell_));
                     if (focus_)
@@ -791,16 +791,16 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             finally
             {
-                this.camelMoving = false;
+                this._Moving = false;
             }
             this.Invalidate();
             if (this.Owner != null)
             {
                 this.Owner.header.Invalidate();
             }
-            if (this.camelHost != null)
+            if (this._Host != null)
             {
-                this.camelHost.OnEnterCell(this);
+                this._Host.OnEnterCell(this);
             }
             return true;
         }
@@ -810,7 +810,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public void MoveFieldNo(string fieldNo_)
         {
-            this.MoveFieldNo(fieldNo_, this.camelCurrentRow);
+            this.MoveFieldNo(fieldNo_, this._CurrentRow);
         }
 
         /// <summary>
@@ -824,11 +824,11 @@ namespace Hand.Fendevio.Lambda.Controls
             {
                 return;
             }
-            if (index_ == this.camelDataRows.Length)
+            if (index_ == this._DataRows.Length)
             {
                 this.RequestRowAdd();
             }
-            if (index_ < 0 || index_ >= this.camelDataRows.Length)
+            if (index_ < 0 || index_ >= this._DataRows.Length)
             {
                 return;
             }
@@ -838,7 +838,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 return;
             }
             int position = this.Cells.IndexOf(cell);
-            for (int r = index_; r < this.camelDataRows.Length; r++)
+            for (int r = index_; r < this._DataRows.Length; r++)
             {
                 for (int c = (r == index_ ? position + 1 : 0); c < this.Cells.Count; c++)
                 {
@@ -872,7 +872,7 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         internal bool MoveFirstEditable(int index_, bool focus_)
         {
-            for (int r = Math.Max(0, index_); r < this.camelDataRows.Length; r++)
+            for (int r = Math.Max(0, index_); r < this._DataRows.Length; r++)
             {
                 foreach (Cell cell in this.Cells)
                 {
@@ -887,9 +887,9 @@ namespace Hand.Fendevio.Lambda.Controls
 
         private void MoveNext()
         {
-            int index = this.camelCurrentRow;
-            int position = this.camelCurrentCell != null ? this.Cells.IndexOf(this.camelCurrentCell) : -1;
-            for (int r = index; r < this.camelDataRows.Length; r++)
+            int index = this._CurrentRow;
+            int position = this._CurrentCell != null ? this.Cells.IndexOf(this._CurrentCell) : -1;
+            for (int r = index; r < this._DataRows.Length; r++)
             {
                 for (int c = (r == index ? position + 1 : 0); c < this.Cells.Count; c++)
                 {
@@ -900,7 +900,7 @@ namespace Hand.Fendevio.Lambda.Controls
                     }
                 }
             }
-            int count = this.camelDataRows.Length;
+            int count = this._DataRows.Length;
             if (this.RequestRowAdd() && this.MoveFirstEditable(count, true))
             {
                 return;
@@ -910,8 +910,8 @@ namespace Hand.Fendevio.Lambda.Controls
 
         private void MovePrevious()
         {
-            int index = Math.Min(this.camelCurrentRow, this.camelDataRows.Length - 1);
-            int position = this.camelCurrentCell != null ? this.Cells.IndexOf(this.camelCurrentCell) : this.Cells.Count;
+            int index = Math.Min(this._CurrentRow, this._DataRows.Length - 1);
+            int position = this._CurrentCell != null ? this.Cells.IndexOf(this._CurrentCell) : this.Cells.Count;
             for (int r = index; r >= 0; r--)
             {
                 for (int c = (r == index ? position - 1 : this.Cells.Count - 1); c >= 0; c--)
@@ -931,9 +931,9 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void MoveVertical(int direction_)
         {
-            int index = this.camelCurrentRow;
-            Cell current = this.camelCurrentCell;
-            bool adjust = this.camelHost != null && this.camelHost.HostAdjustMoveCell;
+            int index = this._CurrentRow;
+            Cell current = this._CurrentCell;
+            bool adjust = this._Host != null && this._Host.HostAdjustMoveCell;
             if (current != null && adjust)
             {
                 // 同じ行の中で下 (上) の段の、横の位置が近いセル
@@ -944,7 +944,7 @@ namespace Hand.Fendevio.Lambda.Controls
                     return;
                 }
             }
-            for (int r = index + direction_; r >= 0 && r < this.camelDataRows.Length; r += direction_)
+            for (int r = index + direction_; r >= 0 && r < this._DataRows.Length; r += direction_)
             {
                 if (current != null && !adjust && this.IsEditable(r, current))
                 {
@@ -960,7 +960,7 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             if (direction_ > 0)
             {
-                int count = this.camelDataRows.Length;
+                int count = this._DataRows.Length;
                 if (this.RequestRowAdd())
                 {
                     Cell target = this.NearestInBand(count, current, direction_, false);
@@ -1024,21 +1024,21 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         internal bool RequestRowAdd()
         {
-            if (this.camelHost == null || this.IsReadOnly)
+            if (this._Host == null || this.IsReadOnly)
             {
                 return false;
             }
-            int before = this.camelDataRows.Length;
+            int before = this._DataRows.Length;
             try
             {
-                this.camelHost.OnRowAdd(this, this.camelCurrentRow, this.TableName, this.CurrentFieldNo);
+                this._Host.OnRowAdd(this, this._CurrentRow, this.TableName, this.CurrentFieldNo);
             }
             catch (Exception ex)
             {
                 // 計算の失敗で入力を止めない
                 System.Diagnostics.Trace.WriteLine(ex);
             }
-            return this.camelDataRows.Length > before;
+            return this._DataRows.Length > before;
         }
 
         /// <summary>
@@ -1075,10 +1075,10 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         private void HideEditorQuietly()
         {
-            if (this.camelEditor != null && !this.camelEditor.ContainsFocus)
+            if (this._Editor != null && !this._Editor.ContainsFocus)
             {
-                this.camelEditor.Visible = false;
-                this.camelEditor = null;
+                this._Editor.Visible = false;
+                this._Editor = null;
                 this.Invalidate();
             }
         }
@@ -1119,9 +1119,9 @@ namespace Hand.Fendevio.Lambda.Controls
                 {
                     this.Owner.header.Invalidate();
                 }
-                if (this.camelHost != null)
+                if (this._Host != null)
                 {
-                    this.camelHost.OnScrolled(this);
+                    this._Host.OnScrolled(this);
                 }
             }
         }
@@ -1138,7 +1138,7 @@ namespace Hand.Fendevio.Lambda.Controls
             cell_ = null;
             int bandHeight = this.GetRowSizeEx().Height;
             int index = point_.Y / bandHeight;
-            if (index < 0 || index >= this.camelDataRows.Length)
+            if (index < 0 || index >= this._DataRows.Length)
             {
                 return -1;
             }
@@ -1160,7 +1160,7 @@ namespace Hand.Fendevio.Lambda.Controls
             int index = this.HitTest(e.Location, out cell);
             if (index < 0)
             {
-                if (this.camelDataRows.Length == 0 && e.Button == MouseButtons.Left && this.RequestRowAdd())
+                if (this._DataRows.Length == 0 && e.Button == MouseButtons.Left && this.RequestRowAdd())
                 {
                     this.MoveFirstEditable(0, true);
                 }
@@ -1172,7 +1172,7 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             if (cell == null)
             {
-                cell = this.camelCurrentCell;
+                cell = this._CurrentCell;
                 if (cell == null || !this.IsEditable(index, cell))
                 {
                     foreach (Cell c in this.Cells)
@@ -1194,11 +1194,11 @@ namespace Hand.Fendevio.Lambda.Controls
                 return;
             }
             this.MoveTo(index, cell, true);
-            if (e.Button == MouseButtons.Left && cell.Type == CellType.Check && this.camelEditor is CheckBox
+            if (e.Button == MouseButtons.Left && cell.Type == CellType.Check && this._Editor is CheckBox
                 && this.GetCellRectangle(index, cell).Contains(e.Location))
             {
                 // チェックのセルは1回のクリックで切り替える
-                CheckBox check = (CheckBox)this.camelEditor;
+                CheckBox check = (CheckBox)this._Editor;
                 check.Checked = !check.Checked;
             }
         }
@@ -1206,21 +1206,21 @@ namespace Hand.Fendevio.Lambda.Controls
         protected override void OnEnter(EventArgs e)
         {
             base.OnEnter(e);
-            if (this.camelMoving)
+            if (this._Moving)
             {
                 return;
             }
             // Tab などで一覧に入ったら、今のセル (なければ最初の入力できるセル) を編集する
-            if (this.camelCurrentCell != null && this.IsEditable(this.camelCurrentRow, this.camelCurrentCell))
+            if (this._CurrentCell != null && this.IsEditable(this._CurrentRow, this._CurrentCell))
             {
-                this.MoveTo(this.camelCurrentRow, this.camelCurrentCell, true);
+                this.MoveTo(this._CurrentRow, this._CurrentCell, true);
             }
-            else if (!this.MoveFirstEditable(this.camelCurrentRow, true))
+            else if (!this.MoveFirstEditable(this._CurrentRow, true))
             {
                 this.Invalidate();
-                if (this.camelHost != null)
+                if (this._Host != null)
                 {
-                    this.camelHost.OnEnterCell(this);
+                    this._Host.OnEnterCell(this);
                 }
             }
         }

@@ -11,11 +11,11 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private string camelDataItem;
-        private Cell camelCell;
-        private int camelCurrentRecordNum;
-        private bool camelIsInput;
-        private bool camelLoading;
+        private string _DataItem;
+        private Cell _Cell;
+        private int _CurrentRecordNum;
+        private bool _IsInput;
+        private bool _Loading;
 
         #endregion
 
@@ -41,8 +41,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public string DataItem
         {
-            get { return this.camelDataItem; }
-            set { this.camelDataItem = value; }
+            get { return this._DataItem; }
+            set { this._DataItem = value; }
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public Cell Cell
         {
-            get { return this.camelCell; }
-            set { this.camelCell = value; }
+            get { return this._Cell; }
+            set { this._Cell = value; }
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int CurrentRecordNum
         {
-            get { return this.camelCurrentRecordNum; }
-            set { this.camelCurrentRecordNum = value; }
+            get { return this._CurrentRecordNum; }
+            set { this._CurrentRecordNum = value; }
         }
 
         /// <summary>
@@ -73,8 +73,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool IsInput
         {
-            get { return this.camelIsInput; }
-            set { this.camelIsInput = value; }
+            get { return this._IsInput; }
+            set { this._IsInput = value; }
         }
 
         /// <summary>
@@ -87,14 +87,14 @@ namespace Hand.Fendevio.Lambda.Controls
             get { return this.Checked ? "1" : "0"; }
             set
             {
-                this.camelLoading = true;
+                this._Loading = true;
                 try
                 {
                     this.Checked = IsOn(value);
                 }
                 finally
                 {
-                    this.camelLoading = false;
+                    this._Loading = false;
                 }
             }
         }
@@ -130,9 +130,9 @@ namespace Hand.Fendevio.Lambda.Controls
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
-            if (!this.camelLoading)
+            if (!this._Loading)
             {
-                this.camelIsInput = true;
+                this._IsInput = true;
                 if (this.CommitRequest != null)
                 {
                     this.CommitRequest(this, EventArgs.Empty);

@@ -12,13 +12,13 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private string camelDataItem;
-        private Cell camelCell;
-        private int camelCurrentRecordNum;
-        private bool camelIsInput;
-        private bool camelIsNoChangeBeforeCalc;
-        private bool camelLoading;
-        private bool camelEditable = true;
+        private string _DataItem;
+        private Cell _Cell;
+        private int _CurrentRecordNum;
+        private bool _IsInput;
+        private bool _IsNoChangeBeforeCalc;
+        private bool _Loading;
+        private bool _Editable = true;
 
         #endregion
 
@@ -49,8 +49,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public string DataItem
         {
-            get { return this.camelDataItem; }
-            set { this.camelDataItem = value; }
+            get { return this._DataItem; }
+            set { this._DataItem = value; }
         }
 
         /// <summary>
@@ -60,17 +60,17 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public Cell Cell
         {
-            get { return this.camelCell; }
+            get { return this._Cell; }
             set
             {
-                if (object.ReferenceEquals(this.camelCell, value))
+                if (object.ReferenceEquals(this._Cell, value))
                 {
                     return;
                 }
-                this.camelCell = value;
+                this._Cell = value;
                 if (value != null)
                 {
-                    this.camelLoading = true;
+                    this._Loading = true;
                     try
                     {
                         this.Items.Clear();
@@ -81,7 +81,7 @@ namespace Hand.Fendevio.Lambda.Controls
                     }
                     finally
                     {
-                        this.camelLoading = false;
+                        this._Loading = false;
                     }
                 }
             }
@@ -93,8 +93,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int CurrentRecordNum
         {
-            get { return this.camelCurrentRecordNum; }
-            set { this.camelCurrentRecordNum = value; }
+            get { return this._CurrentRecordNum; }
+            set { this._CurrentRecordNum = value; }
         }
 
         /// <summary>
@@ -103,8 +103,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool IsInput
         {
-            get { return this.camelIsInput; }
-            set { this.camelIsInput = value; }
+            get { return this._IsInput; }
+            set { this._IsInput = value; }
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool IsNoChangeBeforeCalc
         {
-            get { return this.camelIsNoChangeBeforeCalc; }
-            set { this.camelIsNoChangeBeforeCalc = value; }
+            get { return this._IsNoChangeBeforeCalc; }
+            set { this._IsNoChangeBeforeCalc = value; }
         }
 
         /// <summary>
@@ -131,20 +131,20 @@ namespace Hand.Fendevio.Lambda.Controls
                 {
                     return this.DropDownStyle == ComboBoxStyle.DropDownList ? string.Empty : this.Text;
                 }
-                if (this.camelCell != null && index < this.camelCell.Items.Length)
+                if (this._Cell != null && index < this._Cell.Items.Length)
                 {
-                    return this.camelCell.ItemValue(index);
+                    return this._Cell.ItemValue(index);
                 }
                 return Convert.ToString(this.Items[index]);
             }
             set
             {
                 string text = value ?? string.Empty;
-                this.camelLoading = true;
+                this._Loading = true;
                 try
                 {
-                    int index = this.camelCell != null ? this.camelCell.IndexOfValue(text) : this.Items.IndexOf(text);
-                    if (index < 0 && this.camelCell != null)
+                    int index = this._Cell != null ? this._Cell.IndexOfValue(text) : this.Items.IndexOf(text);
+                    if (index < 0 && this._Cell != null)
                     {
                         // 値が見つからなければ表示の文字でも探す
                         index = this.Items.IndexOf(text);
@@ -157,7 +157,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 }
                 finally
                 {
-                    this.camelLoading = false;
+                    this._Loading = false;
                 }
             }
         }
@@ -169,10 +169,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool Editable
         {
-            get { return this.camelEditable; }
+            get { return this._Editable; }
             set
             {
-                this.camelEditable = value;
+                this._Editable = value;
                 this.Enabled = value;
             }
         }
@@ -184,19 +184,19 @@ namespace Hand.Fendevio.Lambda.Controls
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            if (!this.camelLoading && this.camelEditable)
+            if (!this._Loading && this._Editable)
             {
-                this.camelIsInput = true;
+                this._IsInput = true;
             }
         }
 
         protected override void OnSelectionChangeCommitted(EventArgs e)
         {
             base.OnSelectionChangeCommitted(e);
-            if (!this.camelLoading && this.camelEditable)
+            if (!this._Loading && this._Editable)
             {
-                this.camelIsInput = true;
-                if (!this.camelIsNoChangeBeforeCalc && this.CommitRequest != null)
+                this._IsInput = true;
+                if (!this._IsNoChangeBeforeCalc && this.CommitRequest != null)
                 {
                     this.CommitRequest(this, EventArgs.Empty);
                 }
@@ -206,9 +206,9 @@ namespace Hand.Fendevio.Lambda.Controls
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
-            if (!this.camelLoading && this.camelEditable && this.DropDownStyle != ComboBoxStyle.DropDownList)
+            if (!this._Loading && this._Editable && this.DropDownStyle != ComboBoxStyle.DropDownList)
             {
-                this.camelIsInput = true;
+                this._IsInput = true;
             }
         }
 

@@ -13,12 +13,12 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private string camelDataItem;
-        private Cell camelCell;
-        private int camelCurrentRecordNum;
-        private bool camelIsInput;
-        private bool camelLoading;
-        private bool camelEditable = true;
+        private string _DataItem;
+        private Cell _Cell;
+        private int _CurrentRecordNum;
+        private bool _IsInput;
+        private bool _Loading;
+        private bool _Editable = true;
 
         #endregion
 
@@ -44,8 +44,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public string DataItem
         {
-            get { return this.camelDataItem; }
-            set { this.camelDataItem = value; }
+            get { return this._DataItem; }
+            set { this._DataItem = value; }
         }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public Cell Cell
         {
-            get { return this.camelCell; }
-            set { this.camelCell = value; }
+            get { return this._Cell; }
+            set { this._Cell = value; }
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int CurrentRecordNum
         {
-            get { return this.camelCurrentRecordNum; }
-            set { this.camelCurrentRecordNum = value; }
+            get { return this._CurrentRecordNum; }
+            set { this._CurrentRecordNum = value; }
         }
 
         /// <summary>
@@ -76,8 +76,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool IsInput
         {
-            get { return this.camelIsInput; }
-            set { this.camelIsInput = value; }
+            get { return this._IsInput; }
+            set { this._IsInput = value; }
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Hand.Fendevio.Lambda.Controls
             }
             set
             {
-                this.camelLoading = true;
+                this._Loading = true;
                 try
                 {
                     List<laRadioButton> buttons = this.Buttons();
@@ -112,7 +112,7 @@ namespace Hand.Fendevio.Lambda.Controls
                 }
                 finally
                 {
-                    this.camelLoading = false;
+                    this._Loading = false;
                 }
             }
         }
@@ -124,10 +124,10 @@ namespace Hand.Fendevio.Lambda.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool Editable
         {
-            get { return this.camelEditable; }
+            get { return this._Editable; }
             set
             {
-                this.camelEditable = value;
+                this._Editable = value;
                 foreach (laRadioButton button in this.Buttons())
                 {
                     button.Enabled = value;
@@ -184,11 +184,11 @@ namespace Hand.Fendevio.Lambda.Controls
 
         private void Button_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.camelLoading || !((RadioButton)sender).Checked)
+            if (this._Loading || !((RadioButton)sender).Checked)
             {
                 return;
             }
-            this.camelIsInput = true;
+            this._IsInput = true;
             if (this.CommitRequest != null)
             {
                 this.CommitRequest(this, EventArgs.Empty);
@@ -216,7 +216,7 @@ namespace Hand.Fendevio.Lambda.Controls
     /// </summary>
     public class laRadioButton : RadioButton
     {
-        private string camelValue = string.Empty;
+        private string _Value = string.Empty;
 
         /// <summary>
         /// 選んだときの値 (空なら組の中の番号)
@@ -224,8 +224,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue("")]
         public string Value
         {
-            get { return this.camelValue; }
-            set { this.camelValue = value ?? string.Empty; }
+            get { return this._Value; }
+            set { this._Value = value ?? string.Empty; }
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

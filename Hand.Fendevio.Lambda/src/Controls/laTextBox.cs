@@ -11,11 +11,11 @@ namespace Hand.Fendevio.Lambda.Controls
     {
         #region フィールド
 
-        private string camelDataItem;
-        private Cell camelCell;
-        private int camelCurrentRecordNum;
-        private bool camelIsInput;
-        private bool camelLoading;
+        private string _DataItem;
+        private Cell _Cell;
+        private int _CurrentRecordNum;
+        private bool _IsInput;
+        private bool _Loading;
 
         #endregion
 
@@ -45,8 +45,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public string DataItem
         {
-            get { return this.camelDataItem; }
-            set { this.camelDataItem = value; }
+            get { return this._DataItem; }
+            set { this._DataItem = value; }
         }
 
         /// <summary>
@@ -56,8 +56,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(null)]
         public Cell Cell
         {
-            get { return this.camelCell; }
-            set { this.camelCell = value; }
+            get { return this._Cell; }
+            set { this._Cell = value; }
         }
 
         /// <summary>
@@ -66,8 +66,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(0)]
         public int CurrentRecordNum
         {
-            get { return this.camelCurrentRecordNum; }
-            set { this.camelCurrentRecordNum = value; }
+            get { return this._CurrentRecordNum; }
+            set { this._CurrentRecordNum = value; }
         }
 
         /// <summary>
@@ -76,8 +76,8 @@ namespace Hand.Fendevio.Lambda.Controls
         [DefaultValue(false)]
         public bool IsInput
         {
-            get { return this.camelIsInput; }
-            set { this.camelIsInput = value; }
+            get { return this._IsInput; }
+            set { this._IsInput = value; }
         }
 
         /// <summary>
@@ -90,14 +90,14 @@ namespace Hand.Fendevio.Lambda.Controls
             get { return this.Text; }
             set
             {
-                this.camelLoading = true;
+                this._Loading = true;
                 try
                 {
                     this.Text = value ?? string.Empty;
                 }
                 finally
                 {
-                    this.camelLoading = false;
+                    this._Loading = false;
                 }
             }
         }
@@ -119,9 +119,9 @@ namespace Hand.Fendevio.Lambda.Controls
 
         protected override void OnTextChanged(EventArgs e)
         {
-            if (!this.camelLoading && !this.ReadOnly)
+            if (!this._Loading && !this.ReadOnly)
             {
-                this.camelIsInput = true;
+                this._IsInput = true;
             }
             base.OnTextChanged(e);
         }

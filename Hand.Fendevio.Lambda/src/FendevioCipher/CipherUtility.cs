@@ -10,8 +10,8 @@ namespace Hand.Fendevio.FendevioCipher
     /// </summary>
     public static class CipherUtility
     {
-        private const int camelIVSize = 16;
-        private const int camelMacSize = 32;
+        private const int _IVSize = 16;
+        private const int _MacSize = 32;
 
         /// <summary>
         /// 新しい ID (UUID、"xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx" の小文字) を作ります。
@@ -39,12 +39,12 @@ namespace Hand.Fendevio.FendevioCipher
                 {
                     body = enc.TransformFinalBlock(plain, 0, plain.Length);
                 }
-                byte[] data = new byte[camelIVSize + body.Length + camelMacSize];
-                Buffer.BlockCopy(aes.IV, 0, data, 0, camelIVSize);
-                Buffer.BlockCopy(body, 0, data, camelIVSize, body.Length);
+                byte[] data = new byte[_IVSize + body.Length + _MacSize];
+                Buffer.BlockCopy(aes.IV, 0, data, 0, _IVSize);
+                Buffer.BlockCopy(body, 0, data, _IVSize, body.Length);
                 using (HMACSHA256 hmac = new HMACSHA256(macKey))
                 {
-                    Buffer.BlockCopy(hmac.ComputeHash(data, 0, camelIVSize + body.Length), 0, data, camelIVSize + body.Length, camelMacSize);
+                    Buffer.BlockCopy(hmac.ComputeHash(data, 0, _IVSize + body.Length), 0, data, _IVSize + body.Length, _MacSize);
                 }
                 return Convert.ToBase64String(data);
             }
@@ -58,7 +58,7 @@ namespace Hand.Fendevio.FendevioCipher
             try
             {
                 byte[] data = Convert.FromBase64String(value_.Trim());
-                int bodyLength = data.Length - camelIVSize - camelMacSize;
+                int bodyLength = data.Length - _IVSize - _MacSize;
                 if (bodyLength <= 0)
                 {
                     return string.Empty;
@@ -70,11 +70,11 @@ namespace Hand.Fendevio.FendevioCipher
                 byte[] mac;
                 using (HMACSHA256 hmac = new HMACSHA256(macKey))
                 {
-                    mac = hmac.ComputeHash(data, 0, camelIVSize + bodyLength);
+                    mac = hmac.ComputeHash(data, 0, _IVSize + bodyLength);
                 }
-                for (int i = 0; i < camelMacSize; i++)
+                for (int i = 0; i < _MacSize; i++)
                 {
-                    if (mac[i] != data[camelIVSize + bodyLength + i])
+                    if (mac[i] != data[_IVSize + bodyLength + i])
                     {
                         return string.Empty;
                     }
@@ -83,12 +83,12 @@ namespace Hand.Fendevio.FendevioCipher
                 using (Aes aes = Aes.Create())
                 {
                     aes.Key = aesKey;
-                    byte[] iv = new byte[camelIVSize];
-                    Buffer.BlockCopy(data, 0, iv, 0, camelIVSize);
+                    byte[] iv = new byte[_IVSize];
+                    Buffer.BlockCopy(data, 0, iv, 0, _IVSize);
                     aes.IV = iv;
                     using (ICryptoTransform dec = aes.CreateDecryptor())
                     {
-                        return Encoding.UTF8.GetString(dec.TransformFinalBlock(data, camelIVSize, bodyLength));
+                        return Encoding.UTF8.GetString(dec.TransformFinalBlock(data, _IVSize, bodyLength));
                     }
                 }
             }

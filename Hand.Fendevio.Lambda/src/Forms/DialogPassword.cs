@@ -13,7 +13,7 @@ namespace Hand.Fendevio.Lambda
     {
         #region フィールド
 
-        private readonly TextBox[] camelBoxes;
+        private readonly TextBox[] _Boxes;
 
         #endregion
 
@@ -33,7 +33,7 @@ namespace Hand.Fendevio.Lambda
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
 
-            this.camelBoxes = new TextBox[labels_.Length];
+            this._Boxes = new TextBox[labels_.Length];
             int y = 16;
             for (int i = 0; i < labels_.Length; i++)
             {
@@ -49,7 +49,7 @@ namespace Hand.Fendevio.Lambda
                 box.Location = new Point(170, y);
                 box.Size = new Size(180, 22);
                 this.Controls.Add(box);
-                this.camelBoxes[i] = box;
+                this._Boxes[i] = box;
                 y += 30;
             }
 
@@ -90,7 +90,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected string Input(int i_)
         {
-            return this.camelBoxes[i_].Text;
+            return this._Boxes[i_].Text;
         }
 
         /// <summary>
@@ -146,12 +146,12 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class DialogPasswordInputSozok : DialogPasswordBase
     {
-        private readonly Predicate<string> camelIsMatch;
+        private readonly Predicate<string> _IsMatch;
 
         public DialogPasswordInputSozok(int helpPage_, Predicate<string> isMatch_)
             : base("DialogPasswordInputSozok", "パスワードの入力", helpPage_, "パスワード")
         {
-            this.camelIsMatch = isMatch_;
+            this._IsMatch = isMatch_;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Hand.Fendevio.Lambda
 
         protected override bool Check()
         {
-            if (this.camelIsMatch(this.Input(0)))
+            if (this._IsMatch(this.Input(0)))
             {
                 return true;
             }
@@ -178,12 +178,12 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class DialogPasswordChange : DialogPasswordBase
     {
-        private readonly string camelOld;
+        private readonly string _Old;
 
         public DialogPasswordChange(int helpPage_, string oldPassword_)
             : base("DialogPasswordChange", "パスワードの変更", helpPage_, "今のパスワード", "新しいパスワード", "新しいパスワード (確認)")
         {
-            this.camelOld = oldPassword_;
+            this._Old = oldPassword_;
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace Hand.Fendevio.Lambda
 
         protected override bool Check()
         {
-            if (this.Input(0) != this.camelOld)
+            if (this.Input(0) != this._Old)
             {
                 new MessageManager().MessageShow("M11");
                 return false;

@@ -11,11 +11,11 @@ namespace Hand.Fendevio.Lambda
     {
         #region フィールド
 
-        private int camelIsKey;
-        private string camelIsTableName = string.Empty;
-        private string camelIsWhere = string.Empty;
-        private string camelIsSort = string.Empty;
-        private string camelIsFieldName = string.Empty;
+        private int _IsKey;
+        private string _IsTableName = string.Empty;
+        private string _IsWhere = string.Empty;
+        private string _IsSort = string.Empty;
+        private string _IsFieldName = string.Empty;
 
         #endregion
 
@@ -26,8 +26,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public int IsKey
         {
-            get { return this.camelIsKey; }
-            set { this.camelIsKey = value; }
+            get { return this._IsKey; }
+            set { this._IsKey = value; }
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string IsTableName
         {
-            get { return this.camelIsTableName; }
-            set { this.camelIsTableName = value ?? string.Empty; }
+            get { return this._IsTableName; }
+            set { this._IsTableName = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -44,8 +44,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string IsWhere
         {
-            get { return this.camelIsWhere; }
-            set { this.camelIsWhere = value ?? string.Empty; }
+            get { return this._IsWhere; }
+            set { this._IsWhere = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -53,8 +53,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string IsSort
         {
-            get { return this.camelIsSort; }
-            set { this.camelIsSort = value ?? string.Empty; }
+            get { return this._IsSort; }
+            set { this._IsSort = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string IsFieldName
         {
-            get { return this.camelIsFieldName; }
-            set { this.camelIsFieldName = value ?? string.Empty; }
+            get { return this._IsFieldName; }
+            set { this._IsFieldName = value ?? string.Empty; }
         }
 
         #endregion
@@ -96,11 +96,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void ChangeKey(int key_)
         {
-            if (key_ == this.camelIsKey)
+            if (key_ == this._IsKey)
             {
                 return;
             }
-            this.camelIsKey = key_;
+            this._IsKey = key_;
             this.ChangeIndex();
         }
 
@@ -132,9 +132,9 @@ namespace Hand.Fendevio.Lambda
         protected override void SetNewRowKey(DataRow row_)
         {
             base.SetNewRowKey(row_);
-            if (this.camelIsFieldName.Length > 0 && row_.Table.Columns.Contains(this.camelIsFieldName))
+            if (this._IsFieldName.Length > 0 && row_.Table.Columns.Contains(this._IsFieldName))
             {
-                row_[this.camelIsFieldName] = Convert.ChangeType(this.camelIsKey, row_.Table.Columns[this.camelIsFieldName].DataType, System.Globalization.CultureInfo.InvariantCulture);
+                row_[this._IsFieldName] = Convert.ChangeType(this._IsKey, row_.Table.Columns[this._IsFieldName].DataType, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

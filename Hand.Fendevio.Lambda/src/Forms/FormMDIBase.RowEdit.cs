@@ -24,7 +24,7 @@ namespace Hand.Fendevio.Lambda
             public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
         }
 
-        private static RowClipboard camelClipboard;
+        private static RowClipboard _Clipboard;
 
         #endregion
 
@@ -46,11 +46,11 @@ namespace Hand.Fendevio.Lambda
         {
             RowEditState state = new RowEditState();
             DataRow row = this.GetActiveRow();
-            if (row == null || this.camelD == null || this.camelD.IsReadOnly || row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
+            if (row == null || this._D == null || this._D.IsReadOnly || row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
             {
                 return state;
             }
-            state.IsTop = !this.IsMaxDataHantei(this.camelD, row.Table.TableName);
+            state.IsTop = !this.IsMaxDataHantei(this._D, row.Table.TableName);
             state.IsCopy = true;
             state.IsDelete = true;
             this.ChangeRowEditState_IsPaste(ref state);
@@ -63,9 +63,9 @@ namespace Hand.Fendevio.Lambda
         protected void ChangeRowEditState_IsPaste(ref RowEditState state_)
         {
             DataRow row = this.GetActiveRow();
-            state_.IsPaste = row != null && camelClipboard != null && this.camelD != null && !this.camelD.IsReadOnly
+            state_.IsPaste = row != null && _Clipboard != null && this._D != null && !this._D.IsReadOnly
                 && row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
-                && camelClipboard.TableName == row.Table.TableName;
+                && _Clipboard.TableName == row.Table.TableName;
         }
 
         /// <summary>
@@ -139,11 +139,11 @@ namespace Hand.Fendevio.Lambda
         /// <param name="fieldNo_">選んでいた項目番号</param>
         public virtual void RowAdd(int index_, string tableId_, string fieldNo_)
         {
-            if (this.camelD == null || string.IsNullOrEmpty(tableId_) || this.IsMaxDataHantei(this.camelD, tableId_))
+            if (this._D == null || string.IsNullOrEmpty(tableId_) || this.IsMaxDataHantei(this._D, tableId_))
             {
                 return;
             }
-            this.INSERT_NEW(this.camelD, this, tableId_);
+            this.INSERT_NEW(this._D, this, tableId_);
         }
 
         /// <summary>
@@ -159,21 +159,21 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected DataRow NEW_INSERT(string tableName_)
         {
-            if (this.camelD == null || this.camelD.T == null)
+            if (this._D == null || this._D.T == null)
             {
                 return null;
             }
-            DataTable table = this.camelD.T.Tables[tableName_];
+            DataTable table = this._D.T.Tables[tableName_];
             if (table == null)
             {
                 return null;
             }
             DataRow row;
-            bool invoke = this.camelD.InvokeEvent;
+            bool invoke = this._D.InvokeEvent;
             try
             {
                 // 足す前の行の値の設定では計算しない (行の追加で計算する)
-                this.camelD.InvokeEvent = false;
+                this._D.InvokeEvent = false;
                 row = this.NewDetailRow(table, this.TemplateRow(table));
                 if (table.Columns.Contains(FieldBinding.VIEWIDX))
                 {
@@ -183,7 +183,7 @@ namespace Hand.Fendevio.Lambda
             }
             finally
             {
-                this.camelD.InvokeEvent = invoke;
+                this._D.InvokeEvent = invoke;
             }
             table.Rows.Add(row);
             return row;
@@ -240,7 +240,7 @@ namespace Hand.Fendevio.Lambda
         private List<string> ShownColumnsOf(string tableName_)
         {
             List<string> columns = new List<string>();
-            foreach (RowList list in this.camelRowLists)
+            foreach (RowList list in this._RowLists)
             {
                 if (list.meisai.TableName != tableName_)
                 {
@@ -382,7 +382,7 @@ namespace Hand.Fendevio.Lambda
                     clipboard.Values[attribute] = row[attribute];
                 }
             }
-            camelClipboard = clipboard;
+            _Clipboard = clipboard;
             form.StateChange();
         }
 
@@ -393,7 +393,7 @@ namespace Hand.Fendevio.Lambda
         {
             FormMDIBase form = mdi_ ?? this;
             DataRow row = form.GetActiveRow();
-            RowClipboard clipboard = camelClipboard;
+            RowClipboard clipboard = _Clipboard;
             if (D == null || D.IsReadOnly || row == null || clipboard == null || clipboard.TableName != row.Table.TableName
                 || row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
             {
@@ -469,7 +469,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private void AfterRowEdit(int index_, string fieldNo_)
         {
-            Rows rows = this.camelActiveRows;
+            Rows rows = this._ActiveRows;
             this.DBReDraw();
             this.ReDraw();
             if (rows != null && rows.RowCount > 0)
@@ -496,9 +496,9 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private ContextMenuStrip RowMenu()
         {
-            if (this.camelRowMenu != null)
+            if (this._RowMenu != null)
             {
-                return this.camelRowMenu;
+                return this._RowMenu;
             }
             ContextMenuStrip menu = new ContextMenuStrip();
             ToolStripMenuItem insert = new ToolStripMenuItem("行挿入");
@@ -519,7 +519,7 @@ namespace Hand.Fendevio.Lambda
                 delete.Enabled = state.IsDelete;
                 e.Cancel = !(state.IsTop || state.IsCopy || state.IsPaste || state.IsDelete);
             };
-            this.camelRowMenu = menu;
+            this._RowMenu = menu;
             return menu;
         }
 
@@ -530,7 +530,7 @@ namespace Hand.Fendevio.Lambda
         {
             try
             {
-                operation_(this.camelD, this);
+                operation_(this._D, this);
             }
             catch (Exception ex)
             {

@@ -17,7 +17,7 @@ namespace Hand.Fendevio.Lambda
     {
         #region フィールド
 
-        private DataManager camelD;
+        private DataManager _D;
 
         /// <summary>
         /// 明細の行の上限 (0 は上限なし)。行の追加・挿入は IsMaxDataHantei で確かめます。
@@ -27,41 +27,41 @@ namespace Hand.Fendevio.Lambda
         /// <summary>
         /// 表示したときに移る項目 (エラー箇所への移動) を移し終えたか
         /// </summary>
-        protected bool camelSchemaTableActive;
+        protected bool _SchemaTableActive;
 
         /// <summary>
         /// 表示したときに移る項目の項目番号 (空ならなし)
         /// </summary>
-        protected string camelFiedlNo = string.Empty;
+        protected string _FiedlNo = string.Empty;
 
         /// <summary>
         /// 表示したときに移る項目のキー1
         /// </summary>
-        protected int camelKey1;
+        protected int _Key1;
 
         /// <summary>
         /// 表示したときに移る項目のキー2
         /// </summary>
-        protected int camelKey2;
+        protected int _Key2;
 
         /// <summary>
         /// 表示したときに移る明細の行 (VIEWIDX、なければ 1 から数えた位置)
         /// </summary>
-        protected int camelSortNum;
+        protected int _SortNum;
 
-        private readonly Label camelDummyScrollControl;
-        private string camelIsId = string.Empty;
-        private int camelIsSelectTab;
-        private bool camelIsAdjustMoveCell;
-        private bool camelIsDialog;
-        private FormMainBase camelDialogFormMainBase;
-        private readonly List<RowList> camelRowLists = new List<RowList>();
-        private readonly List<Control> camelItemEditors = new List<Control>();
-        private Rows camelActiveRows;
-        private Control camelActiveItem;
-        private bool camelItemIsActive;
-        private bool camelShown;
-        private ContextMenuStrip camelRowMenu;
+        private readonly Label _DummyScrollControl;
+        private string _IsId = string.Empty;
+        private int _IsSelectTab;
+        private bool _IsAdjustMoveCell;
+        private bool _IsDialog;
+        private FormMainBase _DialogFormMainBase;
+        private readonly List<RowList> _RowLists = new List<RowList>();
+        private readonly List<Control> _ItemEditors = new List<Control>();
+        private Rows _ActiveRows;
+        private Control _ActiveItem;
+        private bool _ItemIsActive;
+        private bool _Shown;
+        private ContextMenuStrip _RowMenu;
 
         #endregion
 
@@ -78,12 +78,12 @@ namespace Hand.Fendevio.Lambda
 
         public FormMDIBase()
         {
-            this.camelDummyScrollControl = new Label();
-            this.camelDummyScrollControl.Name = "DummyScrollControl";
-            this.camelDummyScrollControl.Size = new Size(1, 1);
-            this.camelDummyScrollControl.Text = string.Empty;
-            this.camelDummyScrollControl.TabStop = false;
-            this.Controls.Add(this.camelDummyScrollControl);
+            this._DummyScrollControl = new Label();
+            this._DummyScrollControl.Name = "DummyScrollControl";
+            this._DummyScrollControl.Size = new Size(1, 1);
+            this._DummyScrollControl.Text = string.Empty;
+            this._DummyScrollControl.TabStop = false;
+            this.Controls.Add(this._DummyScrollControl);
             this.AutoScroll = true;
             this.Activated += new EventHandler(this.Table_Activated);
         }
@@ -97,8 +97,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public DataManager D
         {
-            get { return this.camelD; }
-            set { this.camelD = value; }
+            get { return this._D; }
+            set { this._D = value; }
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string IsId
         {
-            get { return this.camelIsId; }
-            set { this.camelIsId = value ?? string.Empty; }
+            get { return this._IsId; }
+            set { this._IsId = value ?? string.Empty; }
         }
 
         /// <summary>
@@ -115,8 +115,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public int IsSelectTab
         {
-            get { return this.camelIsSelectTab; }
-            set { this.camelIsSelectTab = value; }
+            get { return this._IsSelectTab; }
+            set { this._IsSelectTab = value; }
         }
 
         /// <summary>
@@ -124,8 +124,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool IsAdjustMoveCell
         {
-            get { return this.camelIsAdjustMoveCell; }
-            set { this.camelIsAdjustMoveCell = value; }
+            get { return this._IsAdjustMoveCell; }
+            set { this._IsAdjustMoveCell = value; }
         }
 
         /// <summary>
@@ -133,8 +133,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool IsDialog
         {
-            get { return this.camelIsDialog; }
-            set { this.camelIsDialog = value; }
+            get { return this._IsDialog; }
+            set { this._IsDialog = value; }
         }
 
         /// <summary>
@@ -142,8 +142,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public FormMainBase DialogFormMainBase
         {
-            get { return this.camelDialogFormMainBase; }
-            set { this.camelDialogFormMainBase = value; }
+            get { return this._DialogFormMainBase; }
+            set { this._DialogFormMainBase = value; }
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected Control DummyScrollControl
         {
-            get { return this.camelDummyScrollControl; }
+            get { return this._DummyScrollControl; }
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public Row Row
         {
-            get { return this.camelActiveRows; }
+            get { return this._ActiveRows; }
         }
 
         #endregion
@@ -197,13 +197,13 @@ namespace Hand.Fendevio.Lambda
 
         protected override void OnShown(EventArgs e)
         {
-            this.camelShown = true;
-            if (!this.DesignMode && !this.camelSchemaTableActive)
+            this._Shown = true;
+            if (!this.DesignMode && !this._SchemaTableActive)
             {
-                if (!string.IsNullOrEmpty(this.camelFiedlNo))
+                if (!string.IsNullOrEmpty(this._FiedlNo))
                 {
-                    this.Schama_MoveField(this.camelFiedlNo, this.camelKey1, this.camelKey2, this.camelSortNum, true);
-                    this.camelSchemaTableActive = true;
+                    this.Schama_MoveField(this._FiedlNo, this._Key1, this._Key2, this._SortNum, true);
+                    this._SchemaTableActive = true;
                 }
                 else
                 {
@@ -241,13 +241,13 @@ namespace Hand.Fendevio.Lambda
             {
                 return;
             }
-            if (this.camelItemIsActive && this.camelActiveItem != null && this.camelActiveItem.CanFocus)
+            if (this._ItemIsActive && this._ActiveItem != null && this._ActiveItem.CanFocus)
             {
-                this.camelActiveItem.Focus();
+                this._ActiveItem.Focus();
             }
-            else if (this.camelActiveRows != null && this.camelActiveRows.CanFocus)
+            else if (this._ActiveRows != null && this._ActiveRows.CanFocus)
             {
-                this.camelActiveRows.FocusCurrent();
+                this._ActiveRows.FocusCurrent();
             }
         }
 
@@ -287,8 +287,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void ReDrawReflesh()
         {
-            bool readOnly = this.camelD != null && this.camelD.IsReadOnly;
-            foreach (RowList list in this.camelRowLists)
+            bool readOnly = this._D != null && this._D.IsReadOnly;
+            foreach (RowList list in this._RowLists)
             {
                 list.ReadOnly = readOnly;
                 list.Refresh();
@@ -300,7 +300,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void TargetReflesh()
         {
-            foreach (Control editor in this.camelItemEditors)
+            foreach (Control editor in this._ItemEditors)
             {
                 ILaControl la = (ILaControl)editor;
                 if (la.IsInput && editor.ContainsFocus)
@@ -327,15 +327,15 @@ namespace Hand.Fendevio.Lambda
             int bottom = 0;
             foreach (Control control in this.Controls)
             {
-                if (object.ReferenceEquals(control, this.camelDummyScrollControl) || !control.Visible || control.Dock != DockStyle.None)
+                if (object.ReferenceEquals(control, this._DummyScrollControl) || !control.Visible || control.Dock != DockStyle.None)
                 {
                     continue;
                 }
                 right = Math.Max(right, control.Right - this.AutoScrollPosition.X);
                 bottom = Math.Max(bottom, control.Bottom - this.AutoScrollPosition.Y);
             }
-            this.camelDummyScrollControl.Location = new Point(right + this.AutoScrollPosition.X, bottom + this.AutoScrollPosition.Y);
-            this.camelDummyScrollControl.Visible = right > 0 || bottom > 0;
+            this._DummyScrollControl.Location = new Point(right + this.AutoScrollPosition.X, bottom + this.AutoScrollPosition.Y);
+            this._DummyScrollControl.Visible = right > 0 || bottom > 0;
         }
 
         /// <summary>
@@ -381,15 +381,15 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected void BindControls()
         {
-            foreach (Control editor in this.camelItemEditors)
+            foreach (Control editor in this._ItemEditors)
             {
                 this.UnhookItem(editor);
             }
-            this.camelRowLists.Clear();
-            this.camelItemEditors.Clear();
+            this._RowLists.Clear();
+            this._ItemEditors.Clear();
 
             this.CollectRowLists(this);
-            foreach (RowList list in this.camelRowLists)
+            foreach (RowList list in this._RowLists)
             {
                 list.meisai.Host = this;
                 list.meisai.PrepareEditors();
@@ -400,7 +400,7 @@ namespace Hand.Fendevio.Lambda
             }
             List<Control> unbound = new List<Control>();
             this.CollectItems(this, unbound);
-            foreach (Control editor in this.camelItemEditors)
+            foreach (Control editor in this._ItemEditors)
             {
                 this.HookItem(editor);
             }
@@ -417,7 +417,7 @@ namespace Hand.Fendevio.Lambda
                 RowList list = control as RowList;
                 if (list != null)
                 {
-                    this.camelRowLists.Add(list);
+                    this._RowLists.Add(list);
                     continue;
                 }
                 this.CollectRowLists(control);
@@ -437,7 +437,7 @@ namespace Hand.Fendevio.Lambda
                 {
                     if (!string.IsNullOrEmpty(la.DataItem))
                     {
-                        this.camelItemEditors.Add(control);
+                        this._ItemEditors.Add(control);
                     }
                     else
                     {
@@ -474,17 +474,17 @@ namespace Hand.Fendevio.Lambda
         private void LoadItem(Control editor_)
         {
             ILaControl la = (ILaControl)editor_;
-            if (this.camelD == null || this.camelD.T == null)
+            if (this._D == null || this._D.T == null)
             {
                 return;
             }
             DataRow row;
-            DataColumn column = FieldBinding.FindItemColumn(this.camelD, la.DataItem, out row);
-            bool editable = !this.camelD.IsReadOnly;
+            DataColumn column = FieldBinding.FindItemColumn(this._D, la.DataItem, out row);
+            bool editable = !this._D.IsReadOnly;
             byte attribute = 0;
             if (column == null || row == null)
             {
-                la.EditValue = this.camelD[la.DataItem].S;
+                la.EditValue = this._D[la.DataItem].S;
             }
             else
             {
@@ -513,25 +513,25 @@ namespace Hand.Fendevio.Lambda
         private bool CommitItem(Control editor_)
         {
             ILaControl la = (ILaControl)editor_;
-            if (!la.IsInput || this.camelD == null || this.camelD.T == null)
+            if (!la.IsInput || this._D == null || this._D.T == null)
             {
                 return false;
             }
             la.IsInput = false;
             string key = la.DataItem;
-            if (this.camelD.IsReadOnly)
+            if (this._D.IsReadOnly)
             {
                 this.LoadItem(editor_);
                 return false;
             }
             DataRow row;
-            DataColumn column = FieldBinding.FindItemColumn(this.camelD, key, out row);
+            DataColumn column = FieldBinding.FindItemColumn(this._D, key, out row);
             try
             {
                 if (column == null || row == null)
                 {
                     // まだない項目は DataManager が作る
-                    this.camelD[key].S = la.EditValue;
+                    this._D[key].S = la.EditValue;
                 }
                 else
                 {
@@ -544,19 +544,19 @@ namespace Hand.Fendevio.Lambda
                     }
                     if (attribute == FieldBinding.ATTRIBUTE_FORMULA)
                     {
-                        this.camelD[key].EAA = FieldAttribute.Lock;
+                        this._D[key].EAA = FieldAttribute.Lock;
                     }
                     if (value is bool)
                     {
-                        this.camelD[key].I = (bool)value ? 1 : 0;
+                        this._D[key].I = (bool)value ? 1 : 0;
                     }
                     else if (FieldBinding.IsNumeric(column.DataType))
                     {
-                        this.camelD[key].D = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                        this._D[key].D = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        this.camelD[key].S = Convert.ToString(value, CultureInfo.InvariantCulture);
+                        this._D[key].S = Convert.ToString(value, CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -572,8 +572,8 @@ namespace Hand.Fendevio.Lambda
 
         private void Item_Enter(object sender, EventArgs e)
         {
-            this.camelActiveItem = (Control)sender;
-            this.camelItemIsActive = true;
+            this._ActiveItem = (Control)sender;
+            this._ItemIsActive = true;
             this.FormMDIBase_EnterCell(sender);
         }
 
@@ -591,8 +591,8 @@ namespace Hand.Fendevio.Lambda
         {
             Control editor = (Control)sender;
             this.CommitItem(editor);
-            this.camelActiveItem = editor;
-            this.camelItemIsActive = true;
+            this._ActiveItem = editor;
+            this._ItemIsActive = true;
             this.FormMDIBase_MovingCell(new MoveEventArgs(((ILaControl)editor).DataItem, e));
             e.Handled = true;
         }
@@ -603,37 +603,37 @@ namespace Hand.Fendevio.Lambda
 
         DataManager IRowsHost.HostDataManager
         {
-            get { return this.camelD; }
+            get { return this._D; }
         }
 
         bool IRowsHost.HostAdjustMoveCell
         {
-            get { return this.camelIsAdjustMoveCell; }
+            get { return this._IsAdjustMoveCell; }
         }
 
         void IRowsHost.OnEnterCell(Rows rows_)
         {
-            this.camelActiveRows = rows_;
-            this.camelItemIsActive = false;
+            this._ActiveRows = rows_;
+            this._ItemIsActive = false;
             this.FormMDIBase_EnterCell(rows_);
         }
 
         void IRowsHost.OnMovingCell(Rows rows_, MoveEventArgs e_)
         {
-            this.camelActiveRows = rows_;
-            this.camelItemIsActive = false;
+            this._ActiveRows = rows_;
+            this._ItemIsActive = false;
             this.FormMDIBase_MovingCell(e_);
         }
 
         void IRowsHost.OnCalculatedCell(Rows rows_, string fieldNo_)
         {
-            this.camelActiveRows = rows_;
+            this._ActiveRows = rows_;
             this.FormMDIBase_CalculatedCell(fieldNo_);
         }
 
         void IRowsHost.OnRowAdd(Rows rows_, int index_, string tableId_, string fieldNo_)
         {
-            this.camelActiveRows = rows_;
+            this._ActiveRows = rows_;
             try
             {
                 this.RowAdd(index_, tableId_, fieldNo_);
@@ -666,16 +666,16 @@ namespace Hand.Fendevio.Lambda
             {
                 return;
             }
-            if (this.camelItemIsActive && this.camelActiveItem != null)
+            if (this._ItemIsActive && this._ActiveItem != null)
             {
                 Keys code = e_.KeyEventArgs.KeyCode;
                 bool forward = !(e_.KeyEventArgs.Shift || code == Keys.Up || code == Keys.Left);
-                this.SelectNextControl(this.camelActiveItem, forward, true, true, true);
+                this.SelectNextControl(this._ActiveItem, forward, true, true, true);
                 e_.Handled = true;
             }
-            else if (this.camelActiveRows != null)
+            else if (this._ActiveRows != null)
             {
-                this.camelActiveRows.DefaultMove(e_);
+                this._ActiveRows.DefaultMove(e_);
             }
         }
 
@@ -700,13 +700,13 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void LeaveCell()
         {
-            foreach (RowList list in this.camelRowLists)
+            foreach (RowList list in this._RowLists)
             {
                 list.meisai.CommitEditor();
             }
-            if (this.camelActiveItem != null && this.camelItemEditors.Contains(this.camelActiveItem))
+            if (this._ActiveItem != null && this._ItemEditors.Contains(this._ActiveItem))
             {
-                this.CommitItem(this.camelActiveItem);
+                this.CommitItem(this._ActiveItem);
             }
         }
 
@@ -722,17 +722,17 @@ namespace Hand.Fendevio.Lambda
                 {
                     if (list.Visible && list.meisai.MoveFirstEditable(0, true))
                     {
-                        this.camelActiveRows = list.meisai;
-                        this.camelItemIsActive = false;
+                        this._ActiveRows = list.meisai;
+                        this._ItemIsActive = false;
                         return;
                     }
                     continue;
                 }
-                if (this.camelItemEditors.Contains(control) && control.CanSelect && control.TabStop)
+                if (this._ItemEditors.Contains(control) && control.CanSelect && control.TabStop)
                 {
                     control.Focus();
-                    this.camelActiveItem = control;
-                    this.camelItemIsActive = true;
+                    this._ActiveItem = control;
+                    this._ItemIsActive = true;
                     return;
                 }
             }
@@ -771,18 +771,18 @@ namespace Hand.Fendevio.Lambda
             Rows rows = this.FindRows(fieldNo_);
             if (rows != null)
             {
-                this.camelActiveRows = rows;
-                this.camelItemIsActive = false;
+                this._ActiveRows = rows;
+                this._ItemIsActive = false;
                 rows.MoveFieldNo(fieldNo_, index_);
                 return;
             }
-            foreach (Control editor in this.camelItemEditors)
+            foreach (Control editor in this._ItemEditors)
             {
                 if (((ILaControl)editor).DataItem == fieldNo_)
                 {
                     editor.Focus();
-                    this.camelActiveItem = editor;
-                    this.camelItemIsActive = true;
+                    this._ActiveItem = editor;
+                    this._ItemIsActive = true;
                     return;
                 }
             }
@@ -793,11 +793,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private Rows FindRows(string fieldNo_)
         {
-            if (this.camelActiveRows != null && this.camelActiveRows.FindCell(fieldNo_) != null)
+            if (this._ActiveRows != null && this._ActiveRows.FindCell(fieldNo_) != null)
             {
-                return this.camelActiveRows;
+                return this._ActiveRows;
             }
-            foreach (RowList list in this.camelRowLists)
+            foreach (RowList list in this._RowLists)
             {
                 if (list.meisai.FindCell(fieldNo_) != null)
                 {
@@ -812,11 +812,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private Rows FindRowsOfTable(string tableName_)
         {
-            if (this.camelActiveRows != null && this.camelActiveRows.TableName == tableName_)
+            if (this._ActiveRows != null && this._ActiveRows.TableName == tableName_)
             {
-                return this.camelActiveRows;
+                return this._ActiveRows;
             }
-            foreach (RowList list in this.camelRowLists)
+            foreach (RowList list in this._RowLists)
             {
                 if (list.meisai.TableName == tableName_)
                 {
@@ -837,11 +837,11 @@ namespace Hand.Fendevio.Lambda
         /// <param name="isActive_">画面を前に出すか</param>
         public void Schama_MoveField(string fieldNo_, int key1_, int key2_, int sortNum_, bool isActive_)
         {
-            this.camelFiedlNo = fieldNo_ ?? string.Empty;
-            this.camelKey1 = key1_;
-            this.camelKey2 = key2_;
-            this.camelSortNum = sortNum_;
-            if (!this.camelShown || string.IsNullOrEmpty(fieldNo_))
+            this._FiedlNo = fieldNo_ ?? string.Empty;
+            this._Key1 = key1_;
+            this._Key2 = key2_;
+            this._SortNum = sortNum_;
+            if (!this._Shown || string.IsNullOrEmpty(fieldNo_))
             {
                 return;
             }
@@ -877,7 +877,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public DataRow GetActiveRow()
         {
-            return this.camelActiveRows != null ? this.camelActiveRows.CurrentDataRow : null;
+            return this._ActiveRows != null ? this._ActiveRows.CurrentDataRow : null;
         }
 
         /// <summary>
@@ -885,7 +885,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public int GetActiveRowIndex()
         {
-            return this.camelActiveRows != null ? this.camelActiveRows.CurrentRowIndex : -1;
+            return this._ActiveRows != null ? this._ActiveRows.CurrentRowIndex : -1;
         }
 
         /// <summary>
@@ -893,11 +893,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string GetActiveFldNo()
         {
-            if (this.camelItemIsActive && this.camelActiveItem != null)
+            if (this._ItemIsActive && this._ActiveItem != null)
             {
-                return ((ILaControl)this.camelActiveItem).DataItem ?? string.Empty;
+                return ((ILaControl)this._ActiveItem).DataItem ?? string.Empty;
             }
-            return this.camelActiveRows != null ? this.camelActiveRows.CurrentFieldNo : string.Empty;
+            return this._ActiveRows != null ? this._ActiveRows.CurrentFieldNo : string.Empty;
         }
 
         /// <summary>
@@ -905,7 +905,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool GetIsFirstRow()
         {
-            return this.camelActiveRows == null || this.camelActiveRows.CurrentRowIndex <= 0;
+            return this._ActiveRows == null || this._ActiveRows.CurrentRowIndex <= 0;
         }
 
         /// <summary>
@@ -913,7 +913,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool GetIsFinalRow()
         {
-            return this.camelActiveRows == null || this.camelActiveRows.CurrentRowIndex >= this.camelActiveRows.RowCount - 1;
+            return this._ActiveRows == null || this._ActiveRows.CurrentRowIndex >= this._ActiveRows.RowCount - 1;
         }
 
         #endregion

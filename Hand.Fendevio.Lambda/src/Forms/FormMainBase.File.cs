@@ -18,9 +18,9 @@ namespace Hand.Fendevio.Lambda
         /// <summary>
         /// 新規のデータの元 (起動時の、空のデータとメニューの表)
         /// </summary>
-        private DataSet camelTemplate;
+        private DataSet _Template;
 
-        private string camelBaseTitle;
+        private string _BaseTitle;
 
         #endregion
 
@@ -83,11 +83,11 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private DataSet TakeTemplate()
         {
-            if (this.camelTemplate == null)
+            if (this._Template == null)
             {
-                this.camelTemplate = this._dataManager.T.Copy();
+                this._Template = this._dataManager.T.Copy();
             }
-            return this.camelTemplate;
+            return this._Template;
         }
 
         /// <summary>
@@ -562,17 +562,17 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected void UpdateTitle()
         {
-            if (this.camelBaseTitle == null)
+            if (this._BaseTitle == null)
             {
-                this.camelBaseTitle = this.Text;
+                this._BaseTitle = this.Text;
             }
             if (!this._dataManager.IsDataAlive)
             {
-                this.Text = this.camelBaseTitle;
+                this.Text = this._BaseTitle;
                 return;
             }
             string file = this.Storage.FilePath.Length > 0 ? Path.GetFileName(this.Storage.FilePath) : "(新規)";
-            this.Text = this.camelBaseTitle + " - " + file + (this._dataManager.IsReadOnly ? " [読み取り専用]" : string.Empty);
+            this.Text = this._BaseTitle + " - " + file + (this._dataManager.IsReadOnly ? " [読み取り専用]" : string.Empty);
         }
 
         #endregion

@@ -96,14 +96,14 @@ namespace Hand.Fendevio.Lambda
         /// <summary>メニューのデータ</summary>
         protected MainMenuDataSet mainMenuDataSet;
 
-        private readonly IContainer camelComponents = new Container();
-        private readonly UltraToolbarsManager camelToolbars;
-        private readonly Dictionary<string, PopupMenuTool> camelGroupTools = new Dictionary<string, PopupMenuTool>();
-        private readonly Dictionary<string, bool> camelGroupEnabled = new Dictionary<string, bool>();
-        private readonly Dictionary<string, string> camelItemGroups = new Dictionary<string, string>();
-        private readonly List<string> camelGroupOrder = new List<string>();
-        private readonly bool camelIsMakeMdiChildOverridden;
-        private bool camelTreeSyncing;
+        private readonly IContainer _Components = new Container();
+        private readonly UltraToolbarsManager _Toolbars;
+        private readonly Dictionary<string, PopupMenuTool> _GroupTools = new Dictionary<string, PopupMenuTool>();
+        private readonly Dictionary<string, bool> _GroupEnabled = new Dictionary<string, bool>();
+        private readonly Dictionary<string, string> _ItemGroups = new Dictionary<string, string>();
+        private readonly List<string> _GroupOrder = new List<string>();
+        private readonly bool _IsMakeMdiChildOverridden;
+        private bool _TreeSyncing;
 
         #endregion
 
@@ -119,9 +119,9 @@ namespace Hand.Fendevio.Lambda
 
             this.configManager = ConfigManager.GetInstance();
             this.mainMenuDataSet = new MainMenuDataSet();
-            this.messageManagerKobetu = new MessageManager(this.camelComponents);
+            this.messageManagerKobetu = new MessageManager(this._Components);
             this.messageManagerKobetu.Owner = this;
-            this.messageManagerLambda = new MessageManager(this.camelComponents);
+            this.messageManagerLambda = new MessageManager(this._Components);
             this.messageManagerLambda.Owner = this;
 
             this.lambdaStorage = new LambdaStorage();
@@ -135,19 +135,19 @@ namespace Hand.Fendevio.Lambda
             this.ultraTreeTyohyoMenu.Name = "ultraTreeTyohyoMenu";
             this.ultraTreeTyohyoMenu.BeforeSelect += new BeforeNodeSelectEventHandler(this.ultraTreeTyohyoMenu_BeforeSelectBase);
             this.ultraTreeTyohyoMenu.AfterSelect += new AfterNodeSelectEventHandler(this.ultraTreeTyohyoMenu_AfterSelectBase);
-            this.ultraDockManager1 = new UltraDockManager(this.camelComponents);
+            this.ultraDockManager1 = new UltraDockManager(this._Components);
             this.ultraDockManager1.HostControl = this;
             this.ultraDockManager1.DockControls(this.ultraTreeTyohyoMenu, UtilityDockMan.TYOHYOTREE_KEY, "帳票");
 
-            this.camelToolbars = new UltraToolbarsManager(this.camelComponents);
-            this.camelToolbars.DockWithinContainer = this;
+            this._Toolbars = new UltraToolbarsManager(this._Components);
+            this._Toolbars.DockWithinContainer = this;
             this.MakeToolbars();
-            this.camelToolbars.ToolClick += new ToolClickEventHandler(this.Toolbars_ToolClickBase);
+            this._Toolbars.ToolClick += new ToolClickEventHandler(this.Toolbars_ToolClickBase);
             this.ResumeLayout(false);
 
             MethodInfo method = this.GetType().GetMethod("MakeMdiChild", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
                 null, new Type[] { typeof(string), typeof(string), typeof(string) }, null);
-            this.camelIsMakeMdiChildOverridden = method != null && method.DeclaringType != typeof(FormMainBase);
+            this._IsMakeMdiChildOverridden = method != null && method.DeclaringType != typeof(FormMainBase);
 
             this._isStartCheckOK = true;
         }
@@ -161,7 +161,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public UltraToolbarsManager Toolbars
         {
-            get { return this.camelToolbars; }
+            get { return this._Toolbars; }
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace Hand.Fendevio.Lambda
         {
             if (disposing)
             {
-                this.camelComponents.Dispose();
+                this._Components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -273,12 +273,12 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private void MakeToolbars()
         {
-            UltraToolbar main = this.camelToolbars.Toolbars.AddToolbar(TOOLBAR_MAIN);
+            UltraToolbar main = this._Toolbars.Toolbars.AddToolbar(TOOLBAR_MAIN);
             main.Text = TOOLBAR_MAIN;
-            UltraToolbar standard = this.camelToolbars.Toolbars.AddToolbar(TOOLBAR_STANDARD);
+            UltraToolbar standard = this._Toolbars.Toolbars.AddToolbar(TOOLBAR_STANDARD);
             standard.Text = TOOLBAR_STANDARD;
             standard.DockedColumn = 1;
-            UltraToolbar recalc = this.camelToolbars.Toolbars.AddToolbar(TOOLBAR_RECALC);
+            UltraToolbar recalc = this._Toolbars.Toolbars.AddToolbar(TOOLBAR_RECALC);
             recalc.Text = TOOLBAR_RECALC;
             recalc.DockedRow = 1;
             recalc.DockedColumn = 1;
@@ -287,11 +287,11 @@ namespace Hand.Fendevio.Lambda
                 TOOL_NEW, TOOL_OPEN, TOOL_OPEN_READONLY, TOOL_SAVE, TOOL_SAVEAS, TOOL_CLOSE, TOOL_EXIT);
             PopupMenuTool print = this.MakePopup(POPUP_PRINT, "印刷(&P)", TOOL_PREVIEW, TOOL_INJI);
             PopupMenuTool help = this.MakePopup(POPUP_HELP, "ヘルプ(&H)", TOOL_HELP, TOOL_VERSION);
-            this.camelToolbars.Tools.AddRange(new ToolBase[] { file, print, help, this.MakeButton(TOOL_RECALC, TOOL_RECALC) });
+            this._Toolbars.Tools.AddRange(new ToolBase[] { file, print, help, this.MakeButton(TOOL_RECALC, TOOL_RECALC) });
 
             main.Tools.AddRange(new ToolBase[] { file, print, help });
-            standard.Tools.AddRange(new ToolBase[] { this.camelToolbars.Tools[TOOL_NEW], this.camelToolbars.Tools[TOOL_OPEN], this.camelToolbars.Tools[TOOL_SAVE] });
-            recalc.Tools.Add(this.camelToolbars.Tools[TOOL_RECALC]);
+            standard.Tools.AddRange(new ToolBase[] { this._Toolbars.Tools[TOOL_NEW], this._Toolbars.Tools[TOOL_OPEN], this._Toolbars.Tools[TOOL_SAVE] });
+            recalc.Tools.Add(this._Toolbars.Tools[TOOL_RECALC]);
             recalc.Visible = false;
         }
 
@@ -388,14 +388,14 @@ namespace Hand.Fendevio.Lambda
         private void BuildTyohyoMenu()
         {
             DataTable table = this.MenuSourceTable();
-            this.camelToolbars.BeginUpdate();
+            this._Toolbars.BeginUpdate();
             this.ultraTreeTyohyoMenu.BeginUpdate();
             try
             {
-                this.camelItemGroups.Clear();
-                this.camelGroupOrder.Clear();
+                this._ItemGroups.Clear();
+                this._GroupOrder.Clear();
                 this.ultraTreeTyohyoMenu.Nodes.Clear();
-                foreach (PopupMenuTool popup in this.camelGroupTools.Values)
+                foreach (PopupMenuTool popup in this._GroupTools.Values)
                 {
                     popup.Tools.Clear();
                 }
@@ -409,21 +409,21 @@ namespace Hand.Fendevio.Lambda
                 }
 
                 List<ToolBase> mainTools = new List<ToolBase>();
-                mainTools.Add(this.camelToolbars.Tools[POPUP_FILE]);
-                foreach (string group in this.camelGroupOrder)
+                mainTools.Add(this._Toolbars.Tools[POPUP_FILE]);
+                foreach (string group in this._GroupOrder)
                 {
-                    mainTools.Add(this.camelGroupTools[group]);
+                    mainTools.Add(this._GroupTools[group]);
                 }
-                mainTools.Add(this.camelToolbars.Tools[POPUP_PRINT]);
-                mainTools.Add(this.camelToolbars.Tools[POPUP_HELP]);
-                UltraToolbar main = this.camelToolbars.Toolbars[TOOLBAR_MAIN];
+                mainTools.Add(this._Toolbars.Tools[POPUP_PRINT]);
+                mainTools.Add(this._Toolbars.Tools[POPUP_HELP]);
+                UltraToolbar main = this._Toolbars.Toolbars[TOOLBAR_MAIN];
                 main.Tools.Clear();
                 main.Tools.AddRange(mainTools.ToArray());
             }
             finally
             {
                 this.ultraTreeTyohyoMenu.EndUpdate();
-                this.camelToolbars.EndUpdate();
+                this._Toolbars.EndUpdate();
             }
         }
 
@@ -432,7 +432,7 @@ namespace Hand.Fendevio.Lambda
             string id = MenuText(row_, MainMenuDataSet.ID);
             string kubun = MenuText(row_, MainMenuDataSet.KUBUN);
             string key = id + "_" + kubun;
-            if (id.Length == 0 || this.camelItemGroups.ContainsKey(key))
+            if (id.Length == 0 || this._ItemGroups.ContainsKey(key))
             {
                 return;
             }
@@ -449,29 +449,29 @@ namespace Hand.Fendevio.Lambda
             bool visible = MenuVisible(row_);
 
             PopupMenuTool popup;
-            if (!this.camelGroupTools.TryGetValue(group, out popup))
+            if (!this._GroupTools.TryGetValue(group, out popup))
             {
                 popup = new PopupMenuTool(GROUP_KEY_PREFIX + group);
                 popup.SharedProps.Caption = group;
-                this.camelToolbars.Tools.Add(popup);
-                this.camelGroupTools.Add(group, popup);
+                this._Toolbars.Tools.Add(popup);
+                this._GroupTools.Add(group, popup);
             }
             UltraTreeNode groupNode = this.ultraTreeTyohyoMenu.Nodes[GROUP_KEY_PREFIX + group];
             if (groupNode == null)
             {
                 groupNode = this.ultraTreeTyohyoMenu.Nodes.Add(GROUP_KEY_PREFIX + group, group);
-                this.camelGroupOrder.Add(group);
+                this._GroupOrder.Add(group);
                 bool enabled;
-                bool groupEnabled = !this.camelGroupEnabled.TryGetValue(group, out enabled) || enabled;
+                bool groupEnabled = !this._GroupEnabled.TryGetValue(group, out enabled) || enabled;
                 groupNode.Enabled = groupEnabled;
                 popup.SharedProps.Enabled = groupEnabled;
             }
 
-            ButtonTool tool = this.camelToolbars.Tools[key] as ButtonTool;
+            ButtonTool tool = this._Toolbars.Tools[key] as ButtonTool;
             if (tool == null)
             {
                 tool = this.MakeButton(key, text);
-                this.camelToolbars.Tools.Add(tool);
+                this._Toolbars.Tools.Add(tool);
             }
             tool.SharedProps.Caption = text;
             tool.SharedProps.Visible = visible;
@@ -480,7 +480,7 @@ namespace Hand.Fendevio.Lambda
             UltraTreeNode node = groupNode.Nodes.Add(key, text);
             node.Tag = key;
             node.Visible = visible;
-            this.camelItemGroups.Add(key, group);
+            this._ItemGroups.Add(key, group);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected bool IsMenuItemKey(string key_)
         {
-            return key_ != null && this.camelItemGroups.ContainsKey(key_);
+            return key_ != null && this._ItemGroups.ContainsKey(key_);
         }
 
         #endregion
@@ -516,9 +516,9 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         protected void MenuEnableSetSub(string caption_, bool enable_)
         {
-            this.camelGroupEnabled[caption_] = enable_;
+            this._GroupEnabled[caption_] = enable_;
             PopupMenuTool popup;
-            if (this.camelGroupTools.TryGetValue(caption_, out popup))
+            if (this._GroupTools.TryGetValue(caption_, out popup))
             {
                 popup.SharedProps.Enabled = enable_;
             }
@@ -540,7 +540,7 @@ namespace Hand.Fendevio.Lambda
 
         private void SetToolEnabled(string key_, bool enable_)
         {
-            ToolBase tool = this.camelToolbars.Tools[key_];
+            ToolBase tool = this._Toolbars.Tools[key_];
             if (tool != null && tool.SharedProps.Enabled != enable_)
             {
                 tool.SharedProps.Enabled = enable_;
@@ -552,7 +552,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public ToolBase GetTool(string key_)
         {
-            return this.camelToolbars.Tools[key_];
+            return this._Toolbars.Tools[key_];
         }
 
         #endregion
@@ -640,14 +640,14 @@ namespace Hand.Fendevio.Lambda
 
         private void ultraTreeTyohyoMenu_BeforeSelectBase(object sender, BeforeSelectEventArgs e)
         {
-            if (this.camelTreeSyncing || e.NewSelections.Count == 0)
+            if (this._TreeSyncing || e.NewSelections.Count == 0)
             {
                 return;
             }
             // 使用不可のグループの帳票は選ばせない
             string group;
             bool enabled;
-            if (this.camelItemGroups.TryGetValue(e.NewSelections[0].Key, out group) && this.camelGroupEnabled.TryGetValue(group, out enabled) && !enabled)
+            if (this._ItemGroups.TryGetValue(e.NewSelections[0].Key, out group) && this._GroupEnabled.TryGetValue(group, out enabled) && !enabled)
             {
                 e.Cancel = true;
             }
@@ -655,7 +655,7 @@ namespace Hand.Fendevio.Lambda
 
         private void ultraTreeTyohyoMenu_AfterSelectBase(object sender, SelectEventArgs e)
         {
-            if (this.camelTreeSyncing || e.NewSelections.Count == 0 || !this.IsMenuItemKey(e.NewSelections[0].Key))
+            if (this._TreeSyncing || e.NewSelections.Count == 0 || !this.IsMenuItemKey(e.NewSelections[0].Key))
             {
                 return;
             }
@@ -680,21 +680,21 @@ namespace Hand.Fendevio.Lambda
             UltraTreeNode target = null;
             if (child != null && this.IsMenuItemKey(child.Name))
             {
-                UltraTreeNode groupNode = this.ultraTreeTyohyoMenu.Nodes[GROUP_KEY_PREFIX + this.camelItemGroups[child.Name]];
+                UltraTreeNode groupNode = this.ultraTreeTyohyoMenu.Nodes[GROUP_KEY_PREFIX + this._ItemGroups[child.Name]];
                 target = groupNode != null ? groupNode.Nodes[child.Name] : null;
             }
             if (this.ultraTreeTyohyoMenu.ActiveNode == target)
             {
                 return;
             }
-            this.camelTreeSyncing = true;
+            this._TreeSyncing = true;
             try
             {
                 this.ultraTreeTyohyoMenu.ActiveNode = target;
             }
             finally
             {
-                this.camelTreeSyncing = false;
+                this._TreeSyncing = false;
             }
         }
 
@@ -711,7 +711,7 @@ namespace Hand.Fendevio.Lambda
             {
                 this.RowEditorLeaveCell();
                 bool calculated = this.InstanceOfCalcManager != null && this.InstanceOfCalcManager.RecalculationExecute();
-                this.camelToolbars.Toolbars[TOOLBAR_RECALC].Visible = false;
+                this._Toolbars.Toolbars[TOOLBAR_RECALC].Visible = false;
                 if (calculated)
                 {
                     this.RedrawMDIChildren();
@@ -770,7 +770,7 @@ namespace Hand.Fendevio.Lambda
             {
                 this.ActivateMdi(name);
             }
-            else if (!this.camelIsMakeMdiChildOverridden)
+            else if (!this._IsMakeMdiChildOverridden)
             {
                 FormMDIBase form = this.MakeMdiBase(ref id_);
                 if (form != null)

@@ -9,26 +9,26 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     internal class FormOpeningPage : Form
     {
-        private readonly FormMainBase camelMain;
-        private readonly CheckBox camelNotShow;
+        private readonly FormMainBase _Main;
+        private readonly CheckBox _NotShow;
 
         internal FormOpeningPage(FormMainBase main_)
         {
-            this.camelMain = main_;
+            this._Main = main_;
             this.Text = "スタートページ";
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.ClientSize = new Size(300, 150);
 
-            Button newButton = this.AddButton("新しいデータを作成する", 16, delegate { this.Close(); this.camelMain.NewFile(); });
-            this.AddButton("データを開く", 52, delegate { this.Close(); this.camelMain.OpenFile(); });
-            this.camelNotShow = new CheckBox();
-            this.camelNotShow.Text = "次回から表示しない";
-            this.camelNotShow.Location = new Point(24, 96);
-            this.camelNotShow.AutoSize = true;
-            this.camelNotShow.Checked = !ConfigManager.GetInstance().Setting.IsStartPageShow;
-            this.Controls.Add(this.camelNotShow);
+            Button newButton = this.AddButton("新しいデータを作成する", 16, delegate { this.Close(); this._Main.NewFile(); });
+            this.AddButton("データを開く", 52, delegate { this.Close(); this._Main.OpenFile(); });
+            this._NotShow = new CheckBox();
+            this._NotShow.Text = "次回から表示しない";
+            this._NotShow.Location = new Point(24, 96);
+            this._NotShow.AutoSize = true;
+            this._NotShow.Checked = !ConfigManager.GetInstance().Setting.IsStartPageShow;
+            this.Controls.Add(this._NotShow);
             this.AcceptButton = newButton;
         }
 
@@ -45,7 +45,7 @@ namespace Hand.Fendevio.Lambda
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            ConfigManager.GetInstance().Setting.IsStartPageShow = !this.camelNotShow.Checked;
+            ConfigManager.GetInstance().Setting.IsStartPageShow = !this._NotShow.Checked;
             base.OnFormClosed(e);
         }
     }

@@ -30,8 +30,8 @@ namespace Hand.Fendevio.Lambda
 
         #region フィールド
 
-        private readonly List<RowList> camelLists = new List<RowList>();
-        private readonly List<DataTable> camelTables = new List<DataTable>();
+        private readonly List<RowList> _Lists = new List<RowList>();
+        private readonly List<DataTable> _Tables = new List<DataTable>();
 
         #endregion
 
@@ -164,8 +164,8 @@ namespace Hand.Fendevio.Lambda
                 list.HeaderHeight + band.Height * VISIBLE_ROWS + SystemInformation.HorizontalScrollBarHeight);
             list.TabIndex = this.Controls.Count;
             this.Controls.Add(list);
-            this.camelLists.Add(list);
-            this.camelTables.Add(table_);
+            this._Lists.Add(list);
+            this._Tables.Add(table_);
             right_ = Math.Max(right_, list.Right);
             return list.Bottom + MARGIN * 2;
         }
@@ -179,10 +179,10 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public override void DBReDraw()
         {
-            for (int i = 0; i < this.camelLists.Count; i++)
+            for (int i = 0; i < this._Lists.Count; i++)
             {
-                DataTable table = this.camelTables[i];
-                this.camelLists[i].DataRows = table.Select(string.Empty, table.Columns.Contains(FieldBinding.VIEWIDX) ? FieldBinding.VIEWIDX : string.Empty);
+                DataTable table = this._Tables[i];
+                this._Lists[i].DataRows = table.Select(string.Empty, table.Columns.Contains(FieldBinding.VIEWIDX) ? FieldBinding.VIEWIDX : string.Empty);
             }
             base.DBReDraw();
         }

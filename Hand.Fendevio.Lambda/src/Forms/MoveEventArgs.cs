@@ -9,9 +9,9 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class MoveEventArgs : EventArgs
     {
-        private readonly string camelFNo;
-        private readonly KeyEventArgs camelKeyEventArgs;
-        private bool camelHandled;
+        private readonly string _FNo;
+        private readonly KeyEventArgs _KeyEventArgs;
+        private bool _Handled;
 
         /// <summary>
         /// 初期化
@@ -20,8 +20,8 @@ namespace Hand.Fendevio.Lambda
         /// <param name="keyEventArgs_">押されたキー</param>
         public MoveEventArgs(string fNo_, KeyEventArgs keyEventArgs_)
         {
-            this.camelFNo = fNo_ ?? string.Empty;
-            this.camelKeyEventArgs = keyEventArgs_;
+            this._FNo = fNo_ ?? string.Empty;
+            this._KeyEventArgs = keyEventArgs_;
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string FNo
         {
-            get { return this.camelFNo; }
+            get { return this._FNo; }
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public KeyEventArgs KeyEventArgs
         {
-            get { return this.camelKeyEventArgs; }
+            get { return this._KeyEventArgs; }
         }
 
         /// <summary>
@@ -45,8 +45,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool Handled
         {
-            get { return this.camelHandled; }
-            set { this.camelHandled = value; }
+            get { return this._Handled; }
+            set { this._Handled = value; }
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Hand.Fendevio.Lambda
         /// <summary>
         /// NUMBER1 の文字の列: 氏名、この PC の ID、クラウドの ID、個人番号、廃棄予定日 (yyyy/MM/dd)、データの ID (X_DataID)
         /// </summary>
-        private static readonly string[] camelNumberColumns = new string[] { "name", "mynumber_id", "mynumber_id_cloud", "mynumber", "deletedate", "data_id" };
+        private static readonly string[] _NumberColumns = new string[] { "name", "mynumber_id", "mynumber_id_cloud", "mynumber", "deletedate", "data_id" };
 
         #endregion
 
@@ -28,7 +28,7 @@ namespace Hand.Fendevio.Lambda
 
             DataTable number = this.Tables.Add(NUMBER1);
             number.Columns.Add("VIEWIDX", typeof(int)).DefaultValue = 0;
-            foreach (string name in camelNumberColumns)
+            foreach (string name in _NumberColumns)
             {
                 number.Columns.Add(name, typeof(string)).DefaultValue = string.Empty;
             }

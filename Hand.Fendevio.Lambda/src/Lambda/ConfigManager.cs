@@ -80,8 +80,8 @@ namespace Hand.Fendevio.Lambda
 
         private const string FILE_NAME = "Setting.xml";
 
-        private static ConfigManager camelInstance;
-        private static string camelConfigFolder;
+        private static ConfigManager _Instance;
+        private static string _ConfigFolder;
 
         /// <summary>
         /// 設定ファイルのフォルダ。既定は利用者のアプリケーションデータの Hand\Fendevio。
@@ -91,16 +91,16 @@ namespace Hand.Fendevio.Lambda
         {
             get
             {
-                if (string.IsNullOrEmpty(camelConfigFolder))
+                if (string.IsNullOrEmpty(_ConfigFolder))
                 {
                     return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Hand"), "Fendevio");
                 }
-                return camelConfigFolder;
+                return _ConfigFolder;
             }
             set
             {
-                camelConfigFolder = value;
-                camelInstance = null;
+                _ConfigFolder = value;
+                _Instance = null;
             }
         }
 
@@ -109,21 +109,21 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public static ConfigManager GetInstance()
         {
-            if (camelInstance == null)
+            if (_Instance == null)
             {
-                camelInstance = new ConfigManager();
+                _Instance = new ConfigManager();
             }
-            return camelInstance;
+            return _Instance;
         }
 
         #endregion
 
-        private ConfigSetting camelSetting;
-        private string camelBan = string.Empty;
+        private ConfigSetting _Setting;
+        private string _Ban = string.Empty;
 
         private ConfigManager()
         {
-            this.camelSetting = Load(this.FilePath) ?? new ConfigSetting();
+            this._Setting = Load(this.FilePath) ?? new ConfigSetting();
         }
 
         #region プロパティ
@@ -133,7 +133,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public ConfigSetting Setting
         {
-            get { return this.camelSetting; }
+            get { return this._Setting; }
         }
 
         /// <summary>
@@ -154,13 +154,13 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string Ban
         {
-            get { return this.camelBan; }
+            get { return this._Ban; }
             set
             {
-                this.camelBan = value ?? string.Empty;
-                if (this.camelSetting.Ban != this.camelBan)
+                this._Ban = value ?? string.Empty;
+                if (this._Setting.Ban != this._Ban)
                 {
-                    this.camelSetting.Ban = this.camelBan;
+                    this._Setting.Ban = this._Ban;
                     this.Save();
                 }
             }
@@ -183,7 +183,7 @@ namespace Hand.Fendevio.Lambda
                 string temp = this.FilePath + ".tmp";
                 using (StreamWriter writer = new StreamWriter(temp, false, new System.Text.UTF8Encoding(false)))
                 {
-                    serializer.Serialize(writer, this.camelSetting);
+                    serializer.Serialize(writer, this._Setting);
                 }
                 if (File.Exists(this.FilePath))
                 {

@@ -6,7 +6,7 @@ namespace Hand.Fendevio.Lambda
     {
         #region 暗号化データ
 
-        private CipherDataManager camelCipherD;
+        private CipherDataManager _CipherD;
 
         /// <summary>
         /// 暗号化して保存するデータ (個人番号の表 NUMBER1 と X_Cloud などの項目) の DataManager。
@@ -16,14 +16,14 @@ namespace Hand.Fendevio.Lambda
         {
             get
             {
-                if (this.camelCipherD == null)
+                if (this._CipherD == null)
                 {
-                    this.camelCipherD = new CipherDataManager();
-                    this.camelCipherD.DataSet = new CipherDataSet();
+                    this._CipherD = new CipherDataManager();
+                    this._CipherD.DataSet = new CipherDataSet();
                 }
-                return this.camelCipherD;
+                return this._CipherD;
             }
-            set { this.camelCipherD = value; }
+            set { this._CipherD = value; }
         }
 
         #endregion
@@ -34,14 +34,14 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class CipherDataManager : DataManager
     {
-        private string camelPassword = string.Empty;
+        private string _Password = string.Empty;
 
         /// <summary>
         /// 入力されたパスワード。未入力なら空文字。
         /// </summary>
         public string GetPassword()
         {
-            return this.camelPassword;
+            return this._Password;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void SetPassword(string password_)
         {
-            this.camelPassword = password_ ?? string.Empty;
+            this._Password = password_ ?? string.Empty;
         }
     }
 }

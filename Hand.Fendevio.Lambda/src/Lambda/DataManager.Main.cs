@@ -98,12 +98,12 @@ namespace Hand.Fendevio.Lambda
 
         #region フィールド
 
-        private bool camelSkipNextDelete;
-        private List<string> camelCheckSaveFileDBList = new List<string>();
-        private List<string> camelCheckSaveFileTreeList = new List<string>();
-        private readonly LinkData camelLinkD = new LinkData();
-        private readonly Dictionary<string, string[]> camelMyHash = new Dictionary<string, string[]>();
-        private readonly List<string[]> camelListAuthorityErr = new List<string[]>();
+        private bool _SkipNextDelete;
+        private List<string> _CheckSaveFileDBList = new List<string>();
+        private List<string> _CheckSaveFileTreeList = new List<string>();
+        private readonly LinkData _LinkD = new LinkData();
+        private readonly Dictionary<string, string[]> _MyHash = new Dictionary<string, string[]>();
+        private readonly List<string[]> _ListAuthorityErr = new List<string[]>();
 
         #endregion
 
@@ -144,8 +144,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public List<string> CheckSaveFileDBList
         {
-            get { return this.camelCheckSaveFileDBList; }
-            set { this.camelCheckSaveFileDBList = value ?? new List<string>(); }
+            get { return this._CheckSaveFileDBList; }
+            set { this._CheckSaveFileDBList = value ?? new List<string>(); }
         }
 
         /// <summary>
@@ -153,8 +153,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public List<string> CheckSaveFileTreeList
         {
-            get { return this.camelCheckSaveFileTreeList; }
-            set { this.camelCheckSaveFileTreeList = value ?? new List<string>(); }
+            get { return this._CheckSaveFileTreeList; }
+            set { this._CheckSaveFileTreeList = value ?? new List<string>(); }
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public LinkData LinkD
         {
-            get { return this.camelLinkD; }
+            get { return this._LinkD; }
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public Dictionary<string, string[]> myHash
         {
-            get { return this.camelMyHash; }
+            get { return this._MyHash; }
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public List<string[]> ListAuthorityErr
         {
-            get { return this.camelListAuthorityErr; }
+            get { return this._ListAuthorityErr; }
         }
 
         #endregion
@@ -214,13 +214,13 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public void DBChangeEventDeleteChange()
         {
-            this.camelSkipNextDelete = true;
+            this._SkipNextDelete = true;
         }
 
         private bool ConsumeDeleteSkip()
         {
-            bool skip = this.camelSkipNextDelete;
-            this.camelSkipNextDelete = false;
+            bool skip = this._SkipNextDelete;
+            this._SkipNextDelete = false;
             return skip;
         }
 
@@ -242,7 +242,7 @@ namespace Hand.Fendevio.Lambda
             {
                 this.DetachChangeEvents();
             }
-            this.camelSkipNextDelete = false;
+            this._SkipNextDelete = false;
             this.DataSet = dataSet_;
         }
 

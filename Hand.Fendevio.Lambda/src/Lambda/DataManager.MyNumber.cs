@@ -11,8 +11,8 @@ namespace Hand.Fendevio.Lambda
     {
         #region フィールド
 
-        private readonly List<string[]> camelListNotExistMynumber = new List<string[]>();
-        private DataSet camelOldT = new DataSet("OldT");
+        private readonly List<string[]> _ListNotExistMynumber = new List<string[]>();
+        private DataSet _OldT = new DataSet("OldT");
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public List<string[]> ListNotExistMynumber
         {
-            get { return this.camelListNotExistMynumber; }
+            get { return this._ListNotExistMynumber; }
         }
 
         #endregion
@@ -36,8 +36,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public DataSet OldT
         {
-            get { return this.camelOldT; }
-            set { this.camelOldT = value ?? new DataSet("OldT"); }
+            get { return this._OldT; }
+            set { this._OldT = value ?? new DataSet("OldT"); }
         }
 
         /// <summary>

@@ -30,16 +30,16 @@ namespace Hand.Fendevio.Lambda
 
         #endregion
 
-        private DataSet camelDataSet;
-        private bool camelInvokeEvent = true;
+        private DataSet _DataSet;
+        private bool _InvokeEvent = true;
 
         /// <summary>
         /// データ (型付き DataSet)
         /// </summary>
         public DataSet DataSet
         {
-            get { return this.camelDataSet; }
-            set { this.camelDataSet = value; }
+            get { return this._DataSet; }
+            set { this._DataSet = value; }
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public DataSet T
         {
-            get { return this.camelDataSet; }
+            get { return this._DataSet; }
         }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public bool InvokeEvent
         {
-            get { return this.camelInvokeEvent; }
-            set { this.camelInvokeEvent = value; }
+            get { return this._InvokeEvent; }
+            set { this._InvokeEvent = value; }
         }
 
         /// <summary>
@@ -208,23 +208,23 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public const string X_TABLE = "X";
 
-        private readonly DataManager camelD;
-        private readonly string camelTableName;
-        private readonly string camelColumnName;
+        private readonly DataManager _D;
+        private readonly string _TableName;
+        private readonly string _ColumnName;
 
         public FieldItem(DataManager D_, string key_)
         {
-            this.camelD = D_;
+            this._D = D_;
             int t = key_.IndexOf("_T_", StringComparison.Ordinal);
             if (key_.StartsWith("X_", StringComparison.Ordinal) || t < 0)
             {
-                this.camelTableName = X_TABLE;
-                this.camelColumnName = key_;
+                this._TableName = X_TABLE;
+                this._ColumnName = key_;
             }
             else
             {
-                this.camelTableName = key_.Substring(0, t);
-                this.camelColumnName = key_.Substring(t + 1);
+                this._TableName = key_.Substring(0, t);
+                this._ColumnName = key_.Substring(t + 1);
             }
         }
 
@@ -232,25 +232,25 @@ namespace Hand.Fendevio.Lambda
 
         public decimal C
         {
-            get { return ToDecimal(this.Get(this.camelColumnName)); }
-            set { this.Set(this.camelColumnName, value, typeof(decimal)); }
+            get { return ToDecimal(this.Get(this._ColumnName)); }
+            set { this.Set(this._ColumnName, value, typeof(decimal)); }
         }
 
         public int I
         {
             get { return (int)decimal.Truncate(this.C); }
-            set { this.Set(this.camelColumnName, value, typeof(int)); }
+            set { this.Set(this._ColumnName, value, typeof(int)); }
         }
 
         public string S
         {
-            get { return ToText(this.Get(this.camelColumnName)); }
-            set { this.Set(this.camelColumnName, value, typeof(string)); }
+            get { return ToText(this.Get(this._ColumnName)); }
+            set { this.Set(this._ColumnName, value, typeof(string)); }
         }
 
         public decimal D
         {
-            set { this.Set(this.camelColumnName, value, typeof(decimal)); }
+            set { this.Set(this._ColumnName, value, typeof(decimal)); }
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string SS
         {
-            set { this.SetSilently(this.camelColumnName, value, typeof(string)); }
+            set { this.SetSilently(this._ColumnName, value, typeof(string)); }
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public string ESS
         {
-            set { this.SetSilently(this.camelColumnName, value, typeof(string)); }
+            set { this.SetSilently(this._ColumnName, value, typeof(string)); }
         }
 
         /// <summary>
@@ -279,8 +279,8 @@ namespace Hand.Fendevio.Lambda
 
         public FieldAttribute A
         {
-            get { return (FieldAttribute)(byte)ToDecimal(this.Get("A_" + this.camelColumnName)); }
-            set { this.Set("A_" + this.camelColumnName, (byte)value, typeof(byte)); }
+            get { return (FieldAttribute)(byte)ToDecimal(this.Get("A_" + this._ColumnName)); }
+            set { this.Set("A_" + this._ColumnName, (byte)value, typeof(byte)); }
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public FieldAttribute EAA
         {
-            set { this.SetSilently("A_" + this.camelColumnName, (byte)value, typeof(byte)); }
+            set { this.SetSilently("A_" + this._ColumnName, (byte)value, typeof(byte)); }
         }
 
         #endregion
@@ -297,7 +297,7 @@ namespace Hand.Fendevio.Lambda
 
         private object Get(string column_)
         {
-            DataTable table = this.camelD.T.Tables[this.camelTableName];
+            DataTable table = this._D.T.Tables[this._TableName];
             if (table == null || table.Rows.Count == 0 || !table.Columns.Contains(column_))
             {
                 return null;
@@ -310,8 +310,8 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         private void Set(string column_, object value_, Type newColumnType_)
         {
-            DataSet ds = this.camelD.T;
-            DataTable table = ds.Tables[this.camelTableName] ?? ds.Tables.Add(this.camelTableName);
+            DataSet ds = this._D.T;
+            DataTable table = ds.Tables[this._TableName] ?? ds.Tables.Add(this._TableName);
             DataColumn column = table.Columns[column_];
             if (column == null)
             {
@@ -336,15 +336,15 @@ namespace Hand.Fendevio.Lambda
 
         private void SetSilently(string column_, object value_, Type newColumnType_)
         {
-            bool invokeEvent = this.camelD.InvokeEvent;
-            this.camelD.InvokeEvent = false;
+            bool invokeEvent = this._D.InvokeEvent;
+            this._D.InvokeEvent = false;
             try
             {
                 this.Set(column_, value_, newColumnType_);
             }
             finally
             {
-                this.camelD.InvokeEvent = invokeEvent;
+                this._D.InvokeEvent = invokeEvent;
             }
         }
 

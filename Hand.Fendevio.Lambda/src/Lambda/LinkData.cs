@@ -29,18 +29,18 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class MyNumberDataSet : DataSet
     {
-        private readonly DataTable camelMynumber;
+        private readonly DataTable _Mynumber;
 
         public MyNumberDataSet()
         {
             this.DataSetName = "mynumberT";
-            this.camelMynumber = this.Tables.Add("mynumber");
+            this._Mynumber = this.Tables.Add("mynumber");
             foreach (string name in new string[] { "name", "name_kn", "address", "mynumber_id", "mynumber_id_cloud", "customer_id", "mynumber" })
             {
-                this.camelMynumber.Columns.Add(name, typeof(string)).DefaultValue = string.Empty;
+                this._Mynumber.Columns.Add(name, typeof(string)).DefaultValue = string.Empty;
             }
-            this.camelMynumber.Columns.Add("birth", typeof(DateTime));
-            this.camelMynumber.Columns.Add("deletedate", typeof(DateTime));
+            this._Mynumber.Columns.Add("birth", typeof(DateTime));
+            this._Mynumber.Columns.Add("deletedate", typeof(DateTime));
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public DataTable mynumber
         {
-            get { return this.camelMynumber; }
+            get { return this._Mynumber; }
         }
     }
 }

@@ -14,15 +14,15 @@ namespace Hand.Fendevio.Lambda
     {
         private const string FOLDER = "List";
 
-        private static string camelMasterFolder;
+        private static string _MasterFolder;
 
         /// <summary>
         /// プログラムの一覧のフォルダ (既定はプログラムのフォルダの List)
         /// </summary>
         public static string MasterFolder
         {
-            get { return string.IsNullOrEmpty(camelMasterFolder) ? Path.Combine(Application.StartupPath, FOLDER) : camelMasterFolder; }
-            set { camelMasterFolder = value; }
+            get { return string.IsNullOrEmpty(_MasterFolder) ? Path.Combine(Application.StartupPath, FOLDER) : _MasterFolder; }
+            set { _MasterFolder = value; }
         }
 
         /// <summary>

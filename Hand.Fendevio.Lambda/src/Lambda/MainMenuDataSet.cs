@@ -33,7 +33,7 @@ namespace Hand.Fendevio.Lambda
 
         #region 区分の標準の見出し
 
-        private static readonly Dictionary<string, string> camelGroupTexts = MakeGroupTexts();
+        private static readonly Dictionary<string, string> _GroupTexts = MakeGroupTexts();
 
         private static Dictionary<string, string> MakeGroupTexts()
         {
@@ -54,7 +54,7 @@ namespace Hand.Fendevio.Lambda
         public static string GetGroupText(string kubun_)
         {
             string text;
-            return kubun_ != null && camelGroupTexts.TryGetValue(kubun_, out text) ? text : (kubun_ ?? string.Empty);
+            return kubun_ != null && _GroupTexts.TryGetValue(kubun_, out text) ? text : (kubun_ ?? string.Empty);
         }
 
         #endregion

@@ -34,7 +34,7 @@ namespace Hand.Fendevio.Lambda
 
         #region フィールド
 
-        private readonly List<MessageSetting> camelSettings = new List<MessageSetting>();
+        private readonly List<MessageSetting> _Settings = new List<MessageSetting>();
 
         #endregion
 
@@ -67,7 +67,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public List<MessageSetting> MessageSettings
         {
-            get { return this.camelSettings; }
+            get { return this._Settings; }
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public MessageSetting FindSetting(string id_)
         {
-            foreach (MessageSetting setting in this.camelSettings)
+            foreach (MessageSetting setting in this._Settings)
             {
                 if (setting.ID == id_)
                 {

@@ -11,7 +11,7 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     public class MessageSetting : Component
     {
-        private MessageManager camelMessageManager;
+        private MessageManager _MessageManager;
 
         public MessageSetting()
         {
@@ -60,14 +60,14 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public MessageManager MessageManager
         {
-            get { return this.camelMessageManager; }
+            get { return this._MessageManager; }
             set
             {
-                if (this.camelMessageManager != null)
+                if (this._MessageManager != null)
                 {
-                    this.camelMessageManager.MessageSettings.Remove(this);
+                    this._MessageManager.MessageSettings.Remove(this);
                 }
-                this.camelMessageManager = value;
+                this._MessageManager = value;
                 if (value != null && !value.MessageSettings.Contains(this))
                 {
                     value.MessageSettings.Add(this);
@@ -164,7 +164,7 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     internal class MessageDialog : Form
     {
-        private string camelAnswer;
+        private string _Answer;
 
         private MessageDialog(string id_, string message_, string detail_, string title_, MessageIconType icon_, string[] buttons_)
         {
@@ -174,7 +174,7 @@ namespace Hand.Fendevio.Lambda
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.camelAnswer = buttons_[buttons_.Length - 1];
+            this._Answer = buttons_[buttons_.Length - 1];
 
             PictureBox picture = new PictureBox();
             picture.Image = (icon_ == MessageIconType.ERROR ? SystemIcons.Error : icon_ == MessageIconType.WARNING ? SystemIcons.Warning : icon_ == MessageIconType.QUESTION ? SystemIcons.Question : SystemIcons.Information).ToBitmap();
@@ -217,7 +217,7 @@ namespace Hand.Fendevio.Lambda
                 string answer = buttons_[i];
                 button.Click += delegate
                 {
-                    this.camelAnswer = answer;
+                    this._Answer = answer;
                     this.Close();
                 };
                 this.Controls.Add(button);
@@ -245,7 +245,7 @@ namespace Hand.Fendevio.Lambda
                 {
                     dialog.ShowDialog();
                 }
-                return dialog.camelAnswer;
+                return dialog._Answer;
             }
         }
     }
@@ -256,7 +256,7 @@ namespace Hand.Fendevio.Lambda
     /// </summary>
     internal static class MessageCatalog
     {
-        private static readonly Dictionary<string, MessageSetting> camelList = Make(
+        private static readonly Dictionary<string, MessageSetting> _List = Make(
             // 基盤 (ファイル・印刷)
             new MessageSetting("M01", "データが変更されています。保存しますか？", "確認", MessageIconType.QUESTION, MessageButton.YesNoCancel),
             new MessageSetting("M02", "ファイルを開けませんでした。", "エラー", MessageIconType.ERROR, MessageButton.OK),
@@ -299,7 +299,7 @@ namespace Hand.Fendevio.Lambda
         internal static MessageSetting Find(string id_)
         {
             MessageSetting setting;
-            return id_ != null && camelList.TryGetValue(id_, out setting) ? setting : null;
+            return id_ != null && _List.TryGetValue(id_, out setting) ? setting : null;
         }
     }
 }

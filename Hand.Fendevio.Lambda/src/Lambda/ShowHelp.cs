@@ -15,15 +15,15 @@ namespace Hand.Fendevio.Lambda
         /// </summary>
         public static string pdfName = string.Empty;
 
-        private static string camelPdfFolder;
+        private static string _PdfFolder;
 
         /// <summary>
         /// マニュアルのフォルダ (既定はプログラムのフォルダ)
         /// </summary>
         public static string PdfFolder
         {
-            get { return string.IsNullOrEmpty(camelPdfFolder) ? Application.StartupPath : camelPdfFolder; }
-            set { camelPdfFolder = value; }
+            get { return string.IsNullOrEmpty(_PdfFolder) ? Application.StartupPath : _PdfFolder; }
+            set { _PdfFolder = value; }
         }
 
         /// <summary>最後に起動したプログラム</summary>

@@ -7,7 +7,7 @@ namespace Hand.Fendevio.Lambda
     {
         #region 二重起動
 
-        private static Mutex camelDuplexMutex;
+        private static Mutex _DuplexMutex;
 
         /// <summary>
         /// 同じキーのプログラムがもう動いているかを、名前付きの Mutex で確かめます。
@@ -27,7 +27,7 @@ namespace Hand.Fendevio.Lambda
                     mutex.Dispose();
                     return true;
                 }
-                camelDuplexMutex = mutex;
+                _DuplexMutex = mutex;
                 return false;
             }
             catch

@@ -9,10 +9,10 @@ namespace Hand.Fendevio.Lambda
         /// <summary>
         /// 元号の名前・略号・元号コード (1:明治 2:大正 3:昭和 4:平成 5:令和) と、その始まりの日。新しい順。
         /// </summary>
-        private static readonly string[] camelWarekiName = new string[] { "令和", "平成", "昭和", "大正", "明治" };
-        private static readonly string[] camelWarekiRyaku = new string[] { "R", "H", "S", "T", "M" };
-        private static readonly int[] camelWarekiCode = new int[] { 5, 4, 3, 2, 1 };
-        private static readonly DateTime[] camelWarekiStart = new DateTime[]
+        private static readonly string[] _WarekiName = new string[] { "令和", "平成", "昭和", "大正", "明治" };
+        private static readonly string[] _WarekiRyaku = new string[] { "R", "H", "S", "T", "M" };
+        private static readonly int[] _WarekiCode = new int[] { 5, 4, 3, 2, 1 };
+        private static readonly DateTime[] _WarekiStart = new DateTime[]
         {
             new DateTime(2019, 5, 1),
             new DateTime(1989, 1, 8),
@@ -55,12 +55,12 @@ namespace Hand.Fendevio.Lambda
             }
             else
             {
-                for (int i = 0; i < camelWarekiName.Length; i++)
+                for (int i = 0; i < _WarekiName.Length; i++)
                 {
-                    if (era == camelWarekiName[i] || string.Equals(era, camelWarekiRyaku[i], StringComparison.OrdinalIgnoreCase) || era == camelWarekiCode[i].ToString())
+                    if (era == _WarekiName[i] || string.Equals(era, _WarekiRyaku[i], StringComparison.OrdinalIgnoreCase) || era == _WarekiCode[i].ToString())
                     {
-                        start = camelWarekiStart[i];
-                        end = i == 0 ? DateTime.MaxValue : camelWarekiStart[i - 1];
+                        start = _WarekiStart[i];
+                        end = i == 0 ? DateTime.MaxValue : _WarekiStart[i - 1];
                         seireki = start.Year + year_ - 1;
                         break;
                     }

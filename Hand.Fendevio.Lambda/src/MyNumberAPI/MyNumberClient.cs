@@ -42,13 +42,13 @@ namespace MyNumberAPI
         private const string TABLE_NAME = "mynumber";
 
         /// <summary>応答で読む列</summary>
-        private static readonly string[] camelResponseColumns = new string[] { "mynumber_id", "mynumber_id_cloud", "mynumber", "deletedate", "name" };
+        private static readonly string[] _ResponseColumns = new string[] { "mynumber_id", "mynumber_id_cloud", "mynumber", "deletedate", "name" };
 
         #endregion
 
         #region フィールド
 
-        private readonly Uri camelBaseAddress;
+        private readonly Uri _BaseAddress;
 
         #endregion
 
@@ -72,7 +72,7 @@ namespace MyNumberAPI
             Uri uri;
             if (Uri.TryCreate(address, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
             {
-                this.camelBaseAddress = uri;
+                this._BaseAddress = uri;
             }
         }
 
@@ -93,7 +93,7 @@ namespace MyNumberAPI
         /// </summary>
         public bool IsConfigured
         {
-            get { return this.camelBaseAddress != null; }
+            get { return this._BaseAddress != null; }
         }
 
         #endregion
@@ -222,7 +222,7 @@ namespace MyNumberAPI
             }
 
             byte[] body = ToXml(mynumber_);
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(this.camelBaseAddress, path_));
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(this._BaseAddress, path_));
             request.Method = "POST";
             request.ContentType = "application/xml; charset=utf-8";
             request.Accept = "application/xml";
@@ -284,7 +284,7 @@ namespace MyNumberAPI
             // 列 mynumber は表 mynumber と同じ名前なので、作りを推し量らず、決めた列で読みます (他の列は読み飛ばします)
             DataSet data = new DataSet(DATASET_NAME);
             DataTable table = data.Tables.Add(TABLE_NAME);
-            foreach (string name in camelResponseColumns)
+            foreach (string name in _ResponseColumns)
             {
                 table.Columns.Add(name, typeof(string)).DefaultValue = string.Empty;
             }

@@ -67,13 +67,13 @@ namespace Hand.Fendevio.Lambda.Print
 
         #region フィールド
 
-        private readonly string camelID;
-        private readonly DataManager camelDataManager;
-        private readonly DataSet camelDataSet;
-        private readonly Layout camelLayout;
-        private readonly TargetClass camelTarget;
-        private readonly List<OutRecClass> camelDrawnFields = new List<OutRecClass>();
-        private int camelCurPageNo = 1;
+        private readonly string _ID;
+        private readonly DataManager _DataManager;
+        private readonly DataSet _DataSet;
+        private readonly Layout _Layout;
+        private readonly TargetClass _Target;
+        private readonly List<OutRecClass> _DrawnFields = new List<OutRecClass>();
+        private int _CurPageNo = 1;
 
         #endregion
 
@@ -100,20 +100,20 @@ namespace Hand.Fendevio.Lambda.Print
 
         private DrawClass(string id_, string printdll_, DataManager dm_, DataSet ds_)
         {
-            this.camelID = id_;
-            this.camelDataManager = dm_;
-            this.camelDataSet = ds_;
+            this._ID = id_;
+            this._DataManager = dm_;
+            this._DataSet = ds_;
             this.PrintDll = printdll_;
-            this.camelLayout = LayoutSet.Load(printdll_)[id_];
-            if (this.camelLayout == null)
+            this._Layout = LayoutSet.Load(printdll_)[id_];
+            if (this._Layout == null)
             {
                 Trace.WriteLine("帳票レイアウト " + id_ + " が " + printdll_ + " にありません。");
-                this.camelLayout = new Layout(id_);
+                this._Layout = new Layout(id_);
             }
-            this.camelTarget = new TargetClass { Target = this.camelLayout.Target };
+            this._Target = new TargetClass { Target = this._Layout.Target };
             this.MaxPageNo = 1;
             this.TargetFlags = (int)Targets.白紙;
-            this.DocumentName = this.camelLayout.Name;
+            this.DocumentName = this._Layout.Name;
             this.PrintAction = PrintAction.PrintToPreview;
         }
 
@@ -124,7 +124,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>帳票 ID</summary>
         public string ID
         {
-            get { return this.camelID; }
+            get { return this._ID; }
         }
 
         /// <summary>レイアウトセットの名前</summary>
@@ -133,19 +133,19 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>レイアウト</summary>
         public Layout Layout
         {
-            get { return this.camelLayout; }
+            get { return this._Layout; }
         }
 
         /// <summary>データ</summary>
         public DataManager DataManager
         {
-            get { return this.camelDataManager; }
+            get { return this._DataManager; }
         }
 
         /// <summary>データ (DataSet)</summary>
         public DataSet DataSet
         {
-            get { return this.camelDataSet; }
+            get { return this._DataSet; }
         }
 
         /// <summary>印刷するデータ行 (DataRows[要素１ - 1] がデータ行の項目の行)</summary>
@@ -157,7 +157,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>描いているページ (1 から)</summary>
         public int CurPageNo
         {
-            get { return this.camelCurPageNo; }
+            get { return this._CurPageNo; }
         }
 
         /// <summary>印刷する対象 (Targets のビット、既定は白紙)</summary>
@@ -166,7 +166,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>印刷できる対象</summary>
         public TargetClass Target
         {
-            get { return this.camelTarget; }
+            get { return this._Target; }
         }
 
         /// <summary>カラーで描く</summary>
@@ -175,7 +175,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>カラーの様式か</summary>
         public bool IsColorForm
         {
-            get { return this.camelLayout.IsColor; }
+            get { return this._Layout.IsColor; }
         }
 
         /// <summary>最後に描いたページに個人番号を印字したか</summary>
@@ -202,7 +202,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>最後に描いたページで印字した項目 (様式の項目を除く)</summary>
         public IList<OutRecClass> DrawnFields
         {
-            get { return this.camelDrawnFields; }
+            get { return this._DrawnFields; }
         }
 
         #endregion
@@ -222,9 +222,9 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         public bool OnMorePage()
         {
-            if (this.camelCurPageNo < this.MaxPageNo)
+            if (this._CurPageNo < this.MaxPageNo)
             {
-                this.camelCurPageNo++;
+                this._CurPageNo++;
                 return true;
             }
             return false;
@@ -235,7 +235,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         public void ResetPage()
         {
-            this.camelCurPageNo = 1;
+            this._CurPageNo = 1;
         }
 
         #endregion
@@ -251,7 +251,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <param name="target_">印刷対象 (Targets の1ビット)</param>
         public void Draw(Graphics g_, int target_)
         {
-            this.camelDrawnFields.Clear();
+            this._DrawnFields.Clear();
             bool drawForm = target_ != (int)Targets.印字のみ;
             Color formColor = this.IsColor ? Color.FromArgb(190, 60, 60) : Color.Black;
 
@@ -273,19 +273,19 @@ namespace Hand.Fendevio.Lambda.Print
                 }
 
                 int lines = 1;
-                foreach (LayoutField field in this.camelLayout.Fields)
+                foreach (LayoutField field in this._Layout.Fields)
                 {
                     lines = Math.Max(lines, field.Repeat);
                 }
                 for (int line = 0; line < lines; line++)
                 {
-                    foreach (LayoutField field in this.camelLayout.Fields)
+                    foreach (LayoutField field in this._Layout.Fields)
                     {
                         if (line >= field.Repeat)
                         {
                             continue;
                         }
-                        OutRecClass outrec = new OutRecClass(field, line, this.camelLayout.FontSize);
+                        OutRecClass outrec = new OutRecClass(field, line, this._Layout.FontSize);
                         if (drawForm && field.Box)
                         {
                             DrawBox(g_, scale, outrec.Range, field.IsForm ? formColor : Color.Black);
@@ -301,13 +301,13 @@ namespace Hand.Fendevio.Lambda.Print
                         if (this.MakeOutRec(ref outrec))
                         {
                             DrawText(g_, scale, outrec, Color.Black);
-                            this.camelDrawnFields.Add(outrec);
+                            this._DrawnFields.Add(outrec);
                         }
                     }
                 }
 
-                this.DrawHeaderFooter(g_, scale, this.camelLayout.HeaderRange, "HEADER", true);
-                this.DrawHeaderFooter(g_, scale, this.camelLayout.FooterRange, "FOOTER", false);
+                this.DrawHeaderFooter(g_, scale, this._Layout.HeaderRange, "HEADER", true);
+                this.DrawHeaderFooter(g_, scale, this._Layout.FooterRange, "FOOTER", false);
             }
             finally
             {
@@ -325,15 +325,15 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         private struct PageScale
         {
-            private readonly float camelX;
-            private readonly float camelY;
-            private readonly PointF camelOrigin;
+            private readonly float _X;
+            private readonly float _Y;
+            private readonly PointF _Origin;
 
             public PageScale(float x_, float y_, PointF origin_)
             {
-                this.camelX = x_;
-                this.camelY = y_;
-                this.camelOrigin = origin_;
+                this._X = x_;
+                this._Y = y_;
+                this._Origin = origin_;
                 this.FontScale = 1f;
             }
 
@@ -342,12 +342,12 @@ namespace Hand.Fendevio.Lambda.Print
 
             public RectangleF ToDevice(RectangleF mm_)
             {
-                return new RectangleF((mm_.X + this.camelOrigin.X) * this.camelX, (mm_.Y + this.camelOrigin.Y) * this.camelY, mm_.Width * this.camelX, mm_.Height * this.camelY);
+                return new RectangleF((mm_.X + this._Origin.X) * this._X, (mm_.Y + this._Origin.Y) * this._Y, mm_.Width * this._X, mm_.Height * this._Y);
             }
 
             public float Width(float mm_)
             {
-                return mm_ * this.camelX;
+                return mm_ * this._X;
             }
         }
 
@@ -360,7 +360,7 @@ namespace Hand.Fendevio.Lambda.Print
             {
                 int recno = this.onDataRowNo != null
                     ? this.onDataRowNo(outrec_)
-                    : (this.camelCurPageNo - 1) * outrec_.LineCount + outrec_.LineNo;
+                    : (this._CurPageNo - 1) * outrec_.LineCount + outrec_.LineNo;
 
                 this.OnDataManager(ref outrec_, recno);
                 if (outrec_.IsNoData)
@@ -375,7 +375,7 @@ namespace Hand.Fendevio.Lambda.Print
                     {
                         foreach (JyokenZero zero in this.onJyokenZero.GetInvocationList())
                         {
-                            print |= zero(outrec_.FieldName, this.camelDataManager, recno);
+                            print |= zero(outrec_.FieldName, this._DataManager, recno);
                         }
                     }
                     outrec_.IsPrint = outrec_.IsPrint && print;
@@ -383,13 +383,13 @@ namespace Hand.Fendevio.Lambda.Print
 
                 if (this.onJudgeJyoken != null)
                 {
-                    this.onJudgeJyoken(ref outrec_, this.camelDataManager, recno);
+                    this.onJudgeJyoken(ref outrec_, this._DataManager, recno);
                 }
                 this.OnEditData(ref outrec_);
 
                 if (outrec_.IsPrint && outrec_.Code == DrawCode.MyNumber)
                 {
-                    string number = this.onGetMynumber != null ? this.onGetMynumber(this.camelDataManager, outrec_.Text[0]) : outrec_.Text[0];
+                    string number = this.onGetMynumber != null ? this.onGetMynumber(this._DataManager, outrec_.Text[0]) : outrec_.Text[0];
                     this.onMyNumberPrintIsPrintSetting(ref outrec_, number ?? string.Empty, recno);
                     if (outrec_.IsPrint && !string.IsNullOrEmpty(number) && outrec_.Text[0] == number)
                     {
@@ -400,7 +400,7 @@ namespace Hand.Fendevio.Lambda.Print
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(this.camelID + " " + outrec_.FieldName + ": " + ex.Message);
+                Trace.WriteLine(this._ID + " " + outrec_.FieldName + ": " + ex.Message);
                 return false;
             }
         }
@@ -411,9 +411,9 @@ namespace Hand.Fendevio.Lambda.Print
             {
                 return;
             }
-            LayoutField field = new LayoutField { Name = name_, Range = range_, FontName = this.camelLayout.FontName, Repeat = 1, Kind = DataKind._固定値 };
-            OutRecClass outrec = new OutRecClass(field, 0, this.camelLayout.FontSize);
-            outrec.Text[0] = isHeader_ ? this.DocumentName : string.Format("{0} / {1}", this.camelCurPageNo, this.MaxPageNo);
+            LayoutField field = new LayoutField { Name = name_, Range = range_, FontName = this._Layout.FontName, Repeat = 1, Kind = DataKind._固定値 };
+            OutRecClass outrec = new OutRecClass(field, 0, this._Layout.FontSize);
+            outrec.Text[0] = isHeader_ ? this.DocumentName : string.Format("{0} / {1}", this._CurPageNo, this.MaxPageNo);
             if (isHeader_ ? this.DrawHeader(ref outrec) : this.DrawFooter(ref outrec))
             {
                 DrawText(g_, scale_, outrec, Color.Black);
@@ -606,7 +606,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         protected object GetItemValue(FieldNameClass name_)
         {
-            DataSet ds = this.camelDataSet;
+            DataSet ds = this._DataSet;
             if (ds == null)
             {
                 return null;

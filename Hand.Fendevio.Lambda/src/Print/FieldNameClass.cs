@@ -16,7 +16,7 @@ namespace Hand.Fendevio.Lambda.Print
     {
         #region フィールド
 
-        private readonly string camelName;
+        private readonly string _Name;
 
         #endregion
 
@@ -29,7 +29,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <param name="kind_">項目の種類 (レイアウトの属性)</param>
         public FieldNameClass(string name_, DataKind kind_)
         {
-            this.camelName = name_ ?? string.Empty;
+            this._Name = name_ ?? string.Empty;
             this._データ種類 = kind_;
             this.タグ名 = string.Empty;
             this.要素１ = string.Empty;
@@ -37,21 +37,21 @@ namespace Hand.Fendevio.Lambda.Print
             this.要素３ = string.Empty;
             this.Column = string.Empty;
 
-            if (this.camelName.StartsWith("X_", StringComparison.Ordinal))
+            if (this._Name.StartsWith("X_", StringComparison.Ordinal))
             {
                 this.IsItem = true;
                 this.タグ名 = "X";
-                this.要素１ = this.camelName.Substring(2);
+                this.要素１ = this._Name.Substring(2);
                 return;
             }
 
-            int t = this.camelName.IndexOf("_T_", StringComparison.Ordinal);
-            int d = this.camelName.IndexOf("_D_", StringComparison.Ordinal);
+            int t = this._Name.IndexOf("_T_", StringComparison.Ordinal);
+            int d = this._Name.IndexOf("_D_", StringComparison.Ordinal);
             if (t > 0 && (d < 0 || t < d))
             {
                 this.IsItem = true;
-                this.タグ名 = this.camelName.Substring(0, t);
-                string[] parts = this.camelName.Substring(t + 3).Split('_');
+                this.タグ名 = this._Name.Substring(0, t);
+                string[] parts = this._Name.Substring(t + 3).Split('_');
                 this.要素１ = parts.Length > 0 ? parts[0] : string.Empty;
                 this.要素２ = parts.Length > 1 ? parts[1] : string.Empty;
                 this.要素３ = parts.Length > 2 ? parts[parts.Length - 1] : string.Empty;
@@ -59,8 +59,8 @@ namespace Hand.Fendevio.Lambda.Print
             }
             if (d > 0)
             {
-                this.タグ名 = this.camelName.Substring(0, d);
-                string rest = this.camelName.Substring(d + 3);
+                this.タグ名 = this._Name.Substring(0, d);
+                string rest = this._Name.Substring(d + 3);
                 int u = rest.IndexOf('_');
                 this.要素１ = u < 0 ? rest : rest.Substring(0, u);
                 int n;
@@ -79,9 +79,9 @@ namespace Hand.Fendevio.Lambda.Print
                 return;
             }
 
-            int p = this.camelName.IndexOf('_');
-            this.タグ名 = p < 0 ? this.camelName : this.camelName.Substring(0, p);
-            this.要素１ = p < 0 ? string.Empty : this.camelName.Substring(p + 1);
+            int p = this._Name.IndexOf('_');
+            this.タグ名 = p < 0 ? this._Name : this._Name.Substring(0, p);
+            this.要素１ = p < 0 ? string.Empty : this._Name.Substring(p + 1);
         }
 
         #endregion
@@ -125,7 +125,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         public override string ToString()
         {
-            return this.camelName;
+            return this._Name;
         }
     }
 }

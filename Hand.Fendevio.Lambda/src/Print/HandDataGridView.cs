@@ -60,15 +60,15 @@ namespace Hand.Fendevio.Lambda.Print
     /// </summary>
     public class DataGridViewDisableCheckBoxCell : DataGridViewCheckBoxCell
     {
-        private bool camelEnabledCell = true;
+        private bool _EnabledCell = true;
 
         /// <summary>使えるか</summary>
         public bool EnabledCell
         {
-            get { return this.camelEnabledCell; }
+            get { return this._EnabledCell; }
             set
             {
-                this.camelEnabledCell = value;
+                this._EnabledCell = value;
                 this.ReadOnly = !value;
             }
         }
@@ -76,13 +76,13 @@ namespace Hand.Fendevio.Lambda.Print
         public override object Clone()
         {
             DataGridViewDisableCheckBoxCell cell = (DataGridViewDisableCheckBoxCell)base.Clone();
-            cell.camelEnabledCell = this.camelEnabledCell;
+            cell._EnabledCell = this._EnabledCell;
             return cell;
         }
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates elementState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            if (this.camelEnabledCell)
+            if (this._EnabledCell)
             {
                 base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
                 return;
@@ -98,25 +98,25 @@ namespace Hand.Fendevio.Lambda.Print
     /// </summary>
     public class DataGridViewDisableButtonCell : DataGridViewButtonCell
     {
-        private bool camelEnabledCell = true;
+        private bool _EnabledCell = true;
 
         /// <summary>使えるか</summary>
         public bool EnabledCell
         {
-            get { return this.camelEnabledCell; }
-            set { this.camelEnabledCell = value; }
+            get { return this._EnabledCell; }
+            set { this._EnabledCell = value; }
         }
 
         public override object Clone()
         {
             DataGridViewDisableButtonCell cell = (DataGridViewDisableButtonCell)base.Clone();
-            cell.camelEnabledCell = this.camelEnabledCell;
+            cell._EnabledCell = this._EnabledCell;
             return cell;
         }
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates elementState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            if (this.camelEnabledCell)
+            if (this._EnabledCell)
             {
                 base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
                 return;

@@ -52,8 +52,8 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>印刷している描画クラスの番号</summary>
         protected int drawClassIndex;
 
-        private readonly ArrayList camelDrawClassList = new ArrayList();
-        private readonly Dictionary<int, DrawMyNumberCls> camelDrawMyNumberDictionary = new Dictionary<int, DrawMyNumberCls>();
+        private readonly ArrayList _DrawClassList = new ArrayList();
+        private readonly Dictionary<int, DrawMyNumberCls> _DrawMyNumberDictionary = new Dictionary<int, DrawMyNumberCls>();
 
         #endregion
 
@@ -73,7 +73,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>描画クラス (DrawClass) の並び</summary>
         public ArrayList DrawClassList
         {
-            get { return this.camelDrawClassList; }
+            get { return this._DrawClassList; }
         }
 
         /// <summary>印刷の形態</summary>
@@ -85,7 +85,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>印刷した1枚ごとの記録 (印刷の順の番号 → 記録)</summary>
         public Dictionary<int, DrawMyNumberCls> DrawMyNumberDictionary
         {
-            get { return this.camelDrawMyNumberDictionary; }
+            get { return this._DrawMyNumberDictionary; }
         }
 
         /// <summary>印刷しているページ (文書の中で 1 から)</summary>
@@ -112,7 +112,7 @@ namespace Hand.Fendevio.Lambda.Print
             get
             {
                 int pages = 0;
-                foreach (DrawClass dc in this.camelDrawClassList)
+                foreach (DrawClass dc in this._DrawClassList)
                 {
                     if (IsPrintable(dc))
                     {
@@ -125,7 +125,7 @@ namespace Hand.Fendevio.Lambda.Print
 
         private DrawClass Current
         {
-            get { return (DrawClass)this.camelDrawClassList[this.drawClassIndex]; }
+            get { return (DrawClass)this._DrawClassList[this.drawClassIndex]; }
         }
 
         #endregion
@@ -138,21 +138,21 @@ namespace Hand.Fendevio.Lambda.Print
             // 印刷の始まりではまだ PrintAction が決まっていない環境 (Mono) があるので、PrintController から決めます
             PrintAction action = this.PrintController != null && this.PrintController.IsPreview ? PrintAction.PrintToPreview
                 : this.PrinterSettings.PrintToFile ? PrintAction.PrintToFile : PrintAction.PrintToPrinter;
-            foreach (DrawClass dc in this.camelDrawClassList)
+            foreach (DrawClass dc in this._DrawClassList)
             {
                 dc.ResetPage();
                 dc.PrintAction = action;
                 dc.IsTest = this.IsTest;
             }
-            this.camelDrawMyNumberDictionary.Clear();
+            this._DrawMyNumberDictionary.Clear();
             this.IsAbort = false;
             this.CurrentPageNo = 1;
             this.drawClassIndex = 0;
-            while (this.drawClassIndex < this.camelDrawClassList.Count && !IsPrintable(this.Current))
+            while (this.drawClassIndex < this._DrawClassList.Count && !IsPrintable(this.Current))
             {
                 this.drawClassIndex++;
             }
-            if (this.drawClassIndex >= this.camelDrawClassList.Count)
+            if (this.drawClassIndex >= this._DrawClassList.Count)
             {
                 // 印刷するページがない
                 e.Cancel = true;
@@ -176,7 +176,7 @@ namespace Hand.Fendevio.Lambda.Print
         protected override void OnQueryPageSettings(QueryPageSettingsEventArgs e)
         {
             base.OnQueryPageSettings(e);
-            if (this.drawClassIndex >= this.camelDrawClassList.Count)
+            if (this.drawClassIndex >= this._DrawClassList.Count)
             {
                 return;
             }
@@ -203,7 +203,7 @@ namespace Hand.Fendevio.Lambda.Print
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
-            if (this.IsAbort || this.drawClassIndex >= this.camelDrawClassList.Count)
+            if (this.IsAbort || this.drawClassIndex >= this._DrawClassList.Count)
             {
                 e.Cancel = this.IsAbort;
                 e.HasMorePages = false;
@@ -229,7 +229,7 @@ namespace Hand.Fendevio.Lambda.Print
                         dc.IsColor = dc.IsColorForm && v == (int)Targets.白紙;
                         dc.IsMyNumberWrite = false;
                         dc.Draw(e.Graphics, v);
-                        this.camelDrawMyNumberDictionary.Add(this.camelDrawMyNumberDictionary.Count, new DrawMyNumberCls(dc.ID, dc.DocumentNameForLog, dc.PrintAction, dc.IsMyNumberWrite));
+                        this._DrawMyNumberDictionary.Add(this._DrawMyNumberDictionary.Count, new DrawMyNumberCls(dc.ID, dc.DocumentNameForLog, dc.PrintAction, dc.IsMyNumberWrite));
                     }
                     this.targetflags &= ~v;
                     break;
@@ -275,8 +275,8 @@ namespace Hand.Fendevio.Lambda.Print
                     {
                         this.drawClassIndex++;
                     }
-                    while (this.drawClassIndex < this.camelDrawClassList.Count && !IsPrintable(this.Current));
-                    if (this.drawClassIndex >= this.camelDrawClassList.Count)
+                    while (this.drawClassIndex < this._DrawClassList.Count && !IsPrintable(this.Current));
+                    if (this.drawClassIndex >= this._DrawClassList.Count)
                     {
                         return false;
                     }

@@ -16,14 +16,14 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>メイン画面</summary>
         protected FormMainBase formMainBase;
 
-        private HandDocument camelDocument;
-        private PrinterManager camelPrinter;
-        private readonly ToolStripButton camelButtonFirst = new ToolStripButton("|<");
-        private readonly ToolStripButton camelButtonPrev = new ToolStripButton("<");
-        private readonly ToolStripLabel camelLabelPage = new ToolStripLabel();
-        private readonly ToolStripButton camelButtonNext = new ToolStripButton(">");
-        private readonly ToolStripButton camelButtonLast = new ToolStripButton(">|");
-        private readonly ToolStripButton camelButtonClose = new ToolStripButton("閉じる(&C)");
+        private HandDocument _Document;
+        private PrinterManager _Printer;
+        private readonly ToolStripButton _ButtonFirst = new ToolStripButton("|<");
+        private readonly ToolStripButton _ButtonPrev = new ToolStripButton("<");
+        private readonly ToolStripLabel _LabelPage = new ToolStripLabel();
+        private readonly ToolStripButton _ButtonNext = new ToolStripButton(">");
+        private readonly ToolStripButton _ButtonLast = new ToolStripButton(">|");
+        private readonly ToolStripButton _ButtonClose = new ToolStripButton("閉じる(&C)");
 
         #endregion
 
@@ -63,16 +63,16 @@ namespace Hand.Fendevio.Lambda.Print
             this.ButtonPrintOption2 = new ToolStripButton("オプション2") { Visible = false };
             this.ButtonPrintOption3 = new ToolStripButton("オプション3") { Visible = false };
             this.toolStripSeparator1 = new ToolStripSeparator();
-            this.camelButtonFirst.Click += delegate { this.CurrentPageNo = 1; };
-            this.camelButtonPrev.Click += delegate { this.CurrentPageNo--; };
-            this.camelButtonNext.Click += delegate { this.CurrentPageNo++; };
-            this.camelButtonLast.Click += delegate { this.CurrentPageNo = this.MaxPageNo; };
-            this.camelButtonClose.Click += delegate { this.Close(); };
+            this._ButtonFirst.Click += delegate { this.CurrentPageNo = 1; };
+            this._ButtonPrev.Click += delegate { this.CurrentPageNo--; };
+            this._ButtonNext.Click += delegate { this.CurrentPageNo++; };
+            this._ButtonLast.Click += delegate { this.CurrentPageNo = this.MaxPageNo; };
+            this._ButtonClose.Click += delegate { this.Close(); };
             this.toolStrip1 = new ToolStrip();
             this.toolStrip1.Name = "toolStrip1";
             this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.ButtonPrintOut, this.ButtonPrintOption1, this.ButtonPrintOption2, this.ButtonPrintOption3,
-                this.toolStripSeparator1, this.camelButtonFirst, this.camelButtonPrev, this.camelLabelPage, this.camelButtonNext, this.camelButtonLast,
-                new ToolStripSeparator(), this.camelButtonClose });
+                this.toolStripSeparator1, this._ButtonFirst, this._ButtonPrev, this._LabelPage, this._ButtonNext, this._ButtonLast,
+                new ToolStripSeparator(), this._ButtonClose });
 
             this.Controls.Add(this.PreviewControl);
             this.Controls.Add(this.toolStrip1);
@@ -92,10 +92,10 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         public HandDocument Document
         {
-            get { return this.camelDocument; }
+            get { return this._Document; }
             set
             {
-                this.camelDocument = value;
+                this._Document = value;
                 this.Text = string.Format("印刷プレビュー《{0}》", value != null ? value.DocumentName : string.Empty);
                 this.PreviewControl.Document = value;
             }
@@ -106,13 +106,13 @@ namespace Hand.Fendevio.Lambda.Print
         {
             get
             {
-                if (this.camelPrinter == null)
+                if (this._Printer == null)
                 {
-                    this.camelPrinter = new PrinterManager();
+                    this._Printer = new PrinterManager();
                 }
-                return this.camelPrinter;
+                return this._Printer;
             }
-            set { this.camelPrinter = value; }
+            set { this._Printer = value; }
         }
 
         /// <summary>メッセージ</summary>
@@ -127,7 +127,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>文書のページ数</summary>
         public int MaxPageNo
         {
-            get { return this.camelDocument != null ? this.camelDocument.TotalPageNo : 0; }
+            get { return this._Document != null ? this._Document.TotalPageNo : 0; }
         }
 
         /// <summary>表示しているページ (1 から)</summary>
@@ -141,7 +141,7 @@ namespace Hand.Fendevio.Lambda.Print
 
         private void ShowPageNo()
         {
-            this.camelLabelPage.Text = string.Format("{0} / {1}", this.CurrentPageNo, this.MaxPageNo);
+            this._LabelPage.Text = string.Format("{0} / {1}", this.CurrentPageNo, this.MaxPageNo);
         }
     }
 }

@@ -11,10 +11,10 @@ namespace Hand.Fendevio.Lambda.Print
     /// </summary>
     public class HandPrintRangeDialog : Form
     {
-        private readonly Label camelLetter = new Label();
-        private readonly CheckedListBox camelList = new CheckedListBox();
-        private bool[] camelRangeItems = new bool[0];
-        private ArrayList camelStringItems = new ArrayList();
+        private readonly Label _Letter = new Label();
+        private readonly CheckedListBox _List = new CheckedListBox();
+        private bool[] _RangeItems = new bool[0];
+        private ArrayList _StringItems = new ArrayList();
 
         public HandPrintRangeDialog()
         {
@@ -25,18 +25,18 @@ namespace Hand.Fendevio.Lambda.Print
             this.StartPosition = FormStartPosition.CenterParent;
             this.ClientSize = new Size(520, 360);
 
-            this.camelLetter.SetBounds(12, 12, 496, 20);
-            this.camelList.SetBounds(12, 38, 496, 270);
-            this.camelList.CheckOnClick = true;
+            this._Letter.SetBounds(12, 12, 496, 20);
+            this._List.SetBounds(12, 38, 496, 270);
+            this._List.CheckOnClick = true;
             // 行の文字は Shift_JIS のバイト数でそろえてあるので、等幅の書体で出します
-            this.camelList.Font = new Font(FontFamily.GenericMonospace, 10f);
+            this._List.Font = new Font(FontFamily.GenericMonospace, 10f);
 
             Button okButton = NewButton("OK", 336);
             okButton.DialogResult = DialogResult.OK;
             okButton.Click += new EventHandler(this.okButton_Click);
             Button cancelButton = NewButton("キャンセル", 428);
             cancelButton.DialogResult = DialogResult.Cancel;
-            this.Controls.AddRange(new Control[] { this.camelLetter, this.camelList, okButton, cancelButton });
+            this.Controls.AddRange(new Control[] { this._Letter, this._List, okButton, cancelButton });
             this.AcceptButton = okButton;
             this.CancelButton = cancelButton;
         }
@@ -56,22 +56,22 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>案内の文</summary>
         public string Letter
         {
-            get { return this.camelLetter.Text; }
-            set { this.camelLetter.Text = value; }
+            get { return this._Letter.Text; }
+            set { this._Letter.Text = value; }
         }
 
         /// <summary>行ごとの選択 (設定した配列は変えず、「OK」で新しい配列にします)</summary>
         public bool[] RangeItems
         {
-            get { return this.camelRangeItems; }
-            set { this.camelRangeItems = value == null ? new bool[0] : (bool[])value.Clone(); }
+            get { return this._RangeItems; }
+            set { this._RangeItems = value == null ? new bool[0] : (bool[])value.Clone(); }
         }
 
         /// <summary>行の文字 (写しを持ちます)</summary>
         public ArrayList StringItems
         {
-            get { return this.camelStringItems; }
-            set { this.camelStringItems = value == null ? new ArrayList() : new ArrayList(value); }
+            get { return this._StringItems; }
+            set { this._StringItems = value == null ? new ArrayList() : new ArrayList(value); }
         }
 
         #endregion
@@ -79,21 +79,21 @@ namespace Hand.Fendevio.Lambda.Print
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            this.camelList.Items.Clear();
-            for (int i = 0; i < this.camelStringItems.Count; i++)
+            this._List.Items.Clear();
+            for (int i = 0; i < this._StringItems.Count; i++)
             {
-                this.camelList.Items.Add(this.camelStringItems[i], i < this.camelRangeItems.Length && this.camelRangeItems[i]);
+                this._List.Items.Add(this._StringItems[i], i < this._RangeItems.Length && this._RangeItems[i]);
             }
         }
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            bool[] items = new bool[this.camelRangeItems.Length];
-            for (int i = 0; i < items.Length && i < this.camelList.Items.Count; i++)
+            bool[] items = new bool[this._RangeItems.Length];
+            for (int i = 0; i < items.Length && i < this._List.Items.Count; i++)
             {
-                items[i] = this.camelList.GetItemChecked(i);
+                items[i] = this._List.GetItemChecked(i);
             }
-            this.camelRangeItems = items;
+            this._RangeItems = items;
         }
 
         private static Button NewButton(string text_, int x_)

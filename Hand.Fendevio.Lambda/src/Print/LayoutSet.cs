@@ -21,8 +21,8 @@ namespace Hand.Fendevio.Lambda.Print
     {
         #region フィールド
 
-        private static readonly Dictionary<string, LayoutSet> camelCache = new Dictionary<string, LayoutSet>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, Layout> camelLayouts = new Dictionary<string, Layout>(StringComparer.Ordinal);
+        private static readonly Dictionary<string, LayoutSet> _Cache = new Dictionary<string, LayoutSet>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, Layout> _Layouts = new Dictionary<string, Layout>(StringComparer.Ordinal);
 
         #endregion
 
@@ -34,7 +34,7 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>帳票 ID の一覧</summary>
         public ICollection<string> IDs
         {
-            get { return this.camelLayouts.Keys; }
+            get { return this._Layouts.Keys; }
         }
 
         #endregion
@@ -48,10 +48,10 @@ namespace Hand.Fendevio.Lambda.Print
         public static LayoutSet Load(string printdll_)
         {
             string key = printdll_ ?? string.Empty;
-            lock (camelCache)
+            lock (_Cache)
             {
                 LayoutSet set;
-                if (!camelCache.TryGetValue(key, out set))
+                if (!_Cache.TryGetValue(key, out set))
                 {
                     set = new LayoutSet { Name = key };
                     string xmlName = Path.ChangeExtension(Path.GetFileName(key), ".xml");
@@ -66,7 +66,7 @@ namespace Hand.Fendevio.Lambda.Print
                             set.Read(stream);
                         }
                     }
-                    camelCache[key] = set;
+                    _Cache[key] = set;
                 }
                 return set;
             }
@@ -87,9 +87,9 @@ namespace Hand.Fendevio.Lambda.Print
         /// </summary>
         public static void ClearCache()
         {
-            lock (camelCache)
+            lock (_Cache)
             {
-                camelCache.Clear();
+                _Cache.Clear();
             }
         }
 
@@ -140,7 +140,7 @@ namespace Hand.Fendevio.Lambda.Print
             foreach (XmlElement e in root.GetElementsByTagName("layout"))
             {
                 Layout layout = Layout.Read(e, fontName, fontSize);
-                this.camelLayouts[layout.ID] = layout;
+                this._Layouts[layout.ID] = layout;
             }
         }
 
@@ -154,7 +154,7 @@ namespace Hand.Fendevio.Lambda.Print
             get
             {
                 Layout layout;
-                return id_ != null && this.camelLayouts.TryGetValue(id_, out layout) ? layout : null;
+                return id_ != null && this._Layouts.TryGetValue(id_, out layout) ? layout : null;
             }
         }
 
@@ -192,7 +192,7 @@ namespace Hand.Fendevio.Lambda.Print
     public class Layout
     {
         /// <summary>用紙の大きさ (mm、縦向き)</summary>
-        private static readonly Dictionary<string, SizeF> camelPapers = new Dictionary<string, SizeF>(StringComparer.OrdinalIgnoreCase)
+        private static readonly Dictionary<string, SizeF> _Papers = new Dictionary<string, SizeF>(StringComparer.OrdinalIgnoreCase)
         {
             { "A4", new SizeF(210f, 297f) },
             { "A3", new SizeF(297f, 420f) },
@@ -256,9 +256,9 @@ namespace Hand.Fendevio.Lambda.Print
             get
             {
                 SizeF size;
-                if (!camelPapers.TryGetValue(this.PaperName ?? string.Empty, out size))
+                if (!_Papers.TryGetValue(this.PaperName ?? string.Empty, out size))
                 {
-                    size = camelPapers["A4"];
+                    size = _Papers["A4"];
                 }
                 return this.Landscape ? new SizeF(size.Height, size.Width) : size;
             }

@@ -14,9 +14,9 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>描画クラス (DrawClass) の並び。印刷の順</summary>
         protected ArrayList drawClasses = new ArrayList();
 
-        private readonly DataManager camelDataManager;
-        private readonly DataSet camelDataSet;
-        private string camelDocumentName;
+        private readonly DataManager _DataManager;
+        private readonly DataSet _DataSet;
+        private string _DocumentName;
 
         #endregion
 
@@ -28,8 +28,8 @@ namespace Hand.Fendevio.Lambda.Print
         public PrintClass(string id_, DataManager dm_)
         {
             this.ID = id_;
-            this.camelDataManager = dm_;
-            this.camelDataSet = dm_ != null ? dm_.T : null;
+            this._DataManager = dm_;
+            this._DataSet = dm_ != null ? dm_.T : null;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Hand.Fendevio.Lambda.Print
         public PrintClass(string id_, DataSet ds_)
         {
             this.ID = id_;
-            this.camelDataSet = ds_;
+            this._DataSet = ds_;
         }
 
         #endregion
@@ -51,13 +51,13 @@ namespace Hand.Fendevio.Lambda.Print
         /// <summary>データ</summary>
         public DataManager DataManager
         {
-            get { return this.camelDataManager; }
+            get { return this._DataManager; }
         }
 
         /// <summary>データ (DataSet)</summary>
         public DataSet DataSet
         {
-            get { return this.camelDataSet; }
+            get { return this._DataSet; }
         }
 
         /// <summary>描画クラス (今の並び)</summary>
@@ -73,9 +73,9 @@ namespace Hand.Fendevio.Lambda.Print
         {
             get
             {
-                if (!string.IsNullOrEmpty(this.camelDocumentName))
+                if (!string.IsNullOrEmpty(this._DocumentName))
                 {
-                    return this.camelDocumentName;
+                    return this._DocumentName;
                 }
                 foreach (DrawClass dc in this.drawClasses)
                 {
@@ -84,7 +84,7 @@ namespace Hand.Fendevio.Lambda.Print
                 }
                 return this.ID;
             }
-            set { this.camelDocumentName = value; }
+            set { this._DocumentName = value; }
         }
 
         #endregion

@@ -25,7 +25,7 @@ namespace Hand.Fendevio.Lambda.Print
 
         #endregion
 
-        private PrinterManager camelPrinter;
+        private PrinterManager _Printer;
 
         #region コンストラクタ
 
@@ -102,13 +102,13 @@ namespace Hand.Fendevio.Lambda.Print
         {
             get
             {
-                if (this.camelPrinter == null)
+                if (this._Printer == null)
                 {
-                    this.camelPrinter = new PrinterManager();
+                    this._Printer = new PrinterManager();
                 }
-                return this.camelPrinter;
+                return this._Printer;
             }
-            set { this.camelPrinter = value; }
+            set { this._Printer = value; }
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace Hand.Fendevio.Sozok29
         /// <summary>個人番号を隠すときの文字</summary>
         public const string MYNUMBER_MASK = "＊";
 
-        private static readonly Encoding camelShiftJis = Encoding.GetEncoding("Shift_JIS");
+        private static readonly Encoding _ShiftJis = Encoding.GetEncoding("Shift_JIS");
 
         #region ページ
 
@@ -223,7 +223,7 @@ namespace Hand.Fendevio.Sozok29
         /// </summary>
         public static int GetByteLength(string text_)
         {
-            return camelShiftJis.GetByteCount(text_ ?? string.Empty);
+            return _ShiftJis.GetByteCount(text_ ?? string.Empty);
         }
 
         #endregion

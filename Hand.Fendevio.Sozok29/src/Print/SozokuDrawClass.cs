@@ -14,7 +14,7 @@ namespace Hand.Fendevio.Sozok29.Print
         /// <summary>
         /// 印刷クラスが HANTEI の項目で決め、PATTERN の項目が見るパターン (0 は該当なし)
         /// </summary>
-        protected int camelPatternNum = 0;
+        protected int _PatternNum = 0;
 
         #endregion
 
@@ -52,7 +52,7 @@ namespace Hand.Fendevio.Sozok29.Print
         protected void HyokaPatternHantei(int companyC1_)
         {
             DataRow[] rows = this.DataManager.T.Tables["HHZ0101"].Select("C1=" + companyC1_);
-            this.camelPatternNum = rows.Length > 0 && true.Equals(rows[0]["F1"]) ? 2 : 1;
+            this._PatternNum = rows.Length > 0 && true.Equals(rows[0]["F1"]) ? 2 : 1;
         }
     }
 }
