@@ -27,12 +27,12 @@ namespace Hand.Fendevio.Lambda.Controls
         /// <summary>
         /// 計算値の属性 (入力すると利用者確定 3 になる)
         /// </summary>
-        public const byte ATTRIBUTE_FORMULA = 4;
+        public const byte ATTRIBUTE_FORMULA = (byte)FieldAttribute.Formula;
 
         /// <summary>
         /// 利用者が確定した値の属性
         /// </summary>
-        public const byte ATTRIBUTE_LOCK = 3;
+        public const byte ATTRIBUTE_LOCK = (byte)FieldAttribute.Lock;
 
         #endregion
 
@@ -140,7 +140,8 @@ namespace Hand.Fendevio.Lambda.Controls
         /// </summary>
         public static bool IsEditableAttribute(byte attribute_)
         {
-            return attribute_ != 1 && attribute_ != 5 && attribute_ != 6 && attribute_ != 7;
+            return attribute_ != (byte)FieldAttribute.ReadOnly && attribute_ != (byte)FieldAttribute.Disable
+                && attribute_ != (byte)FieldAttribute.fixCannotInput && attribute_ != (byte)FieldAttribute.fixRead;
         }
 
         /// <summary>
@@ -179,11 +180,11 @@ namespace Hand.Fendevio.Lambda.Controls
         {
             switch (attribute_)
             {
-                case 1:
+                case (byte)FieldAttribute.ReadOnly:
                     return System.Drawing.Color.FromArgb(0xEC, 0xEC, 0xEC);
-                case 5:
-                case 6:
-                case 7:
+                case (byte)FieldAttribute.Disable:
+                case (byte)FieldAttribute.fixCannotInput:
+                case (byte)FieldAttribute.fixRead:
                     return System.Drawing.Color.FromArgb(0xD4, 0xD4, 0xD4);
                 case ATTRIBUTE_LOCK:
                     return System.Drawing.Color.FromArgb(0xFF, 0xFF, 0xDC);
