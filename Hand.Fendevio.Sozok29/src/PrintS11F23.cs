@@ -148,37 +148,34 @@ namespace Hand.Fendevio.Sozok29
                     // child rows give 3 pages, assuming PageHantei rounds up.
                     PageNumber = PrintSozokuCommonCls.PageHantei(PAGE_S11F232, drS11F232.Length);
 
-                    if (rowS11F231 != null)
+                    if (RowsArray[0] == null)
                     {
-                        if (RowsArray[0] == null)
+                        RowsArray[0] = new DataRow[PageNumber];
+                    }
+                    else
+                    {
+                        // The array is grown by copying into a new larger array; the
+                        // assignment inside the argument runs before CopyTo, so the old
+                        // contents land at the front of the new array.
+                        RowsArray[0].CopyTo(RowsArray[0] = new DataRow[RowsArray[0].Length + PageNumber], 0);
+                    }
+                    for (int x = 0; x < PageNumber; x++)
+                    {
+                        // Only the first page carries the full row; later pages get only C10
+                        // and C11, so totals print on every page and the other fields stay
+                        // blank.
+                        if (x == 0)
                         {
-                            RowsArray[0] = new DataRow[PageNumber];
+                            RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
+                            RowsArray[0][S231cnt].ItemArray = (object[])rowS11F231.ItemArray.Clone();
                         }
                         else
                         {
-                            // The array is grown by copying into a new larger array; the
-                            // assignment inside the argument runs before CopyTo, so the old
-                            // contents land at the front of the new array.
-                            RowsArray[0].CopyTo(RowsArray[0] = new DataRow[RowsArray[0].Length + PageNumber], 0);
+                            RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
+                            RowsArray[0][S231cnt]["C10"] = rowS11F231.C10;
+                            RowsArray[0][S231cnt]["C11"] = rowS11F231.C11;
                         }
-                        for (int x = 0; x < PageNumber; x++)
-                        {
-                            // Only the first page carries the full row; later pages get only C10
-                            // and C11, so totals print on every page and the other fields stay
-                            // blank.
-                            if (x == 0)
-                            {
-                                RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
-                                RowsArray[0][S231cnt].ItemArray = (object[])rowS11F231.ItemArray.Clone();
-                            }
-                            else
-                            {
-                                RowsArray[0][S231cnt] = this._DataTableS11F231.NewRow();
-                                RowsArray[0][S231cnt]["C10"] = rowS11F231.C10;
-                                RowsArray[0][S231cnt]["C11"] = rowS11F231.C11;
-                            }
-                            S231cnt++;
-                        }
+                        S231cnt++;
                     }
                     if (RowsArray[1] == null)
                     {
