@@ -13,18 +13,14 @@ namespace Hand.Fendevio.Sozok29
         public void Calculate(DataManager D, EventArgs eventArgs_)
         {
             System.Data.DataRow[] selectedRows_ = null;
-            try
+            // Every company row in HHZ0KN1 is recalculated, in C10 order. An exception stops
+            // the loop and is passed on to the caller.
+            selectedRows_ = D.T.Tables["HHZ0KN1"].Select(string.Empty, "C10");
+            for (int i = 0; i < selectedRows_.Length; i++)
             {
-                // Every company row in HHZ0KN1 is recalculated, in C10 order. An exception stops
-                // the loop and is passed on to the caller.
-                selectedRows_ = D.T.Tables["HHZ0KN1"].Select(string.Empty, "C10");
-                for (int i = 0; i < selectedRows_.Length; i++)
-                {
-                    // C1 must hold an int. Any other type throws here and ends the loop.
-                    RowCalculate(D, eventArgs_, (int)selectedRows_[i]["C1"]);
-                }
+                // C1 must hold an int. Any other type throws here and ends the loop.
+                RowCalculate(D, eventArgs_, (int)selectedRows_[i]["C1"]);
             }
-            catch { throw; }
         }
 
         public void Calculate_NODATABASE_HHZ0101(DataManager D, EventArgs eventArgs_)
