@@ -173,6 +173,7 @@ namespace Sozok29.Tests
         /// 確定では修正申告用の S010S01 を作らず、修正に切り替えると各人と「合　　計」の行ができて、
         /// 前回の申告額 (妻の取得財産 45,005,400 → 課税価格 45,005,000、算出税額 2,900,000) との差が出ます:
         /// 課税価格 +5,000,000、算出税額 3,150,650 − 2,900,000 = +250,650。
+        /// 修正申告でだけ使える第11表の付表1の選択 (S11F21_T_2_1_1) は入力でき、選ぶと断り書きの行ができます。
         /// </summary>
         [Fact]
         public void 修正申告に切り替えると前回との差額が計算される()
@@ -195,6 +196,10 @@ namespace Sozok29.Tests
             Assert.Equal(3150650m, spouse.C205);
             Assert.Equal(250650m, spouse.C2205);
             Assert.Equal(45005000m, total.C1106);
+
+            Assert.Equal(FieldAttribute.ENABLED, D["S11F21_T_2_1_1"].A);
+            D["S11F21_T_2_1_1"].I = 1;
+            Assert.Equal("修正申告用の帳票には記載欄がありません", ((DB.S11F211Row)((DB)D.T).S11F211.Rows[0]).C10);
         }
 
         /// <summary>

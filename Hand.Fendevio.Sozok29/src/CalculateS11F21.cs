@@ -198,7 +198,7 @@ namespace Hand.Fendevio.Sozok29
                 {
                     // The amended-return option can only be used on amended returns. On any other
                     // return it is cleared to 0, so the notice branch above cannot fire.
-                    D["S11F21_T_2_1_1"].A = FieldAttribute.Disable;
+                    D["S11F21_T_2_1_1"].A = FieldAttribute.ENABLED;
                 }
                 else
                 {
