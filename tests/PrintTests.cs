@@ -236,6 +236,39 @@ namespace Sozok29.Tests
         }
 
         /// <summary>
+        /// 個人番号を確かめる印刷 (SozokDocument、白紙印刷の部数) では1部ずつ描きます。第1表を「印字のみ」(白紙印刷の画面が
+        /// S01000 に付ける対象 4) で2部にすると、2部目も様式を描かずに1部目と同じ絵になります。
+        /// </summary>
+        [Fact]
+        public void 個人番号を確かめる印刷の2部目は1部目と同じ印字対象で描く()
+        {
+            SozokuPrintClass printClass = Load("PrintS01000", "S01000", CalculationTests.JobCase());
+            printClass.SetSelectedItems();
+            using (SozokDocument doc = new SozokDocument { PrintMode = PrintMode.Preview, IsMyNumberPrintHantei = true, IsCopies = 2 })
+            {
+                foreach (DrawClass dc in printClass.DrawClasses)
+                {
+                    dc.TargetFlags = (int)Targets.印字のみ;
+                    doc.DrawClassList.Add(dc);
+                }
+                PreviewPrintController controller = new PreviewPrintController();
+                doc.PrintController = controller;
+                doc.Print();
+                List<string> images = controller.GetPreviewPageInfo().Select(page =>
+                {
+                    using (MemoryStream stream = new MemoryStream())
+                    {
+                        page.Image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                        return Convert.ToBase64String(stream.ToArray());
+                    }
+                }).ToList();
+                Assert.Equal(4, images.Count);
+                Assert.Equal(images[0], images[1]);
+                Assert.Equal(images[2], images[3]);
+            }
+        }
+
+        /// <summary>
         /// 第8の2表の持分 (分子 C111／分母 C112) の「／」は実体のない項目で、持分のある行にだけ印字されます (1ページ 7 行)。
         /// </summary>
         [Fact]

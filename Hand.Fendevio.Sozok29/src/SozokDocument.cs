@@ -130,9 +130,9 @@ namespace Hand.Fendevio.Sozok29
                             {
                                 if (reperat_)
                                 {
-                                    // A repeated copy restarts from the first target of the same
+                                    // A repeated copy restarts with every target of the same
                                     // page.
-                                    targetflags = 1;//枚数以上の時はStart
+                                    targetflags = CurrentDrawClass.TargetFlags;//枚数以上の時はStart
                                 }
                                 else
                                 {
